@@ -1,0 +1,11 @@
+using Microsoft.Extensions.DependencyInjection;
+
+namespace TallaRen.Caldabex.ModbusMonitoring.ViewModel;
+
+public static class ViewModelRegistrator
+{
+    /// <summary>
+    /// Transient: every resolution creates a fresh MainViewModel.
+    /// </summary>
+    public static IServiceCollection AddViewModels(this IServiceCollection services) => services.AddTransient<MainViewModel>();
+}

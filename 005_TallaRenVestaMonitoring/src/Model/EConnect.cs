@@ -1,0 +1,18 @@
+namespace TallaRen.Vesta.Monitoring.Model
+{
+    /// <summary>
+    /// Тип подключения
+    /// </summary>
+    internal enum EConnect
+    {
+        /// <summary>
+        /// Порт
+        /// </summary>
+        RS485,
+
+        /// <summary>
+        /// Сеть
+        /// </summary>
+        Ethernet,
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace TallaRen.Vesta.Common.Attribute
+{
+    /// <summary>
+    /// Marker only, with no data; it can be applied to properties alone, not to fields or classes.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public sealed class ComparePropertyAttribute : System.Attribute
+    {
+        public ComparePropertyAttribute() { }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace TallaRen.Vesta.Common.Enums.Converter
+{
+    /// <summary>
+    /// Codes "0", "1" and "2" map to access levels; anything else throws on read but gives null on
+    /// write.
+    /// </summary>
+    public static class EKeyAccessConverter
+    {
+        public static EKeyAccess GetAccessEnum(string access)
+        {
+            return access switch
+            {
+                "0" => EKeyAccess.Available,
+                "1" => EKeyAccess.NeedKey,
+                "2" => EKeyAccess.Block,
+                _ => throw new ArgumentOutOfRangeException(nameof(access), access, null)
+            };
+        }
+
+        public static string GetActionString(EKeyAccess access)
+        {
+            return access switch
+            {
+                EKeyAccess.Available => "0",
+                EKeyAccess.NeedKey => "1",
+                EKeyAccess.Block => "2",
+                _ => null
+            };
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// Values are explicit, so reordering members or adding new ones does not shift the numbers that
+/// already exist. Display names come from the resource key named by nameof, so renaming a key
+/// breaks the build instead of failing quietly.
+/// </summary>
+public enum EEntryTypeSignal
+{
+    /// <summary>
+    /// The first member is 0 and is therefore what default(EEntryTypeSignal) gives.
+    /// </summary>
+    [Display(Name = nameof(Common.Resources.GlobalCn.FireSignal), ResourceType = typeof(ResManager))]
+    Fire = 0,
+    [Display(Name = nameof(Common.Resources.GlobalCn.FireIprSignal), ResourceType = typeof(ResManager))]
+    FireIpr = 1,
+    [Display(Name = nameof(Common.Resources.GlobalCn.StartNowSignal), ResourceType = typeof(ResManager))]
+    StartNow = 2,
+    [Display(Name = nameof(Common.Resources.GlobalCn.StartDelaySignal), ResourceType = typeof(ResManager))]
+    StartDelay = 3,
+    [Display(Name = nameof(Common.Resources.GlobalCn.AutoOffStopSignal), ResourceType = typeof(ResManager))]
+    AutoOffStop = 4,
+    [Display(Name = nameof(Common.Resources.GlobalCn.AutoOffSignal), ResourceType = typeof(ResManager))]
+    AutoOff = 5,
+    [Display(Name = nameof(Common.Resources.GlobalCn.AutoOnSignal), ResourceType = typeof(ResManager))]
+    AutoOn = 6,
+    [Display(Name = nameof(Common.Resources.GlobalCn.DoorOpenSignal), ResourceType = typeof(ResManager))]
+    DoorOpen = 7,
+    [Display(Name = nameof(Common.Resources.GlobalCn.SuccessStartSignal), ResourceType = typeof(ResManager))]
+    SuccessStart = 8,
+    [Display(Name = nameof(Common.Resources.GlobalCn.PauseStartSignal), ResourceType = typeof(ResManager))]
+    PauseStart = 9,
+    [Display(Name = nameof(Common.Resources.GlobalCn.FailureSignal), ResourceType = typeof(ResManager))]
+    Failure = 10,
+    [Display(Name = nameof(Common.Resources.GlobalCn.FailureStopSignal), ResourceType = typeof(ResManager))]
+    FailureStop = 11,
+    [Display(Name = nameof(Common.Resources.GlobalCn.FailureGermSignal), ResourceType = typeof(ResManager))]
+    FailureGerm = 12
+}

@@ -1,0 +1,14 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// Flag is 0 and is therefore the default tactic.
+/// </summary>
+public enum EGlobalTactic
+{
+    [Display(Name = nameof(GlobalCn.Flag), ResourceType = typeof(ResManager))]
+    Flag = 0,
+    [Display(Name = nameof(GlobalCn.Link), ResourceType = typeof(ResManager))]
+    Link = 1
+}

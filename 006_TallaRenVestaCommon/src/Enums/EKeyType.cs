@@ -1,0 +1,18 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// This enum has no Display attributes. None is 0 and is the default.
+/// </summary>
+public enum EKeyType
+{
+    None = 0,
+    Reset = 1,
+    Test = 2, 
+    ResetSection = 3,
+    StartSection = 4,
+    StopSection = 5,
+    AutoOffSection = 6,
+    AutoOnSection = 7
+}

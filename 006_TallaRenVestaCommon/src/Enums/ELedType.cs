@@ -1,0 +1,28 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// LineFail1 and LineFail2 are separate indicators with consecutive values.
+/// </summary>
+public enum ELedType
+{
+    [Display(Name = nameof(GlobalCn.LedFire), ResourceType = typeof(ResManager))]
+    Fire = 0,
+    [Display(Name = nameof(GlobalCn.LedFail), ResourceType = typeof(ResManager))]
+    Fail = 1,
+    [Display(Name = nameof(GlobalCn.LedStart), ResourceType = typeof(ResManager))]
+    Start = 2,
+    [Display(Name = nameof(GlobalCn.LedAutoOff), ResourceType = typeof(ResManager))]
+    AutoOff = 3,
+    [Display(Name = nameof(GlobalCn.LedBlock), ResourceType = typeof(ResManager))]
+    Block = 4,
+    [Display(Name = nameof(GlobalCn.LedLineFail1), ResourceType = typeof(ResManager))]
+    LineFail1 = 5,
+    [Display(Name = nameof(GlobalCn.LedLineFail2), ResourceType = typeof(ResManager))]
+    LineFail2 = 6,
+    [Display(Name = nameof(GlobalCn.LedPowerAll), ResourceType = typeof(ResManager))]
+    PowerAll = 7,
+    [Display(Name = nameof(GlobalCn.LedPowerOwnFail), ResourceType = typeof(ResManager))]
+    PowerOwnFail = 8
+}

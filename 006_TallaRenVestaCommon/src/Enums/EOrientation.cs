@@ -1,0 +1,14 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// Center is 0 and is therefore the default orientation.
+/// </summary>
+public enum EOrientation
+{
+    [Display(Name = nameof(GlobalCn.CenterOrientation), ResourceType = typeof(ResManager))]
+    Center = 0,
+    [Display(Name = nameof(GlobalCn.LeftOrientation), ResourceType = typeof(ResManager))]
+    Left = 1
+}

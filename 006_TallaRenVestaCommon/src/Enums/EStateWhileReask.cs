@@ -1,0 +1,16 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// Values rise with severity: Ok, then Atten, then Alarm.
+/// </summary>
+public enum EStateWhileReask
+{
+    [Display(Name = nameof(GlobalCn.Norm), ResourceType = typeof(ResManager))]
+    Ok = 0,
+    [Display(Name = nameof(GlobalCn.AttenFire1), ResourceType = typeof(ResManager))]
+    Atten = 1,
+    [Display(Name = nameof(GlobalCn.AlarmFire2), ResourceType = typeof(ResManager))]
+    Alarm = 2
+}

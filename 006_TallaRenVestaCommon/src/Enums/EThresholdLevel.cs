@@ -1,0 +1,16 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// Values rise as the threshold lowers: Max is 0 and Min is 2, the opposite of ESensitivity.
+/// </summary>
+public enum EThresholdLevel
+{
+    [Display(Name = nameof(GlobalCn.MaxThresholdLevel), ResourceType = typeof(ResManager))]
+    Max = 0,
+    [Display(Name = nameof(GlobalCn.MeanThresholdLevel), ResourceType = typeof(ResManager))]
+    Mean = 1,
+    [Display(Name = nameof(GlobalCn.MinThresholdLevel), ResourceType = typeof(ResManager))]
+    Min = 2
+}

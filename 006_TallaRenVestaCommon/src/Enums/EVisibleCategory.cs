@@ -1,0 +1,18 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// Disabled uses the DisableControl resource key, not a Category key.
+/// </summary>
+public enum EVisibleCategory
+{
+    [Display(Name = nameof(GlobalCn.AllCategory), ResourceType = typeof(ResManager))]
+    All = 0,
+    [Display(Name = nameof(GlobalCn.TimeCategory), ResourceType = typeof(ResManager))]
+    Time = 1,
+    [Display(Name = nameof(GlobalCn.DisableControl), ResourceType = typeof(ResManager))]
+    Disabled = 2,
+    [Display(Name = nameof(GlobalCn.StateCategory), ResourceType = typeof(ResManager))]
+    State = 3
+}

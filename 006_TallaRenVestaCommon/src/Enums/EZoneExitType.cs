@@ -1,0 +1,18 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace TallaRen.Vesta.Common.Enums;
+
+/// <summary>
+/// The member names do not match their resource keys. Use the values, not the names, when mapping.
+/// </summary>
+public enum EZoneExitType
+{
+    [Display(Name = nameof(GlobalCn.ZoneStarting), ResourceType = typeof(ResManager))]
+    APT = 0,
+    [Display(Name = nameof(GlobalCn.ZoneOff), ResourceType = typeof(ResManager))]
+    ON_OFF = 1,
+    [Display(Name = nameof(GlobalCn.ZoneStartingTrimmed), ResourceType = typeof(ResManager))]
+    Trimmed = 2,
+    [Display(Name = nameof(GlobalCn.ZoneNotification), ResourceType = typeof(ResManager))]
+    Notification =3
+}
