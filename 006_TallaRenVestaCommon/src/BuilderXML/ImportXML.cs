@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using TallaRen.Vesta.Common.BuilderXML.Base;
 using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.BuilderXML.Model.Base;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Extensions;
 using TallaRen.Vesta.Common.Helpers;
 using TallaRen.Vesta.Common.Interfaces;
-using TallaRen.Vesta.Common.Logs;
-using TallaRen.Vesta.Configurator.BuilderXML.Base;
-using TallaRen.Vesta.Configurator.BuilderXML.Model;
 
 namespace TallaRen.Vesta.Common.BuilderXML
 {
@@ -352,9 +348,9 @@ namespace TallaRen.Vesta.Common.BuilderXML
 			};
 		}
 
-		private static Configurator.BuilderXML.Model.DeviceExit CreateDeviceExit(XElement element, EDeviceType type)
+		private static DeviceExit CreateDeviceExit(XElement element, EDeviceType type)
 		{
-			return new Configurator.BuilderXML.Model.DeviceExit
+			return new DeviceExit
 			{
 				Id = GetAttributeValue(element, "id"),
 				Serial = GetSerialValue(element),

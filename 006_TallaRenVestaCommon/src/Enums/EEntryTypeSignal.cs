@@ -12,30 +12,30 @@ public enum EEntryTypeSignal
     /// <summary>
     /// The first member is 0 and is therefore what default(EEntryTypeSignal) gives.
     /// </summary>
-    [Display(Name = nameof(Common.Resources.GlobalCn.FireSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FireSignal), ResourceType = typeof(ResManager))]
     Fire = 0,
-    [Display(Name = nameof(Common.Resources.GlobalCn.FireIprSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FireIprSignal), ResourceType = typeof(ResManager))]
     FireIpr = 1,
-    [Display(Name = nameof(Common.Resources.GlobalCn.StartNowSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StartNowSignal), ResourceType = typeof(ResManager))]
     StartNow = 2,
-    [Display(Name = nameof(Common.Resources.GlobalCn.StartDelaySignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StartDelaySignal), ResourceType = typeof(ResManager))]
     StartDelay = 3,
-    [Display(Name = nameof(Common.Resources.GlobalCn.AutoOffStopSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AutoOffStopSignal), ResourceType = typeof(ResManager))]
     AutoOffStop = 4,
-    [Display(Name = nameof(Common.Resources.GlobalCn.AutoOffSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AutoOffSignal), ResourceType = typeof(ResManager))]
     AutoOff = 5,
-    [Display(Name = nameof(Common.Resources.GlobalCn.AutoOnSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AutoOnSignal), ResourceType = typeof(ResManager))]
     AutoOn = 6,
-    [Display(Name = nameof(Common.Resources.GlobalCn.DoorOpenSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.DoorOpenSignal), ResourceType = typeof(ResManager))]
     DoorOpen = 7,
-    [Display(Name = nameof(Common.Resources.GlobalCn.SuccessStartSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.SuccessStartSignal), ResourceType = typeof(ResManager))]
     SuccessStart = 8,
-    [Display(Name = nameof(Common.Resources.GlobalCn.PauseStartSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.PauseStartSignal), ResourceType = typeof(ResManager))]
     PauseStart = 9,
-    [Display(Name = nameof(Common.Resources.GlobalCn.FailureSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FailureSignal), ResourceType = typeof(ResManager))]
     Failure = 10,
-    [Display(Name = nameof(Common.Resources.GlobalCn.FailureStopSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FailureStopSignal), ResourceType = typeof(ResManager))]
     FailureStop = 11,
-    [Display(Name = nameof(Common.Resources.GlobalCn.FailureGermSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FailureGermSignal), ResourceType = typeof(ResManager))]
     FailureGerm = 12
 }

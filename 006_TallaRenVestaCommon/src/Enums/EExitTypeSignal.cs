@@ -14,46 +14,46 @@ public enum EExitTypeSignal
     /// Category marks which group a signal belongs to: "Zone", "FireZone" or "General".
     /// </summary>
     [Category("Zone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnStartDelaySignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnStartDelaySignal), ResourceType = typeof(ResManager))]
     OnStartDelay = 0,
     [Category("Zone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnStartDoneSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnStartDoneSignal), ResourceType = typeof(ResManager))]
     OnStartDone = 1,
     [Category("Zone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnStartSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnStartSignal), ResourceType = typeof(ResManager))]
     OnStart = 2,
     /// <summary>
     /// OnAttention keeps the value 12 even though it is listed here, so OnFire and the members
     /// after it keep their numbers.
     /// </summary>
     [Category("FireZone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnAttentionSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnAttentionSignal), ResourceType = typeof(ResManager))]
     OnAttention = 12,
     [Category("FireZone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnFireSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnFireSignal), ResourceType = typeof(ResManager))]
     OnFire = 3,
     [Category("Zone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnFireStartSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnFireStartSignal), ResourceType = typeof(ResManager))]
     OnFireStart = 4,
     [Category("Zone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnAutoOnSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnAutoOnSignal), ResourceType = typeof(ResManager))]
     OnAutoOn = 5,
     [Category("Zone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnAutoOffSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnAutoOffSignal), ResourceType = typeof(ResManager))]
     OnAutoOff = 6,
     [Category("Zone")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnFailureSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnFailureSignal), ResourceType = typeof(ResManager))]
     OnFailure = 7,
     [Category("General")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnStartGeneralSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnStartGeneralSignal), ResourceType = typeof(ResManager))]
     OnStartGeneral = 8,
     [Category("General")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnFireGeneralSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnFireGeneralSignal), ResourceType = typeof(ResManager))]
     OnFireGeneral = 9,
     [Category("General")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnFireStartGeneralSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnFireStartGeneralSignal), ResourceType = typeof(ResManager))]
     OnFireStartGeneral = 10,
     [Category("General")]
-    [Display(Name = nameof(Common.Resources.GlobalCn.OnFailureGeneralSignal), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnFailureGeneralSignal), ResourceType = typeof(ResManager))]
     OnFailureGeneral = 11
 }

@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EFailType
 {
-    [Display(Name = nameof(GlobalCn.NoneFailType), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.NoneFailType), ResourceType = typeof(ResManager))]
     None = 0,
-    [Display(Name = nameof(GlobalCn.UseSystemNoneFailType), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.UseSystemNoneFailType), ResourceType = typeof(ResManager))]
     UseSystem = 1,
-    [Display(Name = nameof(GlobalCn.UseLocalElementNoneFailType), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.UseLocalElementNoneFailType), ResourceType = typeof(ResManager))]
     UseLocalElement = 2
 }

@@ -7,12 +7,12 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EFireDetectorType
 {
-    [Display(Name = nameof(GlobalCn.UVandIR), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.UVandIR), ResourceType = typeof(ResManager))]
     UVandIR = 0,
-    [Display(Name = nameof(GlobalCn.UVorIR), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.UVorIR), ResourceType = typeof(ResManager))]
     UVorIR = 1,
-    [Display(Name = nameof(GlobalCn.UV), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.UV), ResourceType = typeof(ResManager))]
     UV = 2,
-    [Display(Name = nameof(GlobalCn.IR), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.IR), ResourceType = typeof(ResManager))]
     IR = 3
 }

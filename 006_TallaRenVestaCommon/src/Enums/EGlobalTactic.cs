@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EGlobalTactic
 {
-    [Display(Name = nameof(GlobalCn.Flag), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Flag), ResourceType = typeof(ResManager))]
     Flag = 0,
-    [Display(Name = nameof(GlobalCn.Link), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Link), ResourceType = typeof(ResManager))]
     Link = 1
 }

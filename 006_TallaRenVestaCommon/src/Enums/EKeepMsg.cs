@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EKeepMsg
 {
-    [Display(Name = nameof(GlobalCn.Yes), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Yes), ResourceType = typeof(ResManager))]
     Yes = 0,
-    [Display(Name = nameof(GlobalCn.No), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.No), ResourceType = typeof(ResManager))]
     No = 1
 }

@@ -8,10 +8,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EKeyAccess
 {
-    [Display(Name = nameof(GlobalCn.BlockAccess), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockAccess), ResourceType = typeof(ResManager))]
     Block = 0,
-    [Display(Name = nameof(GlobalCn.AvailableAccess), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AvailableAccess), ResourceType = typeof(ResManager))]
     Available = 2,
-    [Display(Name = nameof(GlobalCn.NeedKeyAccess), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.NeedKeyAccess), ResourceType = typeof(ResManager))]
     NeedKey = 1
 }

@@ -7,32 +7,32 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EKeyAction
 {
-    [Display(Name = nameof(GlobalCn.ResetZoneAllAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ResetZoneAllAction), ResourceType = typeof(ResManager))]
     ResetZoneAll = 0,
-    [Display(Name = nameof(GlobalCn.ResetZoneAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ResetZoneAction), ResourceType = typeof(ResManager))]
     ResetZone = 1,
-    [Display(Name = nameof(GlobalCn.StartZoneNowAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StartZoneNowAction), ResourceType = typeof(ResManager))]
     StartZoneNow = 2,
-    [Display(Name = nameof(GlobalCn.StartZoneDelayAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StartZoneDelayAction), ResourceType = typeof(ResManager))]
     StartZoneDelay = 3,
-    [Display(Name = nameof(GlobalCn.BlockZoneOnAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockZoneOnAction), ResourceType = typeof(ResManager))]
     BlockZoneOn = 4,
-    [Display(Name = nameof(GlobalCn.BlockZoneOffAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockZoneOffAction), ResourceType = typeof(ResManager))]
     BlockZoneOff = 5,
-    [Display(Name = nameof(GlobalCn.BlockZoneSwitchAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockZoneSwitchAction), ResourceType = typeof(ResManager))]
     BlockZoneSwitch = 6,
-    [Display(Name = nameof(GlobalCn.BlockDeviceOnAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockDeviceOnAction), ResourceType = typeof(ResManager))]
     BlockDeviceOn = 7,
-    [Display(Name = nameof(GlobalCn.BlockDeviceOffAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockDeviceOffAction), ResourceType = typeof(ResManager))]
     BlockDeviceOff = 8,
-    [Display(Name = nameof(GlobalCn.BlockDeviceSwitchAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockDeviceSwitchAction), ResourceType = typeof(ResManager))]
     BlockDeviceSwitch = 9,
-    [Display(Name = nameof(GlobalCn.ZoneAutoOnAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ZoneAutoOnAction), ResourceType = typeof(ResManager))]
     ZoneAutoOn = 10,
-    [Display(Name = nameof(GlobalCn.ZoneAutoOffAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ZoneAutoOffAction), ResourceType = typeof(ResManager))]
     ZoneAutoOff = 11,
-    [Display(Name = nameof(GlobalCn.ZoneAutoSwitchAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ZoneAutoSwitchAction), ResourceType = typeof(ResManager))]
     ZoneAutoSwitch = 12,
-    [Display(Name = nameof(GlobalCn.StopSoundAction), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StopSoundAction), ResourceType = typeof(ResManager))]
     StopSound = 13
 }

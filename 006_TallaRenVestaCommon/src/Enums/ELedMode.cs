@@ -8,43 +8,43 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ELedMode
 {
-    [Display(Name = nameof(GlobalCn.StartAnyMode), Description = nameof(GlobalCn.StartAnyModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StartAnyMode), Description = nameof(ResManager.StartAnyModeDescription), ResourceType = typeof(ResManager))]
     StartAny = 0,
-    [Display(Name = nameof(GlobalCn.FireAnyMode), Description = nameof(GlobalCn.FireAnyModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FireAnyMode), Description = nameof(ResManager.FireAnyModeDescription), ResourceType = typeof(ResManager))]
     FireAny = 1,
-    [Display(Name = nameof(GlobalCn.BadAnyMode), Description = nameof(GlobalCn.BadAnyModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BadAnyMode), Description = nameof(ResManager.BadAnyModeDescription), ResourceType = typeof(ResManager))]
     BadAny = 2,
-    [Display(Name = nameof(GlobalCn.AutoOffAnyMode), Description = nameof(GlobalCn.AutoOffAnyModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AutoOffAnyMode), Description = nameof(ResManager.AutoOffAnyModeDescription), ResourceType = typeof(ResManager))]
     AutoOffAny = 3,
-    [Display(Name = nameof(GlobalCn.StopAnyMode), Description = nameof(GlobalCn.StopAnyModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StopAnyMode), Description = nameof(ResManager.StopAnyModeDescription), ResourceType = typeof(ResManager))]
     StopAny = 4,    
-    [Display(Name = nameof(GlobalCn.OpenedAnyMode), Description = nameof(GlobalCn.OpenedAnyModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OpenedAnyMode), Description = nameof(ResManager.OpenedAnyModeDescription), ResourceType = typeof(ResManager))]
     OpenedAny = 5,
-    [Display(Name = nameof(GlobalCn.FireZoneMode), Description = nameof(GlobalCn.FireZoneModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FireZoneMode), Description = nameof(ResManager.FireZoneModeDescription), ResourceType = typeof(ResManager))]
     FireZone = 6,
-    [Display(Name = nameof(GlobalCn.AlarmDeviceMode), Description = nameof(GlobalCn.AlarmDeviceModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AlarmDeviceMode), Description = nameof(ResManager.AlarmDeviceModeDescription), ResourceType = typeof(ResManager))]
     AlarmDevice = 7,
     /// <summary>
     /// Its Description key is ValveStateDescription, which does not follow the ModeDescription
     /// pattern used by the other members.
     /// </summary>
-    [Display(Name = nameof(GlobalCn.ValveStateMode), Description = nameof(GlobalCn.ValveStateDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ValveStateMode), Description = nameof(ResManager.ValveStateDescription), ResourceType = typeof(ResManager))]
     ValveState = 15,
-    [Display(Name = nameof(GlobalCn.StartZoneMode), Description = nameof(GlobalCn.StartZoneModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StartZoneMode), Description = nameof(ResManager.StartZoneModeDescription), ResourceType = typeof(ResManager))]
     StartZone = 8,
-    [Display(Name = nameof(GlobalCn.BlockZoneMode), Description = nameof(GlobalCn.BlockZoneModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockZoneMode), Description = nameof(ResManager.BlockZoneModeDescription), ResourceType = typeof(ResManager))]
     BlockZone = 9,
     /// <summary>
     /// Values 6 to 14 target a single zone or device, while 0 to 5 are the "Any" variants.
     /// </summary>
-    [Display(Name = nameof(GlobalCn.NotActiveDeviceGreenMode), Description = nameof(GlobalCn.NotActiveDeviceGreenModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.NotActiveDeviceGreenMode), Description = nameof(ResManager.NotActiveDeviceGreenModeDescription), ResourceType = typeof(ResManager))]
     NotActiveDeviceGreen =10,
-    [Display(Name = nameof(GlobalCn.ActiveDeviceRedMode), Description = nameof(GlobalCn.ActiveDeviceRedModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ActiveDeviceRedMode), Description = nameof(ResManager.ActiveDeviceRedModeDescription), ResourceType = typeof(ResManager))]
     ActiveDeviceRed = 11,
-    [Display(Name = nameof(GlobalCn.BlockDeviceMode), Description = nameof(GlobalCn.BlockDeviceModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockDeviceMode), Description = nameof(ResManager.BlockDeviceModeDescription), ResourceType = typeof(ResManager))]
     BlockDevice = 12,
-    [Display(Name = nameof(GlobalCn.BadNetDeviceMode), Description = nameof(GlobalCn.BadNetDeviceModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BadNetDeviceMode), Description = nameof(ResManager.BadNetDeviceModeDescription), ResourceType = typeof(ResManager))]
     BadNetDevice = 13,
-    [Display(Name = nameof(GlobalCn.PowerDeviceMode), Description = nameof(GlobalCn.AlarmDeviceModeDescription), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.PowerDeviceMode), Description = nameof(ResManager.AlarmDeviceModeDescription), ResourceType = typeof(ResManager))]
     PowerDevice = 14
 }

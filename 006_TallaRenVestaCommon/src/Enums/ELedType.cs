@@ -7,22 +7,22 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ELedType
 {
-    [Display(Name = nameof(GlobalCn.LedFire), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedFire), ResourceType = typeof(ResManager))]
     Fire = 0,
-    [Display(Name = nameof(GlobalCn.LedFail), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedFail), ResourceType = typeof(ResManager))]
     Fail = 1,
-    [Display(Name = nameof(GlobalCn.LedStart), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedStart), ResourceType = typeof(ResManager))]
     Start = 2,
-    [Display(Name = nameof(GlobalCn.LedAutoOff), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedAutoOff), ResourceType = typeof(ResManager))]
     AutoOff = 3,
-    [Display(Name = nameof(GlobalCn.LedBlock), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedBlock), ResourceType = typeof(ResManager))]
     Block = 4,
-    [Display(Name = nameof(GlobalCn.LedLineFail1), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedLineFail1), ResourceType = typeof(ResManager))]
     LineFail1 = 5,
-    [Display(Name = nameof(GlobalCn.LedLineFail2), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedLineFail2), ResourceType = typeof(ResManager))]
     LineFail2 = 6,
-    [Display(Name = nameof(GlobalCn.LedPowerAll), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedPowerAll), ResourceType = typeof(ResManager))]
     PowerAll = 7,
-    [Display(Name = nameof(GlobalCn.LedPowerOwnFail), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LedPowerOwnFail), ResourceType = typeof(ResManager))]
     PowerOwnFail = 8
 }

@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ELightMode
 {
-    [Display(Name = nameof(GlobalCn.InitOff), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.InitOff), ResourceType = typeof(ResManager))]
     Off = 0,
-    [Display(Name = nameof(GlobalCn.Permanent), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Permanent), ResourceType = typeof(ResManager))]
     Permanent = 1,
-    [Display(Name = nameof(GlobalCn.Intermittent), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Intermittent), ResourceType = typeof(ResManager))]
     Intermittent = 2
 }

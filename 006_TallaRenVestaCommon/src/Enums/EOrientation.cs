@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EOrientation
 {
-    [Display(Name = nameof(GlobalCn.CenterOrientation), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.CenterOrientation), ResourceType = typeof(ResManager))]
     Center = 0,
-    [Display(Name = nameof(GlobalCn.LeftOrientation), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LeftOrientation), ResourceType = typeof(ResManager))]
     Left = 1
 }

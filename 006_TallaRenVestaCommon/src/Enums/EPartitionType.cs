@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EPartitionType
 {
-    [Display(Name = nameof(GlobalCn.LocalPartition), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.LocalPartition), ResourceType = typeof(ResManager))]
     Local = 0,
-    [Display(Name = nameof(GlobalCn.GlobalPartition), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.GlobalPartition), ResourceType = typeof(ResManager))]
     Global = 1
 }

@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EPerformanceMode
 {
-    [Display(Name = nameof(GlobalCn.SlowDetection), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.SlowDetection), ResourceType = typeof(ResManager))]
     Slow = 0,
-    [Display(Name = nameof(GlobalCn.FastDetection), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FastDetection), ResourceType = typeof(ResManager))]
     Fast = 1
 }

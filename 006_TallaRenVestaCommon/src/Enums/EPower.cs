@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EPower
 {
-    [Display(Name = nameof(GlobalCn.InitOff), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.InitOff), ResourceType = typeof(ResManager))]
     Off = 0,
-    [Display(Name = nameof(GlobalCn.On), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
     On = 1,
-    [Display(Name = nameof(GlobalCn.OnPowerUnchange), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.OnPowerUnchange), ResourceType = typeof(ResManager))]
     Unchange = 2
 }

@@ -8,12 +8,12 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EPowerSupplyMode
 {
-    [Display(Name = nameof(GlobalCn.One), Description = nameof(GlobalCn.OneAddressPS), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.One), Description = nameof(ResManager.OneAddressPS), ResourceType = typeof(ResManager))]
     One = 0,
 
-    [Display(Name = nameof(GlobalCn.Three), Description = nameof(GlobalCn.ThreeAddressPS), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Three), Description = nameof(ResManager.ThreeAddressPS), ResourceType = typeof(ResManager))]
     Three = 1,
 
-    [Display(Name = nameof(GlobalCn.Four), Description = nameof(GlobalCn.FourAddressPS), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Four), Description = nameof(ResManager.FourAddressPS), ResourceType = typeof(ResManager))]
     Four = 2
 }

@@ -11,6 +11,6 @@ public enum ERayType
     Zone = 0,
     [Display(Name = "Раздел")]
     Partition = 1,
-    [Display(Name = nameof(GlobalCn.GlobalPartition), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.GlobalPartition), ResourceType = typeof(ResManager))]
     GlobalPartition = 2
 }

@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EResumeStartRestart
 {
-    [Display(Name = nameof(GlobalCn.NoneResumeStartRestart), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.NoneResumeStartRestart), ResourceType = typeof(ResManager))]
     None = 0,
-    [Display(Name = nameof(GlobalCn.ContinueСounting), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ContinueСounting), ResourceType = typeof(ResManager))]
     ContinueСounting = 1,
-    [Display(Name = nameof(GlobalCn.ResetСounting), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ResetСounting), ResourceType = typeof(ResManager))]
     ResetСounting = 2
 }

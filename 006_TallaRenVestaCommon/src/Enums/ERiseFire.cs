@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ERiseFire
 {
-    [Display(Name = nameof(GlobalCn.On), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
     On = 0,
-    [Display(Name = nameof(GlobalCn.InitOff), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.InitOff), ResourceType = typeof(ResManager))]
     Off = 1
 }

@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ESectionAccess
 {
-    [Display(Name = nameof(GlobalCn.AlwaysSectionAccess), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AlwaysSectionAccess), ResourceType = typeof(ResManager))]
     Always = 0,
-    [Display(Name = nameof(GlobalCn.NeedKeySectionAccess), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.NeedKeySectionAccess), ResourceType = typeof(ResManager))]
     NeedKey = 1,
-    [Display(Name = nameof(GlobalCn.BlockedSectionAccess), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.BlockedSectionAccess), ResourceType = typeof(ResManager))]
     Blocked = 2
 }

@@ -7,12 +7,12 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ESensitivity
 {
-    [Display(Name = nameof(GlobalCn.MaxSensitivity), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.MaxSensitivity), ResourceType = typeof(ResManager))]
     Max = 3,
-    [Display(Name = nameof(GlobalCn.MiddleMaxSensitivity), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.MiddleMaxSensitivity), ResourceType = typeof(ResManager))]
     MiddleMax = 2,
-    [Display(Name = nameof(GlobalCn.MiddleMinSensitivity), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.MiddleMinSensitivity), ResourceType = typeof(ResManager))]
     MiddleMin = 1,
-    [Display(Name = nameof(GlobalCn.MinSensitivity), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.MinSensitivity), ResourceType = typeof(ResManager))]
     Min = 0
 }

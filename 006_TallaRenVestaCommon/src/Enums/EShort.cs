@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EShort
 {
-    [Display(Name = nameof(GlobalCn.EShort), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.EShort), ResourceType = typeof(ResManager))]
     None = 0,
-    [Display(Name = nameof(GlobalCn.Triggering), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Triggering), ResourceType = typeof(ResManager))]
     Alarm = 1,
-    [Display(Name = nameof(GlobalCn.Norm), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Norm), ResourceType = typeof(ResManager))]
     Ok = 2
 }

@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ESlowComp
 {
-    [Display(Name = nameof(GlobalCn.FastSlowComp), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FastSlowComp), ResourceType = typeof(ResManager))]
     Fast = 0,
-    [Display(Name = nameof(GlobalCn.SlowSlowComp), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.SlowSlowComp), ResourceType = typeof(ResManager))]
     Slow = 1
 }

@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ESmokeDay
 {
-    [Display(Name = nameof(GlobalCn.SmokeDayMin), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.SmokeDayMin), ResourceType = typeof(ResManager))]
     Min = 0,
-    [Display(Name = nameof(GlobalCn.SmokeDayMedium), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.SmokeDayMedium), ResourceType = typeof(ResManager))]
     Medium = 1,
-    [Display(Name = nameof(GlobalCn.SmokeDayMax), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.SmokeDayMax), ResourceType = typeof(ResManager))]
     Max = 2
 }

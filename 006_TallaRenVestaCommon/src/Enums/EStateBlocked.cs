@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EStateBlocked
 {
-    [Display(Name = nameof(GlobalCn.On), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
     On = 0,
-    [Display(Name = nameof(GlobalCn.Off), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Off), ResourceType = typeof(ResManager))]
     Off = 1
 }

@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EStateWhileReask
 {
-    [Display(Name = nameof(GlobalCn.Norm), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Norm), ResourceType = typeof(ResManager))]
     Ok = 0,
-    [Display(Name = nameof(GlobalCn.AttenFire1), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AttenFire1), ResourceType = typeof(ResManager))]
     Atten = 1,
-    [Display(Name = nameof(GlobalCn.AlarmFire2), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AlarmFire2), ResourceType = typeof(ResManager))]
     Alarm = 2
 }

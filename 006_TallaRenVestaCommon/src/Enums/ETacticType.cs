@@ -7,8 +7,8 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ETacticType
 {
-    [Display(Name = nameof(GlobalCn.FirefighterTactic), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.FirefighterTactic), ResourceType = typeof(ResManager))]
     Firefighter = 0,
-    [Display(Name = nameof(GlobalCn.TechnologicalTactic), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.TechnologicalTactic), ResourceType = typeof(ResManager))]
     Technological = 1
 }

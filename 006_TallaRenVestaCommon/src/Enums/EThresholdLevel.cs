@@ -7,10 +7,10 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EThresholdLevel
 {
-    [Display(Name = nameof(GlobalCn.MaxThresholdLevel), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.MaxThresholdLevel), ResourceType = typeof(ResManager))]
     Max = 0,
-    [Display(Name = nameof(GlobalCn.MeanThresholdLevel), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.MeanThresholdLevel), ResourceType = typeof(ResManager))]
     Mean = 1,
-    [Display(Name = nameof(GlobalCn.MinThresholdLevel), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.MinThresholdLevel), ResourceType = typeof(ResManager))]
     Min = 2
 }

@@ -7,12 +7,12 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ETonality
 {
-    [Display(Name = nameof(GlobalCn.PermanentTon1), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.PermanentTon1), ResourceType = typeof(ResManager))]
     PermanentTon1 = 0,
-    [Display(Name = nameof(GlobalCn.IntermittentTon1), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.IntermittentTon1), ResourceType = typeof(ResManager))]
     IntermittentTon1 = 1,
-    [Display(Name = nameof(GlobalCn.PermanentTon2), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.PermanentTon2), ResourceType = typeof(ResManager))]
     PermanentTon2 = 2,
-    [Display(Name = nameof(GlobalCn.IntermittentTon2), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.IntermittentTon2), ResourceType = typeof(ResManager))]
     IntermittentTon2 = 3
 }

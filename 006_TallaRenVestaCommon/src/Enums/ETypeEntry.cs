@@ -7,12 +7,12 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum ETypeEntry
 {
-    [Display(Name = nameof(GlobalCn.Firefighter), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Firefighter), ResourceType = typeof(ResManager))]
     Firefighter = 0,
-    [Display(Name = nameof(GlobalCn.Starting), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Starting), ResourceType = typeof(ResManager))]
     Starting = 1,
-    [Display(Name = nameof(GlobalCn.Defect), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Defect), ResourceType = typeof(ResManager))]
     Defect = 2,
-    [Display(Name = nameof(GlobalCn.Technological), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.Technological), ResourceType = typeof(ResManager))]
     Technological = 3
 }

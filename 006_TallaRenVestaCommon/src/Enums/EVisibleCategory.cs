@@ -7,12 +7,12 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EVisibleCategory
 {
-    [Display(Name = nameof(GlobalCn.AllCategory), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.AllCategory), ResourceType = typeof(ResManager))]
     All = 0,
-    [Display(Name = nameof(GlobalCn.TimeCategory), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.TimeCategory), ResourceType = typeof(ResManager))]
     Time = 1,
-    [Display(Name = nameof(GlobalCn.DisableControl), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.DisableControl), ResourceType = typeof(ResManager))]
     Disabled = 2,
-    [Display(Name = nameof(GlobalCn.StateCategory), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.StateCategory), ResourceType = typeof(ResManager))]
     State = 3
 }

@@ -7,12 +7,12 @@ namespace TallaRen.Vesta.Common.Enums;
 /// </summary>
 public enum EZoneExitType
 {
-    [Display(Name = nameof(GlobalCn.ZoneStarting), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ZoneStarting), ResourceType = typeof(ResManager))]
     APT = 0,
-    [Display(Name = nameof(GlobalCn.ZoneOff), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ZoneOff), ResourceType = typeof(ResManager))]
     ON_OFF = 1,
-    [Display(Name = nameof(GlobalCn.ZoneStartingTrimmed), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ZoneStartingTrimmed), ResourceType = typeof(ResManager))]
     Trimmed = 2,
-    [Display(Name = nameof(GlobalCn.ZoneNotification), ResourceType = typeof(ResManager))]
+    [Display(Name = nameof(ResManager.ZoneNotification), ResourceType = typeof(ResManager))]
     Notification =3
 }

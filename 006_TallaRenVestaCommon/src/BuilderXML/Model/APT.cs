@@ -4,7 +4,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using TallaRen.Vesta.Common.Attribute;
 using TallaRen.Vesta.Common.BuilderXML.Model.Base;
-using TallaRen.Vesta.Common.Entities.Base;
 
 namespace TallaRen.Vesta.Common.BuilderXML.Model;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TallaRen.Vesta.Common.Attribute;
 using TallaRen.Vesta.Common.BuilderXML.Model.Base;
-using TallaRen.Vesta.Common.Entities.Base;
 using TallaRen.Vesta.Common.Enums.Converter;
 
 namespace TallaRen.Vesta.Common.BuilderXML.Model;

@@ -1,5 +1,4 @@
 using TallaRen.Vesta.Common.Attribute;
-using TallaRen.Vesta.Common.Entities.Base;
 
 namespace TallaRen.Vesta.Common.BuilderXML.Model.Base
 {

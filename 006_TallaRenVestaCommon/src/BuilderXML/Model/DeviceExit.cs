@@ -5,7 +5,7 @@ using TallaRen.Vesta.Common.Enums.Converter;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace TallaRen.Vesta.Configurator.BuilderXML.Model
+namespace TallaRen.Vesta.Common.BuilderXML.Model
 {
     /// <summary>
     /// An output device in the alarm configuration, with timings and flags stored as strings.
