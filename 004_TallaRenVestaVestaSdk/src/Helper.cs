@@ -4,7 +4,7 @@ namespace TallaRen.Vesta.VestaSdk;
 
 internal static class Helper
 { 
-    public static byte GetXor(IEnumerable<byte> list)
+    public static byte GetXor(this IEnumerable<byte> list)
     {
         // The XOR starts at 0xAA, so an empty list checksums to 0xAA.
         return list.Aggregate<byte, byte>(0xAA, (current, t) => (byte)(current ^ t));

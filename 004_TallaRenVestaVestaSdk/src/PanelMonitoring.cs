@@ -412,9 +412,9 @@ namespace TallaRen.Vesta.VestaSdk
                                         (var messages, var completed) = PanelHelper.ParseMessages(data, this.lastReadEventRead, firstIndex, this.maxEventCount, this.logger);
                                         var  listMessage = messages.ToList();
                                         // Each request returns seven events read backwards; the
-                                        // cursor steps back 7 and wraps near zero, e.g. firstIndex
-                                        // 3 with capacity 1000 gives 994.
-                                        this.lastReadEventRead = firstIndex - 7 < 0 ? this.maxEventCount - 7 - firstIndex : firstIndex - 7;
+                                        // cursor steps back 7 and wraps round the ring, e.g.
+                                        // firstIndex 3 with capacity 1000 gives 996.
+                                        this.lastReadEventRead = firstIndex - 7 < 0 ? this.maxEventCount + firstIndex - 7 : firstIndex - 7;
                                         if (this.needReadEventCount != 0)
                                         {
                                             // In count mode the last batch is trimmed so exactly
@@ -949,6 +949,10 @@ namespace TallaRen.Vesta.VestaSdk
 			}
 			catch (ObjectDisposedException)
 			{
+			}
+			catch (AggregateException)
+			{
+				// A loop cancelled before it started ends as a cancelled task.
 			}
 
 			this.task?.Dispose();

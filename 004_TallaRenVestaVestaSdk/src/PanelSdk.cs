@@ -173,7 +173,7 @@ namespace TallaRen.Vesta.VestaSdk
             return RunCommand(() => this.panelMonitoring.SendClientCommand(new List<byte> { 0, 0, 0 }));
         }
 
-        public IEnumerable<(uint hardware, uint app, uint config)> GetVersions(List<uint> serials)
+        public IEnumerable<(uint Id, uint Version, uint Format)> GetVersions(List<uint> serials)
         {
             return this.panelMonitoring.GetVersions(serials);
         }

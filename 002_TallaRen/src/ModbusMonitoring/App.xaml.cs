@@ -5,11 +5,11 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
 
-using TallaRen.Caldabex.Common;
-using TallaRen.Caldabex.ModbusMonitoring.Properties;
-using TallaRen.Caldabex.ModbusMonitoring.ViewModel;
-using TallaRen.Caldabex.Monitoring;
-using TallaRen.Caldabex.Monitoring.Service;
+using TallaRen.Vesta.Common;
+using TallaRen.Vesta.ModbusMonitoring.Properties;
+using TallaRen.Vesta.ModbusMonitoring.ViewModel;
+using TallaRen.Vesta.Monitoring;
+using TallaRen.Vesta.Monitoring.Service;
 
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core;
@@ -41,7 +41,7 @@ public partial class App
                                Logo = appIcon,
                                Copyright = ((AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyCopyrightAttribute), false)).Copyright
                            };
-        SplashScreenManager.Create(() => new TallaRen.Caldabex.Monitoring.Views.Window.FluentSplashScreen.StartSplashScreen { AcrylicColor = Color.FromArgb(40, 0, 180, 0) }, splashScreen)
+        SplashScreenManager.Create(() => new TallaRen.Vesta.Monitoring.Views.Window.FluentSplashScreen.StartSplashScreen { AcrylicColor = Color.FromArgb(40, 0, 180, 0) }, splashScreen)
                            .ShowOnStartup();
     }
 
@@ -49,7 +49,7 @@ public partial class App
     /// The host is built lazily on first use of Host or Services, including from ViewModelLocator
     /// during XAML loading.
     /// </summary>
-    public static IHost Host => _host ??= TallaRen.Caldabex.ModbusMonitoring.Program.CreateHostBuilder().Build();
+    public static IHost Host => _host ??= TallaRen.Vesta.ModbusMonitoring.Program.CreateHostBuilder().Build();
 
     public static IServiceProvider Services => Host.Services;
 

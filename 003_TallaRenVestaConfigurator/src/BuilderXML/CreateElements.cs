@@ -1,11 +1,11 @@
 using System;
+using Converter = TallaRen.Vesta.Common.Enums.Converter;
 using System.Linq;
 using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.BuilderXML.Model.Base;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Helpers;
 using TallaRen.Vesta.Configurator.Annotations;
-using TallaRen.Vesta.Configurator.BuilderXML.Base;
 using TallaRen.Vesta.Configurator.BuilderXML.Model;
 using TallaRen.Vesta.Configurator.Helpers;
 using TallaRen.Vesta.Vesta.DB.Entities;
@@ -202,14 +202,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             exit.FailureDelay = int.Parse(deviceExit.FailureDelay ?? "0");
             exit.FailureOffDelay = int.Parse(deviceExit.FailureDelay ?? "0");
 
-            // Three states: "1" gives true; otherwise false only when no NetCheckMode bit is set;
-            // otherwise null.
+            // "1" gives true; anything else false (the data layer stores these flags as plain
+            // bool, without the third, undecided state).
             exit.NoFailureIfOff =
-                deviceExit.NoFailureIfOff == "1" ? true : failureMode.All(_ => !_) ? false : null;
+                deviceExit.NoFailureIfOff == "1" ? true : failureMode.All(_ => !_) ? false : false;
             exit.NoFailureIfOn =
-                deviceExit.NoFailureIfOn == "1" ? true : failureMode.All(_ => !_) ? false : null;
+                deviceExit.NoFailureIfOn == "1" ? true : failureMode.All(_ => !_) ? false : false;
             exit.NoFailureIfZoneAlarm =
-                deviceExit.NoFailureIfZoneAlarm == "1" ? true : failureMode.All(_ => !_) ? false : null;
+                deviceExit.NoFailureIfZoneAlarm == "1" ? true : failureMode.All(_ => !_) ? false : false;
 
 
             exit.NoBadToZone = deviceExit.NoBadToZone == "1";

@@ -228,7 +228,7 @@ internal sealed class ElementService : IElementService
         return true;
     }
 
-    public ( bool result, double newKeyFontSixe, EOrientation orientation ) EditKeyboardFont( Keyboard keyboard )
+    public ( bool result, double valueFont, EOrientation valueOrientation ) EditKeyboardFont( Keyboard keyboard )
     {
         var editKeyboardVm = new EditKeyboardViewModel( keyboard );
         var editKeyboard = new EditKeyboardWindow { DataContext = editKeyboardVm };

@@ -1,6 +1,5 @@
 using TallaRen.Vesta.Common;
 using TallaRen.Vesta.Common.Enums;
-using TallaRen.Vesta.Common.Extension;
 using TallaRen.Vesta.Configurator.Models;
 using TallaRen.Vesta.Configurator.Services.Interfaces;
 using TallaRen.Vesta.Configurator.ViewModels.Windows;
@@ -127,13 +126,13 @@ namespace TallaRen.Vesta.Configurator.Services
 				{ 
 					Name = ResManager.Config, 
 					Arguments = $"/{ComPort} {fileName}",
-					Mode = EDeviceMode.BaseMode
+					Mode = EDeviceMode.Panel
 				});
 			}
 			else
 			{
-				// Panels are written in mode order, so base-mode panels come before expert and
-				// magnetic-device entries.
+				// Devices are listed in mode order: panels, then keyboards, then Modbus extenders, the
+				// order in which ReadProgressViewModel reads them.
 				selectedPanels.OrderBy(item => item.Mode).ForEach(item =>
 				{
 					readProgress.WriteElements.Add(new WriteElement()
@@ -279,7 +278,7 @@ namespace TallaRen.Vesta.Configurator.Services
 				{
 					sdk.GetEvents().ForEach(item =>
 					{
-						if (item.Item1 == EEventType.PanelEvent)
+						if (item.Item1 == EEventType.Panel)
 						{
 							var ev = item.Item2 as PanelEvent;
 
@@ -300,7 +299,7 @@ namespace TallaRen.Vesta.Configurator.Services
 											{
 												SerialNumber = ev!.Serial.ToString(),
 												Type = ResManager.Panel,
-												Mode = EDeviceMode.BaseMode
+												Mode = EDeviceMode.Panel
 											});
 									}
 									else
@@ -309,7 +308,7 @@ namespace TallaRen.Vesta.Configurator.Services
 										{
 											SerialNumber = ev?.Serial.ToString()!,
 											Type = ev?.Serial >= 10_300_000 ? ResManager.Panel : ev?.Serial >= 10_200_000 ? ResManager.Keyboard : ResManager.ICMBName,
-											Mode = ev?.Serial >= 10_300_000 ? EDeviceMode.BaseMode : ev?.Serial >= 10_200_000 ? EDeviceMode.ExpertMode : EDeviceMode.MagneticDevicesMode
+											Mode = ev?.Serial >= 10_300_000 ? EDeviceMode.Panel : ev?.Serial >= 10_200_000 ? EDeviceMode.Keyboard : EDeviceMode.IC
 										});
 									}
 								});

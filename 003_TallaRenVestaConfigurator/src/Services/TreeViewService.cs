@@ -1,4 +1,5 @@
 using TallaRen.Vesta.Common.Interfaces.View;
+using TallaRen.Vesta.Monitoring.Service.Interfaces;
 
 using DevExpress.Mvvm.UI;
 using DevExpress.Xpf.Core.Serialization;

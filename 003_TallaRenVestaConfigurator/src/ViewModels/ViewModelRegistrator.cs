@@ -26,6 +26,7 @@ public static class ViewModelRegistrator
             .AddTransient<GeneralUserControlViewModel>()
             .AddTransient<ReadConfigurationDeviceViewModel>()
             .AddTransient<WriteProgressViewModel>()
+            .AddTransient<ReadProgressViewModel>()
             .AddTransient<WriteConfigurationDeviceViewModel>()
             .AddTransient<KeyboardGridUserControlViewModel>()
             .AddTransient<TacticsUserControlViewModel>()

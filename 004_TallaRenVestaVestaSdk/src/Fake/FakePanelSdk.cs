@@ -99,10 +99,10 @@ namespace TallaRen.Vesta.VestaSdk.Fake
         public bool ResetAll() => false;
 
         /// <summary>
-        /// Echoes each requested serial with revision and version both 666, e.g. [5, 9] gives
+        /// Echoes each requested serial with version and format both 666, e.g. [5, 9] gives
         /// (5,666,666) and (9,666,666); the sequence is lazy and reads the list when enumerated.
         /// </summary>
-        public IEnumerable<(uint Serial, uint Revision, uint Version)> GetVersions(List<uint> serials)
+        public IEnumerable<(uint Id, uint Version, uint Format)> GetVersions(List<uint> serials)
         {
             return serials.Select(item => (item, (uint)666, (uint)666));
         }

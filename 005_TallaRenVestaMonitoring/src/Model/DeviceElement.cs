@@ -62,7 +62,7 @@ namespace TallaRen.Vesta.Monitoring.Model
             get
             {
                 var statuses = GetPriority(State, Flag ?? 0);
-                // GetPriority returns one index for most states and two for EXIT_ALARM_WAIT with a
+                // GetPriority returns one index for most states and two for ExitActive with a
                 // flag, e.g. [8, 7]. Taking MainWindowViewModel.Index modulo the count makes the
                 // colour alternate between the two as Index advances, and stay fixed when there is
                 // only one; every index returned must exist as a key in StatusPriority.
@@ -91,26 +91,26 @@ namespace TallaRen.Vesta.Monitoring.Model
             {
                 EElementState currentState = EElementState.None;
 
-                // Only the listed fault states count as Defect and only DISABLE counts as Disable;
+                // Only the listed fault states count as Defect and only Block counts as Disable;
                 // everything else, including null, is None. This list matches the states that
                 // GetPriority maps to 4.
                 switch (State)
                 {
-                    case EDeviceState.DUSTY:
-                    case EDeviceState.BADNET:
-                    case EDeviceState.BADNETCN:
-                    case EDeviceState.BADNETBR:
-                    case EDeviceState.PREDUST:
-                    case EDeviceState.BROKEN:
-                    case EDeviceState.UNKNOWNNOTYPE:
-                    case EDeviceState.NOPOWER:
-                    case EDeviceState.FAILADDR:
-                    case EDeviceState.UNKNOWNPROTOCOL:
-                    case EDeviceState.DOESNT_WORK:
+                    case EDeviceState.Dust:
+                    case EDeviceState.BadNet:
+                    case EDeviceState.BadNetCs:
+                    case EDeviceState.BadNetBrake:
+                    case EDeviceState.PreDust:
+                    case EDeviceState.Bad:
+                    case EDeviceState.UnknownType:
+                    case EDeviceState.NoPower:
+                    case EDeviceState.FailAddress:
+                    case EDeviceState.UnknownProtocol:
+                    case EDeviceState.DoesntWork:
                         currentState = EElementState.Defect;
                         break;
 
-                    case EDeviceState.DISABLE:
+                    case EDeviceState.Block:
                         currentState = EElementState.Disable;
                         break;
                 }
@@ -134,18 +134,18 @@ namespace TallaRen.Vesta.Monitoring.Model
         {
             List<string> flags = new List<string>();
 
-            // With EXIT_ALARM_WAIT the flag texts come first, followed by the state text added
+            // With ExitActive the flag texts come first, followed by the state text added
             // below, so the result reads like "alarm, exit active". For OK only the single
             // strongest flag is shown instead.
-            if (state == EDeviceState.EXIT_ALARM_WAIT)
+            if (state == EDeviceState.ExitActive)
             {
-                if (deviceFlag.HasFlag(EDeviceFlag.ALARM))
+                if (deviceFlag.HasFlag(EDeviceFlag.Alarm))
                     flags.Add(ResManager.AlarmState);
 
-                if (deviceFlag.HasFlag(EDeviceFlag.ATTEN))
+                if (deviceFlag.HasFlag(EDeviceFlag.Atten))
                     flags.Add(ResManager.AttenState);
 
-                if (deviceFlag.HasFlag(EDeviceFlag.DEFECT))
+                if (deviceFlag.HasFlag(EDeviceFlag.Defect))
                     flags.Add(ResManager.DefectState);
             }
 
@@ -156,37 +156,37 @@ namespace TallaRen.Vesta.Monitoring.Model
 
             string status = state switch
             {
-                EDeviceState.OK => deviceFlag switch
+                EDeviceState.Ok => deviceFlag switch
                 {
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.ALARM) => ResManager.AlarmState,
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.ATTEN) => ResManager.AttenState,
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.DEFECT) => ResManager.DefectState,
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Alarm) => ResManager.AlarmState,
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Atten) => ResManager.AttenState,
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Defect) => ResManager.DefectState,
                     _ => ResManager.OkState
                 },
-                EDeviceState.NOT_CONNECT => ResManager.NotConnectState,
-                EDeviceState.DUSTY => ResManager.DustState,
-                EDeviceState.BADNET => ResManager.BadNetState,
-                EDeviceState.BADNETCN => ResManager.BadNetCsState,
-                EDeviceState.BADNETBR => ResManager.BadNetBrakeState,
-                EDeviceState.TEST => ResManager.TestState,
-                EDeviceState.PREDUST => ResManager.PreDustState,
-                EDeviceState.REREQUEST => ResManager.ReRequestState,
-                EDeviceState.EXIT_ALARM_WAIT => ResManager.ExitActiveState,
-                EDeviceState.EXIT_NA => ResManager.ExitOffState,
-                EDeviceState.BROKEN => ResManager.BadState,
-                EDeviceState.DISABLE => ResManager.BlockState,
-                EDeviceState.UNKNOWNNOTYPE => ResManager.UnknownTypeState,
-                EDeviceState.INIT => ResManager.InitState,
-                EDeviceState.IPOK => ResManager.FireIpState,
-                EDeviceState.IPMISSED => ResManager.AlarmState,
-                EDeviceState.NOPOWER => ResManager.NoPowerState,
-                EDeviceState.FAILADDR => ResManager.FailAddressState,
-                EDeviceState.UNKNOWNPROTOCOL => ResManager.UnknownProtocolState,
-                EDeviceState.DOESNT_WORK => ResManager.DoesntWork,
-                EDeviceState.UNDEFINED => ResManager.UndefinedState,
-                EDeviceState.CODE_STATE => ResManager.CodeStateState,
-                EDeviceState.NOT_POLLED => ResManager.NotPolledState,
-                EDeviceState.UNKNOWN => ResManager.UnknownState,
+                EDeviceState.NotConnect => ResManager.NotConnectState,
+                EDeviceState.Dust => ResManager.DustState,
+                EDeviceState.BadNet => ResManager.BadNetState,
+                EDeviceState.BadNetCs => ResManager.BadNetCsState,
+                EDeviceState.BadNetBrake => ResManager.BadNetBrakeState,
+                EDeviceState.Test => ResManager.TestState,
+                EDeviceState.PreDust => ResManager.PreDustState,
+                EDeviceState.ReRequest => ResManager.ReRequestState,
+                EDeviceState.ExitActive => ResManager.ExitActiveState,
+                EDeviceState.ExitOff => ResManager.ExitOffState,
+                EDeviceState.Bad => ResManager.BadState,
+                EDeviceState.Block => ResManager.BlockState,
+                EDeviceState.UnknownType => ResManager.UnknownTypeState,
+                EDeviceState.Init => ResManager.InitState,
+                EDeviceState.FireIp => ResManager.FireIpState,
+                EDeviceState.Alarm => ResManager.AlarmState,
+                EDeviceState.NoPower => ResManager.NoPowerState,
+                EDeviceState.FailAddress => ResManager.FailAddressState,
+                EDeviceState.UnknownProtocol => ResManager.UnknownProtocolState,
+                EDeviceState.DoesntWork => ResManager.DoesntWork,
+                EDeviceState.Undefined => ResManager.UndefinedState,
+                EDeviceState.CodeState => ResManager.CodeStateState,
+                EDeviceState.NotPolled => ResManager.NotPolledState,
+                EDeviceState.UnknownState => ResManager.UnknownState,
                 null => string.Empty,
                 _ => throw new ArgumentOutOfRangeException(nameof(state), state, null)
             };
@@ -236,55 +236,55 @@ namespace TallaRen.Vesta.Monitoring.Model
 
         /// <summary>
         /// Returns indices into StatusPriority. ALARM outranks ATTEN, which outranks DEFECT, so
-        /// only the first matching flag counts. EXIT_ALARM_WAIT puts 8 first and adds the flag's
+        /// only the first matching flag counts. ExitActive puts 8 first and adds the flag's
         /// index second, so the colour alternates between them.
         /// </summary>
         public static List<int> GetPriority(EDeviceState? state, EDeviceFlag deviceFlag) =>
             state switch
             {
-                EDeviceState.OK => deviceFlag switch
+                EDeviceState.Ok => deviceFlag switch
                 {
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.ALARM) => [7],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.ATTEN) => [6],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.DEFECT) => [5],
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Alarm) => [7],
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Atten) => [6],
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Defect) => [5],
 
                     _ => [2]
                 }, //Если ОК, то проверяется флаг
 
-                EDeviceState.NOT_CONNECT => [1],
-                EDeviceState.EXIT_NA => [2],
-                EDeviceState.DISABLE => [3],
-                EDeviceState.REREQUEST => [0],
+                EDeviceState.NotConnect => [1],
+                EDeviceState.ExitOff => [2],
+                EDeviceState.Block => [3],
+                EDeviceState.ReRequest => [0],
 
-                EDeviceState.EXIT_ALARM_WAIT => deviceFlag switch
+                EDeviceState.ExitActive => deviceFlag switch
                 {
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.ALARM) => [8, 7],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.ATTEN) => [8, 6],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.DEFECT) => [8, 5],
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Alarm) => [8, 7],
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Atten) => [8, 6],
+                    var temp when deviceFlag.HasFlag(EDeviceFlag.Defect) => [8, 5],
                     _ => [8]
                 },
 
-                EDeviceState.IPOK or
-                EDeviceState.IPMISSED => [7],
+                EDeviceState.FireIp or
+                EDeviceState.Alarm => [7],
 
-                EDeviceState.DUSTY or
-                EDeviceState.BADNET or
-                EDeviceState.BADNETCN or
-                EDeviceState.BADNETBR or
-                EDeviceState.PREDUST or
-                EDeviceState.BROKEN or
-                EDeviceState.UNKNOWNNOTYPE or
-                EDeviceState.NOPOWER or
-                EDeviceState.FAILADDR or
-                EDeviceState.UNKNOWNPROTOCOL or
-                EDeviceState.DOESNT_WORK => [4],
+                EDeviceState.Dust or
+                EDeviceState.BadNet or
+                EDeviceState.BadNetCs or
+                EDeviceState.BadNetBrake or
+                EDeviceState.PreDust or
+                EDeviceState.Bad or
+                EDeviceState.UnknownType or
+                EDeviceState.NoPower or
+                EDeviceState.FailAddress or
+                EDeviceState.UnknownProtocol or
+                EDeviceState.DoesntWork => [4],
 
-                EDeviceState.TEST or
-                EDeviceState.INIT or
-                EDeviceState.UNDEFINED or
-                EDeviceState.CODE_STATE or
-                EDeviceState.NOT_POLLED or
-                EDeviceState.UNKNOWN or
+                EDeviceState.Test or
+                EDeviceState.Init or
+                EDeviceState.Undefined or
+                EDeviceState.CodeState or
+                EDeviceState.NotPolled or
+                EDeviceState.UnknownState or
                 null => [0],
 
                 _ => throw new ArgumentOutOfRangeException()
@@ -298,10 +298,10 @@ namespace TallaRen.Vesta.Monitoring.Model
         }
 
         /// <summary>
-        /// Unblocking is offered only while the device is in DISABLE state, and blocking only while
+        /// Unblocking is offered only while the device is in Block state, and blocking only while
         /// it is not, so exactly one of the two is available at any time.
         /// </summary>
-        public bool CanUnblock() => State is EDeviceState.DISABLE;
+        public bool CanUnblock() => State is EDeviceState.Block;
 
         public bool IsBlocked() => CanUnblock();
 
@@ -315,7 +315,7 @@ namespace TallaRen.Vesta.Monitoring.Model
             return true;
         }
 
-        public bool CanBlock() => State is not EDeviceState.DISABLE;
+        public bool CanBlock() => State is not EDeviceState.Block;
 
         public void Reset(IPanelSdk sdk)
         {
@@ -324,7 +324,7 @@ namespace TallaRen.Vesta.Monitoring.Model
 
         public bool IsManyStatus()
         {
-            // More than one priority index happens only for EXIT_ALARM_WAIT combined with a flag.
+            // More than one priority index happens only for ExitActive combined with a flag.
             return GetPriority(State, Flag ?? 0).Count > 1;
         }
         public void GetAnalogSignal(IPanelSdk sdk, ISplashScreenService splashScreenService)

@@ -21,7 +21,7 @@ namespace TallaRen.Vesta.Monitoring.Model
         public override string ConvertToString(object? value, CsvHelper.IWriterRow row, MemberMapData memberMapData)
         {
             if (value is EMessageType type)
-                return type.GetDisplayValue();
+                return EnumHelper.GetDisplayValue(type);
             // The null-forgiving operator means a null value would throw here.
             return value!.ToString() ?? string.Empty;
         }
@@ -41,11 +41,11 @@ namespace TallaRen.Vesta.Monitoring.Model
             // entry; only a value outside the enum throws.
             var (message, type) = data.type switch
             {
-                SdkMessageType.SystemMessage => GetSystemMessage((SystemMessage)data.message),
-                SdkMessageType.DeviceMessage => GetDeviceMessage((DeviceMessage)data.message),
-                SdkMessageType.LinkMessage => (string.Empty, EMessageType.Info),
-                SdkMessageType.ZoneMessage => GetZoneMessage((ZoneMessage)data.message),
-                SdkMessageType.PanelMessage => GetPanelMessage((PanelMessage)data.message),
+                SdkMessageType.EvSystemChange => GetSystemMessage((SystemMessage)data.message),
+                SdkMessageType.EvDeviceChange => GetDeviceMessage((DeviceMessage)data.message),
+                SdkMessageType.EvLineChange => (string.Empty, EMessageType.Info),
+                SdkMessageType.EvZoneChange => GetZoneMessage((ZoneMessage)data.message),
+                SdkMessageType.EvPanelChange => GetPanelMessage((PanelMessage)data.message),
                 _ when Enum.IsDefined(data.type) => (string.Empty, EMessageType.Info),
                 _ => throw new ArgumentOutOfRangeException()
             };
@@ -101,7 +101,7 @@ namespace TallaRen.Vesta.Monitoring.Model
             var t = priority >= 6
                 ? EMessageType.Alarm
                 : priority is >= 4 or 1 &&
-                  message.State != EDeviceState.Absent
+                  message.State != EDeviceState.NotPolled
                     ? EMessageType.Defect
                     : EMessageType.Info;
 
@@ -153,74 +153,74 @@ namespace TallaRen.Vesta.Monitoring.Model
         {
             return type switch
             {
-                ESystemMessageType.PowerOn => (ResManager.PowerOnState, EMessageType.Info),
-                ESystemMessageType.PowerOff => (ResManager.PowerOffState, EMessageType.Defect),
-                ESystemMessageType.ResetCommand => (string.IsNullOrEmpty(zoneAddress)
+                ESystemMessageType.EvsysPowerOn => (ResManager.PowerOnState, EMessageType.Info),
+                ESystemMessageType.EvsysPowerOff => (ResManager.PowerOffState, EMessageType.Defect),
+                ESystemMessageType.EvsysResetAlarm => (string.IsNullOrEmpty(zoneAddress)
                     ? ResManager.ResetAllCommand
                     : $"{ResManager.Reset} {ResManager.Zone} {zoneAddress}", EMessageType.Command),
-                ESystemMessageType.OffComputAlarm => (ResManager.DisablingAlerts, EMessageType.Info),
-                ESystemMessageType.OffComputSmoke => (ResManager.DisablingSmokeExtraction, EMessageType.Info),
-                ESystemMessageType.MainPowerOff => (ResManager.MainPowerOff, EMessageType.Defect),
-                ESystemMessageType.MainPowerOn => (ResManager.MainPowerOn, EMessageType.Info),
-                ESystemMessageType.ReservPowerOff => (ResManager.AuxPowerOff, EMessageType.Defect),
-                ESystemMessageType.ReservPowerOn => (ResManager.AuxPowerOn, EMessageType.Info),
-                ESystemMessageType.ConnectionLost => (ResManager.ConnectionLost, EMessageType.Defect),
-                ESystemMessageType.BlockZone => (ResManager.BlockZone + " " + zoneAddress, EMessageType.Info),
-                ESystemMessageType.CancelAlarmCommand => (ResManager.AcceptAlarm + " " + (string.IsNullOrEmpty(zoneAddress)
+                ESystemMessageType.EvsysStopSound => (ResManager.DisablingAlerts, EMessageType.Info),
+                ESystemMessageType.EvsysStopSmoke => (ResManager.DisablingSmokeExtraction, EMessageType.Info),
+                ESystemMessageType.EvsysPowerMainOff => (ResManager.MainPowerOff, EMessageType.Defect),
+                ESystemMessageType.EvsysPowerMainOn => (ResManager.MainPowerOn, EMessageType.Info),
+                ESystemMessageType.EvsysPowerAuxOff => (ResManager.AuxPowerOff, EMessageType.Defect),
+                ESystemMessageType.EvsysPowerAuxOn => (ResManager.AuxPowerOn, EMessageType.Info),
+                ESystemMessageType.EvsysNoAnswer => (ResManager.ConnectionLost, EMessageType.Defect),
+                ESystemMessageType.EvsysBlockZone => (ResManager.BlockZone + " " + zoneAddress, EMessageType.Info),
+                ESystemMessageType.EvsysAccAlarm => (ResManager.AcceptAlarm + " " + (string.IsNullOrEmpty(zoneAddress)
                         ? ResManager.All
                         : ResManager.Zone + " " + zoneAddress),
                     EMessageType.Command),
-                ESystemMessageType.CancelErrorCommand => (ResManager.AcceptBadAll, EMessageType.Info),
-                ESystemMessageType.ChangeTimeCommand => (ResManager.ChangeTime, EMessageType.Info),
-                ESystemMessageType.BatteryLow => (ResManager.BatteryLow, EMessageType.Defect),
-                ESystemMessageType.BatteryOk => (ResManager.BatteryOk, EMessageType.Info),
-                ESystemMessageType.Rs485LoopBreak => (ResManager.RS485LoopBreak, EMessageType.Defect),
-                ESystemMessageType.Rs485LoopOk => (ResManager.RS485LoopOk, EMessageType.Info),
-                ESystemMessageType.ShortCircuitLine1 => (ResManager.ShortCircuitLine1, EMessageType.Defect),
-                ESystemMessageType.Line1Ok => (ResManager.RestoredLine1, EMessageType.Info),
-                ESystemMessageType.ShortCircuitLine2 => (ResManager.ShortCircuitLine2, EMessageType.Defect),
-                ESystemMessageType.Line2Ok => (ResManager.RestoredLine2, EMessageType.Info),
-                ESystemMessageType.BreakLine => (ResManager.BreakLine, EMessageType.Defect),
-                ESystemMessageType.LineOk => (ResManager.RestoredLines, EMessageType.Info),
-                ESystemMessageType.LeakeLine => (ResManager.LeakeLine, EMessageType.Defect),
-                ESystemMessageType.LeakeLineOk => (ResManager.RestoredLines, EMessageType.Info),
-                ESystemMessageType.NotConnectRs1 => (ResManager.NotConnectRS1, EMessageType.Defect),
-                ESystemMessageType.Rs1Ok => (ResManager.ConnectionRestoredLine1, EMessageType.Info),
-                ESystemMessageType.NotConnectRs2 => (ResManager.NotConnectRS2, EMessageType.Defect),
-                ESystemMessageType.Rs2Ok => (ResManager.ConnectionRestoredLine2, EMessageType.Info),
-                ESystemMessageType.SwitchToCfgModeCommand => (ResManager.SwitchToCfgMode, EMessageType.Info),
-                ESystemMessageType.ReInitCommand => (ResManager.ReInit, EMessageType.Info),
-                ESystemMessageType.ConfigError => (ResManager.ConfigError, EMessageType.Defect),
-                ESystemMessageType.EraseConfig => (ResManager.EraseConfig, EMessageType.Defect),
-                ESystemMessageType.AutoOnZone => ($"{ResManager.AutoOnCommand} {ResManager.Zone} {zoneAddress}",
+                ESystemMessageType.EvsysAccBadAll => (ResManager.AcceptBadAll, EMessageType.Info),
+                ESystemMessageType.EvsysTimeChange => (ResManager.ChangeTime, EMessageType.Info),
+                ESystemMessageType.EvsysBatteryLow => (ResManager.BatteryLow, EMessageType.Defect),
+                ESystemMessageType.EvsysBatteryOk => (ResManager.BatteryOk, EMessageType.Info),
+                ESystemMessageType.EvsysRS485LoopBreak => (ResManager.RS485LoopBreak, EMessageType.Defect),
+                ESystemMessageType.EvsysRS485LoopOk => (ResManager.RS485LoopOk, EMessageType.Info),
+                ESystemMessageType.EvsysL1KzOn => (ResManager.ShortCircuitLine1, EMessageType.Defect),
+                ESystemMessageType.EvsysL1KzOff => (ResManager.RestoredLine1, EMessageType.Info),
+                ESystemMessageType.EvsysL2KzOn => (ResManager.ShortCircuitLine2, EMessageType.Defect),
+                ESystemMessageType.EvsysL2KzOff => (ResManager.RestoredLine2, EMessageType.Info),
+                ESystemMessageType.EvsysL12BreakOn => (ResManager.BreakLine, EMessageType.Defect),
+                ESystemMessageType.EvsysL12BreakOff => (ResManager.RestoredLines, EMessageType.Info),
+                ESystemMessageType.EvsysL12LeakOn => (ResManager.LeakeLine, EMessageType.Defect),
+                ESystemMessageType.EvsysL12LeakOff => (ResManager.RestoredLines, EMessageType.Info),
+                ESystemMessageType.EvsysRS1FailOn => (ResManager.NotConnectRS1, EMessageType.Defect),
+                ESystemMessageType.EvsysRS1FailOff => (ResManager.ConnectionRestoredLine1, EMessageType.Info),
+                ESystemMessageType.EvsysRS2FailOn => (ResManager.NotConnectRS2, EMessageType.Defect),
+                ESystemMessageType.EvsysRS2FailOff => (ResManager.ConnectionRestoredLine2, EMessageType.Info),
+                ESystemMessageType.EvsysCfgModeOn => (ResManager.SwitchToCfgMode, EMessageType.Info),
+                ESystemMessageType.EvsysReinit => (ResManager.ReInit, EMessageType.Info),
+                ESystemMessageType.EvsysCfgError => (ResManager.ConfigError, EMessageType.Defect),
+                ESystemMessageType.EvsysEraseCfg => (ResManager.EraseConfig, EMessageType.Defect),
+                ESystemMessageType.EvsysAutoOn => ($"{ResManager.AutoOnCommand} {ResManager.Zone} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.AutoOffZone => ($"{ResManager.AutoOffCommand} {ResManager.Zone} {zoneAddress}",
+                ESystemMessageType.EvsysAutoOff => ($"{ResManager.AutoOffCommand} {ResManager.Zone} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.DelayedStartZone => (
+                ESystemMessageType.EvsysStartWithDelay => (
                     $"{ResManager.DelayedStartCommand} {ResManager.Zone} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.StartWithoutDelayCommand => (
+                ESystemMessageType.EvsysStartWithoutDelay => (
                     $"{ResManager.StartWithoutDelayCommand} {ResManager.Zone} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.SuspendLaunchCommand => (
+                ESystemMessageType.EvsysStop => (
                     $"{ResManager.SuspendLaunchCommand} {ResManager.Zone} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.UnlockZone => (
+                ESystemMessageType.EvsysUnblockZone => (
                     $"{ResManager.UnblockCommand} {ResManager.Zone} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.BlockDevice => (
+                ESystemMessageType.EvsysBlockDevice => (
                     $"{ResManager.BlockCommand} {ResManager.Device} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.UnlockDevice => (
+                ESystemMessageType.EvsysUnblockDevice => (
                     $"{ResManager.UnblockCommand} {ResManager.Device} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.ResetDevice => (
+                ESystemMessageType.EvsysResetDevice => (
                     $"{ResManager.Reset} {ResManager.Device} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.StartTestDevice => (
+                ESystemMessageType.EvsysStartTest => (
                     $"{ResManager.StartTestEntry} {ResManager.Device} {zoneAddress}",
                     EMessageType.Command),
-                ESystemMessageType.EndTestDevice => (
+                ESystemMessageType.EvsysStopTest => (
                     $"{ResManager.StopTest} {ResManager.Device} {zoneAddress}",
                     EMessageType.Command),
                 _ => (string.Empty, EMessageType.Info)

@@ -81,9 +81,9 @@ namespace TallaRen.Vesta.Monitoring.Model
             EPanelState.LeakeLine,
             EPanelState.NotConnectRS1,
             EPanelState.NotConnectRS2,
-            EPanelState.IsLossMainPower,
-            EPanelState.IsLossReservePower,
-            EPanelState.RS485LoopBreak
+            EPanelState.LostMainPower,
+            EPanelState.LostReservPower,
+            EPanelState.BreakRS
         };
 
         private string id;
@@ -231,11 +231,11 @@ namespace TallaRen.Vesta.Monitoring.Model
                     return ResManager.NotConnectRS2State;
                 case EPanelState.NotConnect:
                     return ResManager.NotConnectState;
-                case EPanelState.IsLossMainPower:
+                case EPanelState.LostMainPower:
                     return ResManager.IsLossMainPowerState;
-                case EPanelState.IsLossReservePower:
+                case EPanelState.LostReservPower:
                     return ResManager.IsLossReservePowerState;
-                case EPanelState.RS485LoopBreak:
+                case EPanelState.BreakRS:
                     return ResManager.RS485LoopBreak;
                 case EPanelState.Init:
                     return ResManager.InitState;

@@ -104,16 +104,16 @@ namespace TallaRen.Vesta.Monitoring.Model
                             State switch
                             {
                                 EZoneState.Attention or
-                                    EZoneState.Fire => EElementState.Fire,
-                                EZoneState.StartSiren or
-                                    EZoneState.AlarmStartSiren => EElementState.Launch,
+                                    EZoneState.Alarm => EElementState.Fire,
+                                EZoneState.StartSuccess or
+                                    EZoneState.StartSuccess2 => EElementState.Launch,
                                 EZoneState.Blocked => EElementState.Disable,
-                                EZoneState.Off or
-                                    EZoneState.AutoOff => EElementState.AutoOff,
-                                EZoneState.CountdownDelay or
-                                    EZoneState.AlarmCountdownDelay or
-                                    EZoneState.Fail or
-                                    EZoneState.Succes => EElementState.SuspendLaunch,
+                                EZoneState.AutoOff or
+                                    EZoneState.AlarmAutoOff => EElementState.AutoOff,
+                                EZoneState.DelayCountdown or
+                                    EZoneState.DelayCountdown2 or
+                                    EZoneState.StopStart or
+                                    EZoneState.StopStart2 => EElementState.SuspendLaunch,
                                 _ => EElementState.None,
                             };
                 // Defect is OR-ed on top of the state flag, so a defective zone on fire reports
@@ -139,29 +139,29 @@ namespace TallaRen.Vesta.Monitoring.Model
             var result = state switch
             {
                 null or
-                    EZoneState.Undefined or
-                    EZoneState.Init or
                     EZoneState.Unknown or
-                    EZoneState.Error => 0,
+                    EZoneState.Init or
+                    EZoneState.NotUsed or
+                    EZoneState.UnknownState => 0,
                 EZoneState.Ok or
-                    EZoneState.OnOff or
+                    EZoneState.AutoOn or
                     EZoneState.NoActivated => 2,
-                EZoneState.Off or
+                EZoneState.AutoOff or
                     EZoneState.Blocked => 3,
                 EZoneState.Attention => 6,
-                EZoneState.Fire or
+                EZoneState.Alarm or
                     EZoneState.Activated => 7,
-                EZoneState.Fail or
-                    EZoneState.Succes or
-                    EZoneState.AutoOff or
+                EZoneState.StopStart or
+                    EZoneState.StopStart2 or
+                    EZoneState.AlarmAutoOff or
                     EZoneState.PauseCountdown or
-                    EZoneState.CountdownDelay or
-                    EZoneState.CountdownStart or
-                    EZoneState.StartSiren or
-                    EZoneState.AlarmPauseCountdown or
-                    EZoneState.AlarmCountdownDelay or
-                    EZoneState.AlarmCountdownStart or
-                    EZoneState.AlarmStartSiren => 8,
+                    EZoneState.DelayCountdown or
+                    EZoneState.StartFail or
+                    EZoneState.StartSuccess or
+                    EZoneState.PauseCountdown2 or
+                    EZoneState.DelayCountdown2 or
+                    EZoneState.StartFail2 or
+                    EZoneState.StartSuccess2 => 8,
                 _ => throw new ArgumentOutOfRangeException(),
             };
             // A defect raises only the calm priorities (0, 2, 3) to yellow 4; Attention 6, Fire 7
@@ -204,30 +204,30 @@ namespace TallaRen.Vesta.Monitoring.Model
             // at all when defective, leaving only the defect text.
             var result = state switch
             {
-                EZoneState.Off => isDefect ? ResManager.AutoOffPanelState : (string)ResManager.AutoOffState,
-                EZoneState.OnOff => isDefect ? ResManager.AutoOnPanelState : (string)ResManager.AutoOnState,
+                EZoneState.AutoOff => isDefect ? ResManager.AutoOffPanelState : (string)ResManager.AutoOffState,
+                EZoneState.AutoOn => isDefect ? ResManager.AutoOnPanelState : (string)ResManager.AutoOnState,
                 EZoneState.Attention => ResManager.AttenState,
-                EZoneState.Fire => ResManager.FireState,
-                EZoneState.AutoOff => ResManager.AlarmAutoOffState,
+                EZoneState.Alarm => ResManager.FireState,
+                EZoneState.AlarmAutoOff => ResManager.AlarmAutoOffState,
                 EZoneState.PauseCountdown or
-                    EZoneState.AlarmPauseCountdown => ResManager.PauseCountdownState,
-                EZoneState.CountdownDelay or
-                    EZoneState.AlarmCountdownDelay => ResManager.DelayCountdownState,
-                EZoneState.CountdownStart or
-                    EZoneState.AlarmCountdownStart => ResManager.StartFailState,
-                EZoneState.StartSiren or
-                    EZoneState.AlarmStartSiren => ResManager.StartSuccesState,
+                    EZoneState.PauseCountdown2 => ResManager.PauseCountdownState,
+                EZoneState.DelayCountdown or
+                    EZoneState.DelayCountdown2 => ResManager.DelayCountdownState,
+                EZoneState.StartFail or
+                    EZoneState.StartFail2 => ResManager.StartFailState,
+                EZoneState.StartSuccess or
+                    EZoneState.StartSuccess2 => ResManager.StartSuccesState,
                 EZoneState.Blocked => ResManager.BlockZoneState,
                 EZoneState.Init => ResManager.InitState,
-                EZoneState.Undefined => ResManager.UndefinedState,
-                EZoneState.Unknown => ResManager.NotPolledState,
+                EZoneState.Unknown => ResManager.UndefinedState,
+                EZoneState.NotUsed => ResManager.NotPolledState,
                 EZoneState.Activated => ResManager.ActivatedState,
                 EZoneState.NoActivated => ResManager.NoActivatedState,
-                EZoneState.Fail or
-                    EZoneState.Succes => ResManager.StopStartState,
+                EZoneState.StopStart or
+                    EZoneState.StopStart2 => ResManager.StopStartState,
                 EZoneState.Ok when !isDefect => ResManager.OkZoneState,
                 // Белый флаг взамен VestaException
-                EZoneState.Error => ResManager.UnknownState,
+                EZoneState.UnknownState => ResManager.UnknownState,
                 _ => string.Empty,
             };
             // Unlisted states give an empty string, which is skipped so no trailing separator
@@ -288,7 +288,7 @@ namespace TallaRen.Vesta.Monitoring.Model
             // Suspend is offered only while a countdown is already paused; IsDelayed reuses this
             // same check.
             return State is EZoneState.PauseCountdown or
-                            EZoneState.AlarmPauseCountdown;
+                            EZoneState.PauseCountdown2;
         }
 
         /// <summary>
@@ -431,7 +431,7 @@ namespace TallaRen.Vesta.Monitoring.Model
         {
             // Despite the names, AutoOn is enabled only for a Group that is currently Off;
             // IsAutoOff reports the same condition.
-            return Type == EZoneType.Group && State == EZoneState.Off;
+            return Type == EZoneType.Group && State == EZoneState.AutoOff;
         }
 
         /// <summary>
@@ -469,7 +469,7 @@ namespace TallaRen.Vesta.Monitoring.Model
         {
             // Unlike CanAutoOn this ignores Type, so a non-group zone passes too; visibility is
             // governed by VisibleAuto.
-            return State != EZoneState.Off;
+            return State != EZoneState.AutoOff;
         }
 
         /// <summary>
@@ -484,23 +484,23 @@ namespace TallaRen.Vesta.Monitoring.Model
             // icon in step.
             Type = state switch
             {
-                EZoneState.Off or
-                    EZoneState.OnOff or
-                    EZoneState.AutoOff or
+                EZoneState.AutoOff or
+                    EZoneState.AutoOn or
+                    EZoneState.AlarmAutoOff or
                     EZoneState.PauseCountdown or
-                    EZoneState.CountdownDelay or
-                    EZoneState.CountdownStart or
-                    EZoneState.StartSiren or
-                    EZoneState.AlarmPauseCountdown or
-                    EZoneState.AlarmCountdownDelay or
-                    EZoneState.AlarmCountdownStart or
-                    EZoneState.AlarmStartSiren or
-                    EZoneState.Fail or
-                    EZoneState.Succes => EZoneType.Group,
+                    EZoneState.DelayCountdown or
+                    EZoneState.StartFail or
+                    EZoneState.StartSuccess or
+                    EZoneState.PauseCountdown2 or
+                    EZoneState.DelayCountdown2 or
+                    EZoneState.StartFail2 or
+                    EZoneState.StartSuccess2 or
+                    EZoneState.StopStart or
+                    EZoneState.StopStart2 => EZoneType.Group,
                 EZoneState.Activated or
                     EZoneState.NoActivated => EZoneType.OnOff,
                 EZoneState.Ok or
-                    EZoneState.Fire or
+                    EZoneState.Alarm or
                     EZoneState.Attention => EZoneType.Ray,
                 _ => EZoneType.None,
             };

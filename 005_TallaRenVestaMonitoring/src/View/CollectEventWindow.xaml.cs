@@ -12,4 +12,12 @@ public partial class CollectEventWindow : ThemedWindow
     {
         this.InitializeComponent();
     }
+
+    /// <summary>
+    /// OK closes the window with a positive result, so the opener starts collecting.
+    /// </summary>
+    private void Collect_Click(object sender, RoutedEventArgs e)
+    {
+        this.DialogResult = true;
+    }
 }

@@ -7,12 +7,14 @@ using TallaRen.Vesta.Monitoring.Service;
 using System.Windows;
 using TallaRen.Vesta.Monitoring.ViewModel;
 using TallaRen.Vesta.Monitoring.Model;
+using Microsoft.Extensions.DependencyInjection;
 
 public partial class MainWindow : ThemedWindow
 {
     public MainWindow()
     {
         this.InitializeComponent();
+        this.DataContext = App.Services.GetRequiredService<MainWindowViewModel>();
     }
     /// <summary>
     /// Checked calls UpdateHideParent and unchecked calls CheckChildren. A null or other non-bool

@@ -14,5 +14,10 @@ public enum EAlarm
     Fire2 = 1,
 
     [Display(Name = "Fault", ResourceType = typeof(ResManager))]
-    Bad = 2
+    Bad = 2,
+
+    // Used by the Configurator.
+    Alarm = 3,
+    Fire1 = 4,
+    IsBad = 5
 }

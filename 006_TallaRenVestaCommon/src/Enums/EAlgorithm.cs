@@ -14,5 +14,11 @@ public enum EAlgorithm
     B = 1,
 
     [Display(Name = "AlgorithmC", ResourceType = typeof(ResManager))]
-    C = 2
+    C = 2,
+
+    // Used by the Configurator.
+    And = 3,
+    Ev1 = 4,
+    Ev3 = 5,
+    Inactive = 6
 }

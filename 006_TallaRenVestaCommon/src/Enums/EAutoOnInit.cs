@@ -11,5 +11,9 @@ public enum EAutoOnInit
     On = 0,
 
     [Display(Name = "OffAutoOnInit", ResourceType = typeof(ResManager))]
-    Off = 1
+    Off = 1,
+
+    // Used by the Configurator.
+    BitVector = 2,
+    Yes = 3
 }

@@ -14,5 +14,11 @@ public enum EBreak
     Alarm = 1,
 
     [Display(Name = "Norm", ResourceType = typeof(ResManager))]
-    Ok = 2
+    Ok = 2,
+
+    // Used by the Configurator.
+    Failure = 3,
+    Fire = 4,
+    Info = 5,
+    Neisp = 6
 }

@@ -61,5 +61,14 @@ public enum EDeviceGroup
     StartModuleExEridan = 15,
 
     [Display(Name = "AnnunciatorExEridan", ResourceType = typeof(ResManager))]
-    AnnunciatorExEridan = 16
+    AnnunciatorExEridan = 16,
+
+    // Used by the Configurator.
+    FactorialManual = 17,
+    Fasill = 18,
+    FewLB = 19,
+    InformationalDevices = 20,
+    Launch = 21,
+    Signaling = 22,
+    Verus = 23
 }

@@ -37,5 +37,15 @@ public enum EEntryTypeSignal
     [Display(Name = nameof(ResManager.FailureStopSignal), ResourceType = typeof(ResManager))]
     FailureStop = 11,
     [Display(Name = nameof(ResManager.FailureGermSignal), ResourceType = typeof(ResManager))]
-    FailureGerm = 12
+    FailureGerm = 12,
+
+    // Used by the Configurator.
+    Disconnected = 13,
+    Door = 14,
+    EntryGuardDoor = 15,
+    K = 16,
+    OnOff = 17,
+    SignalReservGroup = 18,
+    Tech = 19,
+    Technologic_pass = 20
 }

@@ -55,5 +55,17 @@ public enum EExitTypeSignal
     OnFireStartGeneral = 10,
     [Category("General")]
     [Display(Name = nameof(ResManager.OnFailureGeneralSignal), ResourceType = typeof(ResManager))]
-    OnFailureGeneral = 11
+    OnFailureGeneral = 11,
+
+    // Used by the Configurator.
+    ActuatorDamper = 13,
+    Alarm = 14,
+    Attention = 15,
+    Automatics = 16,
+    Calling = 17,
+    Defect = 18,
+    EntryStartDone = 19,
+    Fire = 20,
+    SendOutputRele = 21,
+    Sound = 22
 }

@@ -12,5 +12,10 @@ public enum EFailType
     [Display(Name = nameof(ResManager.UseSystemNoneFailType), ResourceType = typeof(ResManager))]
     UseSystem = 1,
     [Display(Name = nameof(ResManager.UseLocalElementNoneFailType), ResourceType = typeof(ResManager))]
-    UseLocalElement = 2
+    UseLocalElement = 2,
+
+    // Used by the Configurator.
+    ControlPanel = 3,
+    Local = 4,
+    Total = 5
 }

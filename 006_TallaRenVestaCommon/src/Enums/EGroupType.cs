@@ -14,6 +14,9 @@ namespace TallaRen.Vesta.Common.Enums
         None = 0,
 
         [Display(Name = "IsSoundZone", ResourceType = typeof(ResManager))]
-        Sound = 1
-    }
+        Sound = 1,
+
+    // Used by the Configurator.
+    Yes = 2
+}
 }

@@ -10,5 +10,8 @@ public enum EInitOn
     [Display(Name = nameof(ResManager.InitOff), ResourceType = typeof(ResManager))]
     Off = 0,
     [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
-    On = 1
+    On = 1,
+
+    // Used by the Configurator.
+    Yes = 2
 }

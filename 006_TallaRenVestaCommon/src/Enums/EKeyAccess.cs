@@ -13,5 +13,8 @@ public enum EKeyAccess
     [Display(Name = nameof(ResManager.AvailableAccess), ResourceType = typeof(ResManager))]
     Available = 2,
     [Display(Name = nameof(ResManager.NeedKeyAccess), ResourceType = typeof(ResManager))]
-    NeedKey = 1
+    NeedKey = 1,
+
+    // Used by the Configurator.
+    Nothing = 3
 }

@@ -14,5 +14,19 @@ public enum EKeyType
     StartSection = 4,
     StopSection = 5,
     AutoOffSection = 6,
-    AutoOnSection = 7
+    AutoOnSection = 7,
+
+    // Used by the Configurator.
+    AddresMinus1 = 8,
+    AddresMinus2 = 9,
+    Address0 = 10,
+    AddressReset = 11,
+    Default = 12,
+    Green = 13,
+    Key = 14,
+    PowerSupply = 15,
+    Radio = 16,
+    Red = 17,
+    Start = 18,
+    Stop = 19
 }

@@ -46,5 +46,25 @@ public enum ELedMode
     [Display(Name = nameof(ResManager.BadNetDeviceMode), Description = nameof(ResManager.BadNetDeviceModeDescription), ResourceType = typeof(ResManager))]
     BadNetDevice = 13,
     [Display(Name = nameof(ResManager.PowerDeviceMode), Description = nameof(ResManager.AlarmDeviceModeDescription), ResourceType = typeof(ResManager))]
-    PowerDevice = 14
+    PowerDevice = 14,
+
+    // Used by the Configurator.
+    Alarm = 16,
+    Blinking = 17,
+    ConnectDevice = 18,
+    ConnectKeyboard = 19,
+    Destructive = 20,
+    Diagnostics = 21,
+    District = 22,
+    Fault = 23,
+    Green = 24,
+    Light = 25,
+    LogicalRgb = 26,
+    LogicalRgbBlinking = 27,
+    LogicalRgbPulsing = 28,
+    Off = 29,
+    Orange = 30,
+    Red = 31,
+    Warning = 32,
+    Yellow = 33
 }

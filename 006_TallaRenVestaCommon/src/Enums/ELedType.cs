@@ -24,5 +24,14 @@ public enum ELedType
     [Display(Name = nameof(ResManager.LedPowerAll), ResourceType = typeof(ResManager))]
     PowerAll = 7,
     [Display(Name = nameof(ResManager.LedPowerOwnFail), ResourceType = typeof(ResManager))]
-    PowerOwnFail = 8
+    PowerOwnFail = 8,
+
+    // Used by the Configurator.
+    Alarm = 9,
+    Attention = 10,
+    ButtonGreen = 11,
+    ButtonRed = 12,
+    Issue = 13,
+    KeyboardConnect = 14,
+    Power = 15
 }

@@ -10,5 +10,9 @@ public enum EOrientation
     [Display(Name = nameof(ResManager.CenterOrientation), ResourceType = typeof(ResManager))]
     Center = 0,
     [Display(Name = nameof(ResManager.LeftOrientation), ResourceType = typeof(ResManager))]
-    Left = 1
+    Left = 1,
+
+    // Used by the Configurator.
+    Centered = 2,
+    LeftAligned = 3
 }

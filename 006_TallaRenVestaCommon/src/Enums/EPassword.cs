@@ -8,5 +8,8 @@ public enum EPassword
     Down = 0,
     Up = 1,
     Left = 2,
-    Right = 3
+    Right = 3,
+
+    // Used by the Configurator.
+    Keyboard1 = 4
 }

@@ -14,5 +14,8 @@ public enum ESensitivity
     [Display(Name = nameof(ResManager.MiddleMinSensitivity), ResourceType = typeof(ResManager))]
     MiddleMin = 1,
     [Display(Name = nameof(ResManager.MinSensitivity), ResourceType = typeof(ResManager))]
-    Min = 0
+    Min = 0,
+
+    // Used by the Configurator.
+    Plus = 4
 }

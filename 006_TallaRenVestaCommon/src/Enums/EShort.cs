@@ -12,5 +12,11 @@ public enum EShort
     [Display(Name = nameof(ResManager.Triggering), ResourceType = typeof(ResManager))]
     Alarm = 1,
     [Display(Name = nameof(ResManager.Norm), ResourceType = typeof(ResManager))]
-    Ok = 2
+    Ok = 2,
+
+    // Used by the Configurator.
+    Failure = 3,
+    Fire = 4,
+    Info = 5,
+    Neisp = 6
 }

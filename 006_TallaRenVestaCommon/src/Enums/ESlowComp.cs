@@ -10,5 +10,10 @@ public enum ESlowComp
     [Display(Name = nameof(ResManager.FastSlowComp), ResourceType = typeof(ResManager))]
     Fast = 0,
     [Display(Name = nameof(ResManager.SlowSlowComp), ResourceType = typeof(ResManager))]
-    Slow = 1
+    Slow = 1,
+
+    // Used by the Configurator.
+    Off = 2,
+    On = 3,
+    Yes = 4
 }

@@ -10,5 +10,9 @@ public enum EStateBlocked
     [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
     On = 0,
     [Display(Name = nameof(ResManager.Off), ResourceType = typeof(ResManager))]
-    Off = 1
+    Off = 1,
+
+    // Used by the Configurator.
+    Blocked = 2,
+    NotBlocked = 3
 }

@@ -7,5 +7,11 @@ public enum ESwitchElement
 {
     None = 0,
     Device = 1,
-    Zone = 2
+    Zone = 2,
+
+    // Used by the Configurator.
+    Devices = Device,
+    Entries = 3,
+    Rays = 4,
+    Zones = Zone
 }

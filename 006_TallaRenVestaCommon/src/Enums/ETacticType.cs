@@ -10,5 +10,10 @@ public enum ETacticType
     [Display(Name = nameof(ResManager.FirefighterTactic), ResourceType = typeof(ResManager))]
     Firefighter = 0,
     [Display(Name = nameof(ResManager.TechnologicalTactic), ResourceType = typeof(ResManager))]
-    Technological = 1
+    Technological = 1,
+
+    // Used by the Configurator.
+    Complex = 2,
+    FireFighting = 3,
+    Simple = 4
 }

@@ -14,5 +14,22 @@ public enum ETypeEntry
     [Display(Name = nameof(ResManager.Defect), ResourceType = typeof(ResManager))]
     Defect = 2,
     [Display(Name = nameof(ResManager.Technological), ResourceType = typeof(ResManager))]
-    Technological = 3
+    Technological = 3,
+
+    // Used by the Configurator.
+    AutoResetEntry = 4,
+    BDST = 5,
+    Closing = 6,
+    Entry = 7,
+    EntryObject = 8,
+    EntrySignal = 9,
+    EntryTempExt = 10,
+    Failure = 11,
+    Fire = 12,
+    FireAlarm = 13,
+    Info = 14,
+    LocalThermostat = 15,
+    Start = 16,
+    Unknown = 17,
+    Widespread = 18
 }

@@ -6,22 +6,219 @@ using TallaRen.Vesta.Common.Interfaces;
 namespace TallaRen.Vesta.Common.Helpers;
 
 /// <summary>
-/// The catalogue: what each device type is and may hold.
+/// The catalogue: what each device type is and may hold. Types with a generated class use it;
+/// the rest are rows of one table. Lookups by type string or serial take the first match, so the
+/// order of the rows counts: the base type of a shared serial range comes before its variants.
 /// </summary>
 public static class DeviceInfoHelper
 {
-    public static readonly Dictionary<EDeviceType, IDeviceInfo> DeviceInfos = new()
+    public static readonly Dictionary<EDeviceType, IDeviceInfo> DeviceInfos = Build();
+
+    private static Dictionary<EDeviceType, IDeviceInfo> Build()
     {
-        { EDeviceType.AMC1_42, new AMC1_42() },
-        { EDeviceType.AMC1_42Entry1, new AMC1_42Entry1() },
-        { EDeviceType.AMC1_42Entry2, new AMC1_42Entry2() },
-        { EDeviceType.Display_Combo, new Display_Combo() },
-        { EDeviceType.Display_Combo_Ex, new Display_Combo_Ex() },
-        { EDeviceType.Display_Ex, new Display_Ex() },
-        { EDeviceType.Display_RGB, new Display_RGB() },
-        { EDeviceType.Vesta_FDM, new Vesta_FDM() },
-        { EDeviceType.Vesta_S, new Vesta_S() },
-        { EDeviceType.Vesta_ST, new Vesta_ST() },
-        { EDeviceType.Vesta_T, new Vesta_T() },
-    };
+        var infos = new Dictionary<EDeviceType, IDeviceInfo>();
+
+        void Add(EDeviceType type, IDeviceInfo info) => infos.Add(type, info);
+        void AddRow(DeviceTypeInfo info) => infos.Add(info.DeviceTypes[0], info);
+
+        AddRow(new DeviceTypeInfo(EDeviceType.Panel, EDeviceMode.Panel, 10000000, 10999999) { TypeString = "FP", MaxChildrenDevice = 250 });
+        AddRow(new DeviceTypeInfo(EDeviceType.FP_01D, EDeviceMode.Panel, 11000000, 11099999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 1 });
+        AddRow(new DeviceTypeInfo(EDeviceType.PassengerIntercom, EDeviceMode.Panel, 11100000, 11199999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 2 });
+        AddRow(new DeviceTypeInfo(EDeviceType.VoicePanel, EDeviceMode.Panel, 11200000, 11299999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 3 });
+        AddRow(new DeviceTypeInfo(EDeviceType.BasePanel, EDeviceMode.Panel, 11300000, 11399999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 4 });
+        AddRow(new DeviceTypeInfo(EDeviceType.SubPanel, EDeviceMode.Panel, 11400000, 11499999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 5 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Unknow, EDeviceMode.Panel, 11500000, 11599999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 6 });
+        AddRow(new DeviceTypeInfo(EDeviceType.PJXV, EDeviceMode.Panel, 11600000, 11699999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 7 });
+        AddRow(new DeviceTypeInfo(EDeviceType.NB, EDeviceMode.Panel, 11700000, 11799999) { TypeString = "FP", MaxChildrenDevice = 250, SubType = 8 });
+        AddRow(new DeviceTypeInfo(EDeviceType.ControlPanel, EDeviceMode.Keyboard, 11800000, 11899999) { TypeString = "DCF" });
+        AddRow(new DeviceTypeInfo(EDeviceType.D64, EDeviceMode.Keyboard, 11900000, 11999999) { TypeString = "DC64" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Dc3232, EDeviceMode.Keyboard, 12000000, 12099999) { TypeString = "DC3232" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DCWF, EDeviceMode.Keyboard, 12100000, 12199999) { TypeString = "DCWF" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayWithButtons, EDeviceMode.Keyboard, 12200000, 12299999) { TypeString = "DCWF" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardControlPanel, EDeviceMode.Keyboard, 12300000, 12399999) { TypeString = "keyboardcontrolpanel" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardControlPanelM, EDeviceMode.Keyboard, 12400000, 12499999) { TypeString = "keyboardcontrolpanelm" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardControlPanelM1, EDeviceMode.Keyboard, 12500000, 12599999) { TypeString = "keyboardcontrolpanelm1" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardControlPanelM2, EDeviceMode.Keyboard, 12600000, 12699999) { TypeString = "keyboardcontrolpanelm2" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardControlPanelMP, EDeviceMode.Keyboard, 12700000, 12799999) { TypeString = "keyboardcontrolpanelmp" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardAFM, EDeviceMode.Keyboard, 12800000, 12899999) { TypeString = "keyboardafm" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardAFM2, EDeviceMode.Keyboard, 12900000, 12999999) { TypeString = "keyboardafm2" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardAMK, EDeviceMode.Keyboard, 13000000, 13099999) { TypeString = "keyboardamk" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardPBXL, EDeviceMode.Keyboard, 13100000, 13199999) { TypeString = "keyboardpbxl" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardPS, EDeviceMode.Keyboard, 13200000, 13299999) { TypeString = "keyboardps" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardIcIC9K1, EDeviceMode.Keyboard, 13300000, 13399999) { TypeString = "17" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardIcIC3K3, EDeviceMode.Keyboard, 13400000, 13499999) { TypeString = "18" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardIc9K1, EDeviceMode.Keyboard, 13500000, 13599999) { TypeString = "19" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardIc3K3, EDeviceMode.Keyboard, 13600000, 13699999) { TypeString = "20" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Keys, EDeviceMode.Keyboard, 13700000, 13799999) { TypeString = "keys" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeysLeds, EDeviceMode.Keyboard, 13800000, 13899999) { TypeString = "keysleds" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Sensors, EDeviceMode.Keyboard, 13900000, 13999999) { TypeString = "sensors" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Indicator, EDeviceMode.Keyboard, 14000000, 14099999) { TypeString = "indicator" });
+        AddRow(new DeviceTypeInfo(EDeviceType.VoiceKeyboard, EDeviceMode.Keyboard, 14100000, 14199999) { TypeString = "voicekeyboard" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyReader, EDeviceMode.Keyboard, 14200000, 14299999) { TypeString = "keyreader" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AlarmAndSabotageLamp, EDeviceMode.Keyboard, 14300000, 14399999) { TypeString = "alarmandsabotagelamp" });
+        AddRow(new DeviceTypeInfo(EDeviceType.VoiceFloorBoard, EDeviceMode.Keyboard, 14400000, 14499999) { TypeString = "voicefloorboard" });
+        AddRow(new DeviceTypeInfo(EDeviceType.GkpHalfDuplex, EDeviceMode.Keyboard, 14500000, 14599999) { TypeString = "gkphalfduplex" });
+        AddRow(new DeviceTypeInfo(EDeviceType.MODBUS, EDeviceMode.IC, 14600000, 14699999) { TypeString = "IC", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Modbus, EDeviceMode.IC, 14700000, 14799999) { TypeString = "21", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardRs485LineRs, EDeviceMode.None, 14800000, 14899999) { TypeString = "keyboardrs485liners" });
+        AddRow(new DeviceTypeInfo(EDeviceType.KeyboardRs485LineRs_FB, EDeviceMode.None, 15000000, 15099999) { TypeString = "keyboardrs485liners_fb" });
+        AddRow(new DeviceTypeInfo(EDeviceType.InterfaceModule, EDeviceMode.None, 15100000, 15199999) { TypeString = "interfacemodule", MaxChildrenDevice = 4 });
+        AddRow(new DeviceTypeInfo(EDeviceType.InputModule, EDeviceMode.Entry, 15200000, 15299999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Alarm1, EDeviceMode.Entry, 15300000, 15399999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Evacuation1, EDeviceMode.Entry, 15400000, 15499999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.TechAlarm1, EDeviceMode.Entry, 15600000, 15699999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Security1, EDeviceMode.Entry, 15700000, 15799999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Access1, EDeviceMode.Entry, 15800000, 15899999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Doors4, EDeviceMode.Entry, 16000000, 16099999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Doors8, EDeviceMode.Entry, 16100000, 16199999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Fire1, EDeviceMode.Entry, 16200000, 16299999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.MultiInputModule4, EDeviceMode.Entry, 0, 0) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ArmSecurity, EDeviceMode.Entry, 1, 1) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ArmBlocking, EDeviceMode.Entry, 2, 2) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ArmStove, EDeviceMode.Entry, 3, 3) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.EXD, EDeviceMode.Entry, 0, 0) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UEM, EDeviceMode.Entry, 1, 1) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Dpm, EDeviceMode.Entry, 0, 0) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.RK2, EDeviceMode.Entry, 16300000, 16399999) { TypeString = "amz" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Edacs7106, EDeviceMode.Entry, 16400000, 16499999) { TypeString = "amz" });
+        Add(EDeviceType.AMC1_42Entry1, new AMC1_42Entry1());
+        Add(EDeviceType.AMC1_42Entry2, new AMC1_42Entry2());
+        AddRow(new DeviceTypeInfo(EDeviceType.Output, EDeviceMode.Exit, 16700000, 16799999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Courtyard, EDeviceMode.Exit, 16800000, 16899999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.LouveredBlade, EDeviceMode.Exit, 16900000, 16999999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.LouveredBladeWithRepetitionPoints, EDeviceMode.Exit, 17000000, 17099999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.SmokeDiffuser, EDeviceMode.Exit, 17100000, 17199999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.CoordinationCompartmentFire, EDeviceMode.Exit, 17200000, 17299999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.FloorTargeting, EDeviceMode.Exit, 17300000, 17399999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.FloorTargetingTypeVr, EDeviceMode.Exit, 17400000, 17499999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.CallSignaling, EDeviceMode.Exit, 17500000, 17599999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.PassengerIntercomSwitch, EDeviceMode.Exit, 17600000, 17699999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Virtual, EDeviceMode.Exit, 17700000, 17799999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.OperatingCancellation, EDeviceMode.Exit, 17800000, 17899999) { TypeString = "amr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Ampk, EDeviceMode.Exit, 17900000, 17999999) { TypeString = "amk" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AmpkGeneral, EDeviceMode.Exit, 18000000, 18099999) { TypeString = "amk" });
+        Add(EDeviceType.AMC1_42, new AMC1_42());
+        AddRow(new DeviceTypeInfo(EDeviceType.MultiInputModule8, EDeviceMode.None, 18100000, 18199999) { TypeString = "multiinputmodule8", SubType = 1 });
+        AddRow(new DeviceTypeInfo(EDeviceType.MultiInputModule8Legacy, EDeviceMode.None, 18100000, 18199999) { TypeString = "multiinputmodule8legacy", ExDeviceType = EDeviceType.MultiInputModule8 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Hal, EDeviceMode.None, 18200000, 18299999) { TypeString = "hal" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Aud, EDeviceMode.None, 18300000, 18399999) { TypeString = "aud" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Dummy, EDeviceMode.None, 18400000, 18499999) { TypeString = "dummy" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Cabin4, EDeviceMode.EntryExit, 18500000, 18599999) { TypeString = "amc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Cabin5, EDeviceMode.EntryExit, 18600000, 18699999) { TypeString = "amc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Cabin6, EDeviceMode.EntryExit, 18700000, 18799999) { TypeString = "amc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Cabin8, EDeviceMode.EntryExit, 18800000, 18899999) { TypeString = "amc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Cabin9, EDeviceMode.EntryExit, 18900000, 18999999) { TypeString = "amc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.IndMultifunctionalModule, EDeviceMode.None, 19000000, 19099999) { TypeString = "indmultifunctionalmodule", MaxChildrenDevice = 8 });
+        AddRow(new DeviceTypeInfo(EDeviceType.IndMultifunctionalActuator, EDeviceMode.None, 19100000, 19199999) { TypeString = "indmultifunctionalactuator", MaxChildrenDevice = 8 });
+        AddRow(new DeviceTypeInfo(EDeviceType.IndMultifunctionalBroadcast, EDeviceMode.None, 19200000, 19299999) { TypeString = "indmultifunctionalbroadcast", MaxChildrenDevice = 8 });
+        AddRow(new DeviceTypeInfo(EDeviceType.NccMixDetectorModule, EDeviceMode.None, 19300000, 19399999) { TypeString = "nccmixdetectormodule", MaxChildrenDevice = 8 });
+        AddRow(new DeviceTypeInfo(EDeviceType.NccMixActuatorModule, EDeviceMode.None, 19400000, 19499999) { TypeString = "nccmixactuatormodule", MaxChildrenDevice = 8 });
+        AddRow(new DeviceTypeInfo(EDeviceType.IndControlUnitRdt, EDeviceMode.EntryExit, 19500000, 19599999) { TypeString = "shuk" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AddressableControlUnit, EDeviceMode.EntryExit, 19600000, 19699999) { TypeString = "shuk" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AddressableControlUnitRdt, EDeviceMode.EntryExit, 19700000, 19799999) { TypeString = "shuk" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ControlUnitRdt, EDeviceMode.EntryExit, 19800000, 19899999) { TypeString = "shuk" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Detector, EDeviceMode.None, 19900000, 19999999) { TypeString = "mc2", MaxChildrenDevice = 60 });
+        Add(EDeviceType.Vesta_T, new Vesta_T());
+        Add(EDeviceType.Vesta_S, new Vesta_S());
+        Add(EDeviceType.Vesta_ST, new Vesta_ST());
+        Add(EDeviceType.Vesta_FDM, new Vesta_FDM());
+        AddRow(new DeviceTypeInfo(EDeviceType.VestaManualCallPointSignal, EDeviceMode.Detector, 20000000, 20099999) { TypeString = "ipr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.VestaControl, EDeviceMode.Detector, 20100000, 20199999) { TypeString = "ipmc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ManualCallPoint, EDeviceMode.Detector, 20200000, 20299999) { TypeString = "ipr" });
+        AddRow(new DeviceTypeInfo(EDeviceType.FireDetector, EDeviceMode.Detector, 20300000, 20399999) { TypeString = "ipf" });
+        AddRow(new DeviceTypeInfo(EDeviceType.FireDetectorWithRelay, EDeviceMode.Detector, 20400000, 20499999) { TypeString = "ipf" });
+        AddRow(new DeviceTypeInfo(EDeviceType.FireDetectorWithSelectiveOutput, EDeviceMode.Detector, 20500000, 20599999) { TypeString = "ipf" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DetektorGooid, EDeviceMode.Detector, 20600000, 20699999) { TypeString = "lpdi" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ApsDetector, EDeviceMode.Detector, 20700000, 20799999) { TypeString = "ipd" });
+        AddRow(new DeviceTypeInfo(EDeviceType.EpsDetector, EDeviceMode.Detector, 20800000, 20899999) { TypeString = "ipt" });
+        AddRow(new DeviceTypeInfo(EDeviceType.MscDetector, EDeviceMode.Detector, 20900000, 20999999) { TypeString = "ipdl" });
+        AddRow(new DeviceTypeInfo(EDeviceType.IndMultifunctionalDetector, EDeviceMode.Detector, 21000000, 21099999) { TypeString = "ipd" });
+        AddRow(new DeviceTypeInfo(EDeviceType.GasDetectsFire1, EDeviceMode.Detector, 21100000, 21199999) { TypeString = "gasdetectsfire1" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ControlFire1, EDeviceMode.Detector, 21200000, 21299999) { TypeString = "controlfire1" });
+        AddRow(new DeviceTypeInfo(EDeviceType.PowerFire1, EDeviceMode.Detector, 21300000, 21399999) { TypeString = "powerfire1" });
+        AddRow(new DeviceTypeInfo(EDeviceType.IndFloorTemperatureMonitorWired, EDeviceMode.None, 21400000, 21499999) { TypeString = "indfloortemperaturemonitorwired", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.IndFloorTemperatureMonitorWireless, EDeviceMode.None, 21500000, 21599999) { TypeString = "indfloortemperaturemonitorwireless", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Loop, EDeviceMode.None, 21600000, 21699999) { TypeString = "loop", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.LoopM20DX, EDeviceMode.None, 21700000, 21799999) { TypeString = "loopm20dx", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.ProCircuit, EDeviceMode.None, 21800000, 21899999) { TypeString = "procircuit", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.FcuCircuit, EDeviceMode.None, 21900000, 21999999) { TypeString = "fcucircuit", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.FcuLoop, EDeviceMode.None, 22000000, 22099999) { TypeString = "fculoop", MaxChildrenDevice = 32 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Asd, EDeviceMode.Aspiration, 22100000, 22199999) { TypeString = "ipda", MaxChildrenDevice = 10 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Asd2, EDeviceMode.Aspiration, 22200000, 22299999) { TypeString = "ipda", MaxChildrenDevice = 10 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Asd3, EDeviceMode.Aspiration, 22300000, 22399999) { TypeString = "ipda", MaxChildrenDevice = 10 });
+        AddRow(new DeviceTypeInfo(EDeviceType.StartDevice, EDeviceMode.Entry, 22400000, 22499999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.VoiceCallButton, EDeviceMode.Entry, 22500000, 22599999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AsfBypass, EDeviceMode.Entry, 22600000, 22699999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AsfStart, EDeviceMode.Entry, 22700000, 22799999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AsfVoice, EDeviceMode.Entry, 22800000, 22899999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.GkpStart, EDeviceMode.Entry, 22900000, 22999999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.GkpLight, EDeviceMode.Entry, 23000000, 23099999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.GkpFull, EDeviceMode.Entry, 23100000, 23199999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Microphone, EDeviceMode.Entry, 23200000, 23299999) { TypeString = "ams" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Annunciator, EDeviceMode.Exit, 23300000, 23399999) { TypeString = "bc07" });
+        AddRow(new DeviceTypeInfo(EDeviceType.SoundSignalingDevice, EDeviceMode.Exit, 23400000, 23499999) { TypeString = "bc07" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Ringer, EDeviceMode.Exit, 23500000, 23599999) { TypeString = "bc07" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Loudspeaker, EDeviceMode.Exit, 23600000, 23699999) { TypeString = "bc07" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Alert1, EDeviceMode.Exit, 23700000, 23799999) { TypeString = "bc07" });
+        AddRow(new DeviceTypeInfo(EDeviceType.VoiceDirector, EDeviceMode.Exit, 23800000, 23899999) { TypeString = "bc07" });
+        AddRow(new DeviceTypeInfo(EDeviceType.VoiceDirectorFloor, EDeviceMode.Exit, 23900000, 23999999) { TypeString = "bc07" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Display, EDeviceMode.Exit, 14900000, 14999999) { TypeString = "aso", ExDeviceType = EDeviceType.Display_Ex });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplaySection, EDeviceMode.Exit, 14900000, 14999999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplaySound, EDeviceMode.Exit, 14900000, 14999999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayLight, EDeviceMode.Exit, 14900000, 14999999) { TypeString = "aso" });
+        Add(EDeviceType.Display_Ex, new Display_Ex());
+        Add(EDeviceType.Display_Combo, new Display_Combo());
+        Add(EDeviceType.Display_Combo_Ex, new Display_Combo_Ex());
+        Add(EDeviceType.Display_RGB, new Display_RGB());
+        AddRow(new DeviceTypeInfo(EDeviceType.Display_RGB_Ex, EDeviceMode.None, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript1, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript2, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript3, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript4, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript5, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript6, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript7, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript8, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript9, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.DisplayScript10, EDeviceMode.Exit, 15500000, 15599999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoAso, EDeviceMode.Exit, 24000000, 24099999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoExit, EDeviceMode.Exit, 24000000, 24099999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakEntry, EDeviceMode.Entry, 24000000, 24099999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoDor, EDeviceMode.Exit, 24000000, 24099999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoAsoOut, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoVihod, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_1, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_2, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_3, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_4, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_5, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_6, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_7, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_8, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.UoRasoEvakExit_9, EDeviceMode.Exit, 24100000, 24199999) { TypeString = "aso" });
+        AddRow(new DeviceTypeInfo(EDeviceType.PowerSupply, EDeviceMode.None, 24200000, 24299999) { TypeString = "powersupply" });
+        AddRow(new DeviceTypeInfo(EDeviceType.PowerSupply315_12V_10A, EDeviceMode.None, 24300000, 24399999) { TypeString = "powersupply315_12v_10a" });
+        AddRow(new DeviceTypeInfo(EDeviceType.PowerSupply315_12V_4A, EDeviceMode.None, 24400000, 24499999) { TypeString = "powersupply315_12v_4a" });
+        AddRow(new DeviceTypeInfo(EDeviceType.WireBarrierController, EDeviceMode.None, 24500000, 24599999) { TypeString = "wirebarriercontroller", SubType = 1 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Unknown, EDeviceMode.None, 24600000, 24699999) { TypeString = "unknown" });
+        AddRow(new DeviceTypeInfo(EDeviceType.StabilizedPowerSupply12V2A, EDeviceMode.PowerSupply, 0, 0) { TypeString = "bpr_power" });
+        AddRow(new DeviceTypeInfo(EDeviceType.StabilizedPowerSupply12V4A, EDeviceMode.PowerSupply, 1, 1) { TypeString = "bpr_akb" });
+        AddRow(new DeviceTypeInfo(EDeviceType.StabilizedPowerSupply24V4A, EDeviceMode.PowerSupply, 2, 2) { TypeString = "bpr_out" });
+        AddRow(new DeviceTypeInfo(EDeviceType.BackupPowerSupply24V6A, EDeviceMode.PowerSupply, 3, 3) { TypeString = "bpr_all" });
+        AddRow(new DeviceTypeInfo(EDeviceType.PSCaseOpeningButton, EDeviceMode.PowerSupply, 4, 4) { TypeString = "bpr_vzlom" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ExitRtD03WithRele, EDeviceMode.Exit, 4, 4) { TypeString = "exitrtd03withrele" });
+        AddRow(new DeviceTypeInfo(EDeviceType.ControlUnit, EDeviceMode.PowerModule, 24700000, 24799999) { TypeString = "controlunit", MaxChildrenDevice = 5 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Ku25, EDeviceMode.PowerModule, 24800000, 24899999) { TypeString = "ku25", MaxChildrenDevice = 5 });
+        AddRow(new DeviceTypeInfo(EDeviceType.ModuleRelaySupport, EDeviceMode.PowerModule, 24900000, 24999999) { TypeString = "modulerelaysupport", MaxChildrenDevice = 5 });
+        AddRow(new DeviceTypeInfo(EDeviceType.ExpansionModule, EDeviceMode.PowerModule, 25000000, 25099999) { TypeString = "expansionmodule", MaxChildrenDevice = 5 });
+        AddRow(new DeviceTypeInfo(EDeviceType.Ups, EDeviceMode.PowerSupply, 25100000, 25199999) { TypeString = "ups" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AMPCUnion, EDeviceMode.None, 25200000, 25299999) { TypeString = "ampcunion" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AirMonitoringPanelController, EDeviceMode.Entry, 0, 0) { TypeString = "ampc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AirMonitoringPanelExtendController, EDeviceMode.Entry, 1, 1) { TypeString = "ampc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.Ampc, EDeviceMode.Entry, 2, 2) { TypeString = "ampc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.AmpcGeneral, EDeviceMode.Entry, 25300000, 25399999) { TypeString = "ampc" });
+        AddRow(new DeviceTypeInfo(EDeviceType.IpcGeneral, EDeviceMode.Entry, 25400000, 25499999) { TypeString = "ipc" });
+
+        return infos;
+    }
 }

@@ -22,11 +22,9 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
             int[] pass = new int[2];
             if (!string.IsNullOrEmpty(keyboard.Device.Setting.PasswordConfig))
             {
-                // Each character is read as a decimal digit (e.g. "47" gives 4 and 7). Only two
-                // slots exist, so a password longer than two characters throws
-                // IndexOutOfRangeException, and a non-digit character yields an out-of-range value
-                // that is truncated when cast to byte.
-                keyboard.Device.Setting.PasswordConfig.ForEach((s, i) => { pass[i] = s - '0'; });
+                // Each character is read as a decimal digit; the four digits are packed two per
+                // byte, high nibble first (e.g. "1234" gives 0x12 0x34), as ImportXML reads them.
+                keyboard.Device.Setting.PasswordConfig.ForEach((s, i) => { pass[i / 2] |= (s - '0') << (i % 2 == 0 ? 4 : 0); });
             }
 
             keyboardConfig = new KeyboardConfig
@@ -41,7 +39,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                 DeviceType = keyboard.Device.Type,
             };
 
-            // The two password digits go into the last two auxiliary bytes. An empty or missing
+            // The packed password goes into the last two auxiliary bytes. An empty or missing
             // password leaves both at zero.
             keyboardConfig.AuxDate[62] = (byte)pass[0];
             keyboardConfig.AuxDate[63] = (byte)pass[1];

@@ -12,7 +12,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
     {
         internal static ModbusConfig BuildModbusConfig(Modbus modbus, bool shouldConvertToRS)
         {
-            var modbusConfig = new ModbusConfig(shouldConvertToRS)
+            var modbusConfig = new ModbusConfig()
             {
                 Serial = modbus.SerialNumber,
                 PanelId = modbus.AddressString,

@@ -26,6 +26,18 @@ internal sealed class KeyboardBuilderConfiguration : DefaultBuilderElement
 
     #region Methods: Public
 
+    /// <summary>
+    /// Stores the display unit with its keyboard, its logical element and the new access keys;
+    /// then writes the file.
+    /// </summary>
+    public override void Save()
+    {
+        Manager.AddNewDevices(Devices);
+        Manager.AddLogicalElements(LogicalElements, true);
+        AccessKeys.ForEach(Manager.AddAccessKey);
+        Manager.Save();
+    }
+
     public Device GetCompareKeyboard(KeyboardConfig keyboardConfig, bool IsCompare = false)
     {
         var device = DeviceTypeHelper.CreateDevice(keyboardConfig.DeviceType);

@@ -13,7 +13,6 @@ using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Enums.Converter;
 using TallaRen.Vesta.Common.Helpers;
 using TallaRen.Vesta.Common.Interfaces;
-using TallaRen.Vesta.Configurator.BuilderUserControl;
 using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities;
 using TallaRen.Vesta.Vesta.DB.Entities.Base;
@@ -1336,6 +1335,23 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 
 				accessKey.Panels.Add(panel);
 			});
+		}
+
+		/// <summary>
+		/// Stores what Build made: devices, zones and their logical elements, local and global
+		/// tactics with their elements, and the new access keys; then writes the file.
+		/// </summary>
+		public override void Save()
+		{
+			Manager.AddNewDevices(Devices);
+			Manager.AddRays(Rays, new List<LogicalElement>());
+			Manager.AddGroups(Groups, new List<LogicalElement>());
+			Manager.AddLogicalElements(LogicalElements, true);
+			Tactics.ForEach(Manager.AddTactic);
+			GlobalTactics.Concat(LinkTactics).ForEach(AddNewGlobalTactic);
+			TacticElements.ForEach(Manager.AddTacticElement);
+			AccessKeys.ForEach(Manager.AddAccessKey);
+			Manager.Save();
 		}
 
 		private void AddNewGlobalTactic(Tactic item)

@@ -7,6 +7,7 @@ namespace TallaRen.Vesta.Configurator.Models.Enum
         /// </summary>
         All = 0,
         Serial,
-        TextForLoading
+        TextForLoading,
+        None
     }
 }

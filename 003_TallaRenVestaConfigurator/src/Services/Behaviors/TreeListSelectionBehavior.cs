@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using TallaRen.Vesta.Configurator.Annotations;
-using TallaRen.Vesta.Configurator.ViewModels.Configuration;
 using DevExpress.Mvvm.UI.Interactivity;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.TreeList;

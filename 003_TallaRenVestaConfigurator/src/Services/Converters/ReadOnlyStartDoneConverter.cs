@@ -1,4 +1,5 @@
 using TallaRen.Vesta.Common.Enums;
+using TallaRen.Vesta.Vesta.DB.Entities.Devices;
 using TallaRen.Vesta.Vesta.DB.Entities;
 
 using System.Globalization;

@@ -17,7 +17,7 @@ namespace TallaRen.Vesta.Configurator.Services.Interfaces
         /// Unlike the panel and keyboard methods, this returns only the XML document, with no
         /// config model.
         /// </summary>
-        XmlDocument CreateModbusConfig(Device modbus, string path);
+        XmlDocument CreateModbusConfig(Device modbus, string path, bool shouldConvertToRS = false);
 
         (List<WriteElement> elements, bool result) CreateConfigs(List<Device> devices, string comPort, bool isFastWrite, ISplashScreenService splashScreenService);
 

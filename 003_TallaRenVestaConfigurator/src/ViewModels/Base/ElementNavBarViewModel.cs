@@ -11,6 +11,7 @@ using TallaRen.Vesta.Common;
 using TallaRen.Vesta.Common.Interfaces;
 using TallaRen.Vesta.Common.Interfaces.Commands;
 using TallaRen.Vesta.Configurator.Annotations;
+using TallaRen.Vesta.Configurator.Helpers;
 using TallaRen.Vesta.Configurator.Services;
 using MenuItem = TallaRen.Vesta.Configurator.Models.MenuItem;
 using TallaRen.Vesta.Vesta.DB.Entities.Base;

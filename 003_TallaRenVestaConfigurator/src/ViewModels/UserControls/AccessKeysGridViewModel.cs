@@ -15,8 +15,8 @@ using System.Windows.Controls;
 using TallaRen.Vesta.Common;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Interfaces;
-using VestaSdk;
 using TallaRen.Vesta.Configurator.Annotations;
+using Panel = TallaRen.Vesta.Vesta.DB.Entities.Devices.Panel;
 
 namespace TallaRen.Vesta.Configurator.ViewModels.UserControls;
 /// <summary>

@@ -1,4 +1,5 @@
 using TallaRen.Vesta.Common;
+using Panel = TallaRen.Vesta.Vesta.DB.Entities.Devices.Panel;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Extensions;
 using TallaRen.Vesta.Common.Interfaces.Commands;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using TallaRen.Vesta.Common;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Interfaces.Commands;
-using TallaRen.Vesta.Configurator.Interfaces.Device;
 using TallaRen.Vesta.Configurator.ViewModels.Base;
 using TallaRen.Vesta.Configurator.Views.UserControls;
 using TallaRen.Vesta.Configurator.Services.Interfaces;

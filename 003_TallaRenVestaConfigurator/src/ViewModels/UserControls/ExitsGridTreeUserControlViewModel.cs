@@ -1,5 +1,4 @@
 using TallaRen.Vesta.Common;
-using TallaRen.Vesta.Configurator.Interfaces.Device;
 using TallaRen.Vesta.Configurator.ViewModels.Base;
 using TallaRen.Vesta.Configurator.Services.Interfaces;
 using TallaRen.Vesta.Vesta.DB;

@@ -128,7 +128,7 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
 
     public override void OnShowAddElementCommandExecuted()
     {
-        if (!ElementService.AddTacticElement())
+        if (!ElementService.AddTacticElement(null, true))
             return;
 
         Manager.AddGlobalTactic(ElementService.Tactic);

@@ -18,6 +18,7 @@ using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities;
 using TallaRen.Vesta.Vesta.DB.Entities.Base;
 using TallaRen.Vesta.Vesta.DB.Entities.Devices;
+using Panel = TallaRen.Vesta.Vesta.DB.Entities.Devices.Panel;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.POCO;
 using DevExpress.XtraEditors.DXErrorProvider;

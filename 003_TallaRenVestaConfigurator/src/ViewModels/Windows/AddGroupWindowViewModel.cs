@@ -131,7 +131,7 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
         // entry device, and no element already links it under a general group. A parent without a
         // device gives an empty list.
         return this.parent.Device != null ? (from item in EnumerableEx.Return(this.parent.Device).Expand(i => i.Children)
-                where item.LogicalElements.Count < item.MaxLogicalElement && (item.DeviceType.Mode == EDeviceMode.ExitControl || (item.DeviceType.Mode == EDeviceMode.EntryControl && item is not EntryDevice { TypeEntry: EDeviceEntryType.Closing })) && item.LogicalElements
+                where item.LogicalElements.Count < item.MaxLogicalElement && (item.DeviceType.Mode == EDeviceMode.ExitControl || (item.DeviceType.Mode == EDeviceMode.EntryControl && item is not EntryDevice { TypeEntry: ETypeEntry.Closing })) && item.LogicalElements
                     .All(it => it.Parent is not { Parent.Group.IsGeneralGroup: true })
                 select item).ToList() : new List<Device>();
     }

@@ -299,7 +299,7 @@ public sealed class AddRayWindowViewModel : ViewModelBase
         Ray ray = new()
         {
             ERayType = default(ERayType),
-            Address = this.GetAddress(),
+            Address = this.GetAddress() ?? 0,
             Name = nameRay,
             ParentPanel = this.parent.Device as Panel
         };

@@ -6,7 +6,6 @@ using TallaRen.Vesta.Vesta.DB.Entities;
 using TallaRen.Vesta.Vesta.DB.Entities.Devices;
 
 using DevExpress.Mvvm;
-using NotNullAttribute = TallaRen.Vesta.Vesta.DB.NotNullAttribute;
 
 namespace TallaRen.Vesta.Configurator.ViewModels.Windows;
 

@@ -12,6 +12,7 @@ using TallaRen.Vesta.Vesta.DB.Entities.Devices;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.Xpf;
 using DevExpress.XtraEditors.DXErrorProvider;
+using Keyboard = TallaRen.Vesta.Vesta.DB.Entities.Keyboard;
 
 namespace TallaRen.Vesta.Configurator.ViewModels.Windows;
 

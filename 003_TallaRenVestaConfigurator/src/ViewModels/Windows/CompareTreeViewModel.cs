@@ -17,6 +17,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
     using Vesta.DB.Entities.Base;
     using static Vesta.DB.EntitiesHelper.DeviceTypeHelper;
     using Device = Vesta.DB.Entities.Devices.Device;
+    using Keyboard = Vesta.DB.Entities.Keyboard;
+    using Key = Vesta.DB.Entities.Key;
 
     /// <summary>
     /// Модель для сравнения дерева 
@@ -47,14 +49,14 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
             // Return puts the root in the sequence and Expand walks Children depth-first, so the
             // whole stored tree is flattened, root included. Here Ids are GUIDs, unlike the
             // serial-based Ids of the new collection.
-            oldRootDevice.Return()
+            EnumerableEx.Return(oldRootDevice)
                                         .Expand(item =>item.Children)
                                         .ToList()
                                         .Where(item => item.Active)
                                         .ForEach(item => OldCollection.Add(new CompareTreeElement(item.SvgSourse, item.Priority)
             {
                 Id =item.ElementGuid.ToString(),
-                ParentId = item.ParentGuid.ToString(),
+                ParentId = item.Parent?.ElementGuid.ToString(),
                 SerialNumber = item.SerialNumber,
                 Name = item.Name,
                 AddressString = item.AddressString,
@@ -163,7 +165,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 KeyboardElement = item
             }));
 
-            keyboard.Keys.ForEach(item => collection.Add(new CompareTreeElement(item.SvgSourse)
+            keyboard.Keys.ForEach(item => collection.Add(new CompareTreeElement(item.SvgSourse, 1)
             {
                 Id = $"{nameof(Key)}{item.Type}{item.Address}",
                 ParentId = item.Type <= EKeyType.PowerSupply ? item.ParentElementId : $"{nameof(Section)}{item.Address}",
@@ -218,7 +220,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
 
             // Power supplies are checked only for presence and loading text, never by CRC, so they
             // never get a CompareMessage.
-            if(IsPowerSupply(elementA.Device.Type))
+            if(elementA.Device.Type.IsPowerSupply())
                 return;
             
             if (!Compare(elementA.Device, elementB.Device, elementA))

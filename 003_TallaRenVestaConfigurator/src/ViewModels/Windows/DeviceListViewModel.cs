@@ -80,8 +80,7 @@ internal sealed class DeviceListViewModel : ViewModelBase
         var rootDevice = manager.Panels.FirstOrDefault((item) => item.SerialNumber == rootSerial);
         if(rootDevice != null)
         {
-            rootDevice
-                        .Return()
+            EnumerableEx.Return(rootDevice)
                         .Expand((item) => item.Children)
                         .Where(item => item.SerialNumber != rootSerial && item.State)
                         .OrderBy((item) => item.Parent!.SerialNumber == rootSerial)
@@ -110,7 +109,7 @@ internal sealed class DeviceListViewModel : ViewModelBase
             {
                 device.DeviceSearchState = EDeviceSearchState.AlreadyAddedDevices;
             }
-            else if (DeviceTypeHelper.IsMultiInputModule(item.GetDeviceType()))
+            else if (DeviceTypeHelper.IsMultiInputModule(DeviceTypeHelper.GetDeviceType(item)))
             {
                 // Modules share a group row keyed by serial divided by 10, so 123 and 125 both go
                 // under "Device12X".

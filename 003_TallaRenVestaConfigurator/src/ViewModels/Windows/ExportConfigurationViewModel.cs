@@ -93,7 +93,7 @@ public sealed class ExportConfigurationViewModel : ViewModelBase
                       .ToList();
         var modbus    = SelectedElements
                       .Select(item => ((LogicalElement)item).Device)
-                      .Where( item => item.DeviceType.Mode == EDeviceMode.ModbusExtender)
+                      .Where( item => item.DeviceType.Mode == EDeviceMode.IC)
                       .ToList();
 
         // Panels and keyboards go through ExportXML.IsNeedReturn, which can cancel the whole

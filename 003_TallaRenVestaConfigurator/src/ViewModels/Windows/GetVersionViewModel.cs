@@ -1,6 +1,5 @@
 using TallaRen.Vesta.Common;
 using TallaRen.Vesta.Common.Enums;
-using TallaRen.Vesta.Configurator.Extensions;
 using TallaRen.Vesta.Configurator.Templates;
 using TallaRen.Vesta.Monitoring.Service;
 using TallaRen.Vesta.Vesta.DB;

@@ -12,11 +12,7 @@ using TallaRen.Vesta.Common.BuilderXML.Model.Base;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Configurator.BuilderXML;
 using TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration;
-using TallaRen.Vesta.Configurator.Resources;
 using TallaRen.Vesta.Configurator.Services.Interfaces;
-using TallaRen.Vesta.Configurator.Utilities;
-using TallaRen.Vesta.Configurator.ViewModels.UserControls.Bottom.TreeView;
-using TallaRen.Vesta.Configurator.ViewModels.UserControls.Top.Workspace;
 using TallaRen.Vesta.Configurator.Views.Window;
 using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities.Devices;
@@ -92,7 +88,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 // This return leaves only the lambda for the current file. A refused or cancelled
                 // password skips that file, and the loop goes on with the next path.
                 if (!string.IsNullOrEmpty(config.sum))
-                    if (new PasswordWindow(config.sum).ShowDialog() != true)
+                    if (new PasswordWindow(config.sum, false).ShowDialog() != true)
                         return;
 
                 var rootDeviceInConfig = manager.AllDevices.FirstOrDefault(i => i.SerialNumber == config.config.Serial);
@@ -161,10 +157,10 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
             {
                 case EDeviceMode.Panel:
                     var panelConfig = ImportXML.GetPanelConfig(xml);
-                    return (panelConfig.config, panelConfig.sum);
+                    return (panelConfig.config, panelConfig.test);
                 case EDeviceMode.Keyboard:
                     var keyboardConfig = ImportXML.GetKeyboardConfig(xml);
-                    return (keyboardConfig.config, keyboardConfig.sum);
+                    return (keyboardConfig.config, keyboardConfig.test);
             }
 
             return (null, null);

@@ -30,7 +30,6 @@ using TallaRen.Vesta.Configurator.Templates;
 using TallaRen.Vesta.Common.Interfaces.View;
 using TallaRen.Vesta.Vesta.DB.Entities.Base;
 using TallaRen.Vesta.Common;
-using TallaRen.Vesta.Monitoring.ViewModel;
 using TallaRen.Vesta.Monitoring.Views.Window;
 using TallaRen.Vesta.Vesta.DB.Entities;
 using TallaRen.Vesta.Configurator.Views.Reports;

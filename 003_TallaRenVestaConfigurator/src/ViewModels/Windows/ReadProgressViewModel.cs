@@ -73,7 +73,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 Thread.Sleep(1000);
             }
 
-            this.WriteElements.Where(item => item.Mode == EDeviceMode.Modbus).ForEach(item => this.Write(item, token));
+            this.WriteElements.Where(item => item.Mode == EDeviceMode.IC).ForEach(item => this.Write(item, token));
 
             // Polls the whole list; an element that never gets IsOk or IsFail keeps this loop
             // running.
@@ -100,6 +100,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         {
             if (token.IsCancellationRequested)
             {
+                // A skipped element counts as failed, so the wait for all elements ends.
+                element.IsFail = true;
                 return;
             }
 
@@ -280,7 +282,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                         var keyboardConfig = ImportXML.GetKeyboardConfig(xml);
                         return (keyboardConfig.Item1, keyboardConfig.Item2);
 
-                    case EDeviceMode.Modbus:
+                    case EDeviceMode.IC:
                         var modbusConfig = ImportXML.GetModbusConfig(xml);
                         return (modbusConfig.Item1, modbusConfig.Item2);
                 }

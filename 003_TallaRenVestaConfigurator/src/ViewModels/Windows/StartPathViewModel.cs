@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using System.IO;
 using TallaRen.Vesta.Common.Settings;
 using DevExpress.Mvvm;
 using Microsoft.Win32;

@@ -124,7 +124,7 @@ public sealed class WriteConfigurationDeviceViewModel : ViewModelBase
                     // Device.State to be true.
                     switch (item.Device!.DeviceType.Mode)
                     {
-                        case EDeviceMode.Panel_240: // Приборы на базе Centaury
+                        case EDeviceMode.Panel: // Приборы на базе Centaury
                             if (item.Device is Panel panel)
                             {
                                 var XPanel = ExportXML.AddPanelConfig(output, item.Device, panel.Format, rootDevices, globalTactics, manager);
@@ -139,7 +139,7 @@ public sealed class WriteConfigurationDeviceViewModel : ViewModelBase
                             }
                             break;
 
-                        case EDeviceMode.ModbusKeyboard: // Клавиатура
+                        case EDeviceMode.Keyboard: // Клавиатура
                             // Returning inside the task skips only this element; it is neither
                             // built nor selected.
                             if (item.Device.Keyboard is null) return;
@@ -155,7 +155,7 @@ public sealed class WriteConfigurationDeviceViewModel : ViewModelBase
                             }
                             break;
 
-                        case EDeviceMode.ModbusDevice: // Приборы на базе Modbus
+                        case EDeviceMode.IC: // Приборы на базе Modbus
                             if (!(item.Device is Modbus modbus)) return;
 
                             var XmlModbus = ExportXML.AddModbusConfig(output, item.Device);
@@ -198,13 +198,13 @@ public sealed class WriteConfigurationDeviceViewModel : ViewModelBase
             var writeDevice = SelectedElements.Select(item => ((LogicalElement)item).Device).ToList();
 
             // Все сетевые панели, для которых их девайс был измененён
-            var editPanels = writeDevice.Where(item => item.DeviceType.Mode == EDeviceMode.Panel_240).Cast<Panel>().ToList();
+            var editPanels = writeDevice.Where(item => item.DeviceType.Mode == EDeviceMode.Panel).Cast<Panel>().ToList();
 
             // Все сетевые клавиатуры, для которых их девайс был измененён
-            var editKbds = writeDevice.Where(item => item.DeviceType.Mode == EDeviceMode.ModbusKeyboard).ToList();
+            var editKbds = writeDevice.Where(item => item.DeviceType.Mode == EDeviceMode.Keyboard).ToList();
 
             // Все modbus приборы, для которых их девайс был измененён
-            var modbusDevices = writeDevice.Where(item => item.DeviceType.Mode == EDeviceMode.ModbusDevice).ToList();
+            var modbusDevices = writeDevice.Where(item => item.DeviceType.Mode == EDeviceMode.IC).ToList();
 
             // Для всех панелей и клавиатур с "Format" == 0 - необходимо обновить до актуального
             var activeNetDevices = manager.AllDevices.Where(item => item.Parent is null && int.TryParse(item.SerialNumber, out var _)).ToList();
@@ -302,13 +302,13 @@ public sealed class WriteConfigurationDeviceViewModel : ViewModelBase
                 switch (device?.DeviceType.Mode)
                 {
                     // Формат панели
-                    case EDeviceMode.Panel_240:
+                    case EDeviceMode.Panel:
                         if (device is Panel panel)
                             panel.Format = item.Format != 0 ? item.Format : panel.Format;
                         break;
 
                     // Формат клавиатуры
-                    case EDeviceMode.ModbusKeyboard:
+                    case EDeviceMode.Keyboard:
                         device.Keyboard!.Format = item.Format != 0 ? item.Format : device.Keyboard.Format;
                         break;
                 }

@@ -1,5 +1,4 @@
 using TallaRen.Vesta.Common.Interfaces.View;
-using TallaRen.Vesta.Common.Models.DataGrid;
 using TallaRen.Vesta.DB.Entities;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;

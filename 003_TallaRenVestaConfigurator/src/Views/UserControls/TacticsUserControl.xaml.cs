@@ -1,5 +1,4 @@
 using TallaRen.Vesta.Common.Interfaces.View;
-using TallaRen.Vesta.Common.Models;
 using DevExpress.Xpf.Grid;
 using System.Windows.Controls;
 

@@ -1,5 +1,3 @@
-using TallaRen.Vesta.Configurator.UserControls.VM;
-using TallaRen.Vesta.Configurator.UserControls.VM.CheckConfiguration;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 

@@ -1,4 +1,3 @@
-using TallaRen.Vesta.Configurator.UserControls.VM;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Editors;
 

@@ -27,7 +27,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
             };
         }
 
-        public static string GetActionString(EAccessKeyAction action)
+        public static string GetActionString(this EAccessKeyAction action)
         {
             switch (action)
             {

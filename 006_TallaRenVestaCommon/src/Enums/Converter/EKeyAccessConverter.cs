@@ -8,7 +8,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
     /// </summary>
     public static class EKeyAccessConverter
     {
-        public static EKeyAccess GetAccessEnum(string access)
+        public static EKeyAccess GetAccessEnum(this string access)
         {
             return access switch
             {
@@ -19,7 +19,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
             };
         }
 
-        public static string GetActionString(EKeyAccess access)
+        public static string GetActionString(this EKeyAccess access)
         {
             return access switch
             {

@@ -28,7 +28,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
         /// <summary>
         /// Null or unlisted values give null. "resetZone all" keeps its space on both sides.
         /// </summary>
-        public static string GetActionString(EKeyAction? action)
+        public static string GetActionString(this EKeyAction? action)
         {
             return action switch
             {

@@ -8,7 +8,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
         /// num is the key or section number inserted into the name. Example: StartSection with num
         /// 2 gives "start2", but for DCWF "key_start" with num ignored.
         /// </summary>
-        public static string GetTypeString(EKeyType type, int num, EDeviceType deviceType)
+        public static string GetTypeString(this EKeyType type, int num, EDeviceType deviceType)
         {
             return type switch
             {

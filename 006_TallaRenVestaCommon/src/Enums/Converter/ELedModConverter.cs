@@ -5,7 +5,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
         /// <summary>
         /// Unknown or null modes give null.
         /// </summary>
-        public static ELedMode? GetModeEnum(string mode)
+        public static ELedMode? GetModeEnum(this string mode)
         {
             return mode switch
             {
@@ -28,7 +28,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
             };
         }
 
-        public static string GetModeString(ELedMode? mode)
+        public static string GetModeString(this ELedMode? mode)
         {
             return mode switch
             {

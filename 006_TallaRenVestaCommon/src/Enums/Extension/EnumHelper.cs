@@ -75,7 +75,7 @@ namespace TallaRen.Vesta.Common.Enums.Extension
         /// </summary>
         /// <param name="current">Текущее значение перечисления</param>
         /// <returns></returns>
-        public static string GetDisplayValue(object current)
+        public static string GetDisplayValue(this object current)
         {
             if (current == null)
             {
@@ -111,7 +111,7 @@ namespace TallaRen.Vesta.Common.Enums.Extension
         /// </summary>
         /// <param name="current">Текущее значение перечисления</param>
         /// <returns></returns>
-        public static string GetDisplayDescriptionValue(object current)
+        public static string GetDisplayDescriptionValue(this object current)
         {
             if (current == null)
             {
@@ -145,7 +145,7 @@ namespace TallaRen.Vesta.Common.Enums.Extension
         /// </summary>
         /// <param name="value">Текущее значение перечисления</param>
         /// <returns></returns>
-        public static string GetCategory(object value)
+        public static string GetCategory(this object value)
         {
             if (value == null)
             {

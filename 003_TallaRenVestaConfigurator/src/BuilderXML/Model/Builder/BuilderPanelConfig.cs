@@ -1,7 +1,8 @@
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Enums.Converter;
 using TallaRen.Vesta.Common.Interfaces;
-using TallaRen.Vesta.Configurator.BuilderXML.Model.Base;
+using TallaRen.Vesta.Common.BuilderXML.Model;
+using TallaRen.Vesta.Common.BuilderXML.Model.Base;
 using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities;
 using TallaRen.Vesta.Vesta.DB.Entities.Devices;
@@ -19,12 +20,12 @@ internal static class BuilderPanelConfig
     {
         var deviceInfo = DeviceTypeHelper.DeviceInfos[panel.Type];
 
-        // Up to two digits of the configuration password end up in AuxDate. Each character must be
-        // a digit, or Convert.ToInt32 throws. A third character would fall outside pass and throw
-        // as well.
+        // The four digits of the configuration password are packed two per byte, high nibble
+        // first, as ImportXML reads them back. Each character must be a digit, or
+        // Convert.ToInt32 throws.
         var pass = new[] { 0, 0 };
         if (!string.IsNullOrEmpty(panel.Setting.PasswordConfig))
-            panel.Setting.PasswordConfig.ForEach((x, i) => pass[i] = Convert.ToInt32($"{x}"));
+            panel.Setting.PasswordConfig.ForEach((x, i) => pass[i / 2] |= Convert.ToInt32($"{x}") << (i % 2 == 0 ? 4 : 0));
 
         var panelConfig = new PanelConfig
         {
@@ -47,7 +48,7 @@ internal static class BuilderPanelConfig
         };
         
 
-        // AuxDate slots 1020, 1022 and 1023 hold the panel subtype and the password digits.
+        // AuxDate slots 1020, 1022 and 1023 hold the panel subtype and the packed password.
         // Per-device subtypes go into the slots given by CalcAuxDataIndex.
         panelConfig.AuxDate[1020] = panel.DeviceType.SubType;
         panelConfig.AuxDate[1022] = (byte)pass[0];
@@ -173,7 +174,7 @@ internal static class BuilderPanelConfig
         var deviceEntry = new DeviceEntry
         {
             Id = device.Address.ToString(),
-            Serial = device.DeviceType.Type != EDeviceType.Detector
+            Serial = device.Type != EDeviceType.Detector
                 ? device.SerialNumber
                 : (int.Parse(device.SerialNumber) + int.Parse(device.Parent.SerialNumber)).ToString(),
             DeviceType = device.Type,
@@ -238,7 +239,7 @@ internal static class BuilderPanelConfig
         var deviceInfo = DeviceTypeHelper.DeviceInfos[device.Type];
         var zone = string.Join(
             " ",
-            device.ExitsRays.Select(item => item.Address).Union(
+            device.ExitsRays.Select(item => (int?)item.Address).Union(
                     device.LogicalElements.Where(item =>
                     {
                         var logicalElement = logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid);

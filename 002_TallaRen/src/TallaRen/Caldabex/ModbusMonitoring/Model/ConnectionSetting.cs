@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-using TallaRen.Caldabex.Common.Enums;
+using TallaRen.Vesta.Common.Enums;
 
-namespace TallaRen.Caldabex.ModbusMonitoring.Model;
+namespace TallaRen.Vesta.ModbusMonitoring.Model;
 
 /// <summary>
 /// Serial link parameters for the Modbus poll; raises change notifications for binding.
@@ -20,7 +20,7 @@ internal sealed class ConnectionSetting : INotifyPropertyChanged
         set => SetField(ref comPort, value);
     }
 
-    private EBaudRate baudRate = EBaudRate.Bau9600;
+    private EBaudRate baudRate = EBaudRate.E9600;
 
     public EBaudRate BaudRate
     {
@@ -39,12 +39,12 @@ internal sealed class ConnectionSetting : INotifyPropertyChanged
     /// </summary>
     public int BaudRateInt => BaudRate switch
     {
-        EBaudRate.Bau1200 => 1200,
-        EBaudRate.Bau9600 => 9600,
-        EBaudRate.Bau19200 => 19200,
-        EBaudRate.Bau38400 => 38400,
-        EBaudRate.Bau57600 => 57600,
-        EBaudRate.Bau115200 => 115200,
+        EBaudRate.E1200 => 1200,
+        EBaudRate.E9600 => 9600,
+        EBaudRate.E19200 => 19200,
+        EBaudRate.E38400 => 38400,
+        EBaudRate.E57600 => 57600,
+        EBaudRate.E115200 => 115200,
         _ => throw new ArgumentOutOfRangeException()
     };
 

@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 
-using TallaRen.Caldabex.Common;
+using TallaRen.Vesta.Common;
 
-namespace TallaRen.Caldabex.ModbusMonitoring.Model
+namespace TallaRen.Vesta.ModbusMonitoring.Model
 {
     /// <summary>
     /// Flags: a panel's read value can combine several states, and the bit values must stay powers

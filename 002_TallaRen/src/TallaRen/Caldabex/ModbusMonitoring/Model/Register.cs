@@ -5,9 +5,9 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Media;
 
-using TallaRen.Caldabex.Common;
+using TallaRen.Vesta.Common;
 
-namespace TallaRen.Caldabex.ModbusMonitoring.Model;
+namespace TallaRen.Vesta.ModbusMonitoring.Model;
 
 /// <summary>
 /// One monitored register pair: WriteNumber carries the encoded target (panel, zone or device),

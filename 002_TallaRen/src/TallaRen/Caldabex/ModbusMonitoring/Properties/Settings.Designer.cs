@@ -1,4 +1,4 @@
-namespace TallaRen.Caldabex.ModbusMonitoring.Properties {
+namespace TallaRen.Vesta.ModbusMonitoring.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

@@ -2,7 +2,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 using ModbusMonitoring;
 
-namespace TallaRen.Caldabex.ModbusMonitoring.ViewModel;
+namespace TallaRen.Vesta.ModbusMonitoring.ViewModel;
 
 internal sealed class ViewModelLocator
 {

@@ -1,6 +1,6 @@
 using Microsoft.Extensions.DependencyInjection;
 
-namespace TallaRen.Caldabex.ModbusMonitoring.ViewModel;
+namespace TallaRen.Vesta.ModbusMonitoring.ViewModel;
 
 public static class ViewModelRegistrator
 {

@@ -1,4 +1,5 @@
 using DevExpress.Xpf.Core;
+using TallaRen.Vesta.ModbusMonitoring.ViewModel;
 
 namespace TallaRen.Vesta.ModbusMonitoring.View
 {
@@ -12,5 +13,12 @@ namespace TallaRen.Vesta.ModbusMonitoring.View
             // Loads the XAML content; named elements are null until this runs.
             this.InitializeComponent();
         }
+
+        // The window's events hand on to the view model's commands.
+        private void Window_Initialized(object sender, EventArgs e) => MainViewModel.OnWindowInitializedCommand.Execute(null);
+
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e) => (DataContext as MainViewModel)?.OnWindowClosingCommand.Execute(null);
+
+        private void ComPorts_DropDownOpened(object sender, EventArgs e) => (DataContext as MainViewModel)?.PopupOpeningCommand.Execute(null);
     }
 }

@@ -14,6 +14,7 @@ using DevExpress.Xpf.Core.Native;
 using ModbusProtocol;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO.Ports;
 using System.Linq;
@@ -64,7 +65,7 @@ internal sealed class MainViewModel : ViewModelBase
         // number, so this range has to cover every number the device returns.
         Enumerable.Range(1, 2048).ForEachM(item => Registers.Add(new Register(item)));
 
-        ComPorts = new List<string>(SerialPort.GetPortNames().ToList());
+        ComPorts = new ObservableCollection<string>(SerialPort.GetPortNames());
 
         DialogService = dialogService;
     }
@@ -94,7 +95,7 @@ internal sealed class MainViewModel : ViewModelBase
 
     public ConnectionSetting ConnectionSetting { get; }
 
-    public List<string> ComPorts { get; }
+    public ObservableCollection<string> ComPorts { get; }
 
     public ICollectionView Themes
     {
@@ -263,7 +264,7 @@ internal sealed class MainViewModel : ViewModelBase
             () => IsZone() &&
                   (SelectedRegister!.ReadValue & 63) is not ZoneAutoOff and not ZoneLaunchAutoOff
         ),
-        new List<ECommandType> {ECommandType.Sound}
+        new List<ECommandType> {ECommandType.AutoOff}
     );
 
     #endregion
@@ -280,7 +281,7 @@ internal sealed class MainViewModel : ViewModelBase
                 OnAutoOn,
                 () => IsZone() && (SelectedRegister!.ReadValue & 63) is ZoneAutoOff or ZoneLaunchAutoOff
             ),
-            new List<ECommandType> { ECommandType.Sound }
+            new List<ECommandType> { ECommandType.AutoOff }
         );
 
     #endregion
@@ -293,7 +294,7 @@ internal sealed class MainViewModel : ViewModelBase
         ResManager.DelayedStartDescription,
         Application.Current.FindResource("DelayedStartSvg")?.ToString(),
         new DelegateCommand(OnDelayedStart, IsZone),
-        new List<ECommandType> {ECommandType.Water}
+        new List<ECommandType> {ECommandType.DelayedStart}
     );
 
     #endregion
@@ -310,7 +311,7 @@ internal sealed class MainViewModel : ViewModelBase
                 OnSuspendLaunch,
                 () => IsZone() && (SelectedRegister!.ReadValue & 63) == ZoneDelayLaunch
             ),
-            new List<ECommandType> { ECommandType.Water }
+            new List<ECommandType> { ECommandType.DelayedStart }
         );
 
     #endregion
@@ -343,7 +344,7 @@ internal sealed class MainViewModel : ViewModelBase
         ResManager.BlockDescription,
         Application.Current.FindResource("BlockSvg")?.ToString(),
         BlockCommand,
-        new List<ECommandType> {ECommandType.Info}
+        new List<ECommandType> {ECommandType.Block}
     );
 
     #endregion
@@ -363,7 +364,7 @@ internal sealed class MainViewModel : ViewModelBase
         ResManager.BlockDescription,
         Application.Current.FindResource("UnblockSvg")?.ToString(),
         UnblockCommand,
-        new List<ECommandType> {ECommandType.Info}
+        new List<ECommandType> {ECommandType.Block}
     );
 
     #endregion
@@ -480,8 +481,8 @@ internal sealed class MainViewModel : ViewModelBase
 
     private void OnWindowClosing()
     {
-        // Assumes a theme is selected; a null SelectedTheme throws here on close.
-        Settings.Default.Theme = SelectedTheme!.Theme.Name;
+        // With no theme chosen, the saved theme stays.
+        Settings.Default.Theme = SelectedTheme?.Theme.Name ?? Settings.Default.Theme;
         Settings.Default.Save();
     }
 
@@ -593,9 +594,9 @@ internal sealed class MainViewModel : ViewModelBase
 
     private void UpdateComports()
     {
-        // Refilled in place so existing bindings keep the same list instance.
+        // Refilled in place so existing bindings keep the same list instance and see the change.
         ComPorts.Clear();
-        ComPorts.AddRange(SerialPort.GetPortNames().ToList());
+        SerialPort.GetPortNames().ForEachM(ComPorts.Add);
     }
 
     #endregion

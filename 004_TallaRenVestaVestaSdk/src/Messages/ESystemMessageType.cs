@@ -1,0 +1,53 @@
+namespace TallaRen.Vesta.VestaSdk.Messages;
+
+/// <summary>
+/// System event code, byte 8 of a system archive record.
+/// </summary>
+public enum ESystemMessageType
+{
+    EvsysPowerOn,
+    EvsysPowerOff,
+    EvsysResetAlarm,
+    EvsysStopSound,
+    EvsysStopSmoke,
+    EvsysPowerMainOff,
+    EvsysPowerMainOn,
+    EvsysPowerAuxOff,
+    EvsysPowerAuxOn,
+    EvsysNoAnswer,
+    EvsysBlockZone,
+    EvsysAccAlarm,
+    EvsysAccBadAll,
+    EvsysTimeChange,
+    EvsysBatteryLow,
+    EvsysBatteryOk,
+    EvsysRS485LoopBreak,
+    EvsysRS485LoopOk,
+    EvsysL1KzOn,
+    EvsysL1KzOff,
+    EvsysL2KzOn,
+    EvsysL2KzOff,
+    EvsysL12BreakOn,
+    EvsysL12BreakOff,
+    EvsysL12LeakOn,
+    EvsysL12LeakOff,
+    EvsysRS1FailOn,
+    EvsysRS1FailOff,
+    EvsysRS2FailOn,
+    EvsysRS2FailOff,
+    EvsysCfgModeOn,
+    EvsysReinit,
+    EvsysCfgError,
+    EvsysEraseCfg,
+    EvsysAutoOn,
+    EvsysAutoOff,
+    EvsysStartWithDelay,
+    EvsysStartWithoutDelay,
+    EvsysStop,
+    EvsysUnblockZone,
+    EvsysBlockDevice,
+    EvsysUnblockDevice,
+    EvsysResetDevice,
+    EvsysStartTest,
+    EvsysStopTest
+}

@@ -1,0 +1,229 @@
+using Microsoft.Data.Sqlite;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging.Abstractions;
+using TallaRen.Vesta.Common.Enums;
+using TallaRen.Vesta.Configurator.Data;
+using TallaRen.Vesta.Vesta.DB;
+using TallaRen.Vesta.Vesta.DB.Entities;
+using TallaRen.Vesta.Vesta.DB.Entities.Base;
+using TallaRen.Vesta.Vesta.DB.Entities.Devices;
+using TallaRen.Vesta.Vesta.DB.Repository;
+using VestaContext = TallaRen.Vesta.Vesta.DB.Context.VestaDb;
+
+namespace TallaRen.Vesta.Vesta.DB.Tests;
+
+/// <summary>A configuration file in a scratch folder, created and seeded by the Configurator's initializer.</summary>
+public sealed class DataLayerTests : IDisposable
+{
+    private readonly string folder = Directory.CreateTempSubdirectory("vestadb").FullName;
+    private readonly List<VestaContext> contexts = new();
+
+    private string FilePath => Path.Combine(folder, "config.db");
+
+    private VestaContext Open()
+    {
+        var options = new DbContextOptionsBuilder<VestaContext>()
+            .UseSqlite($"Data Source={FilePath}", o => o.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery))
+            .Options;
+        var db = new VestaContext(options);
+        contexts.Add(db);
+        return db;
+    }
+
+    private async Task<RepositoryManager> NewSeededConfiguration()
+    {
+        await new DbInitializer(Open(), NullLogger<DbInitializer>.Instance).InitializeAsync();
+        return new RepositoryManager(Open());
+    }
+
+    public void Dispose()
+    {
+        contexts.ForEach(db => db.Dispose());
+        SqliteConnection.ClearAllPools();
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public async Task NewFileIsCreatedInWalModeAndSeeded()
+    {
+        var db = Open();
+        await new DbInitializer(db, NullLogger<DbInitializer>.Instance).InitializeAsync();
+        // A second start finds the seed data and adds nothing.
+        await new DbInitializer(Open(), NullLogger<DbInitializer>.Instance).InitializeAsync();
+
+        Assert.True(File.Exists(FilePath));
+        Assert.True(File.Exists(FilePath + "-wal"));
+        var manager = new RepositoryManager(Open());
+        Assert.Contains(manager.AllDescriptions, item => item.Parent != null);
+        Assert.All(manager.AllDescriptions, item => Assert.True(item.IsDefaultDescription));
+        Assert.NotNull(manager.GeneralSetting);
+        Assert.Contains(ETextForLoading.Address, manager.GeneralSetting.TextSettingDetector);
+        Assert.Equal(4, manager.GeneralGroups.Count);
+        Assert.Equal(2, manager.GeneralGroups.Single(item => item.Group!.GeneralGroupType == EGeneralGroupType.GeneralFailure).Children.Count);
+    }
+
+    /// <summary>A panel with a loop, a smoke detector and a sounder, a fire zone, a protection zone, a tactic, a keyboard and an access key.</summary>
+    private static (Panel Panel, IPDDevice Detector, SirenDevice Siren, Ray Ray, LogicalElement RayRoot) Build(RepositoryManager manager)
+    {
+        var panel = new Panel { Type = EDeviceType.Panel, Name = "Panel 1", Address = 1, Active = true };
+        var loop = new Device { Type = EDeviceType.Loop, Name = "Loop 1", Address = 1, Active = true, Parent = panel, ParentPanel = panel };
+        var detector = new IPDDevice { Type = EDeviceType.Vesta_S, Name = "Smoke 1", Address = 2, Active = true, Parent = loop, ParentPanel = panel, PreDust = EPreDust.P90 };
+        var siren = new SirenDevice { Type = EDeviceType.Ringer, Name = "Sounder 1", Address = 3, Active = true, Parent = panel, ParentPanel = panel, Signal = EExitTypeSignal.OnFire };
+        panel.Children.AddRange(new Device[] { loop, siren });
+        loop.Children.Add(detector);
+        var keyboard = new Keyboard { Device = panel, Name = "Keyboard" };
+        var key = new Key { Keyboard = keyboard, Address = 1, Name = "Key 1" };
+        keyboard.Keys.Add(key);
+        panel.Keyboard = keyboard;
+        manager.AddNewDevices(new List<Device> { panel });
+        foreach (var device in new Device[] { panel, loop, detector, siren })
+            device.ChangeAddressString();
+
+        var ray = new Ray { Name = "Fire zone 1", Address = 1, ERayType = ERayType.Zone, ParentPanel = panel };
+        ray.ExitsDevices.Add(siren);
+        var rayRoot = new LogicalElement { Ray = ray, Name = ray.Name };
+        var rayLeaf = new LogicalElement { Parent = rayRoot, Device = detector, Name = detector.Name };
+        rayRoot.Children.Add(rayLeaf);
+        manager.AddRays(new List<Ray> { ray }, new List<LogicalElement> { rayRoot, rayLeaf });
+
+        var group = new Group { Name = "Zone 1", Address = 1, ParentPanel = panel, StartDelay = 30 };
+        var groupRoot = new LogicalElement { Group = group, Name = group.Name };
+        var exits = new LogicalElement { Parent = groupRoot, GroupDevice = EGroupDevice.ExitDevice, Name = "Exits" };
+        var exitLeaf = new LogicalElement { Parent = exits, Device = siren, Name = siren.Name };
+        groupRoot.Children.Add(exits);
+        exits.Children.Add(exitLeaf);
+        manager.AddGroups(new List<Group> { group }, new List<LogicalElement> { groupRoot, exits, exitLeaf });
+
+        var tactic = new Tactic { Name = "Task 1", ParentPanel = panel, Type = ETacticType.Firefighter };
+        manager.AddTactic(tactic);
+        manager.AddTacticElement(new TacticElement { Tactic = tactic, LogicalElement = rayRoot, Type = ETypeTacticElement.Input });
+        manager.AddTacticElement(new TacticElement { Tactic = tactic, LogicalElement = groupRoot, Type = ETypeTacticElement.Output });
+
+        var accessKey = new AccessKey { Name = "Duty", Code = "1234", Action = EAccessKeyAction.ResetZone };
+        accessKey.Panels.Add(panel);
+        accessKey.Keys.Add(key);
+        accessKey.ZoneLogicalElements.Add(groupRoot);
+        manager.AddAccessKey(accessKey);
+        return (panel, detector, siren, ray, rayRoot);
+    }
+
+    [Fact]
+    public async Task ConfigurationIsSavedAndReadBackInANewContext()
+    {
+        var manager = await NewSeededConfiguration();
+        var built = Build(manager);
+        Assert.All(manager.AllDevices, item => Assert.NotEqual(Guid.Empty, item.ElementGuid));
+        Assert.Contains(built.Panel, manager.Panels);
+        manager.Save();
+
+        var read = new RepositoryManager(Open());
+        var panel = Assert.IsType<Panel>(Assert.Single(read.Panels));
+        Assert.Same(read.GeneralSetting, panel.Setting);
+        Assert.Equal(4, read.AllDevices.Count);
+        var detector = Assert.IsType<IPDDevice>(read.AllDevices.Single(item => item.Name == "Smoke 1"));
+        Assert.Equal(EPreDust.P90, detector.PreDust);
+        Assert.Equal("1.1.2", detector.AddressString);
+        Assert.Same(panel, detector.Parent!.Parent);
+
+        var ray = Assert.Single(panel.Rays);
+        Assert.Same(detector, Assert.Single(ray.GetLogicalElements()).Device);
+        var siren = Assert.IsType<SirenDevice>(Assert.Single(ray.ExitsDevices));
+        Assert.Same(siren, Assert.Single(ray.FireDevicesList));
+        Assert.Same(ray, Assert.Single(detector.Rays));
+
+        var group = Assert.Single(panel.Groups);
+        Assert.Equal(30, group.StartDelay);
+        Assert.Same(siren, group.LogicalElement!.Children.Single().Children.Single().Device);
+
+        var tactic = Assert.Single(panel.Tactics);
+        Assert.Equal(2, tactic.TacticElements.Count);
+        Assert.Contains(tactic.TacticElements, item => item.LogicalElement == ray.LogicalElement && item.Type == ETypeTacticElement.Input);
+
+        var keyboard = Assert.Single(read.Keyboards);
+        Assert.Same(panel, keyboard.Device);
+        var accessKey = Assert.Single(read.AllAccessKeys);
+        Assert.Equal("1234", accessKey.Code);
+        Assert.Same(panel, Assert.Single(accessKey.Panels));
+        Assert.Same(keyboard.Keys.Single(), Assert.Single(accessKey.Keys));
+        Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
+    }
+
+    [Fact]
+    public async Task RemovedZoneTakesItsElementsAndLinksButNotItsDevices()
+    {
+        var manager = await NewSeededConfiguration();
+        var built = Build(manager);
+        manager.Save();
+
+        manager.RemoveRays(new List<LogicalElement> { built.RayRoot });
+        Assert.DoesNotContain(built.RayRoot, manager.AllLogicalElements);
+        Assert.Empty(built.Panel.Rays);
+        manager.Save();
+
+        var read = new RepositoryManager(Open());
+        var panel = (Panel)read.Panels.Single();
+        Assert.Empty(panel.Rays);
+        Assert.DoesNotContain(read.AllLogicalElements, item => item.Device?.Name == "Smoke 1");
+        Assert.Single(panel.Tactics.Single().TacticElements);
+        Assert.Empty(read.AllDevices.Single(item => item.Name == "Sounder 1").ExitsRays);
+        Assert.Equal(4, read.AllDevices.Count);
+        Assert.Single(panel.Groups);
+    }
+
+    [Fact]
+    public async Task UnsavedChangesAreSeenAndUndoneThroughTheChangeTracker()
+    {
+        var manager = await NewSeededConfiguration();
+        var db = contexts.Last();
+        Assert.False(db.ChangeTracker.HasChanges());
+
+        var panel = new Panel { Type = EDeviceType.Panel, Name = "Panel 2", Address = 2 };
+        manager.AddDevice(panel);
+        var description = manager.AllDescriptions.First(item => item.Parent != null);
+        manager.RemoveDescription(new List<Description> { description });
+        Assert.True(db.ChangeTracker.HasChanges());
+        Assert.Contains(panel, manager.Panels);
+        Assert.DoesNotContain(description, manager.AllDescriptions);
+
+        // What the Configurator does when the user drops the changes (DatabaseChangeService.ReturnChanges).
+        foreach (var entry in db.ChangeTracker.Entries().ToList())
+        {
+            switch (entry.State)
+            {
+                case EntityState.Added: entry.State = EntityState.Detached; break;
+                case EntityState.Modified: entry.State = EntityState.Unchanged; break;
+                case EntityState.Deleted: entry.Reload(); break;
+            }
+        }
+
+        Assert.False(db.ChangeTracker.HasChanges());
+        Assert.DoesNotContain(panel, manager.AllDevices);
+        Assert.DoesNotContain(panel, manager.Panels);
+        Assert.Contains(description, manager.AllDescriptions);
+        manager.Save();
+        var read = new RepositoryManager(Open());
+        Assert.Empty(read.AllDevices);
+        Assert.Equal(manager.AllDescriptions.Count, read.AllDescriptions.Count);
+    }
+
+    [Fact]
+    public async Task GlobalFlagsRunOutAfterTheLastOneIsTaken()
+    {
+        var manager = await NewSeededConfiguration();
+        for (var i = 0; i < RepositoryManager.MaxGlobalFlags - 2; i++)
+            manager.AddGlobalTactic(new Tactic { Name = $"System {i}", GlobalTactic = EGlobalTactic.Flag });
+        // Links take no flag.
+        manager.AddGlobalTactic(new Tactic { Name = "Link", GlobalTactic = EGlobalTactic.Link });
+        Assert.True(manager.CheckFlagCount());
+
+        var panel = new Panel { Type = EDeviceType.Panel, Name = "Panel 1", Address = 1 };
+        manager.AddDevice(panel);
+        var partition = new Ray { Name = "Global partition", Address = 1, ERayType = ERayType.GlobalPartition, ParentPanel = panel };
+        manager.AddRays(new List<Ray> { partition }, new List<LogicalElement> { new() { Ray = partition, Name = partition.Name } });
+        Assert.True(manager.CheckFlagCount());
+
+        manager.AddGlobalTactic(new Tactic { Name = "Last", GlobalTactic = EGlobalTactic.Flag });
+        Assert.False(manager.CheckFlagCount());
+        Assert.Equal(RepositoryManager.MaxGlobalFlags, manager.GlobalTactics.Count);
+    }
+}
