@@ -54,6 +54,38 @@ public class ImportXmlTests
     }
 
     [Fact]
+    public void ImportsKeyboardConfigurationWithKeysLedsSectionsAndPassword()
+    {
+        XElement root = XElement.Parse($"""
+            <config type="DC64" format="2" serial="11900001" panelId="1">
+              <panel id="1" serial="100" type="FP">Main</panel>
+              <key_reset access="2" />
+              <key_1 action="resetZone 3 5" access="1" />
+              <key_2 action="stopSound" access="2" />
+              <led_1 mode="fireZone 2" sound="1" />
+              <section id="1" zone="4" fireZone="1 2" />
+              <key_start access="1" />
+              <iButton code="0011AA" enable="1 2" action="access2" />
+              <auxData>{AuxData(64, (62, 0x56), (63, 0x78))}</auxData>
+            </config>
+            """);
+
+        Assert.Equal(EDeviceMode.Keyboard, ImportXML.GetTypeConfig(root));
+        var (config, test) = ImportXML.GetKeyboardConfig(root);
+
+        Assert.Equal("5678", test);
+        Assert.Equal(EDeviceType.D64, config!.DeviceType);
+        Assert.Equal(new[] { EKeyType.Reset, EKeyType.StartSection }, config.Keys.Where(k => k.Action == null).Select(k => k.Type));
+        XmlKey key = config.Keys.Single(k => k.Id == 1 && k.Action != null);
+        Assert.Equal("resetZone", key.Action);
+        Assert.Equal(new[] { "3", "5" }, key.Elements);
+        Assert.Equal(2, config.Keys.Count(k => k.Action != null));
+        Assert.Equal(new[] { "2" }, config.Leds.Single().Elements);
+        Assert.Equal(new[] { "1", "2" }, config.Sections.Single().FireZone);
+        Assert.Equal("access2", config.Buttons.Single().Action);
+    }
+
+    [Fact]
     public void ImportsModbusConfigurationWithTags()
     {
         XElement root = XElement.Parse("""
