@@ -5,6 +5,7 @@ using System.Xml;
 using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.BuilderXML.Model.Base;
 using TallaRen.Vesta.Common.Enums;
+using TallaRen.Vesta.Common.Enums.Converter;
 using TallaRen.Vesta.Configurator.BuilderXML.Builder;
 using TallaRen.Vesta.Configurator.BuilderXML.Model.Builder;
 using TallaRen.Vesta.Configurator.Models;
@@ -88,17 +89,11 @@ internal static class ExportXML
         config.Panels.ForEach(item => root.AppendChild(CreatePanel(document, item)));
         config.Keys.ForEach(key =>
         {
-            var name = key.Type switch
-            {
-                EKeyType.Reset => "key_reset",
-                EKeyType.Test => "key_test",
-                EKeyType.ResetSection => $"reset{key.Id}",
-                EKeyType.StartSection => $"start{key.Id}",
-                EKeyType.StopSection => $"stop{key.Id}",
-                EKeyType.AutoOffSection => $"autoOff{key.Id}",
-                EKeyType.AutoOnSection => $"autoOn{key.Id}",
-                _ => $"key_{key.Id}"
-            };
+            // Numbered, reset, test and section keys are named as ImportXML reads them; keys of
+            // other kinds are written as numbered keys.
+            var name = (int)key.Type <= (int)EKeyType.AutoOnSection
+                ? key.Type.GetTypeString(key.Id, config.DeviceType)
+                : $"key_{key.Id}";
             var element = document.CreateElement(name);
             SetAttribute(element, "access", key.Access);
             if (name == $"key_{key.Id}")
@@ -217,13 +212,14 @@ internal static class ExportXML
 
     /// <summary>
     /// Writes every text and number property of the model as an attribute; the element text
-    /// (Name, TextForLoading), lists, byte arrays and enums are written by their callers.
+    /// (Name, TextForLoading), the script, lists, byte arrays and enums are written by their
+    /// callers.
     /// </summary>
     private static void AddAttributes(XmlElement element, object model)
     {
         foreach (var property in model.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
         {
-            if (property.GetIndexParameters().Length > 0 || property.Name is "Name" or "TextForLoading")
+            if (property.GetIndexParameters().Length > 0 || property.Name is "Name" or "TextForLoading" or "Script")
                 continue;
             if (property.PropertyType != typeof(string) && property.PropertyType != typeof(int) && property.PropertyType != typeof(long))
                 continue;

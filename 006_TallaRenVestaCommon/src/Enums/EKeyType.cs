@@ -16,17 +16,18 @@ public enum EKeyType
     AutoOffSection = 6,
     AutoOnSection = 7,
 
-    // Used by the Configurator.
-    AddresMinus1 = 8,
-    AddresMinus2 = 9,
-    Address0 = 10,
-    AddressReset = 11,
-    Default = 12,
-    Green = 13,
-    Key = 14,
-    PowerSupply = 15,
-    Radio = 16,
-    Red = 17,
-    Start = 18,
-    Stop = 19
+    // Used by the Configurator: the keys of a keyboard under the names its code gives them (a
+    // numbered key, the section keys), and the other key kinds.
+    Address0 = None,
+    Default = None,
+    Key = None,
+    AddressReset = ResetSection,
+    Start = StartSection,
+    Stop = StopSection,
+    AddresMinus1 = AutoOffSection,
+    AddresMinus2 = AutoOnSection,
+    Green = 8,
+    PowerSupply = 9,
+    Radio = 10,
+    Red = 11
 }
