@@ -104,6 +104,24 @@ public class DeviceCatalogueTests
             });
         });
 
+        // The device search tells roots apart by serial alone: panels from 10 300 000 (the panel
+        // stand-in's 10300123 among them), keyboards from 10 200 000, Modbus interfaces below;
+        // and a scanned serial in a root's range is that root.
+        Assert.Equal(EDeviceType.Panel, DeviceTypeHelper.GetDeviceType(10300123));
+        Assert.All(AllTypes.Where(item => DeviceInfoHelper.DeviceInfos[item].IsRootDevice), type =>
+        {
+            var info = DeviceInfoHelper.DeviceInfos[type];
+            var (min, max) = info.Mode switch
+            {
+                EDeviceMode.Panel => (10_300_000, int.MaxValue),
+                EDeviceMode.Keyboard => (10_200_000, 10_299_999),
+                _ => (100, 10_199_999)
+            };
+            Assert.InRange(info.MinSerialNumber, min, max);
+            Assert.InRange(info.MaxSerialNumber, min, max);
+            Assert.Equal(type, DeviceTypeHelper.GetDeviceType((uint)info.MinSerialNumber));
+        });
+
         // Inputs of a module switch on in order: first has no previous, last no next.
         Assert.Null(DeviceTypeHelper.GetPreviousDevice(EDeviceType.AMC1_42Entry1));
         Assert.Equal(EDeviceType.AMC1_42Entry2, DeviceTypeHelper.GetNextDevice(EDeviceType.AMC1_42Entry1));
@@ -156,13 +174,18 @@ public class DeviceCatalogueTests
         Assert.All(clone.Children, item => Assert.Equal(clone.Id, item.ParentId));
         Assert.Equal(new int?[] { 4, 5 }, clone.Children.Select(item => item.Address));
 
-        // The rows become a module with its inputs under the panel.
+        // The rows become a module with its inputs under the panel; the inputs take the module's
+        // serial plus their offsets, and the module shows theirs with an X, as the import does.
+        root.Serial = "15900020";
         var devices = settings.Where(item => item.Parent == null || item.Parent == root)
             .Select(item => DeviceHelper.AddModuleDevice(item, panel, EDeviceType.AMC1_42)).ToList();
         var module = devices[0];
         Assert.Equal(EDeviceType.AMC1_42, module.Type);
         Assert.Same(panel, module.Parent);
         Assert.Equal(new[] { EDeviceType.AMC1_42Entry1, EDeviceType.AMC1_42Entry2 }, module.Children.Select(item => item.Type));
+        Assert.Equal(new[] { "15900020", "15900021" }, module.Children.Select(item => item.SerialNumber));
+        Assert.Equal("1590002X", module.SerialNumber);
+        Assert.Equal(EDeviceType.AMC1_42Entry2, DeviceTypeHelper.GetDeviceType(15900021));
         Assert.All(module.Children, item => Assert.Same(panel, item.ParentPanel));
         Assert.Equal("1.2", module.Children[0].AddressString);
 

@@ -202,14 +202,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             exit.FailureDelay = int.Parse(deviceExit.FailureDelay ?? "0");
             exit.FailureOffDelay = int.Parse(deviceExit.FailureDelay ?? "0");
 
-            // "1" gives true; anything else false (the data layer stores these flags as plain
-            // bool, without the third, undecided state).
+            // Three states: "1" gives true; otherwise false only when no NetCheckMode bit is set;
+            // otherwise null.
             exit.NoFailureIfOff =
-                deviceExit.NoFailureIfOff == "1" ? true : failureMode.All(_ => !_) ? false : false;
+                deviceExit.NoFailureIfOff == "1" ? true : failureMode.All(_ => !_) ? false : null;
             exit.NoFailureIfOn =
-                deviceExit.NoFailureIfOn == "1" ? true : failureMode.All(_ => !_) ? false : false;
+                deviceExit.NoFailureIfOn == "1" ? true : failureMode.All(_ => !_) ? false : null;
             exit.NoFailureIfZoneAlarm =
-                deviceExit.NoFailureIfZoneAlarm == "1" ? true : failureMode.All(_ => !_) ? false : false;
+                deviceExit.NoFailureIfZoneAlarm == "1" ? true : failureMode.All(_ => !_) ? false : null;
 
 
             exit.NoBadToZone = deviceExit.NoBadToZone == "1";

@@ -242,11 +242,11 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
         {
             if (element.Ray is { ERayType: ERayType.Main })
             {
-                if (elementDevice.DeviceType.Mode == EDeviceMode.Smoke)
+                if (elementDevice.DeviceType.Mode == EDeviceMode.Detector)
                 {
-                    // The detector limit message appears once the ray holds more than 32 smoke
+                    // The detector limit message appears once the ray holds more than 32
                     // detectors.
-                    if (element.Children.Count(item => item.Device.DeviceType.Mode == EDeviceMode.Smoke) > 32)
+                    if (element.Children.Count(item => item.Device.DeviceType.Mode == EDeviceMode.Detector) > 32)
                     {
                         tooltipInfo.Message = ResManager.DetectorInRayMessage;
                     }

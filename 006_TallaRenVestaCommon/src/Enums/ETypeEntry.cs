@@ -17,7 +17,6 @@ public enum ETypeEntry
     Technological = 3,
 
     // Used by the Configurator.
-    AutoResetEntry = 4,
     BDST = 5,
     Closing = 6,
     Entry = 7,

@@ -70,7 +70,7 @@ public class VestaDb : DbContext
         modelBuilder.Entity<Device>(device =>
         {
             device.HasKey(e => e.ElementGuid);
-            device.HasOne(e => e.Parent).WithMany(e => e.Children).HasForeignKey("ParentGuid").OnDelete(DeleteBehavior.Cascade);
+            device.HasOne(e => e.Parent).WithMany(e => e.Children).HasForeignKey(e => e.ParentGuid).OnDelete(DeleteBehavior.Cascade);
             device.HasOne(e => e.ParentPanel).WithMany().HasForeignKey("ParentPanelGuid").OnDelete(DeleteBehavior.Cascade);
             device.HasOne(e => e.Setting).WithMany(e => e.Devices).HasForeignKey("SettingGuid").OnDelete(DeleteBehavior.SetNull);
             device.HasOne(e => e.Description).WithMany().HasForeignKey("DescriptionGuid").OnDelete(DeleteBehavior.SetNull);

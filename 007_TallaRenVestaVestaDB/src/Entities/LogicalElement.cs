@@ -75,7 +75,7 @@ public class LogicalElement : Entity, IAddress, ISortPriority, ILightEntity, ISv
         if (Ray != null)
         {
             var panel = Ray.ParentPanel;
-            var busy = panel?.Rays.Where(item => item != Ray && item.ERayType == Ray.ERayType).Select(item => item.Address).ToHashSet() ?? new HashSet<int>();
+            var busy = panel?.Rays.Where(item => item != Ray && item.ERayType == Ray.ERayType).Select(item => item.Address ?? 0).ToHashSet() ?? new HashSet<int>();
             return Enumerable.Range(1, Ray.MaxAddress).Where(a => !busy.Contains(a)).Select(a => a.ToString()).ToList();
         }
         if (Group != null)

@@ -56,13 +56,21 @@ public static class DeviceHelper
 
     /// <summary>
     /// A device under the parent from a dialog row; the row of a sub-module goes under the device
-    /// made from its module's row.
+    /// made from its module's row. As in the XML import, a sub-module given by its offset takes
+    /// its module's serial (a multiple of ten) plus the offset, and a fake module shows the
+    /// serial of its sub-modules with an "X" for the last digit.
     /// </summary>
     public static Device AddModuleDevice(DeviceSetting setting, Device parent, EDeviceType type)
     {
         var module = setting.Parent?.Device;
         var device = Build(setting, module == null ? type : setting.DeviceType, module ?? parent);
-        module?.Children.Add(device);
+        if (module == null) return device;
+        if (long.TryParse(device.SerialNumber, out var offset) && offset < 100
+            && long.TryParse(module.SerialNumber?.Replace("X", "0"), out var serial))
+            device.SerialNumber = (serial / 10 * 10 + offset).ToString();
+        module.Children.Add(device);
+        if (module.Type.IsFakeDevice() && long.TryParse(device.SerialNumber, out var full) && full >= 100)
+            module.SerialNumber = GetSerialFakeDevice(module);
         return device;
     }
 

@@ -130,7 +130,7 @@ public static class DeviceTypeHelper
     /// The type a scanned serial stands for: the first type whose own serial range holds it; in
     /// the range of a multi-input module, the sub-module at the serial's last digit.
     /// </summary>
-    public static EDeviceType GetDeviceType(uint serialNumber)
+    public static EDeviceType GetDeviceType(this uint serialNumber)
     {
         foreach (var (type, info) in DeviceInfos)
         {

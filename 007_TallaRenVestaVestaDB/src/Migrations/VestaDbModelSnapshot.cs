@@ -468,7 +468,7 @@ namespace TallaRen.Vesta.Vesta.DB.Migrations
                         .ValueGeneratedOnAdd()
                         .HasColumnType("TEXT");
 
-                    b.Property<int>("Address")
+                    b.Property<int?>("Address")
                         .HasColumnType("INTEGER");
 
                     b.Property<int>("Algorithm")
@@ -1019,13 +1019,13 @@ namespace TallaRen.Vesta.Vesta.DB.Migrations
                     b.Property<bool>("NoBadToZone")
                         .HasColumnType("INTEGER");
 
-                    b.Property<bool>("NoFailureIfOff")
+                    b.Property<bool?>("NoFailureIfOff")
                         .HasColumnType("INTEGER");
 
-                    b.Property<bool>("NoFailureIfOn")
+                    b.Property<bool?>("NoFailureIfOn")
                         .HasColumnType("INTEGER");
 
-                    b.Property<bool>("NoFailureIfZoneAlarm")
+                    b.Property<bool?>("NoFailureIfZoneAlarm")
                         .HasColumnType("INTEGER");
 
                     b.Property<int?>("PassiveMode")

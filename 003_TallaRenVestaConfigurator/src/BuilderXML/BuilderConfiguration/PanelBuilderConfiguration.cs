@@ -848,7 +848,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 				.Where(item => !DeviceInfoHelper.DeviceInfos[item.DeviceType].IsChildrenPanel)
 				.ForEach(item =>
 				{
-					if (DeviceInfoHelper.DeviceInfos[item.DeviceType].Mode == EDeviceMode.Protect)
+					if (DeviceTypeHelper.IsVestaDetectorChild(item.DeviceType))
 					{
 						// A detector's parent module has its serial rounded down to the hundred.
 						// For example, serial 1234 has parent "1200". A detector with no built

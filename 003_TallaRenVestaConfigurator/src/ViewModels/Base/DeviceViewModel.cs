@@ -189,11 +189,10 @@ public abstract class DeviceViewModel : ElementNavBarViewModel, ICanLightElement
         else if (amkIsKDevice.NetCheckMode.Any(item => item))
         {
             // With only some modes on, each flag stays true if it was true and otherwise becomes
-            // false (the data layer has no undecided state); with none on, the flags are left as
-            // copied.
-            amkIsKDevice.NoFailureIfOff = amkIsKDevice.NoFailureIfOff == true ? true : false;
-            amkIsKDevice.NoFailureIfOn = amkIsKDevice.NoFailureIfOn == true ? true : false;
-            amkIsKDevice.NoFailureIfZoneAlarm = amkIsKDevice.NoFailureIfZoneAlarm == true ? true : false;
+            // null; with none on, the flags are left as copied.
+            amkIsKDevice.NoFailureIfOff = amkIsKDevice.NoFailureIfOff == true ? true : null;
+            amkIsKDevice.NoFailureIfOn = amkIsKDevice.NoFailureIfOn == true ? true : null;
+            amkIsKDevice.NoFailureIfZoneAlarm = amkIsKDevice.NoFailureIfZoneAlarm == true ? true : null;
         }
     }
 

@@ -387,11 +387,11 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
             devices.Where(item =>
                 item.Active && item.Type != EDeviceType.ArmSecurity && item.Type != EDeviceType.ArmBlocking && item.Type != EDeviceType.ArmStove)
                 .Select(item => item.LogicalElements.First()));
-        // Control-and-power devices, plus power supplies or UPS units that have an ArmSecurity or
+        // Entry-exit (control and power) devices, plus power supplies or UPS units that have an ArmSecurity or
         // ArmBlocking child. Active is not checked here.
         PowerSupplyElements.AddRange(
             devices.Where(item => 
-                item.DeviceType.Mode == EDeviceMode.ControlAndPower ||
+                item.DeviceType.Mode == EDeviceMode.EntryExit ||
                 (item.Type is (EDeviceType.PowerSupply or EDeviceType.Ups) 
                 && item.Children.Any(it => it.Type is EDeviceType.ArmSecurity or EDeviceType.ArmBlocking)))
                 .Select(item => item.LogicalElements.First()));
@@ -405,18 +405,18 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
         // Built from DeviceLogicalElements, so the leakage, door and done-ok lists only hold
         // active devices outside the Arm types.
         var a = DeviceLogicalElements.Select(item => item.Device).ToList();
-        // A device qualifies if it is control-and-power, if it is itself a Control entry with a
+        // A device qualifies if it is an entry-exit device, if it is itself an entry with a
         // Tech signal, or if it has such a child. Door and done-ok apply the same rule with the
         // Door and OnOff signals.
-        LeakageDevices.AddRange(a.Where(item => item.DeviceType.Mode == EDeviceMode.ControlAndPower
-            || (item.DeviceType.Mode == EDeviceMode.Control && (item as EntryDevice)?.TypeSignal == EEntryTypeSignal.Tech)
-            || item.Children.Any(it => it.DeviceType.Mode == EDeviceMode.Control && (it as EntryDevice)?.TypeSignal == EEntryTypeSignal.Tech)));
-        DoorDevices.AddRange(a.Where(item => item.DeviceType.Mode == EDeviceMode.ControlAndPower
-            || (item.DeviceType.Mode == EDeviceMode.Control && (item as EntryDevice)?.TypeSignal == EEntryTypeSignal.Door)
-            || item.Children.Any(it => it.DeviceType.Mode == EDeviceMode.Control && (it as EntryDevice)?.TypeSignal == EEntryTypeSignal.Door)));
-        DoneOkDevices.AddRange(a.Where(item => item.DeviceType.Mode == EDeviceMode.ControlAndPower
-            || (item.DeviceType.Mode == EDeviceMode.Control && (item as EntryDevice)?.TypeSignal == EEntryTypeSignal.OnOff)
-            || item.Children.Any(it => it.DeviceType.Mode == EDeviceMode.Control && (it as EntryDevice)?.TypeSignal == EEntryTypeSignal.OnOff)));
+        LeakageDevices.AddRange(a.Where(item => item.DeviceType.Mode == EDeviceMode.EntryExit
+            || (item.DeviceType.Mode == EDeviceMode.Entry && (item as EntryDevice)?.TypeSignal == EEntryTypeSignal.Tech)
+            || item.Children.Any(it => it.DeviceType.Mode == EDeviceMode.Entry && (it as EntryDevice)?.TypeSignal == EEntryTypeSignal.Tech)));
+        DoorDevices.AddRange(a.Where(item => item.DeviceType.Mode == EDeviceMode.EntryExit
+            || (item.DeviceType.Mode == EDeviceMode.Entry && (item as EntryDevice)?.TypeSignal == EEntryTypeSignal.Door)
+            || item.Children.Any(it => it.DeviceType.Mode == EDeviceMode.Entry && (it as EntryDevice)?.TypeSignal == EEntryTypeSignal.Door)));
+        DoneOkDevices.AddRange(a.Where(item => item.DeviceType.Mode == EDeviceMode.EntryExit
+            || (item.DeviceType.Mode == EDeviceMode.Entry && (item as EntryDevice)?.TypeSignal == EEntryTypeSignal.OnOff)
+            || item.Children.Any(it => it.DeviceType.Mode == EDeviceMode.Entry && (it as EntryDevice)?.TypeSignal == EEntryTypeSignal.OnOff)));
 
         EntryDeviceLogicalElements.AddRange(
             devices.Where(item => item.DeviceType.EntryKeyboardDevice)
@@ -434,8 +434,8 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
         ExitDeviceWithoutAMPCGeneralLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.AmpcGeneral && item.Device.Type != EDeviceType.IpcGeneral));
         ExitDeviceWithoutPSLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.AmpcGeneral && item.Device.Type != EDeviceType.PowerSupply && item.Device.Type != EDeviceType.Output && item.Device.Type != EDeviceType.Ups));
         ExitDeviceWithoutAMKLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.Ampk && item.Device.Type != EDeviceType.AmpkGeneral));
-        // Control-and-power devices are listed alongside Ampk and AmpkGeneral.
-        ExitDeviceAMKLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type is EDeviceType.Ampk or EDeviceType.AmpkGeneral || item.Device.DeviceType.Mode == EDeviceMode.ControlAndPower));
+        // Entry-exit devices are listed alongside Ampk and AmpkGeneral.
+        ExitDeviceAMKLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type is EDeviceType.Ampk or EDeviceType.AmpkGeneral || item.Device.DeviceType.Mode == EDeviceMode.EntryExit));
     }
 
     /// <summary>
@@ -448,9 +448,9 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
         GroupsElements.Clear();
 
         var allLogicalElements = manager.AllLogicalElements;
-        // Control-and-power elements are included even without a group. The null check on the next
+        // Entry-exit elements are included even without a group. The null check on the next
         // line keeps them out of Groups.
-        GroupsElements.AddRange(allLogicalElements.Where(item => item.Group is { IsGeneralGroup: false } || item.Device?.DeviceType.Mode == EDeviceMode.ControlAndPower));
+        GroupsElements.AddRange(allLogicalElements.Where(item => item.Group is { IsGeneralGroup: false } || item.Device?.DeviceType.Mode == EDeviceMode.EntryExit));
         GroupsElements.Where(item => item.Group != null).ForEach(item => Groups.Add(item.Group));
     }
 
@@ -460,7 +460,7 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
         RaysElements.Clear();
 
         var allLogicalElements = manager.AllLogicalElements;
-        RaysElements.AddRange(allLogicalElements.Where(item => item.Ray != null || item.Device?.DeviceType.Mode == EDeviceMode.ControlAndPower));
+        RaysElements.AddRange(allLogicalElements.Where(item => item.Ray != null || item.Device?.DeviceType.Mode == EDeviceMode.EntryExit));
         // RaysElements keeps every element with a ray, but Rays gets only rays of type Default,
         // again once per element.
         RaysElements.Where(item => item.Ray?.ERayType == ERayType.Default).ForEach(item => Rays.Add(item.Ray));

@@ -58,12 +58,12 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         public override bool IsNeedDevice(Device device)
         {
-            // Only active devices in Standard, Bypass, Traffic or Cancel mode pass, excluding Dpm
-            // devices and devices whose parent is a Panel or Dummy; a device without a parent is
-            // not excluded by the parent checks.
+            // Only active devices in an input mode (those the XML import reads as entries) pass,
+            // excluding Dpm devices and devices whose parent is a Panel or Dummy; a device without
+            // a parent is not excluded by the parent checks.
             return device.Active
-                && (device.DeviceType.Mode == EDeviceMode.Standard || device.DeviceType.Mode == EDeviceMode.Bypass
-                    || device.DeviceType.Mode == EDeviceMode.Traffic || device.DeviceType.Mode == EDeviceMode.Cancel)
+                && (device.DeviceType.Mode == EDeviceMode.EntryExit || device.DeviceType.Mode == EDeviceMode.Entry
+                    || device.DeviceType.Mode == EDeviceMode.Detector || device.DeviceType.Mode == EDeviceMode.PowerSupply)
                 && device.Type != EDeviceType.Dpm && device.Parent?.Type != EDeviceType.Panel
                 && device.Parent?.Type != EDeviceType.Dummy;
         }

@@ -92,10 +92,10 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         public override bool IsNeedDevice(Device device)
         {
-            // Only active devices in Standard or Buzz mode are shown; unlike the entry grid, there
-            // is no parent or Dpm filter.
-            return device.Active && (device.DeviceType.Mode == EDeviceMode.Standard
-                    || device.DeviceType.Mode == EDeviceMode.Buzz);
+            // Only active devices in an output mode (entry-exit or exit) are shown; unlike the
+            // entry grid, there is no parent or Dpm filter.
+            return device.Active && (device.DeviceType.Mode == EDeviceMode.EntryExit
+                    || device.DeviceType.Mode == EDeviceMode.Exit);
         }
     }
 }

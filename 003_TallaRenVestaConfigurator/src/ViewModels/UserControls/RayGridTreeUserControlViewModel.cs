@@ -48,14 +48,14 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 or EDeviceType.PowerFire1)
                 return false;
 
-            // A device passes on its own only when it is a non-standalone auto-reset or
-            // disconnected entry, is Local or Group mode, or has an active child entry of that
+            // A device passes on its own only when it is a non-standalone fire (firefighter) or
+            // disconnected entry, is a panel or in Group mode, or has an active child entry of that
             // kind; any other device depends solely on IsDragDeviceAndChildren.
             if (!((device.DeviceType.Mode != EDeviceMode.Standalone
-                   && device is EntryDevice { TypeEntry: ETypeEntry.AutoResetEntry } or EntryDevice { TypeSignal: EEntryTypeSignal.Disconnected })
-                  || device.DeviceType.Mode is EDeviceMode.Local or EDeviceMode.Group
+                   && device is EntryDevice { TypeEntry: ETypeEntry.Firefighter } or EntryDevice { TypeSignal: EEntryTypeSignal.Disconnected })
+                  || device.DeviceType.Mode is EDeviceMode.Panel or EDeviceMode.Group
                   || device.Children.Any(it => it.Active
-                                               && it is EntryDevice { TypeEntry: ETypeEntry.AutoResetEntry } or EntryDevice { TypeSignal: EEntryTypeSignal.Disconnected })))
+                                               && it is EntryDevice { TypeEntry: ETypeEntry.Firefighter } or EntryDevice { TypeSignal: EEntryTypeSignal.Disconnected })))
                 return device.Type.IsDragDeviceAndChildren();
 
             return true;
@@ -63,12 +63,12 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         public override bool IsNeedLogicalElement(LogicalElement logicalElement)
         {
-            // A logical element tied to a device follows its mode: Local is always shown, Delay
+            // A logical element tied to a device follows its mode: a panel is always shown, Delay
             // and Regional never, other modes only when the parent has a ray.
             if (logicalElement.Device != null)
                 return logicalElement.Device.DeviceType.Mode switch
                 {
-                    EDeviceMode.Local => true,
+                    EDeviceMode.Panel => true,
                     EDeviceMode.Delay or EDeviceMode.Regional => false,
                     _ => logicalElement.Parent.Ray != null,
                 };
@@ -266,8 +266,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         public bool CanAddGroupElementCommandExecute()
         {
-            // Partitions can be added only under a Local-mode device.
-            return SelectedLogicalElement?.Device?.DeviceType.Mode == EDeviceMode.Local;
+            // Partitions can be added only under a panel.
+            return SelectedLogicalElement?.Device?.DeviceType.Mode == EDeviceMode.Panel;
         }
 
         public string Description => ResManager.Partition;
@@ -277,10 +277,10 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
             if (item is not Device device)
                 return;
 
-            // Autonomous devices, Section devices other than VestaControl, and those dragged with
+            // Detectors, Section devices other than VestaControl, and those dragged with
             // their children may be dragged while their logical element count is within the
             // maximum.
-            if (device.DeviceType.Mode == EDeviceMode.Autonomous
+            if (device.DeviceType.Mode == EDeviceMode.Detector
                 || (device.DeviceType.Mode == EDeviceMode.Section && device.Type != EDeviceType.VestaControl)
                 || device.Type.IsDragDeviceAndChildren())
             {

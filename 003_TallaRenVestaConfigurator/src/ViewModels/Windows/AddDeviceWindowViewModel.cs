@@ -45,18 +45,17 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
             rootDevices = manager.AllDevices.Where(item => item.DeviceType.IsRootDevice).ToList();
             generalSetting = manager.GeneralSetting;
 
-            // Top level, controller and FCM parents share the 63-slot root pool. Those slots are
+            // Top level, keyboard and FCM parents share the 63-slot root pool. Those slots are
             // reduced by the root devices that already exist, so with 10 roots at most 53 can be
             // added.
-            if (parent is null || parent.DeviceType.Mode is EDeviceMode.Controller or EDeviceMode.Fcm)
+            if (parent is null || parent.DeviceType.Mode is EDeviceMode.Keyboard or EDeviceMode.Fcm)
             {
                 MaxDeviceCount = 63 - rootDevices.Count;
             }
-            else if (parent.DeviceType.Mode == EDeviceMode.Zio)
+            else if (parent.DeviceType.Mode == EDeviceMode.Panel)
             {
                 // Capacity is the type limit minus the panel children that already hold an
-                // address, not counting the parent itself. If the parent is not a Panel the
-                // subtraction is null and the result becomes 0.
+                // address, not counting the parent itself.
                 MaxDeviceCount = (parent.DeviceType.MaxChildrenDevice - (parent as Panel)?.ChildrenDevices.Count(item => item.ElementGuid != parent.ElementGuid && item.Address.HasValue)).GetValueOrDefault();
             }
             else if (parent.Type == EDeviceType.IndFloorTemperatureMonitorWireless)
@@ -439,13 +438,13 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
             }
 
             // Root-capable types are always added as top-level devices, even when a parent was
-            // chosen. Controllers also get a keyboard.
+            // chosen. Keyboards also get their keys and LEDs.
             if (parent is null || DeviceInfoHelper.DeviceInfos[SelectedDeviceType.Type].IsRootDevice)
             {
                 foreach (var deviceSetting in DeviceSettings)
                 {
                     var device = DeviceHelper.AddRootDevice(deviceSetting, SelectedDeviceType.Type);
-                    device.Keyboard = device.DeviceType.Mode == EDeviceMode.Controller ? KeyboardHelper.AddKeyboard(device) : device.Keyboard;
+                    device.Keyboard = device.DeviceType.Mode == EDeviceMode.Keyboard ? KeyboardHelper.AddKeyboard(device) : device.Keyboard;
 
                     Devices.Add(device);
                 }
@@ -482,7 +481,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 default:
                     Devices.AddRange(DeviceSettings.Select(deviceSetting => DeviceHelper.AddModuleDevice(deviceSetting, parent, SelectedDeviceType.Type)));
 
-                    parent.Children.AddRange(Devices);
+                    // The sub-modules of a module already hang under it; only the rest go under the parent.
+                    parent.Children.AddRange(Devices.Where(item => item.Parent == parent));
                     (parent as Panel ?? parent.ParentPanel).ChildrenDevices.AddRange(Devices);
                     break;
             }

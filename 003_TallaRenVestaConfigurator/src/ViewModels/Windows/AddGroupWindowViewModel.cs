@@ -37,7 +37,7 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
         this.Floors = DeviceHelper.GetFloors(manager.GeneralSetting);
         this.DeviceTypes = new ObservableCollection<EDeviceType>(
             from item in DeviceInfoHelper.DeviceInfos
-            where item.Value.Mode is EDeviceMode.ExitControl or EDeviceMode.EntryControl
+            where item.Value.Mode is EDeviceMode.Exit or EDeviceMode.Entry
             select item.Key);
         
         // Computed once, so devices changed after the dialog opens are not picked up by the
@@ -127,11 +127,11 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
     private List<Device> GetDevices()
     {
         // Candidates are the panel and all of its descendants. A device qualifies if it has a free
-        // logical slot, is an exit-control device or an entry-control device other than a closing
+        // logical slot, is an exit device or an entry device other than a closing
         // entry device, and no element already links it under a general group. A parent without a
         // device gives an empty list.
         return this.parent.Device != null ? (from item in EnumerableEx.Return(this.parent.Device).Expand(i => i.Children)
-                where item.LogicalElements.Count < item.MaxLogicalElement && (item.DeviceType.Mode == EDeviceMode.ExitControl || (item.DeviceType.Mode == EDeviceMode.EntryControl && item is not EntryDevice { TypeEntry: ETypeEntry.Closing })) && item.LogicalElements
+                where item.LogicalElements.Count < item.MaxLogicalElement && (item.DeviceType.Mode == EDeviceMode.Exit || (item.DeviceType.Mode == EDeviceMode.Entry && item is not EntryDevice { TypeEntry: ETypeEntry.Closing })) && item.LogicalElements
                     .All(it => it.Parent is not { Parent.Group.IsGeneralGroup: true })
                 select item).ToList() : new List<Device>();
     }

@@ -32,9 +32,9 @@ public sealed class AddRayWindowViewModel : ViewModelBase
     {
         this.parent = parent;
         Floors = TallaRen.Vesta.Vesta.DB.EntitiesHelper.DeviceHelper.GetFloors(manager.GeneralSetting);
-        // Lists the loop device and loop detector types, leaving out DetektorGooid. This matches
+        // Lists the entry (loop device) and detector types, leaving out DetektorGooid. This matches
         // the filter in GetDevices.
-        DeviceTypes = new ObservableCollection<EDeviceType>(DeviceInfoHelper.DeviceInfos.Where(item => item.Value.Mode == EDeviceMode.LoopDevice || item.Value.Mode == EDeviceMode.LoopDetector && item.Key != EDeviceType.DetektorGooid).Select(item => item.Key));
+        DeviceTypes = new ObservableCollection<EDeviceType>(DeviceInfoHelper.DeviceInfos.Where(item => item.Value.Mode == EDeviceMode.Entry || item.Value.Mode == EDeviceMode.Detector && item.Key != EDeviceType.DetektorGooid).Select(item => item.Key));
         devices = this.GetDevices();
         FullDescriptions = new ObservableCollection<Description>(manager.AllDescriptions);
         Descriptions = new ObservableCollection<Description>(FullDescriptions.Where(item => item.Parent is not null));
@@ -114,7 +114,7 @@ public sealed class AddRayWindowViewModel : ViewModelBase
 
     /// <summary>
     /// Walks the whole device tree below the parent's device, the root included. It keeps active
-    /// devices in a good state with room for logical elements, of loop device or loop detector
+    /// devices in a good state with room for logical elements, of entry or detector
     /// kind, that are EntryDevice with the default entry type.
     /// </summary>
     private List<Device> GetDevices()
@@ -126,8 +126,8 @@ public sealed class AddRayWindowViewModel : ViewModelBase
             .Where(item => item.Active
                            && item.State
                            && item.LogicalElements.Count <= item.MaxLogicalElement
-                           && (item.DeviceType.Mode == EDeviceMode.LoopDevice
-                               || item.DeviceType.Mode == EDeviceMode.LoopDetector && item.Type != EDeviceType.DetektorGooid)
+                           && (item.DeviceType.Mode == EDeviceMode.Entry
+                               || item.DeviceType.Mode == EDeviceMode.Detector && item.Type != EDeviceType.DetektorGooid)
                            && item is EntryDevice entryDevice
                            && entryDevice.TypeEntry == default(ETypeEntry)).ToList();
     }
@@ -235,9 +235,9 @@ public sealed class AddRayWindowViewModel : ViewModelBase
         if (IsAutoCreateZoneMore32)
         {
             var list = searchDevices;
-            // Loop devices do not count toward the 32 limit. All of them stay on the first ray,
+            // Entry devices do not count toward the 32 limit. All of them stay on the first ray,
             // and only detectors are spread over the extra rays.
-            searchDevices.Where(item => item.DeviceType.Mode == EDeviceMode.LoopDevice).ForEach(item =>
+            searchDevices.Where(item => item.DeviceType.Mode == EDeviceMode.Entry).ForEach(item =>
             {
                 var logicalElement = new LogicalElement
                 {
@@ -251,7 +251,7 @@ public sealed class AddRayWindowViewModel : ViewModelBase
             });
 
             List<Device> detectorList = [];
-            list.Where(item => item.DeviceType.Mode is EDeviceMode.LoopDetector).ToList()
+            list.Where(item => item.DeviceType.Mode is EDeviceMode.Detector).ToList()
                 .ForEach(item => detectorList.Add(item));
             detectorList = this.BuildLogicalElements(detectorList, firstLogicalElement);
             // Each pass opens another ray under the panel for the next 32 detectors. With 70
@@ -299,7 +299,7 @@ public sealed class AddRayWindowViewModel : ViewModelBase
         Ray ray = new()
         {
             ERayType = default(ERayType),
-            Address = this.GetAddress() ?? 0,
+            Address = this.GetAddress(),
             Name = nameRay,
             ParentPanel = this.parent.Device as Panel
         };

@@ -56,7 +56,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                                         .ForEach(item => OldCollection.Add(new CompareTreeElement(item.SvgSourse, item.Priority)
             {
                 Id =item.ElementGuid.ToString(),
-                ParentId = item.Parent?.ElementGuid.ToString(),
+                ParentId = item.ParentGuid.ToString(),
                 SerialNumber = item.SerialNumber,
                 Name = item.Name,
                 AddressString = item.AddressString,

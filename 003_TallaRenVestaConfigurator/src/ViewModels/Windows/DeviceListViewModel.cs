@@ -109,7 +109,7 @@ internal sealed class DeviceListViewModel : ViewModelBase
             {
                 device.DeviceSearchState = EDeviceSearchState.AlreadyAddedDevices;
             }
-            else if (DeviceTypeHelper.IsMultiInputModule(DeviceTypeHelper.GetDeviceType(item)))
+            else if (DeviceTypeHelper.IsMultiInputModule(item.GetDeviceType()))
             {
                 // Modules share a group row keyed by serial divided by 10, so 123 and 125 both go
                 // under "Device12X".

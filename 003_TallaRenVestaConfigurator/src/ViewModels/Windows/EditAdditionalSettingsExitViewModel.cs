@@ -16,10 +16,10 @@ internal sealed class EditAdditionalSettingsExitViewModel : ViewModelBase
         // result.
         Device = (device.CreateDeepCopy() as AMKDevice);
         if (Device == null) return;
-        // The editor starts from the device's suppression flags.
-        Device!.NoFailureIfOff = device.NoFailureIfOff;
-        Device!.NoFailureIfOn = device.NoFailureIfOn;
-        Device!.NoFailureIfZoneAlarm = device.NoFailureIfZoneAlarm;
+        // Null suppression flags become false so the editor always starts from a definite value.
+        Device!.NoFailureIfOff = device.NoFailureIfOff ?? false;
+        Device!.NoFailureIfOn = device.NoFailureIfOn ?? false;
+        Device!.NoFailureIfZoneAlarm = device.NoFailureIfZoneAlarm ?? false;
     }
 
     public AMKDevice Device

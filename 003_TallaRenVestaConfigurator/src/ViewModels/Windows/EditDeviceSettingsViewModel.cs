@@ -256,7 +256,7 @@ internal sealed class EditDeviceSettingsViewModel : ViewModelBase
         }
         else if(SelectedDevice.DeviceType.IsRootDevice)
         {
-            if(SelectedDevice.DeviceType.Mode == EDeviceMode.HasEntry)
+            if(SelectedDevice.DeviceType.Mode == EDeviceMode.IC)
             {
                 SelectedDevice.Setting.TextSettingIC
                     .ForEach(item => { textString.Add(BuildTextFoEnum(item)); });
@@ -280,15 +280,15 @@ internal sealed class EditDeviceSettingsViewModel : ViewModelBase
                 switch(SelectedDevice.DeviceType.Mode)
                 {
                     // These modes use the power supply layout only under a parent matching
-                    // IsDragDeviceAndChildren; without such a parent, HasBrokenCheck falls to the
-                    // entry layout and the other two fall to the detector layout.
-                    case EDeviceMode.HasSupply when SelectedDevice.Parent?.Type.IsDragDeviceAndChildren() == true:
+                    // IsDragDeviceAndChildren; without such a parent, Entry falls to the entry
+                    // layout and the other two fall to the detector layout.
+                    case EDeviceMode.PowerSupply when SelectedDevice.Parent?.Type.IsDragDeviceAndChildren() == true:
                     case EDeviceMode.HasPowerSupply when SelectedDevice.Parent?.Type.IsDragDeviceAndChildren() == true:
-                    case EDeviceMode.HasBrokenCheck when SelectedDevice.Parent?.Type.IsDragDeviceAndChildren() == true:
+                    case EDeviceMode.Entry when SelectedDevice.Parent?.Type.IsDragDeviceAndChildren() == true:
                         SelectedDevice.Setting.TextSettingPowerSupply
                             .ForEach(item => { textString.Add(BuildTextFoEnum(item)); });
                         break;
-                    case EDeviceMode.HasBrokenCheck:
+                    case EDeviceMode.Entry:
                         SelectedDevice.Setting.TextSettingEntry
                             .ForEach(item => { textString.Add(BuildTextFoEnum(item)); });
                         break;

@@ -32,6 +32,8 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
     public EPowerSupplyMode PowerSupplyMode { get; set; }
     public bool PSCaseOpening { get; set; }
 
+    /// <summary>Key of <see cref="Parent"/>; null for a root device.</summary>
+    [JsonIgnore] public Guid? ParentGuid { get; set; }
     [JsonIgnore] public Device? Parent { get; set; }
     [JsonIgnore] public List<Device> Children { get; set; } = new();
     [JsonIgnore] public Panel? ParentPanel { get; set; }

@@ -15,9 +15,9 @@ public class ExitDevice : Device, ICopySettings<ExitDevice>
     public int NoAnswerDelay { get; set; }
     public bool AutoOffIfBad { get; set; }
     public bool NoBadToZone { get; set; }
-    public bool NoFailureIfOff { get; set; }
-    public bool NoFailureIfOn { get; set; }
-    public bool NoFailureIfZoneAlarm { get; set; }
+    public bool? NoFailureIfOff { get; set; }
+    public bool? NoFailureIfOn { get; set; }
+    public bool? NoFailureIfZoneAlarm { get; set; }
 
     /// <summary>Takes over the output settings of another device.</summary>
     public virtual void CopySetting(ExitDevice element)

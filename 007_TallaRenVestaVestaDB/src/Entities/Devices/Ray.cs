@@ -16,7 +16,7 @@ public class Ray : ICopySettings<Ray>
     public Guid ElementGuid { get; set; }
 
     public string? Name { get; set; }
-    public int Address { get; set; }
+    public int? Address { get; set; }
     public ERayType ERayType { get; set; }
     public EAlgorithm Algorithm { get; set; }
     public EStateBlocked Blocked { get; set; }

@@ -92,11 +92,12 @@ internal static class BuilderPanelConfig
         
         devices.Where(item =>
         {
+            // The input modes, those the XML import reads back as entries.
             var mode = item.DeviceType.Mode;
             if (mode == EDeviceMode.Detector
-            || mode == EDeviceMode.FireIndicator
-            || mode == EDeviceMode.Ipdl
-            || mode == EDeviceMode.Nita)
+            || mode == EDeviceMode.Entry
+            || mode == EDeviceMode.EntryExit
+            || mode == EDeviceMode.PowerSupply)
             {
                 return true;
             }
@@ -239,7 +240,7 @@ internal static class BuilderPanelConfig
         var deviceInfo = DeviceTypeHelper.DeviceInfos[device.Type];
         var zone = string.Join(
             " ",
-            device.ExitsRays.Select(item => (int?)item.Address).Union(
+            device.ExitsRays.Select(item => item.Address).Union(
                     device.LogicalElements.Where(item =>
                     {
                         var logicalElement = logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid);

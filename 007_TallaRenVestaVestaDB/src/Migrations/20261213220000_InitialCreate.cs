@@ -320,7 +320,7 @@ namespace TallaRen.Vesta.Vesta.DB.Migrations
                 {
                     ElementGuid = table.Column<Guid>(type: "TEXT", nullable: false),
                     Name = table.Column<string>(type: "TEXT", nullable: true),
-                    Address = table.Column<int>(type: "INTEGER", nullable: false),
+                    Address = table.Column<int>(type: "INTEGER", nullable: true),
                     ERayType = table.Column<int>(type: "INTEGER", nullable: false),
                     Algorithm = table.Column<int>(type: "INTEGER", nullable: false),
                     Blocked = table.Column<int>(type: "INTEGER", nullable: false),

@@ -11,7 +11,7 @@ using TallaRen.Vesta.Vesta.DB.Context;
 namespace TallaRen.Vesta.Vesta.DB.Migrations
 {
     [DbContext(typeof(VestaDb))]
-    [Migration("20261213214319_InitialCreate")]
+    [Migration("20261213220000_InitialCreate")]
     partial class InitialCreate
     {
         /// <inheritdoc />
@@ -471,7 +471,7 @@ namespace TallaRen.Vesta.Vesta.DB.Migrations
                         .ValueGeneratedOnAdd()
                         .HasColumnType("TEXT");
 
-                    b.Property<int>("Address")
+                    b.Property<int?>("Address")
                         .HasColumnType("INTEGER");
 
                     b.Property<int>("Algorithm")
@@ -1022,13 +1022,13 @@ namespace TallaRen.Vesta.Vesta.DB.Migrations
                     b.Property<bool>("NoBadToZone")
                         .HasColumnType("INTEGER");
 
-                    b.Property<bool>("NoFailureIfOff")
+                    b.Property<bool?>("NoFailureIfOff")
                         .HasColumnType("INTEGER");
 
-                    b.Property<bool>("NoFailureIfOn")
+                    b.Property<bool?>("NoFailureIfOn")
                         .HasColumnType("INTEGER");
 
-                    b.Property<bool>("NoFailureIfZoneAlarm")
+                    b.Property<bool?>("NoFailureIfZoneAlarm")
                         .HasColumnType("INTEGER");
 
                     b.Property<int?>("PassiveMode")
