@@ -16,7 +16,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
     /// View model for the script list. The script editor follows SelectedScript, while removal acts
     /// on SelectedScripts, which the view fills with the grid's multi-selection.
     /// </summary>
-    public sealed class ScriptGridViewModel :  ElementNavBarViewModel, IAddElement
+    public sealed class ScriptGridViewModel :  ElementNavBarViewModel, IAddElement, IRemoveElement
         {
         private IRepositoryManager rt;
         private Script selectedScript;

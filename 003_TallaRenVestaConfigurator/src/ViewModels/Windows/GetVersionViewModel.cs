@@ -25,6 +25,7 @@ public sealed class GetVersionViewModel : ViewModelBase
     {
         RootDevices           = new ObservableCollection<Device>();
         ComPorts              = new ObservableCollection<string>();
+        SelectedElements      = new List<object>();
 
         this.manager          = manager;
     }
