@@ -85,7 +85,18 @@ namespace DevExpress.Xpf.NavBar
     {
         public NavBarControl() => Groups.CollectionChanged += (_, e) => LogicalItems.Track(e, AddLogicalChild, RemoveLogicalChild);
 
+        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
+            nameof(SelectedItem), typeof(object), typeof(NavBarControl),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         public ObservableCollection<NavBarGroup> Groups { get; } = new();
+
+        /// <summary>The item last chosen; a click on an item would set it.</summary>
+        public object SelectedItem
+        {
+            get => GetValue(SelectedItemProperty);
+            set => SetValue(SelectedItemProperty, value);
+        }
     }
 
     [ContentProperty(nameof(Items))]
