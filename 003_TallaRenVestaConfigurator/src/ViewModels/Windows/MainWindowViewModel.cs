@@ -728,10 +728,10 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
 
         CurrentViewModel?.SaveLayout();
         // The window layout and the selected theme are stored in the user settings, to be restored
-        // at the next start. Both the layout service and a selected theme are assumed to exist at
-        // this point.
+        // at the next start. The layout service is assumed to exist at this point; with no theme
+        // chosen, the saved theme stays.
         Settings.Default.RootLayout = LayoutSerializationService!.Serialize();
-        Settings.Default.Theme = SelectedTheme!.Theme.Name;
+        Settings.Default.Theme = SelectedTheme?.Theme.Name ?? Settings.Default.Theme;
         Settings.Default.Save();
     }
 
