@@ -5,6 +5,7 @@
 // 40001-42048 (address table), 50001-52048 (state table) and 60001-60002 (command: value, code).
 // Writes change what later reads return. Other addresses get exception 2, other functions exception 1.
 using System.IO.Ports;
+using Modbus.Device;
 
 namespace ModbusGateway;
 
@@ -62,7 +63,7 @@ public sealed class Gateway : IDisposable
                 }
 
                 var reply = Answer(frame);
-                AppendCrc(reply);
+                RtuFrame.AppendCrc(reply);
                 port.Write(reply, 0, reply.Length);
             }
             catch (TimeoutException)
@@ -78,7 +79,7 @@ public sealed class Gateway : IDisposable
     /// <summary>Reads one request frame; null when its function is unknown or its CRC is wrong.</summary>
     private byte[]? ReadFrame()
     {
-        var head = ReadExact(2);
+        var head = RtuFrame.ReadExact(port, 2);
         int restLength;
         switch (head[1])
         {
@@ -87,7 +88,7 @@ public sealed class Gateway : IDisposable
                 restLength = 6;
                 break;
             case 16:
-                var counts = ReadExact(5);
+                var counts = RtuFrame.ReadExact(port, 5);
                 head = [.. head, .. counts];
                 restLength = counts[4] + 2;
                 break;
@@ -98,8 +99,8 @@ public sealed class Gateway : IDisposable
                 return head[0] == slaveId ? [head[0], head[1]] : null;
         }
 
-        byte[] frame = [.. head, .. ReadExact(restLength)];
-        var crc = Crc16(frame, frame.Length - 2);
+        byte[] frame = [.. head, .. RtuFrame.ReadExact(port, restLength)];
+        var crc = RtuFrame.Crc16(frame, frame.Length - 2);
         if (frame[^2] != (byte)crc || frame[^1] != (byte)(crc >> 8))
         {
             port.DiscardInBuffer();
@@ -162,37 +163,4 @@ public sealed class Gateway : IDisposable
     }
 
     private byte[] Exception(byte function, byte code) => [slaveId, (byte)(function | 0x80), code, 0, 0];
-
-    private byte[] ReadExact(int count)
-    {
-        var buffer = new byte[count];
-        for (var read = 0; read < count;)
-        {
-            read += port.Read(buffer, read, count - read);
-        }
-
-        return buffer;
-    }
-
-    private static void AppendCrc(byte[] frame)
-    {
-        var crc = Crc16(frame, frame.Length - 2);
-        frame[^2] = (byte)crc;
-        frame[^1] = (byte)(crc >> 8);
-    }
-
-    private static ushort Crc16(byte[] data, int length)
-    {
-        ushort crc = 0xFFFF;
-        for (var i = 0; i < length; i++)
-        {
-            crc ^= data[i];
-            for (var bit = 0; bit < 8; bit++)
-            {
-                crc = (crc & 1) != 0 ? (ushort)(crc >> 1 ^ 0xA001) : (ushort)(crc >> 1);
-            }
-        }
-
-        return crc;
-    }
 }

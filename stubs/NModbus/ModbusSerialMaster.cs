@@ -66,20 +66,20 @@ public sealed class ModbusSerialMaster : IDisposable
         frame[0] = slave;
         frame[1] = function;
         pdu.CopyTo(frame, 2);
-        AppendCrc(frame);
+        RtuFrame.AppendCrc(frame);
 
         port.DiscardInBuffer();
         port.Write(frame, 0, frame.Length);
 
-        var head = ReadExact(3);
+        var head = RtuFrame.ReadExact(port, 3);
         if (head[0] != slave || (head[1] & 0x7F) != function)
         {
             throw new IOException("Modbus: reply from another slave or function");
         }
 
         var restLength = (head[1] & 0x80) != 0 ? 2 : function == 3 ? head[2] + 2 : 5;
-        var reply = head.Concat(ReadExact(restLength)).ToArray();
-        var crc = Crc16(reply, reply.Length - 2);
+        var reply = head.Concat(RtuFrame.ReadExact(port, restLength)).ToArray();
+        var crc = RtuFrame.Crc16(reply, reply.Length - 2);
         if (reply[^2] != (byte)crc || reply[^1] != (byte)(crc >> 8))
         {
             throw new IOException("Modbus: CRC error");
@@ -91,42 +91,6 @@ public sealed class ModbusSerialMaster : IDisposable
         }
 
         return reply[2..^2];
-    }
-
-    /// <summary>
-    /// Reads exactly count bytes; the port's ReadTimeout bounds each read (TimeoutException).
-    /// </summary>
-    private byte[] ReadExact(int count)
-    {
-        var buffer = new byte[count];
-        for (var read = 0; read < count;)
-        {
-            read += port.Read(buffer, read, count - read);
-        }
-
-        return buffer;
-    }
-
-    private static void AppendCrc(byte[] frame)
-    {
-        var crc = Crc16(frame, frame.Length - 2);
-        frame[^2] = (byte)crc;
-        frame[^1] = (byte)(crc >> 8);
-    }
-
-    private static ushort Crc16(byte[] data, int length)
-    {
-        ushort crc = 0xFFFF;
-        for (var i = 0; i < length; i++)
-        {
-            crc ^= data[i];
-            for (var bit = 0; bit < 8; bit++)
-            {
-                crc = (crc & 1) != 0 ? (ushort)(crc >> 1 ^ 0xA001) : (ushort)(crc >> 1);
-            }
-        }
-
-        return crc;
     }
 
     private static byte Hi(ushort value) => (byte)(value >> 8);
