@@ -1187,13 +1187,12 @@ namespace TallaRen.Vesta.VestaSdk
             this.lastDateTime = DateTime.Now.Date.AddDays(-days);
             lastReadEventRead = 0;
 			lastResponceEventRead = 0;
-			// Blocks until the archive read ends, but returns the real-time message queue, not
-			// ArchiveMessages.
+			// Blocks until the archive read ends, then returns the archive records it read.
 			while (monitoringState == EMonitoringState.ReadEvent)
 			{
 				Thread.Sleep(1000);
 			}
-            return this.GetMessages();
+            return this.GetArchiveMessages();
 		}
 
 		public void StartLoadEvent(int panelId, DateTime dateTime)

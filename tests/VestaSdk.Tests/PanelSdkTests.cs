@@ -200,6 +200,19 @@ public sealed class ArchiveTests
         Assert.Equal(expected.Select(r => r.Time), messages.Select(m => m.Item2.DateTime));
         Assert.All(messages, m => Assert.Equal(EMessageType.EvZoneChange, m.Item1));
     }
+
+    [Fact]
+    public void ReadsTheArchiveOfTheLastDays()
+    {
+        // 20 zone records of the last 20 minutes, the rest of the ring empty.
+        using var link = ConnectedPanel.With(new StandInPanel(archiveHistory: 20));
+        var expected = link.Panel.ArchiveNewest(20);
+
+        var messages = link.Sdk.GetEvents(0x3F, 1);
+
+        Assert.Equal(expected.Select(r => (int)r.Element), messages.Select(m => ((ZoneMessage)m.Item2).ZoneAddress));
+        Assert.Equal(expected.Select(r => r.Time), messages.Select(m => m.Item2.DateTime));
+    }
 }
 
 public sealed class ConnectionTests
