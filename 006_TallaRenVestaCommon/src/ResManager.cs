@@ -998,7 +998,7 @@ namespace TallaRen.Vesta.Common
 		public static string Redo { get; } = "Вернуть";
 
 		/// <summary>
-		/// The shortcut shown in the tooltip is text only. It does not bind any key.
+		/// The shortcut shown in the tooltip is text only; the main window binds the key.
 		/// </summary>
 		public static string UndoToolTip { get; } = "Отменить(Ctrl+Z)";
 

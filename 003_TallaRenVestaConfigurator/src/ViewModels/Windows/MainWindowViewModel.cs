@@ -922,6 +922,48 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
     }
 
     #endregion
+
+    #region UndoCommand
+
+    /// <summary>
+    /// Steps back the last change recorded by the current section.
+    /// </summary>
+    [NotNull]
+    public ICommand UndoCommand => undoCommand ?? (undoCommand = new DelegateCommand(OnUndo, CanUndo));
+    private ICommand? undoCommand;
+
+    private void OnUndo()
+    {
+        CurrentViewModel.Undo();
+    }
+
+    private bool CanUndo()
+    {
+        return CurrentViewModel?.CanUndo == true;
+    }
+
+    #endregion
+
+    #region RedoCommand
+
+    /// <summary>
+    /// Repeats the last change the current section stepped back.
+    /// </summary>
+    [NotNull]
+    public ICommand RedoCommand => redoCommand ?? (redoCommand = new DelegateCommand(OnRedo, CanRedo));
+    private ICommand? redoCommand;
+
+    private void OnRedo()
+    {
+        CurrentViewModel.Redo();
+    }
+
+    private bool CanRedo()
+    {
+        return CurrentViewModel?.CanRedo == true;
+    }
+
+    #endregion
     #region RunIridanCommand
 
     public ICommand RunIridanCommand => new DelegateCommand(OnRunIridan, CanRunIridan);
