@@ -61,16 +61,21 @@ namespace TallaRen.Vesta.Configurator.Services
 
             // Copying happens only when a current file exists and differs from the target, so
             // saving onto the same file never copies it onto itself.
-            if (!string.IsNullOrEmpty(path) && !string.Equals(path, newPath, StringComparison.Ordinal))
+            var copy = !string.IsNullOrEmpty(path) && !string.Equals(path, newPath, StringComparison.Ordinal);
+            if (copy)
             {
                 // The pre-save state of the old file is kept as temp.db next to the executable
-                // before SaveChanges alters it.
+                // before SaveChanges alters it. Each checkpoint moves what is saved out of the -wal
+                // into the main file and empties the -wal: temp.db then holds the last saved state,
+                // and the old file's -wal holds nothing to replay once the restart puts temp.db back.
+                db.Database.ExecuteSqlRaw(@"PRAGMA wal_checkpoint(TRUNCATE)");
                 File.Copy(path, Path.Combine(AppContext.BaseDirectory, @"temp.db"), true);
                 db.SaveChanges();
+                db.Database.ExecuteSqlRaw(@"PRAGMA wal_checkpoint(TRUNCATE)");
 
                 File.Copy(path, newPath, true);
-                // The -wal and -shm companions are copied too, so the new file carries changes not
-                // yet checkpointed into the main file.
+                // The -wal and -shm companions are copied too; after the checkpoint the main file
+                // holds every change and the -wal is empty.
                 File.Copy(path + @"-wal", newPath + @"-wal", true);
                 File.Copy(path + @"-shm", newPath + @"-shm", true);
             }
@@ -78,14 +83,15 @@ namespace TallaRen.Vesta.Configurator.Services
             Application.Current.MainWindow?.Close();
 
             // Settings are written after the window closes. The context is then released before
-            // the new instance starts with both paths.
+            // the new instance starts with the new path, and with the old one when temp.db was
+            // kept for it (onto the same file there is nothing to restore).
             File.WriteAllText(appsettings, json);
 
             db.Database.CloseConnection();
             db.Dispose();
 
             var tasks = new List<Task>();
-            tasks.Add(Task.Factory.StartNew(() => Process.Start(Process.GetCurrentProcess().MainModule?.FileName!, $"\"{newPath}\" \"{path}\"")));
+            tasks.Add(Task.Factory.StartNew(() => Process.Start(Process.GetCurrentProcess().MainModule?.FileName!, copy ? $"\"{newPath}\" \"{path}\"" : $"\"{newPath}\"")));
 
             Task.WaitAll(tasks.ToArray());
         }
