@@ -126,8 +126,7 @@ internal sealed class ElementService : IElementService
     public Description Description { get; set; }
     public bool EditExitSettings( [NotNull] Device selectedDevice )
     {
-        // The cast throws InvalidCastException if the device is not an AMKDevice, so callers must
-        // pass only exit devices.
+        // The dialog edits an AMKDevice; EditExitSettingCommand is offered only for one.
         var locationVm = new EditAdditionalSettingsExitViewModel( (AMKDevice)selectedDevice );
         var locationWindow = new EditAdditionalSettingsExit { DataContext = locationVm };
 

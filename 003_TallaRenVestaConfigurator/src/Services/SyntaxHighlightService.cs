@@ -4,8 +4,8 @@ using DevExpress.XtraRichEdit.Services;
 namespace TallaRen.Vesta.Configurator.Services;
 
 /// <summary>
-/// Syntax highlighting of the script editor; the rich-edit control it belongs to asks it to
-/// colour the script's keywords.
+/// The highlight service that ScriptRichTextControlService installs on the script editor's
+/// rich-edit control.
 /// </summary>
 internal sealed class SyntaxHighlightService : ISyntaxHighlightService
 {

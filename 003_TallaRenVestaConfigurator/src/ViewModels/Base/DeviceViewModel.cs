@@ -156,7 +156,10 @@ public abstract class DeviceViewModel : ElementNavBarViewModel, ICanLightElement
 
     #endregion Properties
 
-    public ICommand EditExitSettingCommand => new DelegateCommand(OnEditExitSettingExecuted);
+    /// <summary>
+    /// Offered for the exit devices whose extra settings the dialog opens (AMKDevice).
+    /// </summary>
+    public ICommand EditExitSettingCommand => new DelegateCommand(OnEditExitSettingExecuted, () => SelectedDevice is AMKDevice);
 
     private void OnEditExitSettingExecuted()
     {
