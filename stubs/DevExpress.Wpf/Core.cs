@@ -1,5 +1,6 @@
 // Stand-in for DevExpress.Xpf.Core (themed windows, splash screen, message box, themes, buttons, images;
 // DevExpress WPF, not served here). Plain WPF subclasses; theming and splash screens are not rendered.
+// Templates holds the default templates the other stand-in controls show their data and take input with.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -136,6 +137,22 @@ namespace DevExpress.Xpf.Ribbon.Customization { internal static class NamespaceP
 namespace DevExpress.Xpf.Core.Native
 {
     using System.Collections.Specialized;
+    using System.Windows.Data;
+
+    /// <summary>Default templates of the stand-in controls: one WPF control, the part named PART, doing the work.</summary>
+    internal static class Templates
+    {
+        public static ControlTemplate Of<TPart>(Type owner, Action<FrameworkElementFactory> setup = null)
+        {
+            var part = new FrameworkElementFactory(typeof(TPart), "PART");
+            setup?.Invoke(part);
+            return new ControlTemplate(owner) { VisualTree = part };
+        }
+
+        /// <summary>A binding to the templated control's property, written back as the user types.</summary>
+        public static Binding Templated(string path, BindingMode mode = BindingMode.OneWay, IValueConverter converter = null) =>
+            new(path) { RelativeSource = RelativeSource.TemplatedParent, Mode = mode, Converter = converter, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
+    }
 
     /// <summary>Makes the items of a control's collection its logical children (Parent, inherited DataContext).</summary>
     internal static class LogicalItems

@@ -1,7 +1,12 @@
 // Stand-in for DevExpress.Xpf.Editors (editors and their EditValueChanged event; DevExpress WPF, not served here).
-// Plain WPF controls: the edit value is stored and reported, nothing is rendered.
+// Plain WPF controls that store and report their edit value, and show it in the WPF control doing the same work:
+// a TextBox (text and numbers), a PasswordBox, a CheckBox and a DatePicker, each bound to EditValue.
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using DevExpress.Xpf.Core.Native;
 
 namespace DevExpress.Xpf.Editors
 {
@@ -52,6 +57,17 @@ namespace DevExpress.Xpf.Editors
 
     public class TextEdit : BaseEdit
     {
+        private static readonly ControlTemplate TextTemplate = Templates.Of<TextBox>(typeof(TextEdit), part =>
+        {
+            part.SetBinding(TextBox.TextProperty, Templates.Templated(nameof(EditValue), BindingMode.TwoWay));
+            part.SetBinding(TextBox.MaxLengthProperty, Templates.Templated(nameof(MaxLength)));
+            part.SetValue(BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            part.SetValue(ForegroundProperty, new TemplateBindingExtension(ForegroundProperty));
+            part.SetValue(HorizontalContentAlignmentProperty, new TemplateBindingExtension(HorizontalContentAlignmentProperty));
+        });
+
+        public TextEdit() => Template = TextTemplate;
+
         public int MaxLength { get; set; }
 
         public string Text
@@ -63,6 +79,14 @@ namespace DevExpress.Xpf.Editors
 
     public class CheckEdit : BaseEdit
     {
+        private static readonly ControlTemplate CheckTemplate = Templates.Of<CheckBox>(typeof(CheckEdit), part =>
+        {
+            part.SetBinding(ToggleButton.IsCheckedProperty, Templates.Templated(nameof(IsChecked), BindingMode.TwoWay));
+            part.SetBinding(ContentControl.ContentProperty, Templates.Templated(nameof(Content)));
+        });
+
+        public CheckEdit() => Template = CheckTemplate;
+
         public object Content { get; set; }
 
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(
@@ -85,17 +109,57 @@ namespace DevExpress.Xpf.Editors
 
     public class DateEdit : TextEdit
     {
+        private static readonly ControlTemplate DateTemplate = Templates.Of<DatePicker>(typeof(DateEdit), part =>
+            part.SetBinding(DatePicker.SelectedDateProperty, Templates.Templated(nameof(EditValue), BindingMode.TwoWay)));
+
+        public DateEdit() => Template = DateTemplate;
     }
 
+    /// <summary>A TextBox whose typed number becomes the edit value (a decimal, whole unless IsFloatValue, not below MinValue).</summary>
     public class SpinEdit : TextEdit
     {
+        public SpinEdit() => Template = Templates.Of<TextBox>(typeof(SpinEdit), part =>
+            part.SetBinding(TextBox.TextProperty, Templates.Templated(nameof(EditValue), BindingMode.TwoWay, new NumberConverter(this))));
+
         public bool IsFloatValue { get; set; } = true;
 
         public decimal? MinValue { get; set; }
+
+        private sealed class NumberConverter : IValueConverter
+        {
+            private readonly SpinEdit owner;
+
+            public NumberConverter(SpinEdit owner) => this.owner = owner;
+
+            public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => System.Convert.ToString(value, culture);
+
+            public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+            {
+                if (!decimal.TryParse(value as string, NumberStyles.Number, culture, out var number))
+                    return Binding.DoNothing;
+                number = owner.IsFloatValue ? number : decimal.Truncate(number);
+                return owner.MinValue is { } min && number < min ? min : number;
+            }
+        }
     }
 
+    /// <summary>A PasswordBox whose password is the edit value.</summary>
     public class PasswordBoxEdit : TextEdit
     {
+        private static readonly ControlTemplate PasswordTemplate = Templates.Of<PasswordBox>(typeof(PasswordBoxEdit));
+
+        public PasswordBoxEdit() => Template = PasswordTemplate;
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART") is PasswordBox box)
+            {
+                box.Password = Password ?? string.Empty;
+                box.PasswordChanged += (_, _) => Password = box.Password;
+            }
+        }
+
         public string Password
         {
             get => Text;

@@ -1,9 +1,15 @@
 // Stand-in for DevExpress.Xpf.Docking, .Ribbon, .NavBar, .RichEdit, .Printing, .Data and
 // DevExpress.XtraRichEdit.Services (DevExpress WPF, not served here): plain WPF controls and holders with
-// the members the code uses; docking, ribbon, rich text and printing are not rendered.
+// the members the code uses. A dock layout and its groups lay their items out one under another, a layout panel
+// shows its caption over its content, the nav bar lists its groups' items (a click selects one and runs its
+// command), the rich edit is a plain TextBox over Text, and a print link builds a fixed document of its
+// header and details. The ribbon and docking (floating, auto-hide) are not rendered.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
+using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Markup;
 using DevExpress.Drawing;
@@ -22,13 +28,35 @@ namespace DevExpress.Xpf.Docking
     [ContentProperty(nameof(Items))]
     public class LayoutGroup : BaseLayoutItem
     {
-        public LayoutGroup() => Items.CollectionChanged += (_, e) => LogicalItems.Track(e, AddLogicalChild, RemoveLogicalChild);
+        internal static readonly ControlTemplate ItemsTemplate = Templates.Of<ItemsControl>(typeof(Control), part =>
+            part.SetBinding(ItemsControl.ItemsSourceProperty, Templates.Templated(nameof(Items))));
+
+        public LayoutGroup()
+        {
+            Template = ItemsTemplate;
+            Items.CollectionChanged += (_, e) => LogicalItems.Track(e, AddLogicalChild, RemoveLogicalChild);
+        }
 
         public ObservableCollection<BaseLayoutItem> Items { get; } = new();
     }
 
+    /// <summary>Shows its caption over its content.</summary>
     public class LayoutPanel : BaseLayoutItem
     {
+        private static readonly ControlTemplate CaptionTemplate = CreateTemplate();
+
+        public LayoutPanel() => Template = CaptionTemplate;
+
+        private static ControlTemplate CreateTemplate()
+        {
+            var caption = new FrameworkElementFactory(typeof(TextBlock));
+            caption.SetBinding(TextBlock.TextProperty, Templates.Templated(nameof(Caption)));
+            caption.SetValue(DockPanel.DockProperty, Dock.Top);
+            var panel = new FrameworkElementFactory(typeof(DockPanel));
+            panel.AppendChild(caption);
+            panel.AppendChild(new FrameworkElementFactory(typeof(ContentPresenter)));
+            return new ControlTemplate(typeof(LayoutPanel)) { VisualTree = panel };
+        }
     }
 
     public class AutoHideGroup : LayoutGroup
@@ -51,6 +79,7 @@ namespace DevExpress.Xpf.Docking
     {
         public DockLayoutManager()
         {
+            Template = LayoutGroup.ItemsTemplate;
             DockController = new DockController();
             Items.CollectionChanged += (_, e) => LogicalItems.Track(e, AddLogicalChild, RemoveLogicalChild);
         }
@@ -80,10 +109,17 @@ namespace DevExpress.Xpf.NavBar
 {
     using DevExpress.Xpf.Core.Native;
 
+    /// <summary>Lists each group's header and shown items; a click on an item selects it and runs its command.</summary>
     [ContentProperty(nameof(Groups))]
     public class NavBarControl : Control
     {
-        public NavBarControl() => Groups.CollectionChanged += (_, e) => LogicalItems.Track(e, AddLogicalChild, RemoveLogicalChild);
+        private static readonly ControlTemplate GroupsTemplate = Templates.Of<StackPanel>(typeof(NavBarControl));
+
+        public NavBarControl()
+        {
+            Template = GroupsTemplate;
+            Groups.CollectionChanged += (_, e) => LogicalItems.Track(e, AddLogicalChild, RemoveLogicalChild);
+        }
 
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
             nameof(SelectedItem), typeof(object), typeof(NavBarControl),
@@ -91,11 +127,35 @@ namespace DevExpress.Xpf.NavBar
 
         public ObservableCollection<NavBarGroup> Groups { get; } = new();
 
-        /// <summary>The item last chosen; a click on an item would set it.</summary>
+        /// <summary>The item last chosen; a click on an item sets it.</summary>
         public object SelectedItem
         {
             get => GetValue(SelectedItemProperty);
             set => SetValue(SelectedItemProperty, value);
+        }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (GetTemplateChild("PART") is not StackPanel part)
+                return;
+            var itemStyle = new Style(typeof(ListBoxItem));
+            itemStyle.Setters.Add(new Setter(VisibilityProperty, new Binding(nameof(NavBarItem.IsVisible)) { Converter = new BooleanToVisibilityConverter() }));
+            itemStyle.Setters.Add(new EventSetter(MouseLeftButtonUpEvent, new MouseButtonEventHandler((sender, _) =>
+            {
+                var item = (NavBarItem)((ListBoxItem)sender).DataContext;
+                SetCurrentValue(SelectedItemProperty, item);
+                if (item.Command?.CanExecute(null) == true)
+                    item.Command.Execute(null);
+            })));
+            part.Children.Clear();
+            foreach (var group in Groups)
+            {
+                part.Children.Add(new TextBlock { Text = group.Header?.ToString(), FontWeight = FontWeights.Bold });
+                var list = new ListBox { ItemsSource = group.Items, DisplayMemberPath = nameof(NavBarItem.Content), ItemContainerStyle = itemStyle };
+                list.SetBinding(Selector.SelectedItemProperty, new Binding(nameof(SelectedItem)) { Source = this, Mode = BindingMode.OneWay });
+                part.Children.Add(list);
+            }
         }
     }
 
@@ -135,21 +195,31 @@ namespace DevExpress.Xpf.NavBar
 
 namespace DevExpress.Xpf.RichEdit
 {
+    using DevExpress.Xpf.Core.Native;
+
+    /// <summary>A plain TextBox over Text; each change of Text, typed or set, raises TextChanged.</summary>
     public class RichEditControl : Control
     {
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register(
+            nameof(Text), typeof(string), typeof(RichEditControl),
+            new PropertyMetadata(string.Empty, (d, _) => ((RichEditControl)d).TextChanged?.Invoke(d, EventArgs.Empty)));
+
+        private static readonly ControlTemplate TextTemplate = Templates.Of<TextBox>(typeof(RichEditControl), part =>
+        {
+            part.SetBinding(TextBox.TextProperty, Templates.Templated(nameof(Text), BindingMode.TwoWay));
+            part.SetValue(TextBoxBase.AcceptsReturnProperty, true);
+            part.SetValue(TextBoxBase.AcceptsTabProperty, true);
+            part.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Auto);
+        });
+
         private readonly Dictionary<Type, object> services = new();
-        private string text = string.Empty;
+
+        public RichEditControl() => Template = TextTemplate;
 
         public string Text
         {
-            get => text;
-            set
-            {
-                if (text == value)
-                    return;
-                text = value;
-                TextChanged?.Invoke(this, EventArgs.Empty);
-            }
+            get => (string)GetValue(TextProperty);
+            set => SetValue(TextProperty, value);
         }
 
         public event EventHandler TextChanged;
@@ -184,9 +254,14 @@ namespace DevExpress.Xpf.Printing
         public object Data { get; set; }
     }
 
-    /// <summary>Holds the report settings; CreateDocument asks for each detail's data. Nothing is printed.</summary>
+    /// <summary>
+    /// Holds the report settings; CreateDocument asks for each detail's data and builds a fixed document of a page per
+    /// detail (the first one under the report header) on the paper and margins set, for a preview to show.
+    /// </summary>
     public class SimpleLink
     {
+        private static readonly Size A4 = new(793.7, 1122.5);
+
         public DXPaperKind PaperKind { get; set; }
 
         public DXMargins Margins { get; set; }
@@ -205,10 +280,33 @@ namespace DevExpress.Xpf.Printing
 
         public void CreateDocument() => CreateDocument(false);
 
+        internal FixedDocument Document { get; private set; }
+
+        internal event EventHandler DocumentCreated;
+
         public void CreateDocument(bool buildPagesInBackground)
         {
-            for (var i = 0; i < DetailCount; i++)
-                CreateDetail?.Invoke(this, new CreateAreaEventArgs(i));
+            var document = new FixedDocument();
+            var size = Landscape ? new Size(A4.Height, A4.Width) : A4;
+            // DXMargins are in hundredths of an inch, WPF units are 1/96 inch.
+            var margin = Margins == null ? new Thickness() : new Thickness(Margins.Left * 0.96, Margins.Top * 0.96, Margins.Right * 0.96, Margins.Bottom * 0.96);
+            for (var i = 0; i < Math.Max(DetailCount, 1); i++)
+            {
+                var body = new StackPanel { Width = size.Width - margin.Left - margin.Right, Margin = margin };
+                if (i == 0)
+                    body.Children.Add(new ContentPresenter { ContentTemplate = ReportHeaderTemplate });
+                if (i < DetailCount)
+                {
+                    var area = new CreateAreaEventArgs(i);
+                    CreateDetail?.Invoke(this, area);
+                    body.Children.Add(new ContentPresenter { ContentTemplate = DetailTemplate, Content = area.Data });
+                }
+                var page = new FixedPage { Width = size.Width, Height = size.Height };
+                page.Children.Add(body);
+                document.Pages.Add(new PageContent { Child = page });
+            }
+            Document = document;
+            DocumentCreated?.Invoke(this, EventArgs.Empty);
         }
     }
 }
