@@ -115,7 +115,7 @@ namespace DevExpress.Xpf.Editors
         public DateEdit() => Template = DateTemplate;
     }
 
-    /// <summary>A TextBox whose typed number becomes the edit value (a decimal, whole unless IsFloatValue, not below MinValue).</summary>
+    /// <summary>A TextBox whose typed number becomes the edit value (whole unless IsFloatValue, not below MinValue).</summary>
     public class SpinEdit : TextEdit
     {
         public SpinEdit() => Template = Templates.Of<TextBox>(typeof(SpinEdit), part =>
@@ -138,7 +138,9 @@ namespace DevExpress.Xpf.Editors
                 if (!decimal.TryParse(value as string, NumberStyles.Number, culture, out var number))
                     return Binding.DoNothing;
                 number = owner.IsFloatValue ? number : decimal.Truncate(number);
-                return owner.MinValue is { } min && number < min ? min : number;
+                number = owner.MinValue is { } min && number < min ? min : number;
+                // Kept in the type of the value it edits (an int stays an int), a decimal when there is none.
+                return owner.EditValue is IConvertible current and not string ? System.Convert.ChangeType(number, current.GetType(), culture) : number;
             }
         }
     }
