@@ -61,8 +61,6 @@ namespace DevExpress.Xpf.Editors
         {
             part.SetBinding(TextBox.TextProperty, Templates.Templated(nameof(EditValue), BindingMode.TwoWay));
             part.SetBinding(TextBox.MaxLengthProperty, Templates.Templated(nameof(MaxLength)));
-            part.SetValue(BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
-            part.SetValue(ForegroundProperty, new TemplateBindingExtension(ForegroundProperty));
             part.SetValue(HorizontalContentAlignmentProperty, new TemplateBindingExtension(HorizontalContentAlignmentProperty));
         });
 
