@@ -9,7 +9,7 @@ public interface IRepositoryManager
 {
     ObservableCollection<Device> AllDevices { get; }
 
-    /// <summary>Root devices (panels, Modbus gateways and other devices with no parent).</summary>
+    /// <summary>The panels at the root; keyboards and Modbus gateways at the root are in <see cref="AllDevices"/> only.</summary>
     ObservableCollection<Device> Panels { get; }
 
     ObservableCollection<LogicalElement> AllLogicalElements { get; }

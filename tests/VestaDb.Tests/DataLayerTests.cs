@@ -1,6 +1,7 @@
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
+using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Configurator.Data;
 using TallaRen.Vesta.Vesta.DB;
@@ -149,6 +150,27 @@ public sealed class DataLayerTests : IDisposable
     }
 
     [Fact]
+    public async Task AddedDevicesGetTheirOwnNodesUnderTheirParentsAndOnlyPanelsAreListedAsPanels()
+    {
+        var manager = await NewSeededConfiguration();
+        var built = Build(manager);
+        var keyboard = new Device { Type = EDeviceType.D64, Name = "Keyboard 1", Address = 2, Active = true };
+        manager.AddDevice(keyboard);
+        manager.Save();
+
+        var read = new RepositoryManager(Open());
+        var panel = Assert.IsType<Panel>(Assert.Single(read.Panels));
+        Assert.Equal(PanelConfig.StartDate, panel.DataVersion);
+        Assert.Contains(read.AllDevices, item => item.Name == "Keyboard 1");
+        // Each device has its own node, the panel's and the keyboard's at the top, the others
+        // under their parent's; the detector's place in the fire zone is a node besides.
+        Assert.All(read.AllDevices, device =>
+            Assert.Same(device.Parent?.LogicalElements.Single(item => item.ZoneElement == null),
+                Assert.Single(device.LogicalElements, item => item.ZoneElement == null).Parent));
+        Assert.Equal(2, read.AllDevices.Single(item => item.Name == "Smoke 1").LogicalElements.Count);
+    }
+
+    [Fact]
     public async Task RemovedZoneTakesItsElementsAndLinksButNotItsDevices()
     {
         var manager = await NewSeededConfiguration();
@@ -163,7 +185,7 @@ public sealed class DataLayerTests : IDisposable
         var read = new RepositoryManager(Open());
         var panel = (Panel)read.Panels.Single();
         Assert.Empty(panel.Rays);
-        Assert.DoesNotContain(read.AllLogicalElements, item => item.Device?.Name == "Smoke 1");
+        Assert.DoesNotContain(read.AllLogicalElements, item => item.Device?.Name == "Smoke 1" && item.ZoneElement != null);
         Assert.Single(panel.Tactics.Single().TacticElements);
         Assert.Empty(read.AllDevices.Single(item => item.Name == "Sounder 1").ExitsRays);
         Assert.Equal(4, read.AllDevices.Count);

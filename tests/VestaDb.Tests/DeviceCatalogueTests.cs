@@ -1,6 +1,8 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations;
 using System.Reflection;
+using System.Xml.Linq;
+using TallaRen.Vesta.Common.BuilderXML;
 using TallaRen.Vesta.Common;
 using TallaRen.Vesta.Common.Attribute;
 using TallaRen.Vesta.Common.Enums;
@@ -83,8 +85,9 @@ public class DeviceCatalogueTests
         Assert.All(AllTypes.Where(item => item.IsPowerSupply()), type => Assert.Equal(EDeviceGroup.PowerSupply, GroupOf(type)));
         Assert.All(AllTypes.Where(item => item.IsAMPC()), type => Assert.Equal(EDeviceGroup.VoltageModule, GroupOf(type)));
         Assert.All(AllTypes.Where(item => item.IsVestaDetector()), type => Assert.Equal(EDeviceGroup.Detector, GroupOf(type)));
-        Assert.All(AllTypes.Where(item => DeviceInfoHelper.DeviceInfos[item].Mode == EDeviceMode.Keyboard),
-            type => Assert.Equal(EDeviceGroup.Keyboard, GroupOf(type)));
+        // Keyboards are the models the display-unit section has a layout for.
+        Assert.Equal(new[] { EDeviceType.ControlPanel, EDeviceType.D64, EDeviceType.Dc3232, EDeviceType.DCWF },
+            AllTypes.Where(item => DeviceInfoHelper.DeviceInfos[item].Mode == EDeviceMode.Keyboard));
         Assert.All(AllTypes.Where(item => item.IsDragDeviceAndChildren()), type => Assert.True(type.IsFakeDevice()));
         Assert.All(AllTypes.Where(item => item.IsAMPC()), type => Assert.True(type.IsMultiInputModule()));
 
@@ -129,6 +132,28 @@ public class DeviceCatalogueTests
         // The case-opening button is listed only when asked for, after the outputs.
         Assert.Equal(EDeviceType.PSCaseOpeningButton, DeviceHelper.GetMultiModulesList(EDeviceType.PowerSupply315_12V_10A, true).Last());
         Assert.DoesNotContain(EDeviceType.PSCaseOpeningButton, DeviceHelper.GetMultiModulesList(EDeviceType.PowerSupply315_12V_10A));
+    }
+
+    [Fact]
+    public void PanelChildrenComeBackFromTheXmlAsTheTypesTheyWentOutAs()
+    {
+        // As the export writes them: the XML type, and the subtype in the aux data at the address.
+        var children = AllTypes.Where(item => DeviceInfoHelper.DeviceInfos[item].IsChildrenPanel).ToList();
+        Assert.Contains(EDeviceType.Fire1, children);
+        var aux = new byte[1024];
+        var devices = children.Select((type, i) =>
+        {
+            var info = DeviceInfoHelper.DeviceInfos[type];
+            aux[DeviceHelper.CalcAuxDataIndex(i + 1)] = info.SubType;
+            return $"<device id=\"{i + 1}\" serial=\"{info.MinSerialNumber}\" type=\"{info.TypeString}\" />";
+        }).ToList();
+        var root = XElement.Parse($"<config type=\"FP\" serial=\"10300000\" panelId=\"1\">{string.Concat(devices)}" +
+                                  $"<auxData>{string.Join(" ", aux.Select(item => item.ToString("X2")))}</auxData></config>");
+
+        Assert.Equal(children, ImportXML.GetPanelConfig(root).config!.Devices.Select(item => item.DeviceType));
+        // The import builds them as the panel's own modules: none is built by another of its steps.
+        Assert.All(children, type => Assert.False(DeviceInfoHelper.DeviceInfos[type].IsRootDevice || type.IsFakeDevice()
+            || type.IsMultiInputModule() || type.IsPowerSupply() || type.IsVestaDetectorChild()));
     }
 
     [Fact]

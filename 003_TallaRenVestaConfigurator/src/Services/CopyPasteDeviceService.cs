@@ -63,7 +63,8 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
                 item.Parent?.Children.Remove(item);
                 item.Parent = parent;
                 parent.Children.Add(item);
-                item.Address = DeviceHelper.GetAddress(parent, manager.Panels, item.DeviceType);
+                item.Descendants.Prepend(item).ForEach(device => device.ParentPanel = device.Parent as Panel ?? device.Parent?.ParentPanel);
+                item.Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
             });
             OnCancelCopying();
             return;
@@ -74,11 +75,15 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
         {
             var parent = GetTarget(item, selectedDevice);
             var copy = Clone(item, parent);
-            copy.First().Address = DeviceHelper.GetAddress(parent, manager.Panels, item.DeviceType);
+            copy.First().Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
             clones.AddRange(copy);
         });
         manager.AddNewDevices(clones);
     }
+
+    /// <summary>The devices that share the root addresses, as the add-device dialog counts them.</summary>
+    private static List<Device> RootDevices(IRepositoryManager manager) =>
+        manager.AllDevices.Where(item => item.DeviceType.IsRootDevice).ToList();
 
     /// <summary>
     /// Where a taken device goes: root devices to the top level, detector children into the
@@ -118,6 +123,7 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
         clone.SerialNumber = null;
         clone.IsCut = false;
         clone.Parent = parent;
+        clone.ParentPanel = parent as Panel ?? parent?.ParentPanel;
         clone.Setting = source.Setting;
 
         var result = new List<Device> { clone };

@@ -80,7 +80,16 @@ internal static class ListConverterToKey
 		EDeviceType.SmokeDiffuser,
 		EDeviceType.Courtyard,
 		EDeviceType.FireDetectorWithSelectiveOutput,
-		EDeviceType.FireDetectorWithRelay
+		EDeviceType.FireDetectorWithRelay,
+		// The modules the device search makes of the serials it finds, so that it can add them.
+		EDeviceType.AMC1_42,
+		EDeviceType.MultiInputModule8,
+		EDeviceType.MultiInputModule8Legacy,
+		EDeviceType.Hal,
+		EDeviceType.Aud,
+		EDeviceType.AMPCUnion,
+		EDeviceType.PowerSupply315_12V_10A,
+		EDeviceType.PowerSupply315_12V_4A
 	};
 
 	private static readonly List<EDeviceType> InterfaceModuleAddDeviceList = new List<EDeviceType>

@@ -63,13 +63,10 @@ public enum EDeviceType
     [DeviceGroup(EDeviceGroup.Keyboard, 4)]
     DCWF,
 
-    [Display(Name = nameof(ResManager.DCWFName), Description = nameof(ResManager.DCWFDescription), ResourceType = typeof(ResManager))]
-    [DeviceGroup(EDeviceGroup.Keyboard, 5)]
-    DisplayWithButtons,
-
+    // The display with buttons is the DCWF itself: the value after it stays free, as values are stored.
     [Display(Name = nameof(ResManager.Keyboards), Description = nameof(ResManager.DisplayUnits), ResourceType = typeof(ResManager))]
     [DeviceGroup(EDeviceGroup.Keyboard, 6)]
-    KeyboardControlPanel,
+    KeyboardControlPanel = DCWF + 2,
 
     [Display(Name = nameof(ResManager.Keyboards), Description = nameof(ResManager.DisplayUnits), ResourceType = typeof(ResManager))]
     [DeviceGroup(EDeviceGroup.Keyboard, 7)]

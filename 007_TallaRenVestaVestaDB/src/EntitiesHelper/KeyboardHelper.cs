@@ -9,7 +9,6 @@ public static class KeyboardHelper
         [EDeviceType.D64] = (8, 64, 0),
         [EDeviceType.Dc3232] = (32, 32, 0),
         [EDeviceType.DCWF] = (16, 16, 0),
-        [EDeviceType.DisplayWithButtons] = (16, 16, 0),
         [EDeviceType.ControlPanel] = (16, 16, 8),
         [EDeviceType.Indicator] = (0, 0, 8)
     };

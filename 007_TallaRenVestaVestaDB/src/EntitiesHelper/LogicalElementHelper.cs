@@ -16,6 +16,22 @@ public static class LogicalElementHelper
         FindFree(Walk(Top(parent)).Select(item => item.Ray?.Address)
             .Concat(((parent.Device as Panel)?.PanelRays ?? new List<Ray>()).Concat(rays).Select(item => (int?)item.Address)), Ray.MaxRayAddress);
 
+    /// <summary>
+    /// The device's own node, as the XML import makes it: named as the device, under the own node
+    /// of its parent (the one in no zone).
+    /// </summary>
+    public static LogicalElement ForDevice(Device device)
+    {
+        var element = new LogicalElement
+        {
+            Device = device,
+            Name = device.Name,
+            Parent = device.Parent?.LogicalElements.FirstOrDefault(item => item.ZoneElement == null)
+        };
+        device.LogicalElements.Add(element);
+        return element;
+    }
+
     private static LogicalElement Top(LogicalElement element) => element.Parent == null ? element : Top(element.Parent);
 
     private static IEnumerable<LogicalElement> Walk(LogicalElement element) => element.Children.SelectMany(Walk).Prepend(element);

@@ -1,12 +1,13 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using TallaRen.Vesta.Vesta.DB.Context;
+using TallaRen.Vesta.Vesta.DB.EntitiesHelper;
 
 namespace TallaRen.Vesta.Vesta.DB.Repository;
 
 /// <summary>
 /// Loads the whole configuration into the context and keeps it there. The "All" collections are
-/// the context's own local views; the filtered ones (root devices, general groups, global
+/// the context's own local views; the filtered ones (root panels, general groups, global
 /// tactics) follow the tracker's events, so both stay right when the Configurator rolls changes
 /// back through the tracker.
 /// </summary>
@@ -116,7 +117,7 @@ public sealed class RepositoryManager : IRepositoryManager
 
     private void RefreshFilteredCore()
     {
-        Sync(Panels, db.ChangeTracker.Entries<Device>().Where(IsLive).Select(e => e.Entity).Where(e => e.Parent == null)
+        Sync(Panels, db.ChangeTracker.Entries<Device>().Where(IsLive).Select(e => e.Entity).Where(e => e is Panel && e.Parent == null)
             .OrderBy(e => e.Address ?? int.MaxValue));
         Sync(GeneralGroups, db.ChangeTracker.Entries<LogicalElement>().Where(IsLive).Select(e => e.Entity)
             .Where(e => e.Group is { IsGeneralGroup: true }).OrderBy(e => e.Group!.GeneralGroupType));
@@ -139,15 +140,21 @@ public sealed class RepositoryManager : IRepositoryManager
 
     public void AddDevice(Device device) => AddNewDevices(new List<Device> { device });
 
-    /// <summary>Stores devices with everything below them; each gets its key and the general settings.</summary>
+    /// <summary>
+    /// Stores devices with everything below them; each gets its key and the general settings, and
+    /// one that has no logical node gets the one the XML import gives it, under its parent's.
+    /// </summary>
     public void AddNewDevices(List<Device> devices)
     {
-        foreach (var device in devices.SelectMany(item => item.Descendants.Prepend(item)).Distinct())
+        foreach (var device in devices.SelectMany(item => item.Descendants.Prepend(item)).Distinct()
+                     .OrderBy(Depth))
         {
             device.Setting ??= GeneralSetting;
             if (device.Parent != null && !device.Parent.Children.Contains(device))
                 device.Parent.Children.Add(device);
             AddIfNew(device);
+            if (device.LogicalElements.Count == 0)
+                AddLogicalElements(new List<LogicalElement> { LogicalElementHelper.ForDevice(device) }, true);
         }
     }
 
@@ -365,6 +372,8 @@ public sealed class RepositoryManager : IRepositoryManager
                 break;
         }
     }
+
+    private static int Depth(Device device) => device.Parent == null ? 0 : Depth(device.Parent) + 1;
 
     /// <summary>Deletes a stored element, or forgets one that was never saved.</summary>
     private void Remove(object entity)

@@ -66,9 +66,9 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 // GetSelected cannot return an element of the old keyboard.
                 KeyboardViewModel.ClearSelected();
                 KeyboardViewModel.Keyboard = selectedKeyboard;
-                // The layout control is looked up by device model; a type without an entry in
-                // userModels throws KeyNotFoundException here. Each control is created once, on
-                // first use, and reused for every keyboard of that model.
+                // The layout control is looked up by device model; every keyboard model of the
+                // catalogue has an entry in userModels. Each control is created once, on first
+                // use, and reused for every keyboard of that model.
                 CurrentKeyBoardUserControl = SelectedKeyboard != null
                     ? userModels[SelectedKeyboard.Device.Type].Value
                     : null;
@@ -133,7 +133,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                     EDeviceType.D64, new Lazy<UserControl>(() => new D64UserControl { DataContext = KeyboardViewModel })
                 },
                 {
-                    EDeviceType.DisplayWithButtons, new Lazy<UserControl>(() => new DCWFUserControl { DataContext = KeyboardViewModel })
+                    EDeviceType.DCWF, new Lazy<UserControl>(() => new DCWFUserControl { DataContext = KeyboardViewModel })
                 },
                 {
                     EDeviceType.ControlPanel, new Lazy<UserControl>(() => new DCFUserControl { DataContext = KeyboardViewModel })
@@ -165,7 +165,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                     case EDeviceType.D64:
                         D64.PrintKeyboard(SelectedKeyboard, isBlack);
                         break;
-                    case EDeviceType.DisplayWithButtons:
+                    case EDeviceType.DCWF:
                         DCWF.PrintKeyboard(SelectedKeyboard, isBlack);
                         break;
                     case EDeviceType.ControlPanel:
@@ -238,7 +238,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
         public bool CanEditKeyboardElement()
         {
             // ControlPanel keyboards have no element editing.
-            return SelectedKeyboard?.Device.Type is EDeviceType.Dc3232 or EDeviceType.D64 or EDeviceType.DisplayWithButtons;
+            return SelectedKeyboard?.Device.Type is EDeviceType.Dc3232 or EDeviceType.D64 or EDeviceType.DCWF;
         }
     }
 }

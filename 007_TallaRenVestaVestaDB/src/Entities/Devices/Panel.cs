@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using Newtonsoft.Json;
+using TallaRen.Vesta.Common.BuilderXML.Model;
 
 namespace TallaRen.Vesta.Vesta.DB.Entities.Devices;
 
@@ -13,7 +14,8 @@ public class Panel : RootDevice
     public bool NoSound { get; set; }
     public EKeepMsg KeepBadMsg { get; set; }
     public EKeepMsg KeepAttentionMsg { get; set; }
-    public DateTime DataVersion { get; set; }
+    /// <summary>Day of the last written configuration; a new panel starts at day 0, as the XML import reads it.</summary>
+    public DateTime DataVersion { get; set; } = PanelConfig.StartDate;
 
     /// <summary>Configuration format the panel reported; 0 while unknown.</summary>
     public uint Format { get; set; }
