@@ -64,7 +64,7 @@ public sealed class StandInPanel : IDisposable
         {
             var device = new StandInDevice
             {
-                Address = d, Zone = (byte)((d - 1) / 2 + 1), Type = (byte)(6 + d), Serial = 15900000u + d * 11u,
+                Address = d, Zone = (byte)((d - 1) / 2 + 1), Type = (byte)(6 + d), Serial = ModuleInputSerial(d),
                 Board = 2, Firmware = (byte)(6 + d), Name = $"Извещатель {d}", Status = d == 4 ? (byte)0x80 : DeviceOk
             };
             device.Analog[1] = (byte)(20 + d);
@@ -553,6 +553,13 @@ public sealed class StandInPanel : IDisposable
         var data = payload.ToList();
         return new[] { (byte)(data.Count + 2), kind }.Concat(data).ToArray();
     }
+
+    /// <summary>
+    /// The devices are the inputs of two-input modules (15 900 000 to 15 999 999): a module's
+    /// serial ends in 0, its inputs take it plus 0 and 1, so devices 1 to 6 are 15900010,
+    /// 15900011, 15900020 and so on.
+    /// </summary>
+    private static uint ModuleInputSerial(int device) => 15900000u + (uint)((device + 1) / 2 * 10 + (device + 1) % 2);
 
     /// <summary>Serial as sent in 0x80-frames: three 7-bit bytes and a byte with their top bits.</summary>
     private static byte[] SerialBytes(uint serial)
