@@ -156,6 +156,8 @@ public sealed class DataLayerTests : IDisposable
         var built = Build(manager);
         var keyboard = new Device { Type = EDeviceType.D64, Name = "Keyboard 1", Address = 2, Active = true };
         manager.AddDevice(keyboard);
+        // Leaving its zones, the detector keeps its own node.
+        manager.RemoveDeviceInZone(built.Detector);
         manager.Save();
 
         var read = new RepositoryManager(Open());
@@ -163,11 +165,11 @@ public sealed class DataLayerTests : IDisposable
         Assert.Equal(PanelConfig.StartDate, panel.DataVersion);
         Assert.Contains(read.AllDevices, item => item.Name == "Keyboard 1");
         // Each device has its own node, the panel's and the keyboard's at the top, the others
-        // under their parent's; the detector's place in the fire zone is a node besides.
+        // under their parent's; the detector has no other.
         Assert.All(read.AllDevices, device =>
             Assert.Same(device.Parent?.LogicalElements.Single(item => item.ZoneElement == null),
                 Assert.Single(device.LogicalElements, item => item.ZoneElement == null).Parent));
-        Assert.Equal(2, read.AllDevices.Single(item => item.Name == "Smoke 1").LogicalElements.Count);
+        Assert.Single(read.AllDevices.Single(item => item.Name == "Smoke 1").LogicalElements);
     }
 
     [Fact]

@@ -64,7 +64,16 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
                 item.Parent = parent;
                 parent.Children.Add(item);
                 item.Descendants.Prepend(item).ForEach(device => device.ParentPanel = device.Parent as Panel ?? device.Parent?.ParentPanel);
+                // Its own node goes under the own node of the new parent.
+                var node = LogicalElementHelper.OwnElement(item);
+                if (node != null)
+                {
+                    node.Parent?.Children.Remove(node);
+                    node.Parent = LogicalElementHelper.OwnElement(parent);
+                    node.Parent?.Children.Add(node);
+                }
                 item.Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
+                item.ChangeAddressString();
             });
             OnCancelCopying();
             return;
@@ -76,6 +85,7 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
             var parent = GetTarget(item, selectedDevice);
             var copy = Clone(item, parent);
             copy.First().Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
+            copy.First().ChangeAddressString();
             clones.AddRange(copy);
         });
         manager.AddNewDevices(clones);

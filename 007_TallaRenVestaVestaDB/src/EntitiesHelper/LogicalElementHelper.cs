@@ -26,11 +26,14 @@ public static class LogicalElementHelper
         {
             Device = device,
             Name = device.Name,
-            Parent = device.Parent?.LogicalElements.FirstOrDefault(item => item.ZoneElement == null)
+            Parent = device.Parent == null ? null : OwnElement(device.Parent)
         };
         device.LogicalElements.Add(element);
         return element;
     }
+
+    /// <summary>The device's own node: the one in no zone.</summary>
+    public static LogicalElement? OwnElement(Device device) => device.LogicalElements.FirstOrDefault(item => item.ZoneElement == null);
 
     private static LogicalElement Top(LogicalElement element) => element.Parent == null ? element : Top(element.Parent);
 

@@ -251,11 +251,12 @@ public sealed class RepositoryManager : IRepositoryManager
         }
     }
 
-    /// <summary>The device leaves every zone: its logical nodes go, and it no longer drives any zone's outputs.</summary>
+    /// <summary>The device leaves every zone: its nodes in zones go (its own node stays), and it no longer drives any zone's outputs.</summary>
     public void RemoveDeviceInZone(Device device)
     {
-        RemoveLogicalNodes(device.LogicalElements.ToList());
-        device.LogicalElements.Clear();
+        var zoneNodes = device.LogicalElements.Where(item => item.ZoneElement != null).ToList();
+        RemoveLogicalNodes(zoneNodes);
+        zoneNodes.ForEach(item => device.LogicalElements.Remove(item));
         device.ExitsRays.ForEach(ray => ray.ExitsDevices.Remove(device));
         device.ExitsRays.Clear();
     }
