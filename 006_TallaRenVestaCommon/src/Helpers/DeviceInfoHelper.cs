@@ -9,6 +9,10 @@ namespace TallaRen.Vesta.Common.Helpers;
 /// The catalogue: what each device type is and may hold. Types with a generated class use it;
 /// the rest are rows of one table. Lookups by type string or serial take the first match, so the
 /// order of the rows counts: the base type of a shared serial range comes before its variants.
+/// Rows that share an XML type string differ in subtype, which the export writes next to the
+/// device and the import reads back; the types a panel's add list offers below it are marked as
+/// panel children, which the import builds under the panel. Keyboards are the models the
+/// display-unit section has a layout for.
 /// </summary>
 public static class DeviceInfoHelper
 {

@@ -35,8 +35,7 @@ internal sealed class FireZoneReportsViewModel : ViewModelBase
     public FireZoneReportsViewModel(IRepositoryManager manager)
     {
         Panels = [];
-        // Every panel is cast to Panel; an item of another type reaches FireZonePanelReport as
-        // null.
+        // The manager's Panels are the root panels, each one a Panel.
         manager.Panels.ForEach(item => Panels.Add(new FireZonePanelReport(item as Panel)));
     }
 

@@ -34,8 +34,7 @@ internal sealed class ProtectedZoneReportsViewModel : ViewModelBase
     public ProtectedZoneReportsViewModel(IRepositoryManager manager)
     {
         Panels = [];
-        // Every panel is cast to Panel; an item of another type reaches ProtectedZonePanelReport
-        // as null.
+        // The manager's Panels are the root panels, each one a Panel.
         manager.Panels.ForEach(item => Panels.Add(new ProtectedZonePanelReport(item as Panel)));
     }
 

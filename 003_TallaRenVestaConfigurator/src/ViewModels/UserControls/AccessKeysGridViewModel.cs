@@ -109,8 +109,8 @@ public sealed class AccessKeysGridViewModel
         ExitDevices.Clear();
         Panels.Clear();
 
-        // Each device is represented by its first logical element; a device with none makes First
-        // throw.
+        // Each device is represented by its first logical element, its own node, which every
+        // device gets when it is added.
         var list = manager.AllDevices.Select(item => item.LogicalElements.First()).ToList();
         EntryDevices.AddRange(list.Where(item => item.Device.DeviceType.EntryAccessKeyDevice));
         ExitDevices.AddRange(list.Where(item => item.Device.DeviceType.ExitAccessKeyDevice));
