@@ -63,7 +63,17 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
                 item.Parent?.Children.Remove(item);
                 item.Parent = parent;
                 parent.Children.Add(item);
-                item.Address = DeviceHelper.GetAddress(parent, manager.Panels, item.DeviceType);
+                item.Descendants.Prepend(item).ForEach(device => device.ParentPanel = device.Parent as Panel ?? device.Parent?.ParentPanel);
+                // Its own node goes under the own node of the new parent.
+                var node = LogicalElementHelper.OwnElement(item);
+                if (node != null)
+                {
+                    node.Parent?.Children.Remove(node);
+                    node.Parent = LogicalElementHelper.OwnElement(parent);
+                    node.Parent?.Children.Add(node);
+                }
+                item.Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
+                item.ChangeAddressString();
             });
             OnCancelCopying();
             return;
@@ -74,11 +84,16 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
         {
             var parent = GetTarget(item, selectedDevice);
             var copy = Clone(item, parent);
-            copy.First().Address = DeviceHelper.GetAddress(parent, manager.Panels, item.DeviceType);
+            copy.First().Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
+            copy.First().ChangeAddressString();
             clones.AddRange(copy);
         });
         manager.AddNewDevices(clones);
     }
+
+    /// <summary>The devices that share the root addresses, as the add-device dialog counts them.</summary>
+    private static List<Device> RootDevices(IRepositoryManager manager) =>
+        manager.AllDevices.Where(item => item.DeviceType.IsRootDevice).ToList();
 
     /// <summary>
     /// Where a taken device goes: root devices to the top level, detector children into the
@@ -118,6 +133,7 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
         clone.SerialNumber = null;
         clone.IsCut = false;
         clone.Parent = parent;
+        clone.ParentPanel = parent as Panel ?? parent?.ParentPanel;
         clone.Setting = source.Setting;
 
         var result = new List<Device> { clone };
