@@ -59,7 +59,7 @@ public sealed class DataLayerTests : IDisposable
         Assert.NotNull(manager.GeneralSetting);
         Assert.Contains(ETextForLoading.Address, manager.GeneralSetting.TextSettingDetector);
         Assert.Equal(4, manager.GeneralGroups.Count);
-        Assert.Equal(2, manager.GeneralGroups.Single(item => item.Group!.GeneralGroupType == EGeneralGroupType.GeneralFailure).Children.Count);
+        Assert.Equal(2, manager.GeneralGroups.Single(item => item.Group!.GeneralGroupType == EGeneralGroupType.Failure).Children.Count);
     }
 
     /// <summary>A panel with a loop, a smoke detector and a sounder, a fire zone, a protection zone, a tactic, a keyboard and an access key.</summary>
@@ -88,7 +88,7 @@ public sealed class DataLayerTests : IDisposable
 
         var group = new Group { Name = "Zone 1", Address = 1, ParentPanel = panel, StartDelay = 30 };
         var groupRoot = new LogicalElement { Group = group, Name = group.Name };
-        var exits = new LogicalElement { Parent = groupRoot, GroupDevice = EGroupDevice.ExitDevice, Name = "Exits" };
+        var exits = new LogicalElement { Parent = groupRoot, GroupDevice = EGroupDevice.Exit, Name = "Exits" };
         var exitLeaf = new LogicalElement { Parent = exits, Device = siren, Name = siren.Name };
         groupRoot.Children.Add(exits);
         exits.Children.Add(exitLeaf);

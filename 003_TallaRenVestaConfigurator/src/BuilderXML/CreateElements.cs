@@ -60,10 +60,10 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             // DeviceInfos must have an entry for module.Type, or the indexer lookup fails.
             entry.TypeEntry = deviceEntry.Signal switch
             {
-                "fire" or "fireIpr" => ETypeEntry.Fire,
-                "start_delay" or "start_now" => ETypeEntry.Start,
-                "auto_on" or "pause_start" or "door_open" or "auto_off" or "auto_off_stop" or "success_start" => ETypeEntry.Info,
-                "failure" or "failure_stop" or "failure_germ" => ETypeEntry.Failure,
+                "fire" or "fireIpr" => ETypeEntry.Firefighter,
+                "start_delay" or "start_now" => ETypeEntry.Starting,
+                "auto_on" or "pause_start" or "door_open" or "auto_off" or "auto_off_stop" or "success_start" => ETypeEntry.Technological,
+                "failure" or "failure_stop" or "failure_germ" => ETypeEntry.Defect,
                 _ => DeviceInfoHelper.DeviceInfos[module.Type].DefaultTypeEntry
             };
 
@@ -261,7 +261,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                     _ => EZoneExitType.Signal2
                 },
                 ParentPanel = rootDevice,
-                Blocked = apt.Blocked == "1" ? EStateBlocked.Blocked : EStateBlocked.NotBlocked,
+                Blocked = apt.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
                 IsSoundZone = apt.IsSoundZone == "1",
                 StartDelay = int.Parse(apt.StartDelay ?? "0"),
                 StartDelay2 = int.Parse(apt.StartDelay2 ?? "0"),
@@ -293,10 +293,10 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             var ray = new Ray
             {
                 Address = int.Parse(zkps.Id),
-                ERayType = ERayType.ExternalPult,
+                ERayType = ERayType.Zone,
                 ParentPanel = rootDevice,
                 Name = zkps.Name,
-                Blocked = zkps.Blocked == "1" ? EStateBlocked.Blocked : EStateBlocked.NotBlocked,
+                Blocked = zkps.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
                 ReaskTime = int.Parse(zkps.ReaskTime ?? "0"),
                 Algorithm = Converter.EAlgorithmConverter.GetStateEnum(zkps.Tactic),
                 Reask = Converter.EStateWhileReaskConverter.GetStateEnum(zkps.StateWhileReask)
@@ -317,7 +317,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                 Name = onoff.Name,
                 Type = EZoneExitType.OnOff,
                 ParentPanel = rootDevice,
-                Blocked = onoff.Blocked == "1" ? EStateBlocked.Blocked : EStateBlocked.NotBlocked,
+                Blocked = onoff.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
                 StartDelay = int.Parse(onoff.StartDelay ?? "0"),
                 StopDelay = int.Parse(onoff.StopDelay ?? "0"),
                 InitOn = onoff.InitOn == "1" ? EInitOn.On : EInitOn.Off,

@@ -93,10 +93,10 @@ public sealed class DbInitializer
     /// </summary>
     private async Task InitGeneralZone()
     {
-        await AddGeneralGroup(ResManager.GeneralGroupStart, EGeneralGroupType.GeneralStart);
-        await AddGeneralGroup(ResManager.GeneralGroupStartOrFire, EGeneralGroupType.GeneralStartOrFire);
-        await AddGeneralGroup(ResManager.GeneralGroupFire, EGeneralGroupType.GeneralFire);
-        await AddGeneralGroup(ResManager.GeneralGroupFailure, EGeneralGroupType.GeneralFailure);
+        await AddGeneralGroup(ResManager.GeneralGroupStart, EGeneralGroupType.Start);
+        await AddGeneralGroup(ResManager.GeneralGroupStartOrFire, EGeneralGroupType.StartOrFire);
+        await AddGeneralGroup(ResManager.GeneralGroupFire, EGeneralGroupType.Fire);
+        await AddGeneralGroup(ResManager.GeneralGroupFailure, EGeneralGroupType.Failure);
         await db.SaveChangesAsync();
     }
 
@@ -111,10 +111,10 @@ public sealed class DbInitializer
 
         // Only the failure group gets an entry devices node. Every general group gets an exit
         // devices node, so the failure group has two children and the others one.
-        if (type == EGeneralGroupType.GeneralFailure)
-            await db.LogicalElements.AddAsync(new LogicalElement { Name = ResManager.EntryDevices, GroupDevice = EGroupDevice.EntryDevice, Parent = groupLogic, ElementGuid = Guid.NewGuid() });
+        if (type == EGeneralGroupType.Failure)
+            await db.LogicalElements.AddAsync(new LogicalElement { Name = ResManager.EntryDevices, GroupDevice = EGroupDevice.Entry, Parent = groupLogic, ElementGuid = Guid.NewGuid() });
 
-        await db.LogicalElements.AddAsync(new LogicalElement { Name = ResManager.ExitDevices, GroupDevice = EGroupDevice.ExitDevice, Parent = groupLogic, ElementGuid = Guid.NewGuid() });
+        await db.LogicalElements.AddAsync(new LogicalElement { Name = ResManager.ExitDevices, GroupDevice = EGroupDevice.Exit, Parent = groupLogic, ElementGuid = Guid.NewGuid() });
     }
 
     #endregion

@@ -15,7 +15,7 @@ namespace TallaRen.Vesta.Configurator.Models
             Address = panel.AddressString;
             // Rays of any other type are left out, so a panel without fire rays gives an empty
             // FireZones list.
-            FireZones = panel.Rays.Where(item => item.ERayType == Common.Enums.ERayType.Fire).Select(item => new FireZone(item)).ToList();
+            FireZones = panel.Rays.Where(item => item.ERayType == Common.Enums.ERayType.Zone).Select(item => new FireZone(item)).ToList();
         }
 
         public string Type { get; set; }

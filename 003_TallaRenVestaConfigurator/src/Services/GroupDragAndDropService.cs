@@ -72,11 +72,11 @@ namespace TallaRen.Vesta.Configurator.Services
         {
             // A drop onto the input or output branch is handled as a drop onto the group that owns
             // them, so both branches are looked up from that group.
-            element = element.GroupDevice is EGroupDevice.Outdev or EGroupDevice.Indev ? element.Parent! : element;
+            element = element.GroupDevice is EGroupDevice.Exit or EGroupDevice.Entry ? element.Parent! : element;
             // First throws when the group has no output branch, while the input branch may be
             // absent and is null-checked below.
-            var exitElement = element.Children.First(i => i.GroupDevice == EGroupDevice.Outdev);
-            var entryElement = element.Children.FirstOrDefault(i => i.GroupDevice == EGroupDevice.Indev);
+            var exitElement = element.Children.First(i => i.GroupDevice == EGroupDevice.Exit);
+            var entryElement = element.Children.FirstOrDefault(i => i.GroupDevice == EGroupDevice.Entry);
             // Only the first dragged element picks the branch, and the whole list is then cast to
             // that type, so a mixed selection throws on Cast.
             switch (dragElements.FirstOrDefault())
@@ -87,13 +87,13 @@ namespace TallaRen.Vesta.Configurator.Services
                     dragElements.Cast<Device>().ForEach(device =>
                     {
                         // A container device that is not dragged with its children is never placed
-                        // itself. Only its active children that are not plain entries, are not yet
+                        // itself. Only its active children that are not fire entries, are not yet
                         // in this group tree and still have free links are added.
                         if (DeviceTypeHelper.IsFakeDevice(device.Type) && !DeviceTypeHelper.IsDragDeviceAndChildren(device.Type))
                         {
                             device.Children.Where(item => item.Active &&
                                                           (!(item is EntryDevice) || ((EntryDevice)item).TypeEntry != 
-                                                           ETypeEntry.Entry) && EnumerableEx.Return(element).Expand(it => it.Children).Where(it => it.Device != null).All(it => it.Device?.ElementGuid != item.ElementGuid) && item.LinkZoneCount < item.MaxLogicalElement)
+                                                           ETypeEntry.Firefighter) && EnumerableEx.Return(element).Expand(it => it.Children).Where(it => it.Device != null).All(it => it.Device?.ElementGuid != item.ElementGuid) && item.LinkZoneCount < item.MaxLogicalElement)
                                 .ForEach(item => AddNewLogicalElementInSystem(item, exitElements, entryElements));
                             // This return ends only the lambda for this device, and the loop goes
                             // on with the next dragged device.
@@ -188,7 +188,7 @@ namespace TallaRen.Vesta.Configurator.Services
             try
             {
                 // As in OnDropElements, a branch target is checked as its parent group.
-                logicalElement = logicalElement?.GroupDevice is EGroupDevice.Indev or EGroupDevice.Outdev ? logicalElement.Parent : logicalElement;
+                logicalElement = logicalElement?.GroupDevice is EGroupDevice.Entry or EGroupDevice.Exit ? logicalElement.Parent : logicalElement;
                 switch (entity)
                 {
                     //Устройства типа BSI и т.п
@@ -271,9 +271,9 @@ namespace TallaRen.Vesta.Configurator.Services
         /// <returns></returns>
         private static List<Device> GetNeedChildren(Device device)
         {
-            // The same capacity test as for single devices is used, and only non-plain entries and
+            // The same capacity test as for single devices is used, and only non-fire entries and
             // non-fire-zone outputs qualify. Other device kinds are always excluded.
-            return device.Children.Where(item => item.Active && !(item.LogicalElements.Count + item.ExitsRays.Sum(m => m.GetDevicesInZone()) > item.MaxLogicalElement) && (item is EntryDevice entryDevice && entryDevice.TypeEntry != ETypeEntry.Entry || item is ExitDevice exitDevice && exitDevice.Signal.GetCategory() != "FireZone")).ToList();
+            return device.Children.Where(item => item.Active && !(item.LogicalElements.Count + item.ExitsRays.Sum(m => m.GetDevicesInZone()) > item.MaxLogicalElement) && (item is EntryDevice entryDevice && entryDevice.TypeEntry != ETypeEntry.Firefighter || item is ExitDevice exitDevice && exitDevice.Signal.GetCategory() != "FireZone")).ToList();
         }
         
         /// <summary>

@@ -88,11 +88,11 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                     // inside the loop.
                     element.Ray.ExitsDevices.ToList().ForEach(item =>
                     {
-                        var countBuleRays = rays.Count(ray => ray.Ray.ERayType == ERayType.Main && ray.Ray.ExitsDevices.Contains(item));
-                        var countYellowRays = rays.Where(ray => ray.Ray.ERayType == ERayType.SubSection && ray.Ray.ExitsDevices.Contains(item)).SelectMany(it => it.Children).Count();
-                        // An exit device may serve at most 4 uses: main rays in the same parent
-                        // that list it, plus every child of subsection rays that list it, plus
-                        // this ray's own children. For example, 2 main rays, 1 subsection with 1
+                        var countBuleRays = rays.Count(ray => ray.Ray.ERayType == ERayType.Zone && ray.Ray.ExitsDevices.Contains(item));
+                        var countYellowRays = rays.Where(ray => ray.Ray.ERayType == ERayType.Partition && ray.Ray.ExitsDevices.Contains(item)).SelectMany(it => it.Children).Count();
+                        // An exit device may serve at most 4 uses: zones in the same parent
+                        // that list it, plus every child of partitions that list it, plus
+                        // this ray's own children. For example, 2 zones, 1 partition with 1
                         // child and 2 own children make 5, so the exit is removed from this ray.
                         if (countBuleRays + countYellowRays + element.Children.Count > 4)
                         {
@@ -127,7 +127,7 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                     if (DeviceTypeHelper.IsFakeDevice(dragDevice.Type) && !DeviceTypeHelper.IsDragDeviceAndChildren(dragDevice.Type))
                     {
                         var devices = dragDevice.Children.Where(item => item.Active && 
-                                                                        (item is DeviceEntry { TypeEntry: ETypeEntry.Fire } or DeviceEntry { TypeSignal: EEntryTypeSignal.Technologic_pass })).ToList();
+                                                                        (item is DeviceEntry { TypeEntry: ETypeEntry.Firefighter } or DeviceEntry { TypeSignal: EEntryTypeSignal.Technologic_pass })).ToList();
                         var entry = logicalElement.Children.FirstOrDefault(item => item.Device is DeviceEntry)?.Device;
                         // The fake device is rejected when none of its fire or technologic-pass
                         // entries may enter the ray's fire zone.
@@ -137,11 +137,11 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                             return false;
                         }
 
-                        // Only main rays accept devices. If the ray already holds an entry, at
+                        // Only zones accept devices. If the ray already holds an entry, at
                         // least one child entry must be new, within its limit and
                         // signal-compatible. Otherwise it is enough that the fake device itself is
                         // not yet in the ray.
-                        return logicalElement.Ray.ERayType == ERayType.Main
+                        return logicalElement.Ray.ERayType == ERayType.Zone
                                 ? entry != null
                                       ? devices.Any(item => logicalElement.Children.All(it => it.Device?.ElementGuid != item.ElementGuid) &&
                                                             item.LogicalElements.Count <= item.MaxLogicalElement &&
@@ -162,10 +162,10 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                         return false;
                     }
 
-                    // An entry dropped into a main ray must be new and signal-compatible with
+                    // An entry dropped into a zone must be new and signal-compatible with
                     // every entry already there. Other devices only need to be absent from the
                     // ray.
-                    return logicalElement.Ray.ERayType == ERayType.Main
+                    return logicalElement.Ray.ERayType == ERayType.Zone
                         ? dragDevice is DeviceEntry
                             ? logicalElement.Children.Where(item => item.Device is DeviceEntry)
                                   .All(item => item.Device?.ElementGuid != dragDevice.ElementGuid && IsNeedTypeSignal(dragDevice as DeviceEntry, item.Device as DeviceEntry))
@@ -177,10 +177,10 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                     if (logicalElement != null && GetMainLogicalElement(logicalElement).ElementGuid == GetMainLogicalElement(dragElement).ElementGuid)
                     {
                         // A logical element without a device is a ray. It may go only under a
-                        // subsection or to the root.
+                        // partition or to the root.
                         if (dragElement.Device == null)
                         {
-                            return logicalElement.Ray is { ERayType: ERayType.SubSection } || logicalElement.Parent == null;
+                            return logicalElement.Ray is { ERayType: ERayType.Partition } || logicalElement.Parent == null;
                         }
 
                         if (logicalElement.Ray == null)
@@ -192,7 +192,7 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                         {
                             return false;
                         }
-                        return logicalElement.Ray.ERayType == ERayType.Main
+                        return logicalElement.Ray.ERayType == ERayType.Zone
                             ? logicalElement.Children.Where(item => item.Device is DeviceEntry)
                                 .All(item => IsNeedTypeSignal(dragElement.Device as DeviceEntry, item.Device as DeviceEntry) && item.Device.ElementGuid != dragElement.Device.ElementGuid)
                             : false;
@@ -200,10 +200,10 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                     }
 
                     // This point is reached when the target is null or lies under a different main
-                    // element. Only a main ray dropped onto a section is accepted here.
+                    // element. Only a zone dropped onto a global partition is accepted here.
                     var parentUnknown = dragElement;
-                    if (logicalElement?.Ray?.ERayType == ERayType.Section &&
-                    parentUnknown.Ray?.ERayType == ERayType.Main)
+                    if (logicalElement?.Ray?.ERayType == ERayType.GlobalPartition &&
+                    parentUnknown.Ray?.ERayType == ERayType.Zone)
                     {
                         return true;
                     }
@@ -240,7 +240,7 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
         var element = values[1] as LogicalElement;
         if (element != null && elementDevice != null)
         {
-            if (element.Ray is { ERayType: ERayType.Main })
+            if (element.Ray is { ERayType: ERayType.Zone })
             {
                 if (elementDevice.DeviceType.Mode == EDeviceMode.Detector)
                 {
@@ -251,7 +251,7 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                         tooltipInfo.Message = ResManager.DetectorInRayMessage;
                     }
                 }
-                if (element.Ray is { ERayType: ERayType.Main })
+                if (element.Ray is { ERayType: ERayType.Zone })
                 {
                     // Under algorithm C the warning appears when the device already sits in a ray
                     // of the same parent.
@@ -298,9 +298,9 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
 
     private static LogicalElement GetMainLogicalElement(LogicalElement element)
     {
-        // For any non-section ray, the main element is the first logical element of the ray's
+        // For any ray but a global partition, the main element is the first logical element of the ray's
         // panel.
-        if (element.Ray != null && element.Ray?.ERayType != ERayType.Section)
+        if (element.Ray != null && element.Ray?.ERayType != ERayType.GlobalPartition)
         {
             return ((Device)element.Ray.ParentPanel).LogicalElements.FirstOrDefault();
         }

@@ -59,13 +59,7 @@ public enum EExitTypeSignal
 
     // Used by the Configurator.
     ActuatorDamper = 13,
-    Alarm = 14,
-    Attention = 15,
-    Automatics = 16,
-    Calling = 17,
-    Defect = 18,
     EntryStartDone = 19,
-    Fire = 20,
     SendOutputRele = 21,
     Sound = 22
 }

@@ -10,12 +10,5 @@ public enum EGlobalTactic
     [Display(Name = nameof(ResManager.Flag), ResourceType = typeof(ResManager))]
     Flag = 0,
     [Display(Name = nameof(ResManager.Link), ResourceType = typeof(ResManager))]
-    Link = 1,
-
-    // Used by the Configurator.
-    Common = 2,
-    Global = 3,
-    None = 4,
-    Unknown = 5,
-    Локальная = 6
+    Link = 1
 }

@@ -10,9 +10,5 @@ public enum EStateBlocked
     [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
     On = 0,
     [Display(Name = nameof(ResManager.Off), ResourceType = typeof(ResManager))]
-    Off = 1,
-
-    // Used by the Configurator.
-    Blocked = 2,
-    NotBlocked = 3
+    Off = 1
 }

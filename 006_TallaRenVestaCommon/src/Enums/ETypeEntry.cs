@@ -23,12 +23,6 @@ public enum ETypeEntry
     EntryObject = 8,
     EntrySignal = 9,
     EntryTempExt = 10,
-    Failure = 11,
-    Fire = 12,
     FireAlarm = 13,
-    Info = 14,
-    LocalThermostat = 15,
-    Start = 16,
-    Unknown = 17,
-    Widespread = 18
+    LocalThermostat = 15
 }

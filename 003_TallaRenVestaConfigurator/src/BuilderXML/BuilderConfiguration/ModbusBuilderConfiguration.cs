@@ -59,10 +59,10 @@ internal sealed class ModbusBuilderConfiguration : DefaultBuilderElement
                     return;
                 case "zone":
                     {
-                        // A zone matches either an up ray or a group that is not the general one,
+                        // A zone matches either a fire zone or a group that is not the general one,
                         // addressed as panel.address.
                         var el = Manager.AllLogicalElements
-                            .FirstOrDefault(el => (el.Ray?.ERayType == ERayType.Up || el.Group?.IsGeneralGroup == false)
+                            .FirstOrDefault(el => (el.Ray?.ERayType == ERayType.Zone || el.Group?.IsGeneralGroup == false)
                                                   && el.AddressString == item.Panel + '.' + item.Address);
                         if (el is null) return;
                         rootDevice.ModbusLogicalElements.Add(el);

@@ -102,9 +102,9 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 			if (!IsCompare)
 			{
 				GlobalTactics.AddRange(
-					Manager.GlobalTactics.Where(i => (i.GlobalTactic == EGlobalTactic.Unknown)));
+					Manager.GlobalTactics.Where(i => (i.GlobalTactic == EGlobalTactic.Flag)));
 				GlobalPartitions.AddRange(
-					Manager.AllLogicalElements.Where(item => item.Ray?.ERayType == ERayType.Global));
+					Manager.AllLogicalElements.Where(item => item.Ray?.ERayType == ERayType.GlobalPartition));
 			}
 
 			// The flag position `num` gives the global slot. A value of 1 makes sure global tactic
@@ -126,7 +126,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 							{
 								Ray ray = new Ray
 								{
-									ERayType = ERayType.Global,
+									ERayType = ERayType.GlobalPartition,
 									Algorithm = EAlgorithm.And,
 									Name = ResManager.Partition
 								};
@@ -305,14 +305,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 					LogicalElement entryZone = new LogicalElement
 					{
 						Name = ResManager.EntryDevices,
-						GroupDevice = EGroupDevice.EntryZone,
+						GroupDevice = EGroupDevice.Entry,
 						Parent = logic
 					};
 
 					LogicalElement exitzone = new LogicalElement
 					{
 						Name = ResManager.ExitDevices,
-						GroupDevice = EGroupDevice.ExitZone,
+						GroupDevice = EGroupDevice.Exit,
 						Parent = logic
 					};
 
@@ -342,14 +342,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 					LogicalElement entryZone = new LogicalElement
 					{
 						Name = ResManager.EntryDevices,
-						GroupDevice = EGroupDevice.EntryZone,
+						GroupDevice = EGroupDevice.Entry,
 						Parent = logic
 					};
 
 					LogicalElement exitzone = new LogicalElement
 					{
 						Name = ResManager.ExitDevices,
-						GroupDevice = EGroupDevice.ExitZone,
+						GroupDevice = EGroupDevice.Exit,
 						Parent = logic
 					};
 
@@ -437,7 +437,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 				currentZone = item;
 			}
 
-			List<LogicalElement> rays = LogicalElements.Where(it => it.Ray is {ERayType: ERayType.Default})
+			List<LogicalElement> rays = LogicalElements.Where(it => it.Ray is {ERayType: ERayType.Zone})
 				.ToList();
 
 			LogicalElement logic;
@@ -532,9 +532,9 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 
 			flgs.ForEach(it =>
 			{
-				// The bit index counts only the global tactics whose kind is Unknown, in list
+				// The bit index counts only the global tactics whose kind is Flag, in list
 				// order, so the order of GlobalTactics must not change between calls.
-				Tactic tactic = GlobalTactics.Where(i => (i.GlobalTactic == EGlobalTactic.Unknown)).ToList()[it];
+				Tactic tactic = GlobalTactics.Where(i => (i.GlobalTactic == EGlobalTactic.Flag)).ToList()[it];
 				// A tactic that already holds this element with the same role is left unchanged,
 				// so repeated flags do not add duplicates.
 				if (tactic.TacticElements.Any(tacEl =>
@@ -682,7 +682,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 					return;
 
 				// An external zone inside a global partition is linked through that partition.
-				if (logic.Parent.Ray?.ERayType is ERayType.Global)
+				if (logic.Parent.Ray?.ERayType is ERayType.GlobalPartition)
 					logic = logic.Parent;
 
 				if (tactic != null)
@@ -692,7 +692,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 				}
 				else
 				{
-					tactic = new Tactic {GlobalTactic = EGlobalTactic.Unknown, Name = ResManager.Link};
+					tactic = new Tactic {GlobalTactic = EGlobalTactic.Link, Name = ResManager.Link};
 
 					LinkTactics.Add(tactic);
 
@@ -1013,7 +1013,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 								// Inside a group, the controller is placed under the entry
 								// sub-element.
 								LogicalElement child = group.Children.First(it =>
-									it.GroupDevice == EGroupDevice.EntryZone);
+									it.GroupDevice == EGroupDevice.Entry);
 								log = new LogicalElement
 								{
 									Device = device,
@@ -1106,7 +1106,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 							if (group != null)
 							{
 								LogicalElement child = group.Children.First(it =>
-									it.GroupDevice == EGroupDevice.EntryZone);
+									it.GroupDevice == EGroupDevice.Entry);
 								log = new LogicalElement
 								{
 									Device = device,
@@ -1122,11 +1122,11 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 					}
 					else
 					{
-						// A union without zones is placed in the entry zone of the general Test
+						// A union without zones is placed in the entry zone of the general Failure
 						// group.
 						LogicalElement logic = generalGroups.First(z =>
-							z.Group.GeneralGroupType == EGeneralGroupType.Test).Children.First(@as =>
-							@as.GroupDevice == EGroupDevice.EntryZone);
+							z.Group.GeneralGroupType == EGeneralGroupType.Failure).Children.First(@as =>
+							@as.GroupDevice == EGroupDevice.Entry);
 
 						LogicalElement log = new LogicalElement
 						{
@@ -1150,8 +1150,8 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 		private void AddRayAndGroupInDevice(XmlDevice xmlDevice, Device device, IEnumerable<LogicalElement> groups)
 		{
 			// Placement depends on the device role. An exit device in a ray is registered as that
-			// ray's exit device. Otherwise it goes under a group's exit sub-element. Entry devices
-			// of unknown entry type go under rays. Other entry devices, except RK2, go under a
+			// ray's exit device. Otherwise it goes under a group's exit sub-element. Fire entry devices
+			// go under rays. Other entry devices, except RK2, go under a
 			// group's entry sub-element. Unknown addresses are skipped.
 			if (!string.IsNullOrEmpty(xmlDevice.Zone))
 			{
@@ -1174,7 +1174,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 								return;
 
 							LogicalElement child = group.Children.First(it =>
-								it.GroupDevice == EGroupDevice.ExitZone);
+								it.GroupDevice == EGroupDevice.Exit);
 
 							LogicalElement log = new LogicalElement
 							{
@@ -1188,7 +1188,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 							child.Children.Add(log);
 						}
 					}
-					else if (device is EntryDevice {TypeEntry: ETypeEntry.Unknown})
+					else if (device is EntryDevice {TypeEntry: ETypeEntry.Firefighter})
 					{
 						LogicalElement logic = Rays.FirstOrDefault(i => i.Address == int.Parse(zone))?.LogicalElement;
 
@@ -1216,7 +1216,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 								return;
 
 							LogicalElement child = logic.Children.First(it =>
-								it.GroupDevice == EGroupDevice.EntryZone);
+								it.GroupDevice == EGroupDevice.Entry);
 
 							LogicalElement log = new LogicalElement
 							{
@@ -1233,18 +1233,18 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 			}
 			else if (device is ExitDevice exitDevice)
 			{
-				// An exit device with no zone goes to the general group that matches its signal,
-				// with Test as the default. First throws if that general group is missing.
+				// An exit device with no zone goes to the general group that matches its general
+				// signal, with Failure as the default.
 				EGeneralGroupType groupType = exitDevice.Signal switch
 				{
-					EExitTypeSignal.Fire => EGeneralGroupType.FireFighting,
-					EExitTypeSignal.Alarm => EGeneralGroupType.Alarm,
-					EExitTypeSignal.Calling => EGeneralGroupType.Warning,
-					_ => EGeneralGroupType.Test
+					EExitTypeSignal.OnStartGeneral => EGeneralGroupType.Start,
+					EExitTypeSignal.OnFireStartGeneral => EGeneralGroupType.StartOrFire,
+					EExitTypeSignal.OnFireGeneral => EGeneralGroupType.Fire,
+					_ => EGeneralGroupType.Failure
 				};
 
 				LogicalElement logic = groups.First(item => item.Group.GeneralGroupType == groupType).Children
-					.First(item => item.GroupDevice == EGroupDevice.ExitZone);
+					.First(item => item.GroupDevice == EGroupDevice.Exit);
 
 				LogicalElement log = new LogicalElement
 				{
@@ -1255,11 +1255,11 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 				};
 				LogicalElements.Add(log);
 			}
-			else if (device is EntryDevice {TypeEntry: ETypeEntry.Widespread} && device.Type != EDeviceType.RK2)
+			else if (device is EntryDevice {TypeEntry: ETypeEntry.Defect} && device.Type != EDeviceType.RK2)
 			{
 				LogicalElement logic = groups
-					.First(item => item.Group.GeneralGroupType == EGeneralGroupType.Test).Children
-					.First(item => item.GroupDevice == EGroupDevice.EntryZone);
+					.First(item => item.Group.GeneralGroupType == EGeneralGroupType.Failure).Children
+					.First(item => item.GroupDevice == EGroupDevice.Entry);
 
 				LogicalElement log = new LogicalElement
 				{

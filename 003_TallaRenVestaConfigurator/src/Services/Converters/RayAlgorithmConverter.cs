@@ -33,8 +33,8 @@ namespace TallaRen.Vesta.Configurator.Services.Converters
             {
                 return null;
             }
-            // A fire relay loop offers only Ev3, whatever devices it holds.
-            if (ray.ERayType == ERayType.FireRelay)
+            // A partition offers only Ev3, whatever devices it holds.
+            if (ray.ERayType == ERayType.Partition)
             {
                 return new List<EAlgorithm> { EAlgorithm.Ev3 };
             }

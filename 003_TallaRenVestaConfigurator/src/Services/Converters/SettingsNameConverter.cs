@@ -47,9 +47,9 @@ namespace TallaRen.Vesta.Configurator.Services.Converters
                 case null when logical.Ray is not null:
                     var ray = logical.Ray;
 
-                    // STU and fire relay loops are titled as a partition; every other loop type is
+                    // Partitions and global partitions are titled as a partition; a zone is
                     // titled as a loop.
-                    return string.Format(ray.ERayType is ERayType.STU or ERayType.FireRelay
+                    return string.Format(ray.ERayType is ERayType.GlobalPartition or ERayType.Partition
                         ? ResManager.SettingsPartition
                         : ResManager.SettingsRay, logical.Name);
 

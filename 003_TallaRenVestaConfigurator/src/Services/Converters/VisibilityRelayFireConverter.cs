@@ -30,12 +30,12 @@ namespace TallaRen.Vesta.Configurator.Services.Converters
 
             switch (logElem.Ray.ERayType)
             {
-                // Information circuits always show their inputs.
-                case ERayType.InformationCircuit:
+                // Zones always show their inputs.
+                case ERayType.Zone:
                     return Visibility.Visible;
 
-                case ERayType.FireRelay:
-                    // A fire relay with 5 or more children hides its inputs; with 4 or fewer it
+                case ERayType.Partition:
+                    // A partition with 5 or more children hides its inputs; with 4 or fewer it
                     // falls through to Visible.
                     if (logElem.Children.Count > 4)
                     {
@@ -44,8 +44,8 @@ namespace TallaRen.Vesta.Configurator.Services.Converters
 
                     break;
 
-                case ERayType.STU:
-                    // STU always hides its inputs.
+                case ERayType.GlobalPartition:
+                    // A global partition always hides its inputs.
                     return Visibility.Hidden;
             }
 

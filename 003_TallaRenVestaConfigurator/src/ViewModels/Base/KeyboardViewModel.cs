@@ -461,9 +461,9 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
 
         var allLogicalElements = manager.AllLogicalElements;
         RaysElements.AddRange(allLogicalElements.Where(item => item.Ray != null || item.Device?.DeviceType.Mode == EDeviceMode.EntryExit));
-        // RaysElements keeps every element with a ray, but Rays gets only rays of type Default,
+        // RaysElements keeps every element with a ray, but Rays gets only zones,
         // again once per element.
-        RaysElements.Where(item => item.Ray?.ERayType == ERayType.Default).ForEach(item => Rays.Add(item.Ray));
+        RaysElements.Where(item => item.Ray?.ERayType == ERayType.Zone).ForEach(item => Rays.Add(item.Ray));
     }
 
     private void UpdateAccessKeys()

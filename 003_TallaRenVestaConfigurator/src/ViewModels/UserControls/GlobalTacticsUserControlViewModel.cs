@@ -46,8 +46,8 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
                 return;
             }
 
-            // A global tactic gets no blocked-group container, so the third title is empty.
-            TacticContainers = SelectedTactic.GlobalTactic == EGlobalTactic.None
+            // A link gets no blocked-group container, so the third title is empty.
+            TacticContainers = SelectedTactic.GlobalTactic == EGlobalTactic.Flag
                 ? new TacticContainers(ResManager.ZoneStartSignal, ResManager.ActivateGroup, ResManager.BlockedGroup)
                 : new TacticContainers(ResManager.ZoneStartSignal, ResManager.ActivateGroup, string.Empty);
 
@@ -173,7 +173,11 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
         if (element.Ray is not null)
             return true;
 
-        if (element.GroupDevice is EGroupDevice.ZoneSignal or EGroupDevice.GroupDevice && element.Parent?.Group is not null && !element.Parent.Group.IsGeneralGroup)
+        // The panel is shown as the root that holds its zones.
+        if (element.Device?.DeviceType.Mode == EDeviceMode.Panel)
+            return true;
+
+        if (element.GroupDevice is EGroupDevice.Entry or EGroupDevice.Exit && element.Parent?.Group is not null && !element.Parent.Group.IsGeneralGroup)
             return true;
 
         if (element.Group is not null && !element.Group.IsGeneralGroup)
@@ -184,7 +188,7 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
         if (element.Device.DeviceType.Mode == EDeviceMode.RADIO)
             return true;
 
-        return element.Parent?.Ray is not null || element.Parent?.GroupDevice is EGroupDevice.ZoneSignal or EGroupDevice.GroupDevice;
+        return element.Parent?.Ray is not null || element.Parent?.GroupDevice is EGroupDevice.Entry or EGroupDevice.Exit;
     }
 
     public override void OnWindowLoaded()
@@ -277,9 +281,9 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
             return false;
         if (SelectedTactic is null)
             return false;
-        // A plain tactic skips the panel and link-limit checks. Rays may only go to Input, and
+        // A flag system skips the panel and link-limit checks. Rays may only go to Input, and
         // anything else must be a group.
-        if (SelectedTactic.GlobalTactic == EGlobalTactic.None)
+        if (SelectedTactic.GlobalTactic == EGlobalTactic.Flag)
         {
             if (element.Ray is not null && container.Type == ETypeTacticElement.Input)
                 return SelectedTactic.TacticElements.All(item => item.LogicalElement.ElementGuid != element.ElementGuid);
@@ -287,18 +291,18 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
                 .All(item => item.LogicalElement.ElementGuid != element.ElementGuid);
         }
 
-        if (element.Ray?.ERayType is ERayType.SignalOut)
+        if (element.Ray?.ERayType is ERayType.GlobalPartition)
         {
             if (container.Type != ETypeTacticElement.Input)
                 return false;
 
-            // The panel is taken as the address segment before the first '.'. A SignalOut ray can
+            // The panel is taken as the address segment before the first '.'. A global partition can
             // span several panels, so the set of its children's panels is compared instead of its
             // own address.
             var panels = element.Children.GroupBy(item => item.AddressString.Split('.').First())
                 .Select(it => it.Key);
 
-            // A SignalOut input is refused when any element in another container type sits on one
+            // A global partition input is refused when any element in another container type sits on one
             // of its panels. This keeps inputs and outputs of a global tactic on different panels.
             if (SelectedTactic.TacticElements.Where(item => !(item.Type == container.Type))
                 .Any(item => panels.Contains(item.LogicalElement.AddressString.Split('.').First())))
@@ -307,21 +311,21 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
         else
         {
             var addressPanel = element.AddressString.Split('.').First();
-            // In a global tactic an element may appear only once across all containers. In a plain
-            // tactic (None) the duplicate check is per container type for groups.
+            // In a link an element may appear only once across all containers. In a flag
+            // system the duplicate check is per container type for groups.
             if (SelectedTactic.TacticElements.Any(item => item.LogicalElement.ElementGuid == element.ElementGuid))
                 return false;
 
             if (element.Ray is not null && container.Type != ETypeTacticElement.Input)
                 return false;
 
-            // The same panel rule applies in reverse. An existing ZoneOut or SignalOut element is
+            // The same panel rule applies in reverse. An existing partition or global partition is
             // matched through its children's panels; any other element is matched through its own
             // address.
             if (SelectedTactic.TacticElements.Where(item => !(item.Type == container.Type))
                 .Any(item =>
                 {
-                    if (item.LogicalElement.Ray?.ERayType is not ERayType.ZoneOut and not ERayType.SignalOut)
+                    if (item.LogicalElement.Ray?.ERayType is not ERayType.Partition and not ERayType.GlobalPartition)
                         return item.LogicalElement.AddressString.Split('.').First() == addressPanel;
 
                     var panels = item.LogicalElement.Children.GroupBy(g => g.AddressString.Split('.').First())
@@ -339,9 +343,9 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
         switch (container.Type)
         {
             case ETypeTacticElement.Input:
-                // A ZoneOut or SignalOut ray adds one link per child zone. For example, a ray with
+                // A partition or global partition adds one link per child zone. For example, a ray with
                 // 12 children adds 12, while a single group or zone adds 1.
-                var countAddZone = element.Ray?.ERayType is ERayType.ZoneOut or ERayType.SignalOut
+                var countAddZone = element.Ray?.ERayType is ERayType.Partition or ERayType.GlobalPartition
                     ? element.Children.Count
                     : 1;
 

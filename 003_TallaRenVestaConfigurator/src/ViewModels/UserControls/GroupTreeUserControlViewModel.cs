@@ -84,17 +84,18 @@ public sealed class GroupTreeUserControlViewModel : ZonesViewModel, ICopyPasteSe
 
     public override bool IsNeedLogicalElement([NotNull] LogicalElement logicalElement)
     {
-        // A logical element bound to a device is shown when the device is an input, hidden when it
-        // is an output, and otherwise only under a Load or Gate parent.
+        // A logical element bound to a device is shown when the device is the panel or an input,
+        // hidden when it is an output, and otherwise only under an entry or exit branch.
         if (logicalElement.Device is not null)
             return logicalElement.Device.DeviceType.Mode switch
             {
+                EDeviceMode.Panel => true,
                 EDeviceMode.Input => true,
                 EDeviceMode.Output => false,
-                _ => logicalElement.Parent?.GroupDevice is EGroupDevice.Load or EGroupDevice.Gate
+                _ => logicalElement.Parent?.GroupDevice is EGroupDevice.Entry or EGroupDevice.Exit
             };
 
-        if (logicalElement.GroupDevice is EGroupDevice.Load or EGroupDevice.Gate)
+        if (logicalElement.GroupDevice is EGroupDevice.Entry or EGroupDevice.Exit)
             return true;
         return logicalElement.Group is not null;
     }
@@ -161,10 +162,10 @@ public sealed class GroupTreeUserControlViewModel : ZonesViewModel, ICopyPasteSe
     protected override void OnDrag(object item)
     {
         if (item is not Device device) return;
-        if (device.DeviceType.Mode is EDeviceMode.OutputSignal
+        if (device.DeviceType.Mode is EDeviceMode.Exit
             || device is EntryDevice
             { 
-                TypeEntry: ETypeEntry.EntryObject or ETypeEntry.EntryTempExt or ETypeEntry.LocalThermostat
+                TypeEntry: ETypeEntry.Starting or ETypeEntry.Technological or ETypeEntry.Defect
             } || DeviceTypeHelper.IsDragDeviceAndChildren(device.Type))
             if (device.LogicalElements.Count +
                 device.ExitsRays.Sum(m => m.GetDevicesInZone()) <= device.MaxLogicalElement)

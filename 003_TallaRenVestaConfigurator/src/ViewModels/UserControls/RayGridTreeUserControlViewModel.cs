@@ -82,31 +82,31 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
             AttentionDevices.Clear();
             DefectDevices.Clear();
 
-            // Nothing is listed when no ray is selected, for CnopkaOk rays, or for a Cnopka ray
+            // Nothing is listed when no ray is selected, for global partitions, or for a partition
             // with more than 4 children, because no output could take that many under the limit of
             // 4.
             if (SelectedLogicalElement?.Ray == null
-                || (SelectedLogicalElement.Ray.ERayType == ERayType.Cnopka && SelectedLogicalElement.Children.Count > 4)
-                || SelectedLogicalElement.Ray.ERayType == ERayType.CnopkaOk)
+                || (SelectedLogicalElement.Ray.ERayType == ERayType.Partition && SelectedLogicalElement.Children.Count > 4)
+                || SelectedLogicalElement.Ray.ERayType == ERayType.GlobalPartition)
                 return;
 
 
             UpdateExitCollection(FireDevices,
                                  new List<EExitTypeSignal>
                                  {
-                                     EExitTypeSignal.Attention, EExitTypeSignal.Alarm
+                                     EExitTypeSignal.OnFire
                                  });
 
             UpdateExitCollection(AttentionDevices,
                                  new List<EExitTypeSignal>
                                  {
-                                     EExitTypeSignal.Automatics
+                                     EExitTypeSignal.OnAttention
                                  });
 
             UpdateExitCollection(DefectDevices,
                                  new List<EExitTypeSignal>
                                  {
-                                     EExitTypeSignal.Defect
+                                     EExitTypeSignal.OnFailure
                                  });
         }
 
@@ -123,21 +123,21 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
             list.ForEach(item =>
             {
-                // Outputs already used: partition-ray logical elements plus Good rays, added to
-                // every child of Cnopka rays this output serves. An output takes at most 4 in
+                // Outputs already used: their places in protection zones plus zones, added to
+                // every child of partitions this output serves. An output takes at most 4 in
                 // total.
                 var countLogicalElement1 = item.LogicalElements.Count(e => e.Parent?.GroupDevice
-                                                                           is EGroupDevice.PartitionRay)
-                                           + item.ExitsRays.Count(it => it.ERayType == ERayType.Good);
+                                                                           is EGroupDevice.Exit)
+                                           + item.ExitsRays.Count(it => it.ERayType == ERayType.Zone);
 
-                var countLogicalElement2 = item.ExitsRays.Where(it => it.ERayType == ERayType.Cnopka)
+                var countLogicalElement2 = item.ExitsRays.Where(it => it.ERayType == ERayType.Partition)
                                                .Select(it => it.LogicalElement)
                                                .SelectMany(it => it.Children)
                                                .Count();
 
-                if (SelectedLogicalElement.Ray.ERayType == ERayType.Cnopka)
+                if (SelectedLogicalElement.Ray.ERayType == ERayType.Partition)
                 {
-                    // A Cnopka ray needs room for all its children at once, e.g. 1 used slot and 3
+                    // A partition needs room for all its children at once, e.g. 1 used slot and 3
                     // children fits since 4 - 1 - 0 >= 3.
                     if (4 - countLogicalElement1 - countLogicalElement2 >= SelectedLogicalElement.Children.Count)
                         collection.Add(item);
@@ -234,11 +234,11 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         private static bool CanRemoveElementCommandExecute(LogicalElement logicalElement)
         {
-            // Top-level elements can be removed only when they are CnopkaOk rays; any nested
+            // Top-level elements can be removed only when they are global partitions; any nested
             // element can be removed.
             if (logicalElement?.Parent == null)
             {
-                return logicalElement?.Ray?.ERayType == ERayType.CnopkaOk;
+                return logicalElement?.Ray?.ERayType == ERayType.GlobalPartition;
             }
 
             return true;
@@ -302,9 +302,9 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
             if (item is not LogicalElement logicalElement)
                 return;
 
-            // Only nested elements that carry a device or a Good ray can be dragged; top-level
+            // Only nested elements that carry a device or a zone can be dragged; top-level
             // ones stay put.
-            if (logicalElement.Parent != null && (logicalElement.Device is not null || logicalElement.Ray is { ERayType: ERayType.Good }))
+            if (logicalElement.Parent != null && (logicalElement.Device is not null || logicalElement.Ray is { ERayType: ERayType.Zone }))
                 DragElements.Add(logicalElement);
         }
 
@@ -315,16 +315,16 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         public bool CanCopySettingsElementViewCommandExecute()
         {
-            // Cnopka and CnopkaOk rays, and rays nested under them, have no settings to copy.
+            // Partitions and global partitions, and zones nested under them, have no settings to copy.
             return SelectedLogicalElement?.Ray is
                 {
                     ERayType:
-                        not (ERayType.Cnopka or
-                             ERayType.CnopkaOk)
+                        not (ERayType.Partition or
+                             ERayType.GlobalPartition)
                 }
                    && SelectedLogicalElement.Parent?.Ray?.ERayType
-                       is not (ERayType.Cnopka
-                       or ERayType.CnopkaOk);
+                       is not (ERayType.Partition
+                       or ERayType.GlobalPartition);
         }
 
         public void OnPasteSettingsElementCommandExecuted()
@@ -345,10 +345,10 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 {
                     Ray:
                     {
-                        ERayType: not (ERayType.Cnopka or ERayType.CnopkaOk)
+                        ERayType: not (ERayType.Partition or ERayType.GlobalPartition)
                     }
                 }
-                && logicalElement.Parent.Ray?.ERayType is not ERayType.Cnopka)
+                && logicalElement.Parent.Ray?.ERayType is not ERayType.Partition)
             {
                 return true;
             }

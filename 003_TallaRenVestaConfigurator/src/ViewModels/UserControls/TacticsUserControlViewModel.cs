@@ -148,9 +148,15 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 return true;
                 }
 
+            // The panel is shown as the root that holds its zones.
+            if (element.Device?.DeviceType.Mode == EDeviceMode.Panel)
+                {
+                return true;
+                }
+
             // Проверка является ли элемент групповой задачи
-            if ((element.GroupDevice == EGroupDevice.Switch 
-                 || element.GroupDevice == EGroupDevice.Transit)
+            if ((element.GroupDevice == EGroupDevice.Entry 
+                 || element.GroupDevice == EGroupDevice.Exit)
                 && element.Parent?.Group is { IsGeneralGroup: false })
                 {
                 // Если родительский элемент групповой - элемент является выходной зоной и может быть включен в задачу 
@@ -179,8 +185,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
             bool result = element.Parent?.Ray != null;
 
             // Если родительский элемент - входная зона или выходная, элемент можно добавить
-            if (!result && element.Parent?.GroupDevice == EGroupDevice.Switch
-                || element.Parent?.GroupDevice == EGroupDevice.Transit)
+            if (!result && element.Parent?.GroupDevice == EGroupDevice.Entry
+                || element.Parent?.GroupDevice == EGroupDevice.Exit)
                 {
                 result = true;
                 }

@@ -178,8 +178,8 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
         logical.Parent.Children.Add(logical);
  
         // Every group gets both child folders, even when no devices are selected for them.
-        var entryGroup = new LogicalElement { Name = ResManager.EntryDevices, GroupDevice = EGroupDevice.InputDevices, Parent = logical };
-        var exitGroup = new LogicalElement { Name = ResManager.ExitDevices, GroupDevice = EGroupDevice.ExitDevices, Parent = logical };
+        var entryGroup = new LogicalElement { Name = ResManager.EntryDevices, GroupDevice = EGroupDevice.Entry, Parent = logical };
+        var exitGroup = new LogicalElement { Name = ResManager.ExitDevices, GroupDevice = EGroupDevice.Exit, Parent = logical };
  
         logical.Children.Add(entryGroup);
         logical.Children.Add(exitGroup);

@@ -60,7 +60,7 @@ internal sealed class AddPartitionWindowViewModel : ViewModelBase
     {
         this.Rays.Add(new Ray
         {
-            ERayType = this.PartitionType == EPartitionType.Local ? ERayType.Common : ERayType.Global,
+            ERayType = this.PartitionType == EPartitionType.Local ? ERayType.Partition : ERayType.GlobalPartition,
             Name = this.Name,
             ParentPanel = this.PartitionType == EPartitionType.Local ? this.parent.Device as Panel : null,
             Algorithm = EAlgorithm.Inactive

@@ -67,9 +67,9 @@ internal sealed class AddTacticViewModel : ViewModelBase
 
     private bool CanAddTactic()
     {
-        // Only a global scenario with no global role chosen has to pass the repository's
+        // Only a global flag system has to pass the repository's
         // CheckFlagCount. In every case a non-empty name is still required.
-        if (_isGlobal && GlobalTactic is EGlobalTactic.None)
+        if (_isGlobal && GlobalTactic is EGlobalTactic.Flag)
         {
             return !string.IsNullOrEmpty(Name)
                    && _manager.CheckFlagCount();

@@ -130,7 +130,7 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
         this.searchService = searchService;
         this.scriptGridViewModel = scriptGridViewModel;
 
-        // Changes to the rays can change the lift-ray part of GlobalTacticCount, so the counter
+        // Changes to the rays can change the global-partition part of GlobalTacticCount, so the counter
         // and its text are raised again here.
         rayViewModel.UpdatePartition += () =>
         {
@@ -196,13 +196,13 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
     }
 
     /// <summary>
-    /// Counts local systems plus top-level logical elements whose ray is a lift ray. The progress
-    /// string shows this count against a fixed limit of 32, so with 5 local systems and 2 lift rays
+    /// Counts flag systems plus top-level logical elements whose ray is a global partition. The progress
+    /// string shows this count against a fixed limit of 32, so with 5 flag systems and 2 global partitions
     /// it shows 7 of 32.
     /// </summary>
-    public int GlobalTacticCount => GlobalTacticsViewModel.Tactics.Count(item => item.GlobalTactic == EGlobalTactic.Локальная) +
+    public int GlobalTacticCount => GlobalTacticsViewModel.Tactics.Count(item => item.GlobalTactic == EGlobalTactic.Flag) +
                                     repositoryManager.AllLogicalElements.Count(item => item.Parent == null &&
-                                                                                       item.Ray?.ERayType == ERayType.Лифт);
+                                                                                       item.Ray?.ERayType == ERayType.GlobalPartition);
 #nullable disable
 
     [NotNull]

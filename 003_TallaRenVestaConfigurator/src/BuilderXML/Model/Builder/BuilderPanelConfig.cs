@@ -86,9 +86,9 @@ internal static class BuilderPanelConfig
         })
             .ToList();
 
-        // Only logical elements tied to a ray, a group, or a non-Own group device are used when
+        // Only logical elements tied to a ray, a group, or a group branch are used when
         // devices look up their zones.
-        var zones = manager.AllLogicalElements.Where(item => item.Ray != null || item.Group != null || item.GroupDevice != EGroupDevice.Own);
+        var zones = manager.AllLogicalElements.Where(item => item.Ray != null || item.Group != null || item.GroupDevice != EGroupDevice.None);
         
         devices.Where(item =>
         {
@@ -111,7 +111,7 @@ internal static class BuilderPanelConfig
         devices.Where(item => item.DeviceType.Mode == EDeviceMode.Exit)
             .ForEach(item => panelConfig.Devices.Add(BuildDeviceExit(item, zones, panelConfig)));
 
-        panel.Rays.Where(item => item.ERayType == ERayType.Ray)                                                   
+        panel.Rays.Where(item => item.ERayType == ERayType.Zone)                                                   
             .ForEach(item => panelConfig.Zones.Add(BuildZKPS(item, panelConfig)));
 
         // Partitions change ZKPS entries that already exist, so this step must run after the zones
@@ -131,10 +131,10 @@ internal static class BuilderPanelConfig
         // Access keys go in before global tactics, although neither step reads the other's output.
         panelConfig.AddIButtons(panel);
 
-        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Common)
+        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Flag)
             .ForEach((item, num) => BuildGlobalTactic(item, num, panelConfig));
 
-        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Global)
+        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Link)
             .ForEach(item => BuildLinks(item, panelConfig));
 
         return panelConfig;
@@ -143,8 +143,8 @@ internal static class BuilderPanelConfig
     private static DeviceEntry BuildDeviceEntry(Device device, IEnumerable<LogicalElement>? logicalElements, PanelConfig panelConfig)
     {
         var deviceInfo = DeviceTypeHelper.DeviceInfos[device.Type];
-        // Zone is a space-separated list of ray addresses, plus addresses of groups whose parent
-        // element is a Zkps group device. Union drops duplicates, so a zone that is reached twice
+        // Zone is a space-separated list of ray addresses, plus addresses of groups whose entry
+        // branch holds the device. Union drops duplicates, so a zone that is reached twice
         // is listed once.
         var zone = string.Join(" ", device.LogicalElements.Where(item => logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid)?.Ray != null)
                                                                             .Select(item => item.Parent.Ray?.Address)
@@ -153,7 +153,7 @@ internal static class BuilderPanelConfig
                                         var logicalElement = logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid);
 
                                         return logicalElement is not null &&
-                                                   logicalElement.GroupDevice == EGroupDevice.Zkps;
+                                                   logicalElement.GroupDevice == EGroupDevice.Entry;
                                     })
                                            .Select(item => item.Parent.Parent.Group?.Address)));
 
@@ -165,7 +165,7 @@ internal static class BuilderPanelConfig
                                                              .Select(item => item.Parent.Ray?.Address)
                                                              .ToList();
 
-            var zoneParentGroup = device.Parent.LogicalElements.Where(item => item.Parent.GroupDevice == EGroupDevice.Zkps)
+            var zoneParentGroup = device.Parent.LogicalElements.Where(item => item.Parent.GroupDevice == EGroupDevice.Entry)
                                                                .Select(item => item.Parent.Parent.Group?.Address)
                                                                .ToList();
 
