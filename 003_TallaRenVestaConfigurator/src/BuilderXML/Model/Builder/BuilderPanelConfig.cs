@@ -292,13 +292,14 @@ internal static class BuilderPanelConfig
 
     private static ZKPS BuildZKPS(Ray ray, PanelConfig panelConfig)
     {
-        // Appends this ray's address to the Zone of every exit device linked to it. Devices are
-        // matched by Id, which is the address as text. A device that is not in Devices is skipped.
+        // Appends this ray's address to the Zone of every exit device linked to it, unless the
+        // exit already lists it from its own rays. Devices are matched by Id, which is the address
+        // as text. A device that is not in Devices is skipped.
         ray.ExitsDevices.ForEach(item =>
         {
             var exitDevice = panelConfig.Devices.FirstOrDefault(it => it.Id == item.Address.ToString());
 
-            if (exitDevice != null)
+            if (exitDevice != null && exitDevice.Zone?.Split(' ').Contains(ray.Address.ToString()) != true)
             {
                 exitDevice.Zone = !string.IsNullOrEmpty(exitDevice.Zone) ? $"{exitDevice.Zone} {ray.Address}" : ray.Address.ToString();
             }
