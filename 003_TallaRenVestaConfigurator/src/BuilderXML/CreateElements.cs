@@ -248,17 +248,17 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             [NotNull] APT apt,
             Panel rootDevice)
         {
-            // Type codes: 0 maps to Signal3, 1 maps to Signal4, and any other value maps to
-            // Signal2.
+            // Type codes: 0 maps to a start zone, 1 to a trimmed start zone, and any other value to
+            // a notification zone.
             var zone = new Group
             {
                 Address = int.Parse(apt.Id),
                 Name = apt.Name,
                 Type = apt.Type switch
                 {
-                    0 => EZoneExitType.Signal3,
-                    1 => EZoneExitType.Signal4,
-                    _ => EZoneExitType.Signal2
+                    0 => EZoneExitType.APT,
+                    1 => EZoneExitType.Trimmed,
+                    _ => EZoneExitType.Notification
                 },
                 ParentPanel = rootDevice,
                 Blocked = apt.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
@@ -315,7 +315,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             {
                 Address = int.Parse(onoff.Id),
                 Name = onoff.Name,
-                Type = EZoneExitType.OnOff,
+                Type = EZoneExitType.ON_OFF,
                 ParentPanel = rootDevice,
                 Blocked = onoff.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
                 StartDelay = int.Parse(onoff.StartDelay ?? "0"),

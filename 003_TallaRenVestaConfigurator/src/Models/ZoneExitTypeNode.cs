@@ -38,16 +38,16 @@ namespace TallaRen.Vesta.Configurator.Models
         public string ParentId { get; set; }
 
         /// <summary>
-        /// Protected, Entry and Double go under turning-on zones; every other type falls into
-        /// technological zones.
+        /// The start, trimmed start and notification zones go under turning-on zones; every other
+        /// type falls into technological zones.
         /// </summary>
         public static string GetGroup(EZoneExitType type)
         {
             return type switch
             {
-                EZoneExitType.Protected => ResManager.TurningOnZones,
-                EZoneExitType.Entry => ResManager.TurningOnZones,
-                EZoneExitType.Double => ResManager.TurningOnZones,
+                EZoneExitType.APT => ResManager.TurningOnZones,
+                EZoneExitType.Trimmed => ResManager.TurningOnZones,
+                EZoneExitType.Notification => ResManager.TurningOnZones,
                 _ => ResManager.TechnologicalZones
             };
         }

@@ -19,10 +19,6 @@ public enum ETypeEntry
     // Used by the Configurator.
     BDST = 5,
     Closing = 6,
-    Entry = 7,
-    EntryObject = 8,
     EntrySignal = 9,
-    EntryTempExt = 10,
-    FireAlarm = 13,
-    LocalThermostat = 15
+    FireAlarm = 13
 }

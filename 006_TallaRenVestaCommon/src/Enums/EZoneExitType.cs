@@ -18,17 +18,5 @@ public enum EZoneExitType
 
     // Used by the Configurator.
     Common = 4,
-    Double = 5,
-    Entry = 6,
-    Exit = 7,
-    ExitType1 = 8,
-    GuardZoneReadiness = 9,
-    ONOFF = 10,
-    OnOff = 11,
-    Protected = 12,
-    Signal2 = 13,
-    Signal3 = 14,
-    Signal4 = 15,
-    ZoneEntry = 16,
-    ZoneEntryTrimmed = 17
+    GuardZoneReadiness = 9
 }

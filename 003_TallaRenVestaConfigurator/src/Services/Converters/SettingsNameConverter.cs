@@ -53,10 +53,10 @@ namespace TallaRen.Vesta.Configurator.Services.Converters
                         ? ResManager.SettingsPartition
                         : ResManager.SettingsRay, logical.Name);
 
-                // Only non-general groups get a named title. ExitType1 groups use the zone-off
+                // Only non-general groups get a named title. Zone-off groups use the zone-off
                 // wording.
                 case {IsGeneralGroup: false}:
-                    return string.Format(logical.Group.Type == EZoneExitType.ExitType1 ? ResManager.SettingsZoneOff : ResManager.SettingsGroup, logical.Name);
+                    return string.Format(logical.Group.Type == EZoneExitType.ON_OFF ? ResManager.SettingsZoneOff : ResManager.SettingsGroup, logical.Name);
 
                 // General groups reach this branch and get the plain title.
                 default:

@@ -118,9 +118,9 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
  
     public string Description => this.Type switch
     {
-        EZoneExitType.ZoneEntry => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingDescription,
-        EZoneExitType.Exit => ResManager.ZoneOffDescription,
-        EZoneExitType.ZoneEntryTrimmed => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingTrimmedDescription,
+        EZoneExitType.APT => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingDescription,
+        EZoneExitType.ON_OFF => ResManager.ZoneOffDescription,
+        EZoneExitType.Trimmed => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingTrimmedDescription,
         _ => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneNotificationDescription
     };
  
@@ -169,7 +169,7 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
             IsSoundZone = false,
             Type = this.Type,
             AutoOnInit = this.Type == EZoneExitType.GuardZoneReadiness ? EAutoOnInit.BitVector : EAutoOnInit.BitVector,
-            IgnoreReset = this.Type == EZoneExitType.Exit
+            IgnoreReset = this.Type == EZoneExitType.ON_OFF
         };
  
         // Throws when the parent's device is not a Panel, since ParentPanel is then null.

@@ -123,7 +123,7 @@ internal static class BuilderPanelConfig
         panel.Groups.Where(item => item.IsGeneralGroup == false && item.Type == EZoneExitType.APT)
             .ForEach(item => panelConfig.Zones.Add(BuildAPT(item)));
 
-        panel.Groups.Where(item => item.IsGeneralGroup == false && item.Type == EZoneExitType.ONOFF)
+        panel.Groups.Where(item => item.IsGeneralGroup == false && item.Type == EZoneExitType.ON_OFF)
             .ForEach(item => panelConfig.Zones.Add(BuildONOFF(item)));
 
         panel.Tactics.ForEach(item => BuildTactic(item, panelConfig));
