@@ -10,10 +10,5 @@ public enum ETacticType
     [Display(Name = nameof(ResManager.FirefighterTactic), ResourceType = typeof(ResManager))]
     Firefighter = 0,
     [Display(Name = nameof(ResManager.TechnologicalTactic), ResourceType = typeof(ResManager))]
-    Technological = 1,
-
-    // Used by the Configurator.
-    Complex = 2,
-    FireFighting = 3,
-    Simple = 4
+    Technological = 1
 }

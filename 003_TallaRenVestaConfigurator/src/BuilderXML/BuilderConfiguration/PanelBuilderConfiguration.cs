@@ -721,7 +721,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 		private Tactic AddFirefighterTactic(IGrouping<string, XmlZone> grouping, Panel rootDevice)
 		{
 			Tactic tactic = new Tactic
-				{Name = "Tactic " + grouping.First().Name, ParentPanel = rootDevice, Type = ETacticType.FireFighting};
+				{Name = "Tactic " + grouping.First().Name, ParentPanel = rootDevice, Type = ETacticType.Firefighter};
 
 			List<TacticElement> inputs = new List<TacticElement>();
 

@@ -369,9 +369,9 @@ internal static class BuilderPanelConfig
     {
         switch (tactic.Type)
         {
-            // For simple tactics, each input zone gets the addresses of the tactic's output
+            // For fire-fighting tactics, each input zone gets the addresses of the tactic's output
             // groups. A partition input expands to each of its child rays.
-            case ETacticType.Simple:
+            case ETacticType.Firefighter:
                 tactic.TacticElements.Where(item => item.Type == ETypeTacticElement.LineIf)
                     .ForEach(input =>
                     {
@@ -384,10 +384,10 @@ internal static class BuilderPanelConfig
                             BuildTacticInput(tactic, input.LogicalElement, panelConfig);
                     });
                 break;
-            // For complex tactics, every output ONOFF zone is started by the tactic's input zones
+            // For technological tactics, every output ONOFF zone is started by the tactic's input zones
             // and stopped by its stop-line zones. A group address is used first, then the ray
             // address as a fallback. Outputs that are not ONOFF zones are ignored.
-            case ETacticType.Complex:
+            case ETacticType.Technological:
                 tactic.TacticElements.Where(item => item.Type == ETypeTacticElement.LineThen)
                     .ForEach(output =>
                     {
