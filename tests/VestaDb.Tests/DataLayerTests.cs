@@ -2,6 +2,8 @@ using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
 using TallaRen.Vesta.Common.Enums;
+using TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration;
+using TallaRen.Vesta.Configurator.BuilderXML.Model.Builder;
 using TallaRen.Vesta.Configurator.Data;
 using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities;
@@ -20,20 +22,20 @@ public sealed class DataLayerTests : IDisposable
 
     private string FilePath => Path.Combine(folder, "config.db");
 
-    private VestaContext Open()
+    private VestaContext Open(string? path = null)
     {
         var options = new DbContextOptionsBuilder<VestaContext>()
-            .UseSqlite($"Data Source={FilePath}", o => o.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery))
+            .UseSqlite($"Data Source={path ?? FilePath}", o => o.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery))
             .Options;
         var db = new VestaContext(options);
         contexts.Add(db);
         return db;
     }
 
-    private async Task<RepositoryManager> NewSeededConfiguration()
+    private async Task<RepositoryManager> NewSeededConfiguration(string? path = null)
     {
-        await new DbInitializer(Open(), NullLogger<DbInitializer>.Instance).InitializeAsync();
-        return new RepositoryManager(Open());
+        await new DbInitializer(Open(path), NullLogger<DbInitializer>.Instance).InitializeAsync();
+        return new RepositoryManager(Open(path));
     }
 
     public void Dispose()
@@ -146,6 +148,34 @@ public sealed class DataLayerTests : IDisposable
         Assert.Same(panel, Assert.Single(accessKey.Panels));
         Assert.Same(keyboard.Keys.Single(), Assert.Single(accessKey.Keys));
         Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
+    }
+
+    /// <summary>
+    /// The Configurator's XML builder writes the panel's zones and tactic, and its import builds
+    /// them again in another file, with the same kinds and blocked states.
+    /// </summary>
+    [Fact]
+    public async Task ZonesAndTacticGoOutToXmlAndComeBackAsTheyWere()
+    {
+        var manager = await NewSeededConfiguration();
+        var built = Build(manager);
+        built.Panel.SerialNumber = "10300123";
+        built.Ray.Blocked = EStateBlocked.Off;
+        var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, new List<Device> { built.Panel }, manager.GlobalTactics, manager);
+
+        var copy = await NewSeededConfiguration(Path.Combine(folder, "import.db"));
+        var import = new PanelBuilderConfiguration(copy);
+        var panel = (Panel)import.GetCompareDevices(config).First();
+        import.Save();
+
+        var ray = Assert.Single(panel.Rays);
+        Assert.Equal((ERayType.Zone, EStateBlocked.Off), (ray.ERayType, ray.Blocked));
+        var group = Assert.Single(panel.Groups);
+        Assert.Equal((EZoneExitType.APT, EStateBlocked.On), (group.Type, group.Blocked));
+        var tactic = Assert.Single(panel.Tactics);
+        Assert.Equal(ETacticType.Firefighter, tactic.Type);
+        Assert.Contains(tactic.TacticElements, item => item.LogicalElement == ray.LogicalElement && item.Type == ETypeTacticElement.Input);
+        Assert.Contains(tactic.TacticElements, item => item.LogicalElement == group.LogicalElement && item.Type == ETypeTacticElement.Output);
     }
 
     [Fact]
