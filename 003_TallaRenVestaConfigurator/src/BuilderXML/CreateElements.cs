@@ -82,14 +82,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
 
             // BreakIsOk takes priority over BreakIsAlarm; with neither flag set, a break is
             // treated as a failure. The same order applies to short and alarm handling below.
-            entry.EBreak = deviceEntry.BreakIsOk == "1" ? EBreak.Info :
-                           deviceEntry.BreakIsAlarm == "1" ? EBreak.Fire : EBreak.Failure;
+            entry.EBreak = deviceEntry.BreakIsOk == "1" ? EBreak.Ok :
+                           deviceEntry.BreakIsAlarm == "1" ? EBreak.Alarm : EBreak.None;
 
-            entry.EShort = deviceEntry.ShortIsOk == "1" ? EShort.Info :
-                           deviceEntry.ShortIsAlarm == "1" ? EShort.Fire : EShort.Failure;
+            entry.EShort = deviceEntry.ShortIsOk == "1" ? EShort.Ok :
+                           deviceEntry.ShortIsAlarm == "1" ? EShort.Alarm : EShort.None;
 
-            entry.EAlarm = deviceEntry.AlarmIsBad == "1" ? EAlarm.IsBad :
-                           deviceEntry.Fire2IfAlarm == "1" ? EAlarm.Fire2 : EAlarm.Fire1;
+            entry.EAlarm = deviceEntry.AlarmIsBad == "1" ? EAlarm.Bad :
+                           deviceEntry.Fire2IfAlarm == "1" ? EAlarm.Fire2 : EAlarm.None;
             entry.InvertAlarm = deviceEntry.InvertAlarm == "1";
             entry.EnableResetShl = deviceEntry.EnableResetShl == "1";
 
@@ -103,11 +103,11 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                         ? 0
                         : int.Parse(deviceEntry.TermFire ?? "0") * 2 - 70;
 
-                    // Both "0" and "255" select the thermal-detector mode; any other value,
-                    // including null, gives Other.
+                    // Both "0" and "255" switch the rise alarm off; any other value, including
+                    // null, switches it on.
                     ipt.RiseFire = deviceEntry.RiseFire is "0" or "255"
-                        ? ERiseFire.ThermalDetector
-                        : ERiseFire.Other;
+                        ? ERiseFire.Off
+                        : ERiseFire.On;
                     // The XML flag is inverted: "1" stores ENoBadNet.No.
                     ipt.NoBadNet = deviceEntry.NoBadNet == "1" ? ENoBadNet.No : ENoBadNet.Yes;
                     break;
@@ -125,7 +125,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                 case IPDLDevice ipdl:
                     ipdl.Sensitivity = Converter.ESensitivityConverter.GetStateEnum(deviceEntry.Sensitivity);
                     ipdl.PreDust = Converter.EPreDustConverter.GetStateEnum(deviceEntry.PreDust);
-                    ipdl.SlowComp = deviceEntry.SlowComp == "1" ? ESlowComp.On : ESlowComp.Off;
+                    ipdl.SlowComp = deviceEntry.SlowComp == "1" ? ESlowComp.Slow : ESlowComp.Fast;
                     break;
             }
         }

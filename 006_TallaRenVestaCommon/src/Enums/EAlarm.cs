@@ -14,10 +14,5 @@ public enum EAlarm
     Fire2 = 1,
 
     [Display(Name = "Fault", ResourceType = typeof(ResManager))]
-    Bad = 2,
-
-    // Used by the Configurator.
-    Alarm = 3,
-    Fire1 = 4,
-    IsBad = 5
+    Bad = 2
 }

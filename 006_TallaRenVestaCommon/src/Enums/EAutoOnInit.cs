@@ -11,9 +11,5 @@ public enum EAutoOnInit
     On = 0,
 
     [Display(Name = "OffAutoOnInit", ResourceType = typeof(ResManager))]
-    Off = 1,
-
-    // Used by the Configurator.
-    BitVector = 2,
-    Yes = 3
+    Off = 1
 }

@@ -14,11 +14,5 @@ public enum EBreak
     Alarm = 1,
 
     [Display(Name = "Norm", ResourceType = typeof(ResManager))]
-    Ok = 2,
-
-    // Used by the Configurator.
-    Failure = 3,
-    Fire = 4,
-    Info = 5,
-    Neisp = 6
+    Ok = 2
 }

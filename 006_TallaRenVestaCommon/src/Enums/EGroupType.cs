@@ -14,9 +14,6 @@ namespace TallaRen.Vesta.Common.Enums
         None = 0,
 
         [Display(Name = "IsSoundZone", ResourceType = typeof(ResManager))]
-        Sound = 1,
-
-    // Used by the Configurator.
-    Yes = 2
-}
+        Sound = 1
+    }
 }

@@ -10,8 +10,5 @@ public enum EInitOn
     [Display(Name = nameof(ResManager.InitOff), ResourceType = typeof(ResManager))]
     Off = 0,
     [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
-    On = 1,
-
-    // Used by the Configurator.
-    Yes = 2
+    On = 1
 }

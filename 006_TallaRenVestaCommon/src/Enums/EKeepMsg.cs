@@ -10,9 +10,5 @@ public enum EKeepMsg
     [Display(Name = nameof(ResManager.Yes), ResourceType = typeof(ResManager))]
     Yes = 0,
     [Display(Name = nameof(ResManager.No), ResourceType = typeof(ResManager))]
-    No = 1,
-
-    // Used by the Configurator.
-    Off = No,
-    On = Yes
+    No = 1
 }

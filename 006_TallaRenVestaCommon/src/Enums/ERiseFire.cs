@@ -10,10 +10,5 @@ public enum ERiseFire
     [Display(Name = nameof(ResManager.On), ResourceType = typeof(ResManager))]
     On = 0,
     [Display(Name = nameof(ResManager.InitOff), ResourceType = typeof(ResManager))]
-    Off = 1,
-
-    // Used by the Configurator.
-    Other = 2,
-    ThermalDetector = 3,
-    Zero = 4
+    Off = 1
 }

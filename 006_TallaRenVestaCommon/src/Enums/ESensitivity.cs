@@ -14,8 +14,5 @@ public enum ESensitivity
     [Display(Name = nameof(ResManager.MiddleMinSensitivity), ResourceType = typeof(ResManager))]
     MiddleMin = 1,
     [Display(Name = nameof(ResManager.MinSensitivity), ResourceType = typeof(ResManager))]
-    Min = 0,
-
-    // Used by the Configurator.
-    Plus = 4
+    Min = 0
 }

@@ -12,11 +12,5 @@ public enum EShort
     [Display(Name = nameof(ResManager.Triggering), ResourceType = typeof(ResManager))]
     Alarm = 1,
     [Display(Name = nameof(ResManager.Norm), ResourceType = typeof(ResManager))]
-    Ok = 2,
-
-    // Used by the Configurator.
-    Failure = 3,
-    Fire = 4,
-    Info = 5,
-    Neisp = 6
+    Ok = 2
 }

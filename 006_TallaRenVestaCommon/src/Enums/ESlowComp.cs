@@ -10,10 +10,5 @@ public enum ESlowComp
     [Display(Name = nameof(ResManager.FastSlowComp), ResourceType = typeof(ResManager))]
     Fast = 0,
     [Display(Name = nameof(ResManager.SlowSlowComp), ResourceType = typeof(ResManager))]
-    Slow = 1,
-
-    // Used by the Configurator.
-    Off = 2,
-    On = 3,
-    Yes = 4
+    Slow = 1
 }

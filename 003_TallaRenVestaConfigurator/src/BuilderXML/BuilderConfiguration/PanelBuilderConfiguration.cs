@@ -171,8 +171,8 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 			rootDevice.CheckPower = panelConfig.CheckPower == "1";
 			rootDevice.CheckLoopDev = panelConfig.CheckLoopDev == "1";
 			rootDevice.CheckLeakage = panelConfig.CheckLeakage == "1";
-			rootDevice.KeepBadMsg = panelConfig.KeepBadMsg == "1" ? EKeepMsg.On : EKeepMsg.Off;
-			rootDevice.KeepAttentionMsg = panelConfig.KeepAttentionMsg == "1" ? EKeepMsg.On : EKeepMsg.Off;
+			rootDevice.KeepBadMsg = panelConfig.KeepBadMsg == "1" ? EKeepMsg.Yes : EKeepMsg.No;
+			rootDevice.KeepAttentionMsg = panelConfig.KeepAttentionMsg == "1" ? EKeepMsg.Yes : EKeepMsg.No;
 			rootDevice.NoSound = panelConfig.NoSound == "1";
 			rootDevice.Format = Convert.ToUInt32(panelConfig.Format);
 			if (!string.IsNullOrEmpty(panelConfig.Script))

@@ -168,7 +168,7 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
             ParentPanel = this.parent.Device as Panel,
             IsSoundZone = false,
             Type = this.Type,
-            AutoOnInit = this.Type == EZoneExitType.GuardZoneReadiness ? EAutoOnInit.BitVector : EAutoOnInit.BitVector,
+            AutoOnInit = this.Type == EZoneExitType.GuardZoneReadiness ? EAutoOnInit.On : EAutoOnInit.On,
             IgnoreReset = this.Type == EZoneExitType.ON_OFF
         };
  

@@ -10,7 +10,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
         {
             return state switch
             {
-                "3" => ESensitivity.Plus,
+                "3" => ESensitivity.Max,
                 _ => ESensitivity.Min
             };
         }

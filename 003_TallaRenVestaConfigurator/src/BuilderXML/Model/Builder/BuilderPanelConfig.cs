@@ -193,12 +193,12 @@ internal static class BuilderPanelConfig
             EnableAlarmAfterBad = (device as EntryDevice)?.EnableAlarmAfterBad ?? false ? "1" : "0",
             EnableAutoRearm = (device as EntryDevice)?.EnableAutoRearm ?? false ? "1" : "0",
 
-            BreakIsOk = (device as EntryDevice)?.EBreak == EBreak.Neisp ? "1" : "0",
+            BreakIsOk = (device as EntryDevice)?.EBreak == EBreak.Ok ? "1" : "0",
             BreakIsAlarm = (device as EntryDevice)?.EBreak == EBreak.Alarm ? "1" : "0",
-            ShortIsOk = (device as EntryDevice)?.EShort == EShort.Neisp ? "1" : "0",
+            ShortIsOk = (device as EntryDevice)?.EShort == EShort.Ok ? "1" : "0",
             ShortIsAlarm = (device as EntryDevice)?.EShort == EShort.Alarm ? "1" : "0",
             AlarmIsBad = (device as EntryDevice)?.EAlarm == EAlarm.Bad ? "1" : "0",
-            Fire2IfAlarm = (device as EntryDevice)?.EAlarm == EAlarm.Alarm ? "1" : "0",
+            Fire2IfAlarm = (device as EntryDevice)?.EAlarm == EAlarm.Fire2 ? "1" : "0",
             InvertAlarm = (device as EntryDevice)?.InvertAlarm ?? false ? "1" : "0",
 
             AttenIsAlarm = "0",
@@ -211,7 +211,7 @@ internal static class BuilderPanelConfig
 
             LeoType = deviceInfo.SensorType,
             TermFire = (device as IPTDevice)?.TermFire is null or 0 ? "0" : $"{(((IPTDevice)device).TermFire + 70) / 2}",
-            RiseFire = (device as IPTDevice)?.RiseFire == ERiseFire.Zero ? "5" : "0",
+            RiseFire = (device as IPTDevice)?.RiseFire == ERiseFire.On ? "5" : "0",
             Mode = ((device is IPFDevice ipf) ? EntryHelper.CalcMode(ipf) : "0"),
             CountNoAddressDevice = device.CountNoAddressDevice,
             SmokeDay = ESmokeDayConverter.GetStateString((device as IPDDevice)?.SmokeDay), 
@@ -220,8 +220,8 @@ internal static class BuilderPanelConfig
             PreSmokeDay = "40",
             PreSmokeNight = "40",
             NoBadNet = (device as NitaDetector)?.NoBadNet == ENoBadNet.Yes ? "0" : "1",
-            Sensitivity = (device as IPDLDevice)?.Sensitivity == ESensitivity.Plus ? "3" : "0",
-            SlowComp = (device as IPDLDevice)?.SlowComp == ESlowComp.Yes ? "1" : "0"
+            Sensitivity = (device as IPDLDevice)?.Sensitivity == ESensitivity.Max ? "3" : "0",
+            SlowComp = (device as IPDLDevice)?.SlowComp == ESlowComp.Slow ? "1" : "0"
         };
         if (device.Address != null && device.Address != 0)
         {
@@ -334,8 +334,8 @@ internal static class BuilderPanelConfig
             StartDelay3 = group.StartDelay3.ToString(),
             StartStepCount = group.StartStepCount.ToString(),
             StartSuccessTime = group.StartSuccessTime.ToString(),
-            AutoOnInit = group.AutoOnInit == EAutoOnInit.Yes ? "1" : "0",
-            IsSoundZone = group.GroupType == EGroupType.Yes ? "1" : "0",
+            AutoOnInit = group.AutoOnInit == EAutoOnInit.On ? "1" : "0",
+            IsSoundZone = group.GroupType == EGroupType.Sound ? "1" : "0",
             IsSmokeZone = "0",
             SkipStartMsg = group.SkipStartMsg ? "1" : "0",
             StopIfStartReserve = group.StopIfStartReserve ? "1" : "0",
@@ -360,7 +360,7 @@ internal static class BuilderPanelConfig
             FlgIfStart = 0,
             StartDelay = group.StartDelay.ToString(),
             StopDelay = group.StopDelay.ToString(),
-            InitOn = group.InitOn == EInitOn.Yes ? "1" : "0",
+            InitOn = group.InitOn == EInitOn.On ? "1" : "0",
             StopIfNoStart = group.StopIfNoStart == EStopIfNoStart.No ? "1" : "0",
             IgnoreReset = group.IgnoreReset ? "0" : "1"
         };
