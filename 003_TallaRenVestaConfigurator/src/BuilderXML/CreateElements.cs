@@ -277,10 +277,10 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                 FailureIfReserveFailure = apt.FailureIfReserveFailure == "1",
                 FailureIfAuxFailure = apt.FailureIfAuxFailure == "1",
                 ResumeStartRestart = apt.ResumeStartOnDoor == "0"
-                    ? EResumeStartRestart.No
+                    ? EResumeStartRestart.None
                     : apt.ResumeStartRestart == "1"
-                        ? EResumeStartRestart.Resume
-                        : EResumeStartRestart.Restart,
+                        ? EResumeStartRestart.ResetСounting
+                        : EResumeStartRestart.ContinueСounting,
             };
 
             return zone;

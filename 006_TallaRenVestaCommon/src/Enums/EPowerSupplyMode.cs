@@ -15,16 +15,5 @@ public enum EPowerSupplyMode
     Three = 1,
 
     [Display(Name = nameof(ResManager.Four), Description = nameof(ResManager.FourAddressPS), ResourceType = typeof(ResManager))]
-    Four = 2,
-
-    // Used by the Configurator.
-    Block = 3,
-    Common = 4,
-    Dc = 5,
-    Dc12V = 6,
-    Full = 7,
-    Half = 8,
-    Pulse = 9,
-    Separated = 10,
-    Single = 11
+    Four = 2
 }

@@ -12,11 +12,5 @@ public enum EResumeStartRestart
     [Display(Name = nameof(ResManager.ContinueСounting), ResourceType = typeof(ResManager))]
     ContinueСounting = 1,
     [Display(Name = nameof(ResManager.ResetСounting), ResourceType = typeof(ResManager))]
-    ResetСounting = 2,
-
-    // Used by the Configurator.
-    DoorRestart = 3,
-    No = 4,
-    Restart = 5,
-    Resume = 6
+    ResetСounting = 2
 }

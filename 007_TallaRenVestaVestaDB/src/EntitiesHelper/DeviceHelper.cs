@@ -128,8 +128,8 @@ public static class DeviceHelper
     {
         var count = mode switch
         {
-            EPowerSupplyMode.Three or EPowerSupplyMode.Block or EPowerSupplyMode.Half => 3,
-            EPowerSupplyMode.Four or EPowerSupplyMode.Separated or EPowerSupplyMode.Full => 4,
+            EPowerSupplyMode.Three => 3,
+            EPowerSupplyMode.Four => 4,
             _ => 1
         };
         var outputs = DeviceTypeHelper.PowerSupplyUnits[EDeviceType.PowerSupply].Take(count).ToList();

@@ -373,16 +373,17 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
 
             var count = 0;
 
-            // ProPlus485 capacity is weighted by power supply mode: DC counts 1, Pulse 3 and DC12V
-            // 4. Case-opening monitoring adds 1, so a Pulse device with case opening counts as 4.
+            // ProPlus485 capacity is weighted by the addresses of the power supply mode: 1, 3 or
+            // 4. Case-opening monitoring adds 1, so a three-address device with case opening
+            // counts as 4.
             // Any other mode throws.
             DeviceSettings.ForEach(item =>
             {
                 count += item.PowerSupplyMode switch
                 {
-                    EPowerSupplyMode.Dc => 1,
-                    EPowerSupplyMode.Pulse => 3,
-                    EPowerSupplyMode.Dc12V => 4,
+                    EPowerSupplyMode.One => 1,
+                    EPowerSupplyMode.Three => 3,
+                    EPowerSupplyMode.Four => 4,
                     _ => throw new ArgumentOutOfRangeException()
                 };
 

@@ -236,13 +236,13 @@ internal sealed class DeviceListViewModel : ViewModelBase
 				w.DeviceSettings.ForEach((item) =>
 				{
 					item.PSCaseOpening = dev.Children.Any((i) => i.IsAdded && i.DeviceType == EDeviceType.PSCaseOpeningButton);
-					// Counting selected outputs without the case button gives 3 for half mode, 4
-					// for full mode, and any other count for single mode.
+					// Counting selected outputs without the case button gives the three-address
+					// mode for 3, the four-address mode for 4, and the one-address mode otherwise.
 					item.PowerSupplyMode = dev.Children.Where(it => it.DeviceType != EDeviceType.PSCaseOpeningButton && it.IsAdded).Count() switch
 					{
-						3 => EPowerSupplyMode.Half,
-						4 => EPowerSupplyMode.Full,
-						_ => EPowerSupplyMode.Single,
+						3 => EPowerSupplyMode.Three,
+						4 => EPowerSupplyMode.Four,
+						_ => EPowerSupplyMode.One,
 					};
 					// The first child's serial is taken as the unit serial, so a power supply row
 					// needs at least one child.

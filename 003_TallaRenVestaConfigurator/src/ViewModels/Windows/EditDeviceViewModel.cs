@@ -99,13 +99,13 @@ public sealed class EditDeviceViewModel : ViewModelBase
                 {
                     PSCaseOpening = parent.Children.Any(item => item.Type == EDeviceType.ExitRtD03WithRele)
                 };
-                // The number of children other than ExitRtD03WithRele gives the mode: 1 is Common,
-                // 3 is Block, 4 is Separated; any other count throws.
+                // The number of children other than ExitRtD03WithRele gives the mode: the one-,
+                // three- or four-address mode for 1, 3 or 4; any other count throws.
                 deviceSetting.PowerSupplyMode = parent.Children.Count(item => item.Type != EDeviceType.ExitRtD03WithRele) switch
                 {
-                    1 => EPowerSupplyMode.Common,
-                    3 => EPowerSupplyMode.Block,
-                    4 => EPowerSupplyMode.Separated,
+                    1 => EPowerSupplyMode.One,
+                    3 => EPowerSupplyMode.Three,
+                    4 => EPowerSupplyMode.Four,
                     _ => throw new ArgumentOutOfRangeException()
                 };
                 break;
@@ -189,12 +189,12 @@ public sealed class EditDeviceViewModel : ViewModelBase
         DeviceSettings.ForEach(item =>
         {
             // Each setting needs as many addresses as its mode implies, plus one when case opening
-            // is on; for example Block with case opening needs 4.
+            // is on; for example the three-address mode with case opening needs 4.
             count += item.PowerSupplyMode switch
             {
-                EPowerSupplyMode.Common => 1,
-                EPowerSupplyMode.Block => 3,
-                EPowerSupplyMode.Separated => 4,
+                EPowerSupplyMode.One => 1,
+                EPowerSupplyMode.Three => 3,
+                EPowerSupplyMode.Four => 4,
                 _ => throw new ArgumentOutOfRangeException()
             };
             count += item.PSCaseOpening ? 1 : 0;

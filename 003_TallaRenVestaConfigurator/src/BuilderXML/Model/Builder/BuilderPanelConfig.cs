@@ -345,8 +345,8 @@ internal static class BuilderPanelConfig
             FailureIfAuxFailure = group.FailureIfAuxFailure ? "1" : "0",
             ZoneIfStart = string.Join(" ", group.AdditionalGroups.Select(item => item.Address).Take(4)),
             ReserveZone = string.Join(" ", group.ReservGroups.Select(item => item.Address).Take(4)),
-            ResumeStartOnDoor = group.ResumeStartRestart == EResumeStartRestart.Restart ? "0" : "1",
-            ResumeStartRestart = group.ResumeStartRestart == EResumeStartRestart.DoorRestart ? "1" : "0"
+            ResumeStartOnDoor = group.ResumeStartRestart == EResumeStartRestart.None ? "0" : "1",
+            ResumeStartRestart = group.ResumeStartRestart == EResumeStartRestart.ResetСounting ? "1" : "0"
         };
 
     private static ONOFF BuildONOFF(Group group)
