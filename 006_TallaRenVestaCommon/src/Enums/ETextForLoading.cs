@@ -23,13 +23,5 @@ public enum ETextForLoading
     [Display(Name = "Примечание")]
     Notation = 6,
     [Display(Name = "Нет")]
-    None = 7,
-
-    // Used by the Configurator.
-    Comment = 8,
-    Nothing = 9,
-    NumberGroup = 10,
-    Purpose = 11,
-    RoomName = 12,
-    RoomNumber = 13
+    None = 7
 }

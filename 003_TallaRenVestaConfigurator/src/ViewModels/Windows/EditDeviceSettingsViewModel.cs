@@ -311,23 +311,23 @@ internal sealed class EditDeviceSettingsViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Maps one label part to its text; Floor and RoomNumber get a prefix only when not empty, and
-    /// Purpose is null when there is no Description.
+    /// Maps one label part to its text; Floor and NumberRoom get a prefix only when not empty, and
+    /// the description part is null when there is no Description.
     /// </summary>
     private string BuildTextFoEnum(ETextForLoading eText)
     {
         return eText switch
         {
             ETextForLoading.Address => AddressString,
-            ETextForLoading.NumberGroup => SelectedDevice.GetParentAspiration() is null
+            ETextForLoading.Type => SelectedDevice.GetParentAspiration() is null
                 ? SelectedDevice.Name
                 : SelectedDevice.GetParentAspiration().Name,
             ETextForLoading.Floor => string.IsNullOrEmpty(Floor) ? string.Empty : $"эт. {Floor}",
-            ETextForLoading.RoomNumber => string.IsNullOrEmpty(NumberRoom) ? string.Empty : $"п. {NumberRoom}",
-            ETextForLoading.RoomName => NameRoom,
-            ETextForLoading.Purpose => Description?.Abbreviation,
-            ETextForLoading.Comment => Notation,
-            ETextForLoading.Nothing => string.Empty,
+            ETextForLoading.NumberRoom => string.IsNullOrEmpty(NumberRoom) ? string.Empty : $"п. {NumberRoom}",
+            ETextForLoading.NameRoom => NameRoom,
+            ETextForLoading.Description => Description?.Abbreviation,
+            ETextForLoading.Notation => Notation,
+            ETextForLoading.None => string.Empty,
             _ => throw new ArgumentOutOfRangeException(nameof(eText), eText, null)
         };
     }
