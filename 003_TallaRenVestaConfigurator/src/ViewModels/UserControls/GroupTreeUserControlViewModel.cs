@@ -68,7 +68,7 @@ public sealed class GroupTreeUserControlViewModel : ZonesViewModel, ICopyPasteSe
 
         // For non-output devices that are not relay or damper exits, a plain device or signal
         // entry with no child worth showing is kept only if its type drags with its children.
-        if (device.DeviceType.Mode is not (EDeviceMode.Output or EDeviceMode.OutputFire))
+        if (device.DeviceType.Mode is not (EDeviceMode.Exit or EDeviceMode.OutputFire))
         {
             if (device is not ExitDevice { Signal: EExitTypeSignal.SendOutputRele or EExitTypeSignal.ActuatorDamper })
             {
