@@ -289,7 +289,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
         [NotNull]
         internal static Ray CreateRay(ZKPS zkps, Panel rootDevice)
         {
-            // Every ray built from ZKPS is an external-panel ray; a missing ReaskTime counts as 0.
+            // Every ray built from ZKPS is a fire zone; a missing ReaskTime counts as 0.
             var ray = new Ray
             {
                 Address = int.Parse(zkps.Id),
@@ -310,7 +310,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             Panel rootDevice)
         {
             // On/off zones share the Group entity with extinguishing zones and are told apart by
-            // Type = OnOff.
+            // Type = ON_OFF.
             var zone = new Group
             {
                 Address = int.Parse(onoff.Id),
