@@ -298,8 +298,8 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
 
     private static LogicalElement GetMainLogicalElement(LogicalElement element)
     {
-        // For any ray but a global partition, the main element is the first logical element of the ray's
-        // panel.
+        // For any ray but a global partition, the main element is the first logical element of the
+        // ray's panel.
         if (element.Ray != null && element.Ray?.ERayType != ERayType.GlobalPartition)
         {
             return ((Device)element.Ray.ParentPanel).LogicalElements.FirstOrDefault();

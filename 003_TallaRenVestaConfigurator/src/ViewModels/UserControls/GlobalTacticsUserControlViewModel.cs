@@ -296,14 +296,15 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
             if (container.Type != ETypeTacticElement.Input)
                 return false;
 
-            // The panel is taken as the address segment before the first '.'. A global partition can
-            // span several panels, so the set of its children's panels is compared instead of its
-            // own address.
+            // The panel is taken as the address segment before the first '.'. A global partition
+            // can span several panels, so the set of its children's panels is compared instead of
+            // its own address.
             var panels = element.Children.GroupBy(item => item.AddressString.Split('.').First())
                 .Select(it => it.Key);
 
-            // A global partition input is refused when any element in another container type sits on one
-            // of its panels. This keeps inputs and outputs of a global tactic on different panels.
+            // A global partition input is refused when any element in another container type sits
+            // on one of its panels. This keeps inputs and outputs of a global tactic on different
+            // panels.
             if (SelectedTactic.TacticElements.Where(item => !(item.Type == container.Type))
                 .Any(item => panels.Contains(item.LogicalElement.AddressString.Split('.').First())))
                 return false;
@@ -343,8 +344,8 @@ public sealed class GlobalTacticsUserControlViewModel : TacticViewModel
         switch (container.Type)
         {
             case ETypeTacticElement.Input:
-                // A partition or global partition adds one link per child zone. For example, a ray with
-                // 12 children adds 12, while a single group or zone adds 1.
+                // A partition or global partition adds one link per child zone. For example, a ray
+                // with 12 children adds 12, while a single group or zone adds 1.
                 var countAddZone = element.Ray?.ERayType is ERayType.Partition or ERayType.GlobalPartition
                     ? element.Children.Count
                     : 1;

@@ -315,7 +315,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         public bool CanCopySettingsElementViewCommandExecute()
         {
-            // Partitions and global partitions, and zones nested under them, have no settings to copy.
+            // Partitions and global partitions, and zones nested under them, have no settings to
+            // copy.
             return SelectedLogicalElement?.Ray is
                 {
                     ERayType:

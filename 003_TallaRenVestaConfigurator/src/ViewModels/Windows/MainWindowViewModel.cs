@@ -130,8 +130,8 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
         this.searchService = searchService;
         this.scriptGridViewModel = scriptGridViewModel;
 
-        // Changes to the rays can change the global-partition part of GlobalTacticCount, so the counter
-        // and its text are raised again here.
+        // Changes to the rays can change the global-partition part of GlobalTacticCount, so the
+        // counter and its text are raised again here.
         rayViewModel.UpdatePartition += () =>
         {
             RaisePropertiesChanged(nameof(GlobalTacticCount), nameof(GlobalTacticProgressString));
@@ -196,9 +196,9 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
     }
 
     /// <summary>
-    /// Counts flag systems plus top-level logical elements whose ray is a global partition. The progress
-    /// string shows this count against a fixed limit of 32, so with 5 flag systems and 2 global partitions
-    /// it shows 7 of 32.
+    /// Counts flag systems plus top-level logical elements whose ray is a global partition. The
+    /// progress string shows this count against a fixed limit of 32, so with 5 flag systems and 2
+    /// global partitions it shows 7 of 32.
     /// </summary>
     public int GlobalTacticCount => GlobalTacticsViewModel.Tactics.Count(item => item.GlobalTactic == EGlobalTactic.Flag) +
                                     repositoryManager.AllLogicalElements.Count(item => item.Parent == null &&

@@ -384,8 +384,8 @@ internal static class BuilderPanelConfig
                             BuildTacticInput(tactic, input.LogicalElement, panelConfig);
                     });
                 break;
-            // For technological tactics, every output ONOFF zone is started by the tactic's input zones
-            // and stopped by its stop-line zones. A group address is used first, then the ray
+            // For technological tactics, every output ONOFF zone is started by the tactic's input
+            // zones and stopped by its stop-line zones. A group address is used first, then the ray
             // address as a fallback. Outputs that are not ONOFF zones are ignored.
             case ETacticType.Technological:
                 tactic.TacticElements.Where(item => item.Type == ETypeTacticElement.LineThen)
