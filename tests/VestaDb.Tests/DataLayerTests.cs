@@ -3,6 +3,8 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
 using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.Enums;
+using TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration;
+using TallaRen.Vesta.Configurator.BuilderXML.Model.Builder;
 using TallaRen.Vesta.Configurator.Data;
 using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities;
@@ -21,20 +23,20 @@ public sealed class DataLayerTests : IDisposable
 
     private string FilePath => Path.Combine(folder, "config.db");
 
-    private VestaContext Open()
+    private VestaContext Open(string? path = null)
     {
         var options = new DbContextOptionsBuilder<VestaContext>()
-            .UseSqlite($"Data Source={FilePath}", o => o.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery))
+            .UseSqlite($"Data Source={path ?? FilePath}", o => o.UseQuerySplittingBehavior(QuerySplittingBehavior.SplitQuery))
             .Options;
         var db = new VestaContext(options);
         contexts.Add(db);
         return db;
     }
 
-    private async Task<RepositoryManager> NewSeededConfiguration()
+    private async Task<RepositoryManager> NewSeededConfiguration(string? path = null)
     {
-        await new DbInitializer(Open(), NullLogger<DbInitializer>.Instance).InitializeAsync();
-        return new RepositoryManager(Open());
+        await new DbInitializer(Open(path), NullLogger<DbInitializer>.Instance).InitializeAsync();
+        return new RepositoryManager(Open(path));
     }
 
     public void Dispose()
@@ -60,7 +62,7 @@ public sealed class DataLayerTests : IDisposable
         Assert.NotNull(manager.GeneralSetting);
         Assert.Contains(ETextForLoading.Address, manager.GeneralSetting.TextSettingDetector);
         Assert.Equal(4, manager.GeneralGroups.Count);
-        Assert.Equal(2, manager.GeneralGroups.Single(item => item.Group!.GeneralGroupType == EGeneralGroupType.GeneralFailure).Children.Count);
+        Assert.Equal(2, manager.GeneralGroups.Single(item => item.Group!.GeneralGroupType == EGeneralGroupType.Failure).Children.Count);
     }
 
     /// <summary>A panel with a loop, a smoke detector and a sounder, a fire zone, a protection zone, a tactic, a keyboard and an access key.</summary>
@@ -89,7 +91,7 @@ public sealed class DataLayerTests : IDisposable
 
         var group = new Group { Name = "Zone 1", Address = 1, ParentPanel = panel, StartDelay = 30 };
         var groupRoot = new LogicalElement { Group = group, Name = group.Name };
-        var exits = new LogicalElement { Parent = groupRoot, GroupDevice = EGroupDevice.ExitDevice, Name = "Exits" };
+        var exits = new LogicalElement { Parent = groupRoot, GroupDevice = EGroupDevice.Exit, Name = "Exits" };
         var exitLeaf = new LogicalElement { Parent = exits, Device = siren, Name = siren.Name };
         groupRoot.Children.Add(exits);
         exits.Children.Add(exitLeaf);
@@ -147,6 +149,34 @@ public sealed class DataLayerTests : IDisposable
         Assert.Same(panel, Assert.Single(accessKey.Panels));
         Assert.Same(keyboard.Keys.Single(), Assert.Single(accessKey.Keys));
         Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
+    }
+
+    /// <summary>
+    /// The Configurator's XML builder writes the panel's zones and tactic, and its import builds
+    /// them again in another file, with the same kinds and blocked states.
+    /// </summary>
+    [Fact]
+    public async Task ZonesAndTacticGoOutToXmlAndComeBackAsTheyWere()
+    {
+        var manager = await NewSeededConfiguration();
+        var built = Build(manager);
+        built.Panel.SerialNumber = "10300123";
+        built.Ray.Blocked = EStateBlocked.Off;
+        var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, new List<Device> { built.Panel }, manager.GlobalTactics, manager);
+
+        var copy = await NewSeededConfiguration(Path.Combine(folder, "import.db"));
+        var import = new PanelBuilderConfiguration(copy);
+        var panel = (Panel)import.GetCompareDevices(config).First();
+        import.Save();
+
+        var ray = Assert.Single(panel.Rays);
+        Assert.Equal((ERayType.Zone, EStateBlocked.Off), (ray.ERayType, ray.Blocked));
+        var group = Assert.Single(panel.Groups);
+        Assert.Equal((EZoneExitType.APT, EStateBlocked.On), (group.Type, group.Blocked));
+        var tactic = Assert.Single(panel.Tactics);
+        Assert.Equal(ETacticType.Firefighter, tactic.Type);
+        Assert.Contains(tactic.TacticElements, item => item.LogicalElement == ray.LogicalElement && item.Type == ETypeTacticElement.Input);
+        Assert.Contains(tactic.TacticElements, item => item.LogicalElement == group.LogicalElement && item.Type == ETypeTacticElement.Output);
     }
 
     [Fact]

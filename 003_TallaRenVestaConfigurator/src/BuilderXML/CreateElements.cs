@@ -60,10 +60,10 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             // DeviceInfos must have an entry for module.Type, or the indexer lookup fails.
             entry.TypeEntry = deviceEntry.Signal switch
             {
-                "fire" or "fireIpr" => ETypeEntry.Fire,
-                "start_delay" or "start_now" => ETypeEntry.Start,
-                "auto_on" or "pause_start" or "door_open" or "auto_off" or "auto_off_stop" or "success_start" => ETypeEntry.Info,
-                "failure" or "failure_stop" or "failure_germ" => ETypeEntry.Failure,
+                "fire" or "fireIpr" => ETypeEntry.Firefighter,
+                "start_delay" or "start_now" => ETypeEntry.Starting,
+                "auto_on" or "pause_start" or "door_open" or "auto_off" or "auto_off_stop" or "success_start" => ETypeEntry.Technological,
+                "failure" or "failure_stop" or "failure_germ" => ETypeEntry.Defect,
                 _ => DeviceInfoHelper.DeviceInfos[module.Type].DefaultTypeEntry
             };
 
@@ -82,14 +82,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
 
             // BreakIsOk takes priority over BreakIsAlarm; with neither flag set, a break is
             // treated as a failure. The same order applies to short and alarm handling below.
-            entry.EBreak = deviceEntry.BreakIsOk == "1" ? EBreak.Info :
-                           deviceEntry.BreakIsAlarm == "1" ? EBreak.Fire : EBreak.Failure;
+            entry.EBreak = deviceEntry.BreakIsOk == "1" ? EBreak.Ok :
+                           deviceEntry.BreakIsAlarm == "1" ? EBreak.Alarm : EBreak.None;
 
-            entry.EShort = deviceEntry.ShortIsOk == "1" ? EShort.Info :
-                           deviceEntry.ShortIsAlarm == "1" ? EShort.Fire : EShort.Failure;
+            entry.EShort = deviceEntry.ShortIsOk == "1" ? EShort.Ok :
+                           deviceEntry.ShortIsAlarm == "1" ? EShort.Alarm : EShort.None;
 
-            entry.EAlarm = deviceEntry.AlarmIsBad == "1" ? EAlarm.IsBad :
-                           deviceEntry.Fire2IfAlarm == "1" ? EAlarm.Fire2 : EAlarm.Fire1;
+            entry.EAlarm = deviceEntry.AlarmIsBad == "1" ? EAlarm.Bad :
+                           deviceEntry.Fire2IfAlarm == "1" ? EAlarm.Fire2 : EAlarm.None;
             entry.InvertAlarm = deviceEntry.InvertAlarm == "1";
             entry.EnableResetShl = deviceEntry.EnableResetShl == "1";
 
@@ -103,11 +103,11 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                         ? 0
                         : int.Parse(deviceEntry.TermFire ?? "0") * 2 - 70;
 
-                    // Both "0" and "255" select the thermal-detector mode; any other value,
-                    // including null, gives Other.
+                    // Both "0" and "255" switch the rise alarm off; any other value, including
+                    // null, switches it on.
                     ipt.RiseFire = deviceEntry.RiseFire is "0" or "255"
-                        ? ERiseFire.ThermalDetector
-                        : ERiseFire.Other;
+                        ? ERiseFire.Off
+                        : ERiseFire.On;
                     // The XML flag is inverted: "1" stores ENoBadNet.No.
                     ipt.NoBadNet = deviceEntry.NoBadNet == "1" ? ENoBadNet.No : ENoBadNet.Yes;
                     break;
@@ -125,7 +125,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                 case IPDLDevice ipdl:
                     ipdl.Sensitivity = Converter.ESensitivityConverter.GetStateEnum(deviceEntry.Sensitivity);
                     ipdl.PreDust = Converter.EPreDustConverter.GetStateEnum(deviceEntry.PreDust);
-                    ipdl.SlowComp = deviceEntry.SlowComp == "1" ? ESlowComp.On : ESlowComp.Off;
+                    ipdl.SlowComp = deviceEntry.SlowComp == "1" ? ESlowComp.Slow : ESlowComp.Fast;
                     break;
             }
         }
@@ -248,20 +248,20 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             [NotNull] APT apt,
             Panel rootDevice)
         {
-            // Type codes: 0 maps to Signal3, 1 maps to Signal4, and any other value maps to
-            // Signal2.
+            // Type codes: 0 maps to a start zone, 1 to a trimmed start zone, and any other value to
+            // a notification zone.
             var zone = new Group
             {
                 Address = int.Parse(apt.Id),
                 Name = apt.Name,
                 Type = apt.Type switch
                 {
-                    0 => EZoneExitType.Signal3,
-                    1 => EZoneExitType.Signal4,
-                    _ => EZoneExitType.Signal2
+                    0 => EZoneExitType.APT,
+                    1 => EZoneExitType.Trimmed,
+                    _ => EZoneExitType.Notification
                 },
                 ParentPanel = rootDevice,
-                Blocked = apt.Blocked == "1" ? EStateBlocked.Blocked : EStateBlocked.NotBlocked,
+                Blocked = apt.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
                 IsSoundZone = apt.IsSoundZone == "1",
                 StartDelay = int.Parse(apt.StartDelay ?? "0"),
                 StartDelay2 = int.Parse(apt.StartDelay2 ?? "0"),
@@ -277,10 +277,10 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                 FailureIfReserveFailure = apt.FailureIfReserveFailure == "1",
                 FailureIfAuxFailure = apt.FailureIfAuxFailure == "1",
                 ResumeStartRestart = apt.ResumeStartOnDoor == "0"
-                    ? EResumeStartRestart.No
+                    ? EResumeStartRestart.None
                     : apt.ResumeStartRestart == "1"
-                        ? EResumeStartRestart.Resume
-                        : EResumeStartRestart.Restart,
+                        ? EResumeStartRestart.ResetСounting
+                        : EResumeStartRestart.ContinueСounting,
             };
 
             return zone;
@@ -289,14 +289,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
         [NotNull]
         internal static Ray CreateRay(ZKPS zkps, Panel rootDevice)
         {
-            // Every ray built from ZKPS is an external-panel ray; a missing ReaskTime counts as 0.
+            // Every ray built from ZKPS is a fire zone; a missing ReaskTime counts as 0.
             var ray = new Ray
             {
                 Address = int.Parse(zkps.Id),
-                ERayType = ERayType.ExternalPult,
+                ERayType = ERayType.Zone,
                 ParentPanel = rootDevice,
                 Name = zkps.Name,
-                Blocked = zkps.Blocked == "1" ? EStateBlocked.Blocked : EStateBlocked.NotBlocked,
+                Blocked = zkps.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
                 ReaskTime = int.Parse(zkps.ReaskTime ?? "0"),
                 Algorithm = Converter.EAlgorithmConverter.GetStateEnum(zkps.Tactic),
                 Reask = Converter.EStateWhileReaskConverter.GetStateEnum(zkps.StateWhileReask)
@@ -310,14 +310,14 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
             Panel rootDevice)
         {
             // On/off zones share the Group entity with extinguishing zones and are told apart by
-            // Type = OnOff.
+            // Type = ON_OFF.
             var zone = new Group
             {
                 Address = int.Parse(onoff.Id),
                 Name = onoff.Name,
-                Type = EZoneExitType.OnOff,
+                Type = EZoneExitType.ON_OFF,
                 ParentPanel = rootDevice,
-                Blocked = onoff.Blocked == "1" ? EStateBlocked.Blocked : EStateBlocked.NotBlocked,
+                Blocked = onoff.Blocked == "1" ? EStateBlocked.On : EStateBlocked.Off,
                 StartDelay = int.Parse(onoff.StartDelay ?? "0"),
                 StopDelay = int.Parse(onoff.StopDelay ?? "0"),
                 InitOn = onoff.InitOn == "1" ? EInitOn.On : EInitOn.Off,

@@ -47,16 +47,16 @@ namespace TallaRen.Vesta.Configurator.Services.Converters
                 case null when logical.Ray is not null:
                     var ray = logical.Ray;
 
-                    // STU and fire relay loops are titled as a partition; every other loop type is
+                    // Partitions and global partitions are titled as a partition; a zone is
                     // titled as a loop.
-                    return string.Format(ray.ERayType is ERayType.STU or ERayType.FireRelay
+                    return string.Format(ray.ERayType is ERayType.GlobalPartition or ERayType.Partition
                         ? ResManager.SettingsPartition
                         : ResManager.SettingsRay, logical.Name);
 
-                // Only non-general groups get a named title. ExitType1 groups use the zone-off
+                // Only non-general groups get a named title. Zone-off groups use the zone-off
                 // wording.
                 case {IsGeneralGroup: false}:
-                    return string.Format(logical.Group.Type == EZoneExitType.ExitType1 ? ResManager.SettingsZoneOff : ResManager.SettingsGroup, logical.Name);
+                    return string.Format(logical.Group.Type == EZoneExitType.ON_OFF ? ResManager.SettingsZoneOff : ResManager.SettingsGroup, logical.Name);
 
                 // General groups reach this branch and get the plain title.
                 default:

@@ -118,9 +118,9 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
  
     public string Description => this.Type switch
     {
-        EZoneExitType.ZoneEntry => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingDescription,
-        EZoneExitType.Exit => ResManager.ZoneOffDescription,
-        EZoneExitType.ZoneEntryTrimmed => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingTrimmedDescription,
+        EZoneExitType.APT => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingDescription,
+        EZoneExitType.ON_OFF => ResManager.ZoneOffDescription,
+        EZoneExitType.Trimmed => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneStartingTrimmedDescription,
         _ => ResManager.TurningOnZonesDescription + Environment.NewLine + Environment.NewLine + ResManager.ZoneNotificationDescription
     };
  
@@ -168,8 +168,8 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
             ParentPanel = this.parent.Device as Panel,
             IsSoundZone = false,
             Type = this.Type,
-            AutoOnInit = this.Type == EZoneExitType.GuardZoneReadiness ? EAutoOnInit.BitVector : EAutoOnInit.BitVector,
-            IgnoreReset = this.Type == EZoneExitType.Exit
+            AutoOnInit = this.Type == EZoneExitType.GuardZoneReadiness ? EAutoOnInit.On : EAutoOnInit.On,
+            IgnoreReset = this.Type == EZoneExitType.ON_OFF
         };
  
         // Throws when the parent's device is not a Panel, since ParentPanel is then null.
@@ -178,8 +178,8 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
         logical.Parent.Children.Add(logical);
  
         // Every group gets both child folders, even when no devices are selected for them.
-        var entryGroup = new LogicalElement { Name = ResManager.EntryDevices, GroupDevice = EGroupDevice.InputDevices, Parent = logical };
-        var exitGroup = new LogicalElement { Name = ResManager.ExitDevices, GroupDevice = EGroupDevice.ExitDevices, Parent = logical };
+        var entryGroup = new LogicalElement { Name = ResManager.EntryDevices, GroupDevice = EGroupDevice.Entry, Parent = logical };
+        var exitGroup = new LogicalElement { Name = ResManager.ExitDevices, GroupDevice = EGroupDevice.Exit, Parent = logical };
  
         logical.Children.Add(entryGroup);
         logical.Children.Add(exitGroup);

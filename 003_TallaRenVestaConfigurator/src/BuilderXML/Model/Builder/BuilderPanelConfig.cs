@@ -86,9 +86,9 @@ internal static class BuilderPanelConfig
         })
             .ToList();
 
-        // Only logical elements tied to a ray, a group, or a non-Own group device are used when
+        // Only logical elements tied to a ray, a group, or a group branch are used when
         // devices look up their zones.
-        var zones = manager.AllLogicalElements.Where(item => item.Ray != null || item.Group != null || item.GroupDevice != EGroupDevice.Own);
+        var zones = manager.AllLogicalElements.Where(item => item.Ray != null || item.Group != null || item.GroupDevice != EGroupDevice.None);
         
         devices.Where(item =>
         {
@@ -111,7 +111,7 @@ internal static class BuilderPanelConfig
         devices.Where(item => item.DeviceType.Mode == EDeviceMode.Exit)
             .ForEach(item => panelConfig.Devices.Add(BuildDeviceExit(item, zones, panelConfig)));
 
-        panel.Rays.Where(item => item.ERayType == ERayType.Ray)                                                   
+        panel.Rays.Where(item => item.ERayType == ERayType.Zone)                                                   
             .ForEach(item => panelConfig.Zones.Add(BuildZKPS(item, panelConfig)));
 
         // Partitions change ZKPS entries that already exist, so this step must run after the zones
@@ -123,7 +123,7 @@ internal static class BuilderPanelConfig
         panel.Groups.Where(item => item.IsGeneralGroup == false && item.Type == EZoneExitType.APT)
             .ForEach(item => panelConfig.Zones.Add(BuildAPT(item)));
 
-        panel.Groups.Where(item => item.IsGeneralGroup == false && item.Type == EZoneExitType.ONOFF)
+        panel.Groups.Where(item => item.IsGeneralGroup == false && item.Type == EZoneExitType.ON_OFF)
             .ForEach(item => panelConfig.Zones.Add(BuildONOFF(item)));
 
         panel.Tactics.ForEach(item => BuildTactic(item, panelConfig));
@@ -131,10 +131,10 @@ internal static class BuilderPanelConfig
         // Access keys go in before global tactics, although neither step reads the other's output.
         panelConfig.AddIButtons(panel);
 
-        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Common)
+        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Flag)
             .ForEach((item, num) => BuildGlobalTactic(item, num, panelConfig));
 
-        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Global)
+        globalTactics.Where(item => item.GlobalTactic == EGlobalTactic.Link)
             .ForEach(item => BuildLinks(item, panelConfig));
 
         return panelConfig;
@@ -143,8 +143,8 @@ internal static class BuilderPanelConfig
     private static DeviceEntry BuildDeviceEntry(Device device, IEnumerable<LogicalElement>? logicalElements, PanelConfig panelConfig)
     {
         var deviceInfo = DeviceTypeHelper.DeviceInfos[device.Type];
-        // Zone is a space-separated list of ray addresses, plus addresses of groups whose parent
-        // element is a Zkps group device. Union drops duplicates, so a zone that is reached twice
+        // Zone is a space-separated list of ray addresses, plus addresses of groups whose entry
+        // branch holds the device. Union drops duplicates, so a zone that is reached twice
         // is listed once.
         var zone = string.Join(" ", device.LogicalElements.Where(item => logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid)?.Ray != null)
                                                                             .Select(item => item.Parent.Ray?.Address)
@@ -153,7 +153,7 @@ internal static class BuilderPanelConfig
                                         var logicalElement = logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid);
 
                                         return logicalElement is not null &&
-                                                   logicalElement.GroupDevice == EGroupDevice.Zkps;
+                                                   logicalElement.GroupDevice == EGroupDevice.Entry;
                                     })
                                            .Select(item => item.Parent.Parent.Group?.Address)));
 
@@ -165,7 +165,7 @@ internal static class BuilderPanelConfig
                                                              .Select(item => item.Parent.Ray?.Address)
                                                              .ToList();
 
-            var zoneParentGroup = device.Parent.LogicalElements.Where(item => item.Parent.GroupDevice == EGroupDevice.Zkps)
+            var zoneParentGroup = device.Parent.LogicalElements.Where(item => item.Parent.GroupDevice == EGroupDevice.Entry)
                                                                .Select(item => item.Parent.Parent.Group?.Address)
                                                                .ToList();
 
@@ -193,12 +193,12 @@ internal static class BuilderPanelConfig
             EnableAlarmAfterBad = (device as EntryDevice)?.EnableAlarmAfterBad ?? false ? "1" : "0",
             EnableAutoRearm = (device as EntryDevice)?.EnableAutoRearm ?? false ? "1" : "0",
 
-            BreakIsOk = (device as EntryDevice)?.EBreak == EBreak.Neisp ? "1" : "0",
+            BreakIsOk = (device as EntryDevice)?.EBreak == EBreak.Ok ? "1" : "0",
             BreakIsAlarm = (device as EntryDevice)?.EBreak == EBreak.Alarm ? "1" : "0",
-            ShortIsOk = (device as EntryDevice)?.EShort == EShort.Neisp ? "1" : "0",
+            ShortIsOk = (device as EntryDevice)?.EShort == EShort.Ok ? "1" : "0",
             ShortIsAlarm = (device as EntryDevice)?.EShort == EShort.Alarm ? "1" : "0",
             AlarmIsBad = (device as EntryDevice)?.EAlarm == EAlarm.Bad ? "1" : "0",
-            Fire2IfAlarm = (device as EntryDevice)?.EAlarm == EAlarm.Alarm ? "1" : "0",
+            Fire2IfAlarm = (device as EntryDevice)?.EAlarm == EAlarm.Fire2 ? "1" : "0",
             InvertAlarm = (device as EntryDevice)?.InvertAlarm ?? false ? "1" : "0",
 
             AttenIsAlarm = "0",
@@ -211,7 +211,7 @@ internal static class BuilderPanelConfig
 
             LeoType = deviceInfo.SensorType,
             TermFire = (device as IPTDevice)?.TermFire is null or 0 ? "0" : $"{(((IPTDevice)device).TermFire + 70) / 2}",
-            RiseFire = (device as IPTDevice)?.RiseFire == ERiseFire.Zero ? "5" : "0",
+            RiseFire = (device as IPTDevice)?.RiseFire == ERiseFire.On ? "5" : "0",
             Mode = ((device is IPFDevice ipf) ? EntryHelper.CalcMode(ipf) : "0"),
             CountNoAddressDevice = device.CountNoAddressDevice,
             SmokeDay = ESmokeDayConverter.GetStateString((device as IPDDevice)?.SmokeDay), 
@@ -220,8 +220,8 @@ internal static class BuilderPanelConfig
             PreSmokeDay = "40",
             PreSmokeNight = "40",
             NoBadNet = (device as NitaDetector)?.NoBadNet == ENoBadNet.Yes ? "0" : "1",
-            Sensitivity = (device as IPDLDevice)?.Sensitivity == ESensitivity.Plus ? "3" : "0",
-            SlowComp = (device as IPDLDevice)?.SlowComp == ESlowComp.Yes ? "1" : "0"
+            Sensitivity = (device as IPDLDevice)?.Sensitivity == ESensitivity.Max ? "3" : "0",
+            SlowComp = (device as IPDLDevice)?.SlowComp == ESlowComp.Slow ? "1" : "0"
         };
         if (device.Address != null && device.Address != 0)
         {
@@ -292,13 +292,14 @@ internal static class BuilderPanelConfig
 
     private static ZKPS BuildZKPS(Ray ray, PanelConfig panelConfig)
     {
-        // Appends this ray's address to the Zone of every exit device linked to it. Devices are
-        // matched by Id, which is the address as text. A device that is not in Devices is skipped.
+        // Appends this ray's address to the Zone of every exit device linked to it, unless the
+        // exit already lists it from its own rays. Devices are matched by Id, which is the address
+        // as text. A device that is not in Devices is skipped.
         ray.ExitsDevices.ForEach(item =>
         {
             var exitDevice = panelConfig.Devices.FirstOrDefault(it => it.Id == item.Address.ToString());
 
-            if (exitDevice != null)
+            if (exitDevice != null && exitDevice.Zone?.Split(' ').Contains(ray.Address.ToString()) != true)
             {
                 exitDevice.Zone = !string.IsNullOrEmpty(exitDevice.Zone) ? $"{exitDevice.Zone} {ray.Address}" : ray.Address.ToString();
             }
@@ -333,8 +334,8 @@ internal static class BuilderPanelConfig
             StartDelay3 = group.StartDelay3.ToString(),
             StartStepCount = group.StartStepCount.ToString(),
             StartSuccessTime = group.StartSuccessTime.ToString(),
-            AutoOnInit = group.AutoOnInit == EAutoOnInit.Yes ? "1" : "0",
-            IsSoundZone = group.GroupType == EGroupType.Yes ? "1" : "0",
+            AutoOnInit = group.AutoOnInit == EAutoOnInit.On ? "1" : "0",
+            IsSoundZone = group.GroupType == EGroupType.Sound ? "1" : "0",
             IsSmokeZone = "0",
             SkipStartMsg = group.SkipStartMsg ? "1" : "0",
             StopIfStartReserve = group.StopIfStartReserve ? "1" : "0",
@@ -344,8 +345,8 @@ internal static class BuilderPanelConfig
             FailureIfAuxFailure = group.FailureIfAuxFailure ? "1" : "0",
             ZoneIfStart = string.Join(" ", group.AdditionalGroups.Select(item => item.Address).Take(4)),
             ReserveZone = string.Join(" ", group.ReservGroups.Select(item => item.Address).Take(4)),
-            ResumeStartOnDoor = group.ResumeStartRestart == EResumeStartRestart.Restart ? "0" : "1",
-            ResumeStartRestart = group.ResumeStartRestart == EResumeStartRestart.DoorRestart ? "1" : "0"
+            ResumeStartOnDoor = group.ResumeStartRestart == EResumeStartRestart.None ? "0" : "1",
+            ResumeStartRestart = group.ResumeStartRestart == EResumeStartRestart.ResetСounting ? "1" : "0"
         };
 
     private static ONOFF BuildONOFF(Group group)
@@ -359,7 +360,7 @@ internal static class BuilderPanelConfig
             FlgIfStart = 0,
             StartDelay = group.StartDelay.ToString(),
             StopDelay = group.StopDelay.ToString(),
-            InitOn = group.InitOn == EInitOn.Yes ? "1" : "0",
+            InitOn = group.InitOn == EInitOn.On ? "1" : "0",
             StopIfNoStart = group.StopIfNoStart == EStopIfNoStart.No ? "1" : "0",
             IgnoreReset = group.IgnoreReset ? "0" : "1"
         };
@@ -368,9 +369,9 @@ internal static class BuilderPanelConfig
     {
         switch (tactic.Type)
         {
-            // For simple tactics, each input zone gets the addresses of the tactic's output
+            // For fire-fighting tactics, each input zone gets the addresses of the tactic's output
             // groups. A partition input expands to each of its child rays.
-            case ETacticType.Simple:
+            case ETacticType.Firefighter:
                 tactic.TacticElements.Where(item => item.Type == ETypeTacticElement.LineIf)
                     .ForEach(input =>
                     {
@@ -383,10 +384,10 @@ internal static class BuilderPanelConfig
                             BuildTacticInput(tactic, input.LogicalElement, panelConfig);
                     });
                 break;
-            // For complex tactics, every output ONOFF zone is started by the tactic's input zones
-            // and stopped by its stop-line zones. A group address is used first, then the ray
+            // For technological tactics, every output ONOFF zone is started by the tactic's input
+            // zones and stopped by its stop-line zones. A group address is used first, then the ray
             // address as a fallback. Outputs that are not ONOFF zones are ignored.
-            case ETacticType.Complex:
+            case ETacticType.Technological:
                 tactic.TacticElements.Where(item => item.Type == ETypeTacticElement.LineThen)
                     .ForEach(output =>
                     {
