@@ -1185,6 +1185,8 @@ namespace TallaRen.Vesta.VestaSdk
 			monitoringState = EMonitoringState.ReadEvent;
 			readPanelId = panelId;
             this.lastDateTime = DateTime.Now.Date.AddDays(-days);
+			readEventCount = 0;
+			needReadEventCount = 0;
             lastReadEventRead = 0;
 			lastResponceEventRead = 0;
 			// Blocks until the archive read ends, then returns the archive records it read.

@@ -998,7 +998,7 @@ namespace TallaRen.Vesta.Common
 		public static string Redo { get; } = "Вернуть";
 
 		/// <summary>
-		/// The shortcut shown in the tooltip is text only; the main window binds the key.
+		/// The tooltip names the shortcut; the main window binds Ctrl+Z to the Undo command.
 		/// </summary>
 		public static string UndoToolTip { get; } = "Отменить(Ctrl+Z)";
 

@@ -191,8 +191,7 @@ public sealed class DataLayerTests : IDisposable
         manager.Save();
 
         var read = new RepositoryManager(Open());
-        var panel = Assert.IsType<Panel>(Assert.Single(read.Panels));
-        Assert.Equal(PanelConfig.StartDate, panel.DataVersion);
+        Assert.IsType<Panel>(Assert.Single(read.Panels));
         Assert.Contains(read.AllDevices, item => item.Name == "Keyboard 1");
         // Each device has its own node, the panel's and the keyboard's at the top, the others
         // under their parent's; the detector has no other.

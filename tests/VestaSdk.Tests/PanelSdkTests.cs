@@ -207,6 +207,10 @@ public sealed class ArchiveTests
         // 20 zone records of the last 20 minutes, the rest of the ring empty.
         using var link = ConnectedPanel.With(new StandInPanel(archiveHistory: 20));
         var expected = link.Panel.ArchiveNewest(20);
+        // A read by count first: the read by days must not be trimmed by it.
+        link.Sdk.StartLoadEvent(0x3F, 3);
+        link.WaitForState(EMonitoringState.Connect);
+        Assert.Equal(3, link.Sdk.GetArchiveMessages().Count);
 
         var messages = link.Sdk.GetEvents(0x3F, 1);
 

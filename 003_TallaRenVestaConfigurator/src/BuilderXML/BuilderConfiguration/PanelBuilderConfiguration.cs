@@ -1151,8 +1151,8 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 		{
 			// Placement depends on the device role. An exit device in a ray is registered as that
 			// ray's exit device. Otherwise it goes under a group's exit sub-element. Fire entry devices
-			// go under rays. Other entry devices, except RK2, go under a
-			// group's entry sub-element. Unknown addresses are skipped.
+			// go under rays. Other entry devices, except RK2, go under a group's entry sub-element.
+			// Unknown addresses are skipped.
 			if (!string.IsNullOrEmpty(xmlDevice.Zone))
 			{
 				xmlDevice.Zone.Split(" ").ToList().ForEach(zone =>

@@ -10,13 +10,13 @@ using TallaRen.Vesta.Vesta.DB.Entities;
 namespace TallaRen.Vesta.Configurator.Services.Converters
 {
     /// <summary>
-    /// Конвертер видимости входов для пожарного реле
+    /// Конвертер видимости входов по типу шлейфа
     /// </summary>
     internal sealed class VisibilityRelayFireConverter : MarkupExtension, IValueConverter
     {
         /// <summary>
-        ///     Для пожарного реле входы показываются, если их не больше 4;
-        ///     для STU входы скрываются.
+        ///     Для раздела входы показываются, если их не больше 4;
+        ///     для глобального раздела входы скрываются.
         /// </summary>
         /// <param name="value">LogicalElement</param>
         [NotNull]

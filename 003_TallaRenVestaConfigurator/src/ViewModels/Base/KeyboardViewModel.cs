@@ -461,8 +461,8 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
 
         var allLogicalElements = manager.AllLogicalElements;
         RaysElements.AddRange(allLogicalElements.Where(item => item.Ray != null || item.Device?.DeviceType.Mode == EDeviceMode.EntryExit));
-        // RaysElements keeps every element with a ray, but Rays gets only zones,
-        // again once per element.
+        // RaysElements keeps every element with a ray, but Rays gets only zones, again once per
+        // element.
         RaysElements.Where(item => item.Ray?.ERayType == ERayType.Zone).ForEach(item => Rays.Add(item.Ray));
     }
 

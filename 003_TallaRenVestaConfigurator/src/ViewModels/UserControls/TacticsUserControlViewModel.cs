@@ -148,7 +148,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 return true;
                 }
 
-            // The panel is shown as the root that holds its zones.
+            // Панель показывается корнем, в котором лежат её зоны
             if (element.Device?.DeviceType.Mode == EDeviceMode.Panel)
                 {
                 return true;

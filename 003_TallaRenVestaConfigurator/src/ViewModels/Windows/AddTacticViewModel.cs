@@ -67,8 +67,8 @@ internal sealed class AddTacticViewModel : ViewModelBase
 
     private bool CanAddTactic()
     {
-        // Only a global flag system has to pass the repository's
-        // CheckFlagCount. In every case a non-empty name is still required.
+        // Only a global flag system has to pass the repository's CheckFlagCount. In every case a
+        // non-empty name is still required.
         if (_isGlobal && GlobalTactic is EGlobalTactic.Flag)
         {
             return !string.IsNullOrEmpty(Name)

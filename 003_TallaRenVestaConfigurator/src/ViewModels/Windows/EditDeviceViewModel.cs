@@ -200,7 +200,7 @@ public sealed class EditDeviceViewModel : ViewModelBase
             count += item.PSCaseOpening ? 1 : 0;
         });
         // The children already present are subtracted, since they already hold addresses;
-        // Separated with 4 existing children needs 0 extra.
+        // the four-address mode with 4 existing children needs 0 extra.
         return (count - Parent.Children.Count) <= maxDeviceCount;
     }
 }
