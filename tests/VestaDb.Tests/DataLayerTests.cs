@@ -260,6 +260,45 @@ public sealed class DataLayerTests : IDisposable
         Assert.Equal(manager.AllDescriptions.Count, read.AllDescriptions.Count);
     }
 
+    /// <summary>A section as the Configurator's derive from the undo base; its grids report each cell edit.</summary>
+    private sealed class Section : UndoRedoManager
+    {
+        public void OnCellValueChanged(object row, string field, object? oldValue, object? value) =>
+            RecordEdit(row, field, oldValue, value);
+    }
+
+    [Fact]
+    public async Task SectionUndoesAndRedoesTheEditsItsGridsReport()
+    {
+        var manager = await NewSeededConfiguration();
+        var (_, detector, _, ray, rayRoot) = Build(manager);
+        var section = new Section();
+
+        rayRoot.Name = "Renamed";
+        section.OnCellValueChanged(rayRoot, "Name", "Fire zone 1", "Renamed");
+        ray.Address = 5;
+        section.OnCellValueChanged(rayRoot, "Ray.Address", 1, 5);
+        detector.PreDust = EPreDust.P80;
+        section.OnCellValueChanged(detector, "PreDust", EPreDust.P90, EPreDust.P80);
+        // Import and export block the recording.
+        UndoRedoManager.IsBlockProcess = true;
+        section.OnCellValueChanged(detector, "Name", "Smoke 1", "Imported");
+        UndoRedoManager.IsBlockProcess = false;
+
+        section.Undo();
+        section.Undo();
+        section.Undo();
+        Assert.False(section.CanUndo);
+        Assert.Equal(("Fire zone 1", 1, EPreDust.P90), (rayRoot.Name, ray.Address, detector.PreDust));
+        section.Redo();
+        Assert.Equal(("Renamed", 1), (rayRoot.Name, ray.Address));
+        manager.Save();
+        Assert.Equal("Renamed", new RepositoryManager(Open()).AllLogicalElements.Single(item => item.Ray != null).Name);
+
+        section.ClearHistory();
+        Assert.False(section.CanUndo || section.CanRedo);
+    }
+
     [Fact]
     public async Task GlobalFlagsRunOutAfterTheLastOneIsTaken()
     {

@@ -4,14 +4,15 @@ using DevExpress.Mvvm;
 namespace TallaRen.Vesta.Vesta.DB.Entities.Base;
 
 /// <summary>
-/// Base of the section view models: properties set through <see cref="Set{T}"/> are recorded so
-/// that they can be stepped back and forth. Recording stops while <see cref="IsBlockProcess"/> is
-/// set (import, export), and <see cref="ClearHistory"/> forgets what was recorded.
+/// Base of the section view models: properties set through <see cref="Set{T}"/>, and the edits that
+/// the section's grids and trees report through <see cref="RecordEdit"/>, are recorded so that they
+/// can be stepped back and forth. Recording stops while <see cref="IsBlockProcess"/> is set (import,
+/// export), and <see cref="ClearHistory"/> forgets what was recorded.
 /// </summary>
 public abstract class UndoRedoManager : ViewModelBase
 {
-    private readonly Stack<(string Property, object? OldValue, object? NewValue)> undoStack = new();
-    private readonly Stack<(string Property, object? OldValue, object? NewValue)> redoStack = new();
+    private readonly Stack<(object Target, string Field, object? OldValue, object? NewValue)> undoStack = new();
+    private readonly Stack<(object Target, string Field, object? OldValue, object? NewValue)> redoStack = new();
     private bool isReplaying;
 
     public static bool IsBlockProcess { get; set; }
@@ -23,12 +24,19 @@ public abstract class UndoRedoManager : ViewModelBase
     {
         var oldValue = field;
         if (!SetProperty(ref field, value, propertyName)) return false;
-        if (!IsBlockProcess && !isReplaying)
-        {
-            undoStack.Push((propertyName, oldValue, value));
-            redoStack.Clear();
-        }
+        RecordEdit(this, propertyName, oldValue, value);
         return true;
+    }
+
+    /// <summary>
+    /// Records an edit of a row of a grid or tree: the row, its field (a path such as "Ray.Address"),
+    /// and the values before and after.
+    /// </summary>
+    protected void RecordEdit(object target, string field, object? oldValue, object? newValue)
+    {
+        if (IsBlockProcess || isReplaying || Equals(oldValue, newValue)) return;
+        undoStack.Push((target, field, oldValue, newValue));
+        redoStack.Clear();
     }
 
     public virtual void ClearHistory()
@@ -41,7 +49,7 @@ public abstract class UndoRedoManager : ViewModelBase
     {
         if (undoStack.Count == 0) return;
         var step = undoStack.Pop();
-        Replay(step.Property, step.OldValue);
+        Replay(step.Target, step.Field, step.OldValue);
         redoStack.Push(step);
     }
 
@@ -49,14 +57,20 @@ public abstract class UndoRedoManager : ViewModelBase
     {
         if (redoStack.Count == 0) return;
         var step = redoStack.Pop();
-        Replay(step.Property, step.NewValue);
+        Replay(step.Target, step.Field, step.NewValue);
         undoStack.Push(step);
     }
 
-    private void Replay(string property, object? value)
+    private void Replay(object target, string field, object? value)
     {
         isReplaying = true;
-        try { GetType().GetProperty(property)?.SetValue(this, value); }
+        try
+        {
+            var names = field.Split('.');
+            foreach (var name in names[..^1])
+                target = target?.GetType().GetProperty(name)?.GetValue(target)!;
+            target?.GetType().GetProperty(names[^1])?.SetValue(target, value);
+        }
         finally { isReplaying = false; }
     }
 }
