@@ -369,7 +369,9 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
 
         private void OnEditValueChanging(TreeListCellValueChangedEventArgs e)
         {
-            // Rows that are not devices, and edits with no previous value, are ignored.
+            RecordEdit(e.Row, EditingField, e.OldValue, e.Value);
+            // Past the undo record, rows that are not devices, and edits with no previous value,
+            // are ignored.
             if (e.Row is not Device device || e.OldValue == null)
                 return;
 
