@@ -15,11 +15,12 @@ namespace TallaRen.Vesta.Configurator.Views.Window
         }
 
         /// <summary>
-        /// Refreshes the tree list so its rows show the new check box value at once.
+        /// Refreshes the tree list so its rows show the new check box value; the refresh waits
+        /// until the box's binding has passed the value on to the view model's filter.
         /// </summary>
         private void CheckEdit_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            TreeListControl.RefreshData();
+            Dispatcher.BeginInvoke(TreeListControl.RefreshData);
         }
     }
 }
