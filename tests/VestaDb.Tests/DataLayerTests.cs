@@ -10,6 +10,7 @@ using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities;
 using TallaRen.Vesta.Vesta.DB.Entities.Base;
 using TallaRen.Vesta.Vesta.DB.Entities.Devices;
+using TallaRen.Vesta.Vesta.DB.EntitiesHelper;
 using TallaRen.Vesta.Vesta.DB.Repository;
 using VestaContext = TallaRen.Vesta.Vesta.DB.Context.VestaDb;
 
@@ -63,6 +64,12 @@ public sealed class DataLayerTests : IDisposable
         Assert.Contains(ETextForLoading.Address, manager.GeneralSetting.TextSettingDetector);
         Assert.Equal(4, manager.GeneralGroups.Count);
         Assert.Equal(2, manager.GeneralGroups.Single(item => item.Group!.GeneralGroupType == EGeneralGroupType.Failure).Children.Count);
+        // Only a group with an inputs branch, the failure group, takes an input: one that reports
+        // a failure.
+        foreach (var type in new[] { ETypeEntry.Starting, ETypeEntry.Defect })
+            Assert.All(manager.GeneralGroups, item => Assert.Equal(
+                type == ETypeEntry.Defect && item.Children.Any(branch => branch.GroupDevice == EGroupDevice.Entry),
+                ZoneHelper.IsDeviceDropGeneralGroup(new EntryDevice { Type = EDeviceType.FireDetector, TypeEntry = type }, item.Group!)));
     }
 
     /// <summary>A panel with a loop, a smoke detector and a sounder, a fire zone, a protection zone, a tactic, a keyboard and an access key.</summary>

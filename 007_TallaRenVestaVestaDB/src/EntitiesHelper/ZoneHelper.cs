@@ -23,22 +23,16 @@ public static class ZoneHelper
     }
 
     /// <summary>
-    /// True when the device may go into the general zone: its kind may, and an input reports what
-    /// the zone gathers (a start, a fire or a failure).
+    /// True when the device may go into the general zone: its kind may, and an input only into the
+    /// failure group, the one with an inputs branch (as the seed and the XML import make them),
+    /// when it reports a failure.
     /// </summary>
     public static bool IsDeviceDropGeneralGroup(Device device, Group group)
     {
         if (device.Type.IsDragDeviceAndChildren()) return device.Children.Any(item => IsDeviceDropGeneralGroup(item, group));
         if (device.DeviceType?.DropDeviceInGeneralGroup != true) return false;
         if (device is not EntryDevice entry) return true;
-        return group.GeneralGroupType switch
-        {
-            EGeneralGroupType.Start => entry.TypeEntry == ETypeEntry.Starting,
-            EGeneralGroupType.Fire => entry.TypeEntry == ETypeEntry.Firefighter,
-            EGeneralGroupType.StartOrFire => entry.TypeEntry is ETypeEntry.Starting or ETypeEntry.Firefighter,
-            EGeneralGroupType.Failure => entry.TypeEntry == ETypeEntry.Defect,
-            _ => true
-        };
+        return group.GeneralGroupType == EGeneralGroupType.Failure && entry.TypeEntry == ETypeEntry.Defect;
     }
 
     /// <summary>
