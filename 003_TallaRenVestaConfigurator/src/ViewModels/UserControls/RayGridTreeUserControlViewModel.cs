@@ -70,7 +70,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 {
                     EDeviceMode.Panel => true,
                     EDeviceMode.Delay or EDeviceMode.Regional => false,
-                    _ => logicalElement.Parent.Ray != null,
+                    _ => logicalElement.Parent?.Ray != null,
                 };
 
             return logicalElement.Ray != null;
