@@ -1,6 +1,5 @@
 using System.Reflection;
 using TallaRen.Vesta.Common.Attribute;
-using TallaRen.Vesta.Common.Enums.Extension;
 using TallaRen.Vesta.Common.Helpers;
 using TallaRen.Vesta.Vesta.DB.Models;
 
@@ -106,7 +105,6 @@ public static class DeviceHelper
         foreach (var outputType in GetPowerModuleOutputs(setting.PowerSupplyMode, setting.PSCaseOpening))
         {
             var output = DeviceTypeHelper.CreateDevice(outputType);
-            output.Name = EnumHelper.GetDisplayValue(outputType);
             output.SerialNumber = long.TryParse(serial, out var number)
                 ? (number / 10 * 10 + output.DeviceType.MinSerialNumber).ToString()
                 : serial;
@@ -141,7 +139,6 @@ public static class DeviceHelper
     {
         var device = DeviceTypeHelper.CreateDevice(type);
         var info = device.DeviceType;
-        device.Name = EnumHelper.GetDisplayValue(type);
         device.SerialNumber = setting.Serial;
         device.Address = setting.Address;
         device.Active = setting.Active ?? false;

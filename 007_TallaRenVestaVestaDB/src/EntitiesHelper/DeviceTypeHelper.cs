@@ -1,3 +1,4 @@
+using TallaRen.Vesta.Common.Enums.Extension;
 using TallaRen.Vesta.Common.Helpers;
 
 namespace TallaRen.Vesta.Vesta.DB.EntitiesHelper;
@@ -109,7 +110,8 @@ public static class DeviceTypeHelper
     /// <summary>
     /// A new entity of the class the type needs: its own class where it has settings of its own,
     /// else a panel for the panel mode, an input for the modes that report (as the XML import
-    /// reads them), an output for the output mode, and a plain device for the rest.
+    /// reads them), an output for the output mode, and a plain device for the rest. It is named
+    /// by its type, as the add dialog and the XML import show it.
     /// </summary>
     public static Device CreateDevice(EDeviceType type)
     {
@@ -123,6 +125,7 @@ public static class DeviceTypeHelper
                 _ => new Device()
             };
         device.Type = type;
+        device.Name = EnumHelper.GetDisplayValue(type);
         return device;
     }
 

@@ -215,6 +215,10 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 			BuildDetector(panelConfig, rootDevice, GeneralGroups);
 			BuildPoweSupply(panelConfig, rootDevice);
 			BuildAMPC(panelConfig, rootDevice, GeneralGroups);
+			// Dotted addresses, as the add dialog gives them, once every device has its parent; a
+			// parent comes before its children here or renews them itself. The logical elements
+			// read them from their device, and the access keys below find devices by them.
+			Devices.ForEach(item => item.ChangeAddressString());
 
 			// These are the candidates for access-key targets. They are the active devices already
 			// in the project that sit under a device, together with the root logical element of
