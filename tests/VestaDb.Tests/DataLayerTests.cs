@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
 using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.Enums;
+using TallaRen.Vesta.Common.Enums.Extension;
 using TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration;
 using TallaRen.Vesta.Configurator.BuilderXML.Model.Builder;
 using TallaRen.Vesta.Configurator.Data;
@@ -96,7 +97,8 @@ public sealed class DataLayerTests : IDisposable
         rayRoot.Children.Add(rayLeaf);
         manager.AddRays(new List<Ray> { ray }, new List<LogicalElement> { rayRoot, rayLeaf });
 
-        var group = new Group { Name = "Zone 1", Address = 1, ParentPanel = panel, StartDelay = 30 };
+        // Numbered as the add-zone dialog numbers it: the fire zone holds 1.
+        var group = new Group { Name = "Zone 1", Address = LogicalElementHelper.GetAddress(LogicalElementHelper.OwnElement(panel)!, new List<Group>()), ParentPanel = panel, StartDelay = 30 };
         var groupRoot = new LogicalElement { Group = group, Name = group.Name };
         var exits = new LogicalElement { Parent = groupRoot, GroupDevice = EGroupDevice.Exit, Name = "Exits" };
         var exitLeaf = new LogicalElement { Parent = exits, Device = siren, Name = siren.Name };
@@ -160,7 +162,8 @@ public sealed class DataLayerTests : IDisposable
 
     /// <summary>
     /// The Configurator's XML builder writes the panel's zones and tactic, and its import builds
-    /// them again in another file, with the same kinds and blocked states.
+    /// them again in another file, with the same numbers, kinds, blocked states and devices, the
+    /// devices named and addressed as the add dialog makes them.
     /// </summary>
     [Fact]
     public async Task ZonesAndTacticGoOutToXmlAndComeBackAsTheyWere()
@@ -169,6 +172,7 @@ public sealed class DataLayerTests : IDisposable
         var built = Build(manager);
         built.Panel.SerialNumber = "10300123";
         built.Ray.Blocked = EStateBlocked.Off;
+        (built.Siren.SerialNumber, built.Siren.State) = ("30000001", true);
         var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, new List<Device> { built.Panel }, manager.GlobalTactics, manager);
 
         var copy = await NewSeededConfiguration(Path.Combine(folder, "import.db"));
@@ -180,6 +184,14 @@ public sealed class DataLayerTests : IDisposable
         Assert.Equal((ERayType.Zone, EStateBlocked.Off), (ray.ERayType, ray.Blocked));
         var group = Assert.Single(panel.Groups);
         Assert.Equal((EZoneExitType.APT, EStateBlocked.On), (group.Type, group.Blocked));
+        // Zone numbers name one zone of either kind, so the sounder comes back in both of its
+        // zones, and a new zone takes a number that neither holds.
+        Assert.Equal((1, 2), (ray.Address, group.Address));
+        var siren = Assert.IsType<SirenDevice>(Assert.Single(ray.ExitsDevices));
+        Assert.Same(siren, group.LogicalElement!.Children.Single(item => item.GroupDevice == EGroupDevice.Exit).Children.Single().Device);
+        Assert.Equal(3, LogicalElementHelper.GetAddress(LogicalElementHelper.OwnElement(panel)!, new List<Ray>()));
+        Assert.Equal(("1", "1.3"), (panel.AddressString, siren.AddressString));
+        Assert.All(new Device[] { panel, siren }, device => Assert.Equal(EnumHelper.GetDisplayValue(device.Type), LogicalElementHelper.OwnElement(device)!.Name));
         var tactic = Assert.Single(panel.Tactics);
         Assert.Equal(ETacticType.Firefighter, tactic.Type);
         Assert.Contains(tactic.TacticElements, item => item.LogicalElement == ray.LogicalElement && item.Type == ETypeTacticElement.Input);

@@ -2,19 +2,26 @@ namespace TallaRen.Vesta.Vesta.DB.EntitiesHelper;
 
 /// <summary>
 /// Addresses of new zones under a panel's node: the lowest one that no zone of the panel (in its
-/// tree or its lists) and no zone being added holds.
+/// tree or its lists) and no zone being added holds, fire zone or protection zone alike, since the
+/// panel's XML names a zone by its number alone.
 /// </summary>
 public static class LogicalElementHelper
 {
     /// <summary>Address for a new protection zone, or 0 when all are taken.</summary>
     public static int GetAddress(LogicalElement parent, List<Group> groups) =>
-        FindFree(Walk(Top(parent)).Select(item => item.Group?.Address)
-            .Concat(((parent.Device as Panel)?.Groups ?? new List<Group>()).Concat(groups).Select(item => (int?)item.Address)), Group.MaxGroupAddress) ?? 0;
+        FindFree(ZoneAddresses(parent, groups, new List<Ray>()), Group.MaxGroupAddress) ?? 0;
 
     /// <summary>Address for a new fire zone, or null when all are taken.</summary>
     public static int? GetAddress(LogicalElement parent, List<Ray> rays) =>
-        FindFree(Walk(Top(parent)).Select(item => item.Ray?.Address)
-            .Concat(((parent.Device as Panel)?.PanelRays ?? new List<Ray>()).Concat(rays).Select(item => (int?)item.Address)), Ray.MaxRayAddress);
+        FindFree(ZoneAddresses(parent, new List<Group>(), rays), Ray.MaxRayAddress);
+
+    private static IEnumerable<int?> ZoneAddresses(LogicalElement parent, List<Group> groups, List<Ray> rays)
+    {
+        var panel = parent.Device as Panel;
+        return Walk(Top(parent)).Select(item => item.Group?.Address ?? item.Ray?.Address)
+            .Concat((panel?.Groups ?? new List<Group>()).Concat(groups).Select(item => (int?)item.Address))
+            .Concat((panel?.PanelRays ?? new List<Ray>()).Concat(rays).Select(item => item.Address));
+    }
 
     /// <summary>
     /// The device's own node, as the XML import makes it: named as the device, under the own node
