@@ -199,6 +199,17 @@ public class DeviceCatalogueTests
         Assert.All(clone.Children, item => Assert.Equal(clone.Id, item.ParentId));
         Assert.Equal(new int?[] { 4, 5 }, clone.Children.Select(item => item.Address));
 
+        // A module whose inputs are on from the start, in a dialog of its own: its rows are made
+        // before they stand in the dialog, which then switches each on; they take distinct
+        // addresses.
+        var dialog = new List<DeviceSetting>();
+        var module8 = new DeviceSetting(EDeviceType.MultiInputModule8, 0, setting, panel, () => dialog, roots, setting.Devices.ToList());
+        module8.Children.AddRange(DeviceHelper.GetMultiModulesList(EDeviceType.MultiInputModule8).Select(type =>
+            new DeviceSetting(type, 0, setting, panel, () => dialog, roots, setting.Devices.ToList()) { ParentId = module8.Id, Parent = module8 }));
+        dialog.AddRange(module8.Children.Prepend(module8));
+        dialog.ForEach(item => item.Active = item.DeviceInfo.DefaultDeviceActive);
+        Assert.Equal(new int?[] { 2, 3, 4, 5 }, module8.Children.Select(item => item.Address));
+
         // The rows become a module with its inputs under the panel; the inputs take the module's
         // serial plus their offsets, and the module shows theirs with an X, as the import does.
         root.Serial = "15900020";

@@ -40,8 +40,8 @@ public class DeviceSetting : BindableBase
             serial = Math.Min(DeviceInfo.MinSerialNumber + number, DeviceInfo.MaxSerialNumber).ToString();
         }
 
+        // The address is taken when the row is switched on, once it stands among the dialog's rows.
         active = DeviceInfo.DefaultDeviceActive;
-        UpdateAddress();
     }
 
     /// <summary>
@@ -76,13 +76,17 @@ public class DeviceSetting : BindableBase
     public IDeviceInfo DeviceInfo { get; }
     public GeneralSetting GeneralSetting { get; }
 
-    /// <summary>Null on a module row whose sub-modules differ; setting it sets them all.</summary>
+    /// <summary>
+    /// Null on a module row whose sub-modules differ; setting it sets them all. Each setting, even
+    /// to the same value, takes the row's address anew, in row order, so the rows of one dialog
+    /// take distinct ones.
+    /// </summary>
     public bool? Active
     {
         get => active;
         set
         {
-            if (!SetValue(ref active, value)) return;
+            SetValue(ref active, value);
             if (value.HasValue) Children.ForEach(item => item.Active = value);
             UpdateAddress();
         }
