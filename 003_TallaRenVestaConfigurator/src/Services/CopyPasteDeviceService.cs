@@ -72,8 +72,7 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
                     node.Parent = LogicalElementHelper.OwnElement(parent);
                     node.Parent?.Children.Add(node);
                 }
-                item.Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
-                item.ChangeAddressString();
+                TakeFreeAddresses(item.Descendants.Prepend(item).ToList(), RootDevices(manager));
             });
             OnCancelCopying();
             return;
@@ -84,11 +83,25 @@ internal sealed class CopyPasteDeviceService : ICopyPasteDeviceService
         {
             var parent = GetTarget(item, selectedDevice);
             var copy = Clone(item, parent);
-            copy.First().Address = DeviceHelper.GetAddress(parent, RootDevices(manager), item.DeviceType);
-            copy.First().ChangeAddressString();
+            parent?.Children.Add(copy.First());
+            TakeFreeAddresses(copy, RootDevices(manager).Concat(clones).ToList());
             clones.AddRange(copy);
         });
         manager.AddNewDevices(clones);
+    }
+
+    /// <summary>
+    /// Each device of a pasted tree, in order, takes the lowest address free at its new place, as
+    /// the add dialog's rows do: an active one that is no module, among the root devices or
+    /// among the active devices of its panel, the tree's own included; then the dotted addresses.
+    /// </summary>
+    private static void TakeFreeAddresses(List<Device> devices, List<Device> rootDevices)
+    {
+        devices.ForEach(device => device.Address = null);
+        devices.ForEach(device => device.Address = device.Active && !device.Type.IsFakeDevice()
+            ? DeviceHelper.GetAddress(device.Parent, rootDevices.Concat(devices), device.DeviceType)
+            : null);
+        devices.First().ChangeAddressString();
     }
 
     /// <summary>The devices that share the root addresses, as the add-device dialog counts them.</summary>
