@@ -145,7 +145,8 @@ internal static class BuilderPanelConfig
         var deviceInfo = DeviceTypeHelper.DeviceInfos[device.Type];
         // Zone is a space-separated list of ray addresses, plus addresses of groups whose entry
         // branch holds the device. Union drops duplicates, so a zone that is reached twice
-        // is listed once.
+        // is listed once. General groups are left out: the import puts a device with no zone into
+        // its general group.
         var zone = string.Join(" ", device.LogicalElements.Where(item => logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid)?.Ray != null)
                                                                             .Select(item => item.Parent.Ray?.Address)
                                    .Union(device.LogicalElements.Where(item =>
@@ -153,7 +154,8 @@ internal static class BuilderPanelConfig
                                         var logicalElement = logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid);
 
                                         return logicalElement is not null &&
-                                                   logicalElement.GroupDevice == EGroupDevice.Entry;
+                                                   logicalElement.GroupDevice == EGroupDevice.Entry &&
+                                                   logicalElement.Parent?.Group?.IsGeneralGroup != true;
                                     })
                                            .Select(item => item.Parent.Parent.Group?.Address)));
 
@@ -165,7 +167,7 @@ internal static class BuilderPanelConfig
                                                              .Select(item => item.Parent.Ray?.Address)
                                                              .ToList();
 
-            var zoneParentGroup = device.Parent.LogicalElements.Where(item => item.Parent.GroupDevice == EGroupDevice.Entry)
+            var zoneParentGroup = device.Parent.LogicalElements.Where(item => item.Parent.GroupDevice == EGroupDevice.Entry && item.Parent.Parent.Group?.IsGeneralGroup != true)
                                                                .Select(item => item.Parent.Parent.Group?.Address)
                                                                .ToList();
 
@@ -246,7 +248,8 @@ internal static class BuilderPanelConfig
                         var logicalElement = logicalElements?.FirstOrDefault(it => item.ParentGuid == it.ElementGuid);
 
                         return logicalElement is not null &&
-                                   logicalElement.GroupDevice == EGroupDevice.Exit;
+                                   logicalElement.GroupDevice == EGroupDevice.Exit &&
+                                   logicalElement.Parent?.Group?.IsGeneralGroup != true;
                     })
                                            .Select(item => item.Parent.Parent.Group?.Address)));
 
