@@ -311,7 +311,8 @@ public sealed class DataLayerTests : IDisposable
         section.Redo();
         Assert.Equal(("Renamed", 1), (rayRoot.Name, ray.Address));
         manager.Save();
-        Assert.Equal("Renamed", new RepositoryManager(Open()).AllLogicalElements.Single(item => item.Ray != null).Name);
+        // The zone takes its node's name, as the export and the check read it.
+        Assert.Equal("Renamed", new RepositoryManager(Open()).AllLogicalElements.Single(item => item.Ray != null).Ray!.Name);
 
         section.ClearHistory();
         Assert.False(section.CanUndo || section.CanRedo);

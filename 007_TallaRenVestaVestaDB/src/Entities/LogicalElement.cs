@@ -9,7 +9,22 @@ namespace TallaRen.Vesta.Vesta.DB.Entities;
 /// </summary>
 public class LogicalElement : Entity, IAddress, ISortPriority, ILightEntity, ISvgImageSourse
 {
-    public string? Name { get; set; }
+    private string? name;
+
+    /// <summary>
+    /// The sections rename a zone through its root node; the zone keeps the same name, which the
+    /// export and the check read.
+    /// </summary>
+    public string? Name
+    {
+        get => name;
+        set
+        {
+            name = value;
+            if (Ray != null) Ray.Name = value;
+            if (Group != null) Group.Name = value;
+        }
+    }
 
     public EGroupDevice GroupDevice { get; set; }
 
