@@ -255,8 +255,9 @@ namespace DevExpress.Xpf.Printing
     }
 
     /// <summary>
-    /// Holds the report settings; CreateDocument asks for each detail's data and builds a fixed document of a page per
-    /// detail (the first one under the report header) on the paper and margins set, for a preview to show.
+    /// Holds the report settings; CreateDocument asks for each detail's data and builds a fixed document on the paper and
+    /// margins set, for a preview to show: each detail (the first one under the report header) starts a page and goes on
+    /// over as many pages as it needs.
     /// </summary>
     public class SimpleLink
     {
@@ -290,23 +291,41 @@ namespace DevExpress.Xpf.Printing
             var size = Landscape ? new Size(A4.Height, A4.Width) : A4;
             // DXMargins are in hundredths of an inch, WPF units are 1/96 inch.
             var margin = Margins == null ? new Thickness() : new Thickness(Margins.Left * 0.96, Margins.Top * 0.96, Margins.Right * 0.96, Margins.Bottom * 0.96);
+            var area = new Size(size.Width - margin.Left - margin.Right, size.Height - margin.Top - margin.Bottom);
             for (var i = 0; i < Math.Max(DetailCount, 1); i++)
             {
-                var body = new StackPanel { Width = size.Width - margin.Left - margin.Right, Margin = margin };
-                if (i == 0)
-                    body.Children.Add(new ContentPresenter { ContentTemplate = ReportHeaderTemplate });
+                var detail = new CreateAreaEventArgs(i);
                 if (i < DetailCount)
+                    CreateDetail?.Invoke(this, detail);
+                var body = CreateBody(i, detail.Data, area.Width);
+                body.Measure(new Size(area.Width, double.PositiveInfinity));
+                var pages = Math.Max(1, (int)Math.Ceiling(body.DesiredSize.Height / area.Height));
+                for (var pageIndex = 0; pageIndex < pages; pageIndex++)
                 {
-                    var area = new CreateAreaEventArgs(i);
-                    CreateDetail?.Invoke(this, area);
-                    body.Children.Add(new ContentPresenter { ContentTemplate = DetailTemplate, Content = area.Data });
+                    // A page shows its slice of the detail: the body moved up by the pages before, cut to the printable area.
+                    var slice = new Canvas { Width = area.Width, Height = area.Height, ClipToBounds = true };
+                    var shown = pageIndex == 0 ? body : CreateBody(i, detail.Data, area.Width);
+                    Canvas.SetTop(shown, -pageIndex * area.Height);
+                    slice.Children.Add(shown);
+                    FixedPage.SetLeft(slice, margin.Left);
+                    FixedPage.SetTop(slice, margin.Top);
+                    var page = new FixedPage { Width = size.Width, Height = size.Height };
+                    page.Children.Add(slice);
+                    document.Pages.Add(new PageContent { Child = page });
                 }
-                var page = new FixedPage { Width = size.Width, Height = size.Height };
-                page.Children.Add(body);
-                document.Pages.Add(new PageContent { Child = page });
             }
             Document = document;
             DocumentCreated?.Invoke(this, EventArgs.Empty);
+        }
+
+        private StackPanel CreateBody(int detailIndex, object data, double width)
+        {
+            var body = new StackPanel { Width = width };
+            if (detailIndex == 0)
+                body.Children.Add(new ContentPresenter { ContentTemplate = ReportHeaderTemplate });
+            if (detailIndex < DetailCount)
+                body.Children.Add(new ContentPresenter { ContentTemplate = DetailTemplate, Content = data });
+            return body;
         }
     }
 }
