@@ -150,6 +150,7 @@ namespace DevExpress.Mvvm.UI
     using System.Reflection;
     using System.Windows.Input;
     using DevExpress.Mvvm.UI.Interactivity;
+    using DevExpress.Xpf.Grid;
 
     /// <summary>Runs Command when the associated element raises the event named EventName.</summary>
     public class EventToCommand : Behavior<DependencyObject>
@@ -225,22 +226,50 @@ namespace DevExpress.Mvvm.UI
         }
     }
 
-    /// <summary>Saves and restores the size of the associated element as "width;height".</summary>
+    /// <summary>
+    /// Saves and restores the layout of the grids and tree lists inside the associated element: each one's columns, by
+    /// FieldName, with their place and width, as "field:place:width;..." a grid, the grids apart by "|". The element's own
+    /// size is left to its container.
+    /// </summary>
     public class LayoutSerializationService : ServiceBase, ILayoutSerializationService
     {
-        public string Serialize() =>
-            string.Create(CultureInfo.InvariantCulture, $"{AssociatedObject.ActualWidth};{AssociatedObject.ActualHeight}");
+        public string Serialize() => string.Join("|", Grids(AssociatedObject).Select(grid =>
+        {
+            grid.KeepColumnLayout();
+            return string.Join(";", grid.Columns.Select(column =>
+                string.Create(CultureInfo.InvariantCulture, $"{column.FieldName}:{column.LayoutIndex}:{column.LayoutWidth}")));
+        }));
 
+        /// <summary>Parts that do not read as a column's layout are passed over.</summary>
         public void Deserialize(string state)
         {
-            var parts = (state ?? string.Empty).Split(';');
-            if (parts.Length == 2
-                && double.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var width)
-                && double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var height)
-                && width > 0 && height > 0)
+            var layouts = (state ?? string.Empty).Split('|');
+            foreach (var (grid, layout) in Grids(AssociatedObject).Zip(layouts))
             {
-                AssociatedObject.Width = width;
-                AssociatedObject.Height = height;
+                foreach (var part in layout.Split(';').Select(part => part.Split(':')))
+                {
+                    if (part.Length == 3 && grid.Columns.FirstOrDefault(c => c.FieldName == part[0]) is { } column
+                        && int.TryParse(part[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out var index)
+                        && double.TryParse(part[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var width))
+                        (column.LayoutIndex, column.LayoutWidth) = (index, width);
+                }
+                grid.ShowColumnLayout();
+            }
+        }
+
+        /// <summary>
+        /// The grids and tree lists in the logical tree under the element, in tree order; an element with a layout service of its
+        /// own (a section inside the main window) keeps its grids' layout itself.
+        /// </summary>
+        private static IEnumerable<DataControlBase> Grids(DependencyObject element)
+        {
+            foreach (var child in LogicalTreeHelper.GetChildren(element).OfType<DependencyObject>())
+            {
+                if (child is DataControlBase grid)
+                    yield return grid;
+                else if ((child.GetValue(Interaction.BehaviorsProperty) as BehaviorCollection)?.OfType<LayoutSerializationService>().Any() != true)
+                    foreach (var inner in Grids(child))
+                        yield return inner;
             }
         }
     }
