@@ -3,7 +3,8 @@
 // the members the code uses. A dock layout and its groups lay their items out one under another, a layout panel
 // shows its caption over its content, the nav bar lists its groups' items (a click selects one and runs its
 // command), the rich edit is a plain TextBox over Text, and a print link builds a fixed document of its
-// header and details. The ribbon and docking (floating, auto-hide) are not rendered.
+// header and details, a detail going on over as many pages as it needs. The ribbon and docking (floating,
+// auto-hide) are not rendered.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
