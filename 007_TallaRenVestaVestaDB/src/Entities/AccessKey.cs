@@ -8,7 +8,19 @@ public class AccessKey : Entity, ISvgImageSourse
 {
     public string? Name { get; set; }
     public string? Code { get; set; }
-    public EAccessKeyAction Action { get; set; }
+    private EAccessKeyAction action;
+
+    /// <summary>What the key does; the kind of its elements follows it.</summary>
+    public EAccessKeyAction Action
+    {
+        get => action;
+        set
+        {
+            action = value;
+            ESwitchElement = SwitchElementOf(value);
+        }
+    }
+
     public ESwitchElement ESwitchElement { get; set; }
 
     [JsonIgnore]
@@ -26,14 +38,53 @@ public class AccessKey : Entity, ISvgImageSourse
     [JsonIgnore]
     public List<LogicalElement> ZoneLogicalElements { get; set; } = new();
 
-    // Selections of the edit dialogs; not stored.
-    [NotMapped, JsonIgnore] public List<object> RaysLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> GroupsLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> EntriesLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> ExitsLogicalElementsList { get; set; } = new();
+    // The add dialog's picks, as the stored links.
+    [NotMapped, JsonIgnore]
+    public List<object> RaysLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(ZoneLogicalElements, LinkKind.FireZone);
+        set => LinkSelection<LogicalElement>.Replace(ZoneLogicalElements, LinkKind.FireZone, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> GroupsLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(ZoneLogicalElements, LinkKind.ProtectionZone);
+        set => LinkSelection<LogicalElement>.Replace(ZoneLogicalElements, LinkKind.ProtectionZone, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> EntriesLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(DeviceLogicalElements, LinkKind.Entry);
+        set => LinkSelection<LogicalElement>.Replace(DeviceLogicalElements, LinkKind.Entry, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> ExitsLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(DeviceLogicalElements, LinkKind.Exit);
+        set => LinkSelection<LogicalElement>.Replace(DeviceLogicalElements, LinkKind.Exit, value);
+    }
 
     [NotMapped, JsonIgnore]
     public string SvgSourse => "KeyboardSvg";
+
+    /// <summary>
+    /// The zone actions take zones, the device actions devices (as the add dialog shows them and the
+    /// XML export and import write and read them); the others take no elements.
+    /// </summary>
+    private static ESwitchElement SwitchElementOf(EAccessKeyAction action) => action switch
+    {
+        EAccessKeyAction.ResetZone or EAccessKeyAction.StartZoneNow or EAccessKeyAction.StartZoneDelay or EAccessKeyAction.BlockZoneOn
+            or EAccessKeyAction.BlockZoneOff or EAccessKeyAction.BlockZoneSwitch or EAccessKeyAction.ZoneAutoOn or EAccessKeyAction.ZoneAutoOff
+            or EAccessKeyAction.ZoneAutoSwitch or EAccessKeyAction.UnPoll or EAccessKeyAction.Poll or EAccessKeyAction.Activation => ESwitchElement.Zone,
+        EAccessKeyAction.BlockDeviceOn or EAccessKeyAction.BlockDeviceOff or EAccessKeyAction.BlockDeviceSwitch or EAccessKeyAction.SwitchOnOffLight
+            or EAccessKeyAction.SwitchOnOffSwitchRole or EAccessKeyAction.SwitchOnOffRaySwitchElement or EAccessKeyAction.SwitchOnOffLightSmartGroup
+            or EAccessKeyAction.SwitchOnOffEntries or EAccessKeyAction.StartEntries or EAccessKeyAction.MapSwitchOnOffLight
+            or EAccessKeyAction.MapSwitchOnOffSwitchRole or EAccessKeyAction.MapSwitchOnOffSwitchElement or EAccessKeyAction.MapSwitchOnOffEntries => ESwitchElement.Device,
+        _ => ESwitchElement.None
+    };
 
     /// <summary>A key needs a name, a code of digits and an action.</summary>
     public void Validate()

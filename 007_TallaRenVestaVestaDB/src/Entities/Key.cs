@@ -10,7 +10,25 @@ public class Key : KeyboardElement, IDescribed, ISelectedElement, ISvgImageSours
     public int Address { get; set; }
 
     public EKeyType Type { get; set; }
-    public EKeyAction? Action { get; set; }
+    private EKeyAction? action;
+
+    /// <summary>What the key does; the kind of its elements follows it.</summary>
+    public EKeyAction? Action
+    {
+        get => action;
+        set
+        {
+            action = value;
+            ESwitchElement = value switch
+            {
+                EKeyAction.ResetZone or EKeyAction.StartZoneNow or EKeyAction.StartZoneDelay or EKeyAction.BlockZoneOn or EKeyAction.BlockZoneOff
+                    or EKeyAction.BlockZoneSwitch or EKeyAction.ZoneAutoOn or EKeyAction.ZoneAutoOff or EKeyAction.ZoneAutoSwitch => ESwitchElement.Zone,
+                EKeyAction.BlockDeviceOn or EKeyAction.BlockDeviceOff or EKeyAction.BlockDeviceSwitch => ESwitchElement.Device,
+                _ => ESwitchElement.None
+            };
+        }
+    }
+
     public EKeyAccess Access { get; set; }
     public ESwitchElement ESwitchElement { get; set; }
     public string? Description { get; set; }
@@ -24,12 +42,43 @@ public class Key : KeyboardElement, IDescribed, ISelectedElement, ISvgImageSours
     [JsonIgnore] public List<LogicalElement> DeviceLogicalElements { get; set; } = new();
     [JsonIgnore] public List<LogicalElement> ZoneLogicalElements { get; set; } = new();
 
-    // Selections of the edit dialogs and copy/paste; not stored.
-    [NotMapped, JsonIgnore] public List<object> AccessKeysList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> RaysLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> GroupsLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> EntriesLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> ExitsLogicalElementsList { get; set; } = new();
+    // The picks of the edit dialog and of the keyboards section, as the stored links.
+    [NotMapped, JsonIgnore]
+    public List<object> RaysLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(ZoneLogicalElements, LinkKind.FireZone);
+        set => LinkSelection<LogicalElement>.Replace(ZoneLogicalElements, LinkKind.FireZone, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> GroupsLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(ZoneLogicalElements, LinkKind.ProtectionZone);
+        set => LinkSelection<LogicalElement>.Replace(ZoneLogicalElements, LinkKind.ProtectionZone, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> EntriesLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(DeviceLogicalElements, LinkKind.Entry);
+        set => LinkSelection<LogicalElement>.Replace(DeviceLogicalElements, LinkKind.Entry, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> ExitsLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(DeviceLogicalElements, LinkKind.Exit);
+        set => LinkSelection<LogicalElement>.Replace(DeviceLogicalElements, LinkKind.Exit, value);
+    }
+
+    // The access keys picked in the keyboards section and carried by copy/paste, as the stored ones.
+    [NotMapped, JsonIgnore]
+    public List<object> AccessKeysList
+    {
+        get => new LinkSelection<AccessKey>(AccessKeys, _ => true);
+        set => LinkSelection<AccessKey>.Replace(AccessKeys, _ => true, value);
+    }
+
     [NotMapped, JsonIgnore] public bool IsSelected { get; set; }
 
     [NotMapped, JsonIgnore]

@@ -9,7 +9,25 @@ public class Led : KeyboardElement, IDescribed, ISelectedElement, ISvgImageSours
     [JsonIgnore]
     public int Address { get; set; }
 
-    public ELedMode? Mode { get; set; }
+    private ELedMode? mode;
+
+    /// <summary>What the led shows; the kind of its elements follows it.</summary>
+    public ELedMode? Mode
+    {
+        get => mode;
+        set
+        {
+            mode = value;
+            ESwitchElement = value switch
+            {
+                ELedMode.FireZone or ELedMode.StartZone or ELedMode.BlockZone => ESwitchElement.Zone,
+                ELedMode.AlarmDevice or ELedMode.NotActiveDeviceGreen or ELedMode.ActiveDeviceRed or ELedMode.BlockDevice or ELedMode.BadNetDevice
+                    or ELedMode.PowerDevice or ELedMode.ValveState or ELedMode.ConnectDevice or ELedMode.ConnectKeyboard => ESwitchElement.Device,
+                _ => ESwitchElement.None
+            };
+        }
+    }
+
     public bool Sound { get; set; }
     public ESwitchElement ESwitchElement { get; set; }
     public string? Description { get; set; }
@@ -22,10 +40,35 @@ public class Led : KeyboardElement, IDescribed, ISelectedElement, ISvgImageSours
     [JsonIgnore] public List<LogicalElement> DeviceLogicalElements { get; set; } = new();
     [JsonIgnore] public List<LogicalElement> ZoneLogicalElements { get; set; } = new();
 
-    [NotMapped, JsonIgnore] public List<object> RaysLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> GroupsLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> EntriesLogicalElementsList { get; set; } = new();
-    [NotMapped, JsonIgnore] public List<object> ExitsLogicalElementsList { get; set; } = new();
+    // The picks of the edit dialog and of the keyboards section, as the stored links.
+    [NotMapped, JsonIgnore]
+    public List<object> RaysLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(ZoneLogicalElements, LinkKind.FireZone);
+        set => LinkSelection<LogicalElement>.Replace(ZoneLogicalElements, LinkKind.FireZone, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> GroupsLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(ZoneLogicalElements, LinkKind.ProtectionZone);
+        set => LinkSelection<LogicalElement>.Replace(ZoneLogicalElements, LinkKind.ProtectionZone, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> EntriesLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(DeviceLogicalElements, LinkKind.Entry);
+        set => LinkSelection<LogicalElement>.Replace(DeviceLogicalElements, LinkKind.Entry, value);
+    }
+
+    [NotMapped, JsonIgnore]
+    public List<object> ExitsLogicalElementsList
+    {
+        get => new LinkSelection<LogicalElement>(DeviceLogicalElements, LinkKind.Exit);
+        set => LinkSelection<LogicalElement>.Replace(DeviceLogicalElements, LinkKind.Exit, value);
+    }
+
     [NotMapped, JsonIgnore] public bool IsSelected { get; set; }
 
     [NotMapped, JsonIgnore]

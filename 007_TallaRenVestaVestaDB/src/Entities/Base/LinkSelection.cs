@@ -1,0 +1,51 @@
+using System.Collections;
+
+namespace TallaRen.Vesta.Vesta.DB.Entities.Base;
+
+/// <summary>
+/// The stored links of one kind (an element's entries, exits, fire zones, protection zones or
+/// access keys) as the edit dialogs and the keyboards section pick them: read from the links when
+/// asked for; what a grid adds or removes through <see cref="IList"/> is added to or removed from
+/// the links as well.
+/// </summary>
+public sealed class LinkSelection<T> : List<object>, IList where T : class
+{
+    private readonly List<T> links;
+
+    public LinkSelection(List<T> links, Func<T, bool> isOfKind) : base(links.Where(isOfKind))
+    {
+        this.links = links;
+    }
+
+    /// <summary>The links of the kind become the picks; links of other kinds stay.</summary>
+    public static void Replace(List<T> links, Func<T, bool> isOfKind, IEnumerable<object> picks)
+    {
+        var kept = picks.OfType<T>().Distinct().ToList();
+        links.RemoveAll(item => isOfKind(item));
+        links.AddRange(kept);
+    }
+
+    int IList.Add(object? value)
+    {
+        if (value is T link && !links.Contains(link))
+            links.Add(link);
+        Add(value!);
+        return Count - 1;
+    }
+
+    void IList.Remove(object? value)
+    {
+        if (value is T link)
+            links.Remove(link);
+        Remove(value!);
+    }
+}
+
+/// <summary>Which link a picked logical element is: entries and exits are device links, fire and protection zones zone links.</summary>
+public static class LinkKind
+{
+    public static bool Entry(LogicalElement item) => item.Device is not ExitDevice;
+    public static bool Exit(LogicalElement item) => item.Device is ExitDevice;
+    public static bool FireZone(LogicalElement item) => item.Group == null;
+    public static bool ProtectionZone(LogicalElement item) => item.Group != null;
+}
