@@ -11,7 +11,5 @@ public enum ESwitchElement
 
     // Used by the Configurator.
     Devices = Device,
-    Entries = 3,
-    Rays = 4,
     Zones = Zone
 }

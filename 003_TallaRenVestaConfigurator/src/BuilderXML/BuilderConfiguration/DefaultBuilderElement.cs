@@ -68,6 +68,8 @@ public abstract class DefaultBuilderElement([NotNull] IRepositoryManager manager
                         dDevice.TextForLoading = item.TextForLoading;
                         dDevice.Active = true;
                         dDevice.State = true;
+                        // The keyboard's layout, so its own file can be compared with it and fill it.
+                        dDevice.Keyboard = KeyboardHelper.AddKeyboard(dDevice);
                         Devices.Add(dDevice);
                         AddLogicalDevice(dDevice);
                         break;

@@ -116,11 +116,11 @@ internal sealed class AddAccessKeyViewModel : ViewModelBase
 			EAccessKeyAction.MapSwitchOnOffLight or
 			EAccessKeyAction.MapSwitchOnOffSwitchRole or
 			EAccessKeyAction.MapSwitchOnOffSwitchElement or
-			EAccessKeyAction.MapSwitchOnOffEntries => ESwitchElement.Entries,
+			EAccessKeyAction.MapSwitchOnOffEntries => ESwitchElement.Device,
 
 		EAccessKeyAction.UnPoll or
 			EAccessKeyAction.Poll or
-			EAccessKeyAction.Activation => ESwitchElement.Rays,
+			EAccessKeyAction.Activation => ESwitchElement.Zone,
 
 		_ => ESwitchElement.None
 	};
