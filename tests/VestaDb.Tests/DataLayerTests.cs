@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
 using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.Enums;
+using TallaRen.Vesta.Configurator.BuilderXML.Builder;
 using TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration;
 using TallaRen.Vesta.Configurator.BuilderXML.Model.Builder;
 using TallaRen.Vesta.Configurator.Data;
@@ -10,6 +11,7 @@ using TallaRen.Vesta.Vesta.DB;
 using TallaRen.Vesta.Vesta.DB.Entities;
 using TallaRen.Vesta.Vesta.DB.Entities.Base;
 using TallaRen.Vesta.Vesta.DB.Entities.Devices;
+using TallaRen.Vesta.Vesta.DB.EntitiesHelper;
 using TallaRen.Vesta.Vesta.DB.Repository;
 using VestaContext = TallaRen.Vesta.Vesta.DB.Context.VestaDb;
 
@@ -152,8 +154,9 @@ public sealed class DataLayerTests : IDisposable
     }
 
     /// <summary>
-    /// The Configurator's XML builder writes the panel's zones and tactic, and its import builds
-    /// them again in another file, with the same kinds and blocked states.
+    /// The Configurator's XML builders write the panel's zones, tactic and access key, and a
+    /// display unit's led with the fire zone picked for it; its import builds them again in
+    /// another file, with the same kinds, blocked states and elements.
     /// </summary>
     [Fact]
     public async Task ZonesAndTacticGoOutToXmlAndComeBackAsTheyWere()
@@ -162,12 +165,30 @@ public sealed class DataLayerTests : IDisposable
         var built = Build(manager);
         built.Panel.SerialNumber = "10300123";
         built.Ray.Blocked = EStateBlocked.Off;
-        var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, new List<Device> { built.Panel }, manager.GlobalTactics, manager);
+        // Fire and protection zones are numbered in one range, as the panel file lists them.
+        built.Panel.Groups.Single().Address = 2;
+        var unit = new Device { Type = EDeviceType.D64, Name = "Unit 1", Address = 2, SerialNumber = "10203001", Active = true, State = true };
+        unit.Keyboard = KeyboardHelper.AddKeyboard(unit);
+        manager.AddNewDevices(new List<Device> { unit });
+        // Picked as the keyboard element dialog hands it on.
+        var led = unit.Keyboard.Leds.First();
+        led.Mode = ELedMode.FireZone;
+        led.RaysLogicalElementsList = new List<object> { built.RayRoot };
+        var roots = new List<Device> { built.Panel, unit };
+        var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, roots, manager.GlobalTactics, manager);
+        var keyboardConfig = BuilderKeyboardConfig.BuildKeyboardConfig(unit.Keyboard, 0, roots, manager);
 
         var copy = await NewSeededConfiguration(Path.Combine(folder, "import.db"));
         var import = new PanelBuilderConfiguration(copy);
         var panel = (Panel)import.GetCompareDevices(config).First();
         import.Save();
+        // The unit's own file replaces what the panel's file made of it, once compared with it.
+        var placeholder = copy.AllDevices.Single(item => item.SerialNumber == unit.SerialNumber);
+        Assert.NotNull(placeholder.Keyboard);
+        var keyboardImport = new KeyboardBuilderConfiguration(copy);
+        var keyboard = keyboardImport.GetCompareKeyboard(keyboardConfig).Keyboard!;
+        copy.RemoveDevices(new List<Device> { placeholder });
+        keyboardImport.Save();
 
         var ray = Assert.Single(panel.Rays);
         Assert.Equal((ERayType.Zone, EStateBlocked.Off), (ray.ERayType, ray.Blocked));
@@ -177,6 +198,11 @@ public sealed class DataLayerTests : IDisposable
         Assert.Equal(ETacticType.Firefighter, tactic.Type);
         Assert.Contains(tactic.TacticElements, item => item.LogicalElement == ray.LogicalElement && item.Type == ETypeTacticElement.Input);
         Assert.Contains(tactic.TacticElements, item => item.LogicalElement == group.LogicalElement && item.Type == ETypeTacticElement.Output);
+        var accessKey = Assert.Single(copy.AllAccessKeys);
+        Assert.Equal((EAccessKeyAction.ResetZone, ESwitchElement.Zone), (accessKey.Action, accessKey.ESwitchElement));
+        Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
+        Assert.Equal(ELedMode.FireZone, keyboard.Leds.First().Mode);
+        Assert.Same(ray.LogicalElement, Assert.Single(keyboard.Leds.First().ZoneLogicalElements));
     }
 
     [Fact]
