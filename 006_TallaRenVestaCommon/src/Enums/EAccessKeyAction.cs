@@ -45,24 +45,5 @@ public enum EAccessKeyAction
     [Display(Name = "AccessPassword2KeyAction", ResourceType = typeof(ResManager))]
     AccessPassword2 = 16,
     [Display(Name = "AccessPassword3KeyAction", ResourceType = typeof(ResManager))]
-    AccessPassword3 = 17,
-
-    // Used by the Configurator.
-    Access = 18,
-    Activation = 19,
-    All = 20,
-    ClearAlert = 21,
-    Empty = 22,
-    MapSwitchOnOffEntries = 23,
-    MapSwitchOnOffLight = 24,
-    MapSwitchOnOffSwitchElement = 25,
-    MapSwitchOnOffSwitchRole = 26,
-    Poll = 27,
-    StartEntries = 28,
-    SwitchOnOffEntries = 29,
-    SwitchOnOffLight = 30,
-    SwitchOnOffLightSmartGroup = 31,
-    SwitchOnOffRaySwitchElement = 32,
-    SwitchOnOffSwitchRole = 33,
-    UnPoll = 34
+    AccessPassword3 = 17
 }

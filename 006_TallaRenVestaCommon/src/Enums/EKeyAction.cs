@@ -34,20 +34,5 @@ public enum EKeyAction
     [Display(Name = nameof(ResManager.ZoneAutoSwitchAction), ResourceType = typeof(ResManager))]
     ZoneAutoSwitch = 12,
     [Display(Name = nameof(ResManager.StopSoundAction), ResourceType = typeof(ResManager))]
-    StopSound = 13,
-
-    // Used by the Configurator.
-    Click = 14,
-    DoubleClick = 15,
-    GhostClick = 16,
-    GhostDoubleClick = 17,
-    LongPress = 18,
-    LongPressClick = 19,
-    LongPressContinuousClick = 20,
-    LongPressRelease = 21,
-    Normal = 22,
-    Offboard = 23,
-    Onboard = 24,
-    ShortPressLongPress = 25,
-    Toggle = 26
+    StopSound = 13
 }

@@ -11,14 +11,5 @@ public enum EKeyboardSwitchElement
     Device = 3,
     Ray = 4,
     Group = 5,
-    Zone = 6,
-
-    // Used by the Configurator.
-    Blinking = 7,
-    Disruptive = 8,
-    District = 9,
-    Mixed = 10,
-    Normal = 11,
-    Pulsing = 12,
-    System = 13
+    Zone = 6
 }

@@ -74,15 +74,12 @@ public class AccessKey : Entity, ISvgImageSourse
     /// The zone actions take zones, the device actions devices (as the add dialog shows them and the
     /// XML export and import write and read them); the others take no elements.
     /// </summary>
-    private static ESwitchElement SwitchElementOf(EAccessKeyAction action) => action switch
+    public static ESwitchElement SwitchElementOf(EAccessKeyAction action) => action switch
     {
         EAccessKeyAction.ResetZone or EAccessKeyAction.StartZoneNow or EAccessKeyAction.StartZoneDelay or EAccessKeyAction.BlockZoneOn
             or EAccessKeyAction.BlockZoneOff or EAccessKeyAction.BlockZoneSwitch or EAccessKeyAction.ZoneAutoOn or EAccessKeyAction.ZoneAutoOff
-            or EAccessKeyAction.ZoneAutoSwitch or EAccessKeyAction.UnPoll or EAccessKeyAction.Poll or EAccessKeyAction.Activation => ESwitchElement.Zone,
-        EAccessKeyAction.BlockDeviceOn or EAccessKeyAction.BlockDeviceOff or EAccessKeyAction.BlockDeviceSwitch or EAccessKeyAction.SwitchOnOffLight
-            or EAccessKeyAction.SwitchOnOffSwitchRole or EAccessKeyAction.SwitchOnOffRaySwitchElement or EAccessKeyAction.SwitchOnOffLightSmartGroup
-            or EAccessKeyAction.SwitchOnOffEntries or EAccessKeyAction.StartEntries or EAccessKeyAction.MapSwitchOnOffLight
-            or EAccessKeyAction.MapSwitchOnOffSwitchRole or EAccessKeyAction.MapSwitchOnOffSwitchElement or EAccessKeyAction.MapSwitchOnOffEntries => ESwitchElement.Device,
+            or EAccessKeyAction.ZoneAutoSwitch => ESwitchElement.Zone,
+        EAccessKeyAction.BlockDeviceOn or EAccessKeyAction.BlockDeviceOff or EAccessKeyAction.BlockDeviceSwitch => ESwitchElement.Device,
         _ => ESwitchElement.None
     };
 

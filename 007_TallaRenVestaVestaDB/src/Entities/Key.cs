@@ -19,15 +19,18 @@ public class Key : KeyboardElement, IDescribed, ISelectedElement, ISvgImageSours
         set
         {
             action = value;
-            ESwitchElement = value switch
-            {
-                EKeyAction.ResetZone or EKeyAction.StartZoneNow or EKeyAction.StartZoneDelay or EKeyAction.BlockZoneOn or EKeyAction.BlockZoneOff
-                    or EKeyAction.BlockZoneSwitch or EKeyAction.ZoneAutoOn or EKeyAction.ZoneAutoOff or EKeyAction.ZoneAutoSwitch => ESwitchElement.Zone,
-                EKeyAction.BlockDeviceOn or EKeyAction.BlockDeviceOff or EKeyAction.BlockDeviceSwitch => ESwitchElement.Device,
-                _ => ESwitchElement.None
-            };
+            ESwitchElement = SwitchElementOf(value);
         }
     }
+
+    /// <summary>The zone actions take zones, the device actions devices; the others take no elements.</summary>
+    public static ESwitchElement SwitchElementOf(EKeyAction? action) => action switch
+    {
+        EKeyAction.ResetZone or EKeyAction.StartZoneNow or EKeyAction.StartZoneDelay or EKeyAction.BlockZoneOn or EKeyAction.BlockZoneOff
+            or EKeyAction.BlockZoneSwitch or EKeyAction.ZoneAutoOn or EKeyAction.ZoneAutoOff or EKeyAction.ZoneAutoSwitch => ESwitchElement.Zone,
+        EKeyAction.BlockDeviceOn or EKeyAction.BlockDeviceOff or EKeyAction.BlockDeviceSwitch => ESwitchElement.Device,
+        _ => ESwitchElement.None
+    };
 
     public EKeyAccess Access { get; set; }
     public ESwitchElement ESwitchElement { get; set; }

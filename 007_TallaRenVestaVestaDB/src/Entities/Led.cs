@@ -18,15 +18,18 @@ public class Led : KeyboardElement, IDescribed, ISelectedElement, ISvgImageSours
         set
         {
             mode = value;
-            ESwitchElement = value switch
-            {
-                ELedMode.FireZone or ELedMode.StartZone or ELedMode.BlockZone => ESwitchElement.Zone,
-                ELedMode.AlarmDevice or ELedMode.NotActiveDeviceGreen or ELedMode.ActiveDeviceRed or ELedMode.BlockDevice or ELedMode.BadNetDevice
-                    or ELedMode.PowerDevice or ELedMode.ValveState or ELedMode.ConnectDevice or ELedMode.ConnectKeyboard => ESwitchElement.Device,
-                _ => ESwitchElement.None
-            };
+            ESwitchElement = SwitchElementOf(value);
         }
     }
+
+    /// <summary>The zone modes show zones, the device modes devices; the others take no elements.</summary>
+    public static ESwitchElement SwitchElementOf(ELedMode? mode) => mode switch
+    {
+        ELedMode.FireZone or ELedMode.StartZone or ELedMode.BlockZone => ESwitchElement.Zone,
+        ELedMode.AlarmDevice or ELedMode.NotActiveDeviceGreen or ELedMode.ActiveDeviceRed or ELedMode.BlockDevice or ELedMode.BadNetDevice
+            or ELedMode.PowerDevice or ELedMode.ValveState => ESwitchElement.Device,
+        _ => ESwitchElement.None
+    };
 
     public bool Sound { get; set; }
     public ESwitchElement ESwitchElement { get; set; }

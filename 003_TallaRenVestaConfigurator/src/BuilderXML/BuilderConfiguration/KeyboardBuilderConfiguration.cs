@@ -143,11 +143,11 @@ internal sealed class KeyboardBuilderConfiguration : DefaultBuilderElement
                         }
 
                         led.DeviceLogicalElements.Add(logicalElement);
-                        // A connect-device LED bound to a device that powers keyboards switches to
-                        // keyboard-connect mode; later elements keep that mode.
-                        if (led.Mode == ELedMode.ConnectDevice && logicalElement.Device.DeviceType.PowerKeyboardDevice)
+                        // "alarmDevice" is written for the power-input mode too: a LED bound to a
+                        // device that powers keyboards switches to it; later elements keep that mode.
+                        if (led.Mode == ELedMode.AlarmDevice && logicalElement.Device.DeviceType.PowerKeyboardDevice)
                         {
-                            led.Mode = ELedMode.ConnectKeyboard;
+                            led.Mode = ELedMode.PowerDevice;
                         }
                     });
                     break;
@@ -180,11 +180,11 @@ internal sealed class KeyboardBuilderConfiguration : DefaultBuilderElement
                 return;
             }
 
-            // "all" applies the key to everything, so its action is forced back to Normal and no
-            // element links are made.
+            // "resetZone all" comes as the action "resetZone" with the element "all": the general
+            // reset, so no element links are made.
             if (item.Elements?.First() == "all")
             {
-                key.Action = EKeyAction.Normal;
+                key.Action = EKeyAction.ResetZoneAll;
                 return;
             }
 
@@ -312,11 +312,11 @@ internal sealed class KeyboardBuilderConfiguration : DefaultBuilderElement
             {
                 accessKey = new AccessKey { Code = item.Code, Action = EAccessKeyActionConverter.GetActionEnum(item.Action) };
 
-                // An elements list starting with "all" grants access to everything, so no device
-                // or zone links are added.
+                // "resetZone all" comes as the action "resetZone" with the element "all": the
+                // general reset, so no device or zone links are added.
                 if (item.Elements.Any() && item.Elements.First() == "all")
                 {
-                    accessKey.Action = EAccessKeyAction.All;
+                    accessKey.Action = EAccessKeyAction.ResetZoneAll;
                 }
                 else
                 {
@@ -351,9 +351,9 @@ internal sealed class KeyboardBuilderConfiguration : DefaultBuilderElement
                 }
             }
 
-            // Keys whose action is Empty are not linked to this keyboard, though their enabled
-            // keys below are still collected.
-            if (accessKey.Action != EAccessKeyAction.Empty)
+            // Keys with no action (None, written without one: they unlock the keys they enable)
+            // are not linked to this keyboard, though their enabled keys below are still collected.
+            if (accessKey.Action != EAccessKeyAction.None)
             {
                 accessKey.Keyboards.Add(keyboard);
             }

@@ -1296,11 +1296,11 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 				{
 					accessKey = new AccessKey {Code = item.Code, Action = EAccessKeyActionConverter.GetActionEnum(item.Action)};
 
-					// An element list that starts with "all" turns the key into ClearAlert and
-					// binds no elements.
+					// "resetZone all" comes as the action "resetZone" with the element "all": the
+					// general reset, which binds no elements.
 					if (item.Elements.Length > 0 && item.Elements.First() == "all")
 					{
-						accessKey.Action = EAccessKeyAction.ClearAlert;
+						accessKey.Action = EAccessKeyAction.ResetZoneAll;
 					}
 					else
 					{

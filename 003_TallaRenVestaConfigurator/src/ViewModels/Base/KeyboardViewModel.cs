@@ -469,8 +469,8 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
     private void UpdateAccessKeys()
     {
         AccessKeys.Clear();
-        // Only access keys whose action is Access are offered for binding.
-        AccessKeys.AddRange(manager.AllAccessKeys.Where(item => item.Action == EAccessKeyAction.Access));
+        // Only access keys that unlock the controls (None) are offered for binding.
+        AccessKeys.AddRange(manager.AllAccessKeys.Where(item => item.Action == EAccessKeyAction.None));
     }
     #endregion
 

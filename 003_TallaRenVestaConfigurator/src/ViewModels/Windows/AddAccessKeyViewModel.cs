@@ -103,27 +103,9 @@ internal sealed class AddAccessKeyViewModel : ViewModelBase
 	}
 
 	/// <summary>
-	/// Maps the action to the element kind the view shows. Actions not listed give None.
+	/// The element kind the view shows for the action: the one the key itself keeps for it.
 	/// </summary>
-	public ESwitchElement ESwitchElement => Action switch
-	{
-		EAccessKeyAction.SwitchOnOffLight or
-			EAccessKeyAction.SwitchOnOffSwitchRole or
-			EAccessKeyAction.SwitchOnOffRaySwitchElement or
-			EAccessKeyAction.SwitchOnOffLightSmartGroup or
-			EAccessKeyAction.SwitchOnOffEntries or
-			EAccessKeyAction.StartEntries or
-			EAccessKeyAction.MapSwitchOnOffLight or
-			EAccessKeyAction.MapSwitchOnOffSwitchRole or
-			EAccessKeyAction.MapSwitchOnOffSwitchElement or
-			EAccessKeyAction.MapSwitchOnOffEntries => ESwitchElement.Device,
-
-		EAccessKeyAction.UnPoll or
-			EAccessKeyAction.Poll or
-			EAccessKeyAction.Activation => ESwitchElement.Zone,
-
-		_ => ESwitchElement.None
-	};
+	public ESwitchElement ESwitchElement => AccessKey.SwitchElementOf(Action);
 
 	public ObservableCollection<LogicalElement> Rays { get; }
 	public ObservableCollection<LogicalElement> Groups { get; }

@@ -150,25 +150,9 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         }
 
         /// <summary>
-        /// This maps the lamp mode to the layout of element columns. A null mode shows Normal. Any
-        /// mode not listed throws.
+        /// The kind of elements the lamp mode takes, as the lamp itself keeps it.
         /// </summary>
-        public EKeyboardSwitchElement ESwitchElementLed => this.LedMode switch
-                                                           {
-                                                               null                 => EKeyboardSwitchElement.Normal,
-                                                               ELedMode.Off or ELedMode.Red or ELedMode.Green or ELedMode.Yellow or ELedMode.Orange => EKeyboardSwitchElement.Normal,
-                                                               ELedMode.Light       => EKeyboardSwitchElement.Normal,
-                                                               ELedMode.Blinking    => EKeyboardSwitchElement.Pulsing,
-                                                               ELedMode.Diagnostics => EKeyboardSwitchElement.Blinking,
-                                                               ELedMode.Destructive => EKeyboardSwitchElement.Mixed,
-                                                               ELedMode.Warning     => EKeyboardSwitchElement.System,
-                                                               ELedMode.District    => EKeyboardSwitchElement.Disruptive,
-                                                               ELedMode.LogicalRgb  => EKeyboardSwitchElement.System,
-                                                               ELedMode.LogicalRgbBlinking  => EKeyboardSwitchElement.District,
-                                                               ELedMode.LogicalRgbPulsing  => EKeyboardSwitchElement.District,
-                                                               ELedMode.Fault or ELedMode.Alarm => EKeyboardSwitchElement.District,
-                                                               _                    => throw new ArgumentOutOfRangeException()
-                                                           };
+        public ESwitchElement ESwitchElementLed => Led.SwitchElementOf(this.LedMode);
 
         public List<LogicalElement> PowerEntryLed { get; set; }
 
@@ -265,16 +249,9 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         }
 
         /// <summary>
-        /// This maps the key action to the column layout. A null or unlisted action falls back to
-        /// Normal instead of throwing.
+        /// The kind of elements the key action takes, as the key itself keeps it.
         /// </summary>
-        public EKeyboardSwitchElement ESwitchElementKey => this.KeyAction switch
-                                                                {
-                                                                    EKeyAction.LongPress or EKeyAction.ShortPressLongPress or EKeyAction.LongPressClick or EKeyAction.LongPressRelease or EKeyAction.LongPressContinuousClick     => EKeyboardSwitchElement.Blinking,
-                                                                    EKeyAction.Click or EKeyAction.DoubleClick or EKeyAction.GhostClick or EKeyAction.GhostDoubleClick                                                                 => EKeyboardSwitchElement.Disruptive,
-                                                                    EKeyAction.Onboard or EKeyAction.Offboard or EKeyAction.Toggle                                                                                                 => EKeyboardSwitchElement.System,
-                                                                    _                                                                                                                                                               => EKeyboardSwitchElement.Normal
-                                                                };
+        public ESwitchElement ESwitchElementKey => Key.SwitchElementOf(this.KeyAction);
         
         public List<object> EntriesKeyElement { get; set; }
         public List<object> ExitKeyElement { get; set; }
@@ -291,7 +268,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         private void OnApply()
         {
             // The key block runs when either an action or an access level is chosen. With only an
-            // access level, KeyAction is null, ESwitchElementKey is Normal, and only the first key
+            // access level, KeyAction is null, ESwitchElementKey is None, and only the first key
             // range is written.
             if (this.KeyAction != null || this.KeyAccess != EKeyAccess.Nothing)
             {
@@ -307,11 +284,9 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 rays = this.RayKeyElement?.Partition((int)Math.Ceiling((double)this.RayKeyElement.Count / (this.MaxKeyNum - this.MinKeyNum + 1)), this.MaxKeyNum - this.MinKeyNum + 1).ToList() ?? new List<List<object>>();
 
                 int ind = 0;
-                // The first range (MinKeyNum..MaxKeyNum) carries entries and zones. It is written
-                // only for actions whose switch element shows those columns. System and Disruptive
-                // appear in both this check and the second one, so those actions write both
-                // ranges.
-                if (this.ESwitchElementKey is EKeyboardSwitchElement.Normal or EKeyboardSwitchElement.Pulsing or EKeyboardSwitchElement.System or EKeyboardSwitchElement.Mixed or EKeyboardSwitchElement.Disruptive)
+                // The first range (MinKeyNum..MaxKeyNum) carries entries and zones and takes the
+                // action whatever it binds; the second one is written as well for actions that
+                // take devices or zones.
                 {
                     Enumerable.Range(this.MinKeyNum, this.MaxKeyNum - this.MinKeyNum + 1).ForEach(item =>
                                                                                                    {
@@ -350,7 +325,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 // The second range (MinKeyNum2..MaxKeyNum2) carries exits and groups and follows
                 // the same distribution rules. ind is reset so that its chunks start from the
                 // first key of this range.
-                if (this.ESwitchElementKey is EKeyboardSwitchElement.System or EKeyboardSwitchElement.District or EKeyboardSwitchElement.Blinking or EKeyboardSwitchElement.Disruptive)
+                if (this.ESwitchElementKey != ESwitchElement.None)
                 {
                     Enumerable.Range(this.MinKeyNum2, this.MaxKeyNum2 - this.MinKeyNum2 + 1).ForEach(item =>
                                                                                                       {
@@ -383,9 +358,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 rays = this.RayLedElement?.Partition((int)Math.Ceiling((double)this.RayLedElement.Count / (this.MaxLedNum - this.MinLedNum + 1)), this.MaxLedNum - this.MinLedNum + 1).ToList() ?? new List<List<object>>();
 
                 int ind = 0;
-                // The same switch-element split as for keys decides which lamp range is written:
-                // entries and zones here, exits and groups in the second range.
-                if (this.ESwitchElementLed is EKeyboardSwitchElement.Normal or EKeyboardSwitchElement.Pulsing or EKeyboardSwitchElement.System or EKeyboardSwitchElement.Mixed or EKeyboardSwitchElement.Disruptive)
+                // The same split as for keys decides which lamp range is written: entries and
+                // zones here for every mode, exits and groups in the second range.
                 {
                     Enumerable.Range(this.MinLedNum, this.MaxLedNum - this.MinLedNum + 1).ForEach(item =>
                                                                                                    {
@@ -413,7 +387,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 groups = this.GroupLedElement?.Partition((int)Math.Ceiling((double)this.GroupLedElement.Count / (this.MaxLedNum2 - this.MinLedNum2 + 1)), this.MaxLedNum2 - this.MinLedNum2 + 1).ToList() ?? new List<List<object>>();
 
                 ind = 0;
-                if (this.ESwitchElementLed is EKeyboardSwitchElement.System or EKeyboardSwitchElement.District or EKeyboardSwitchElement.Blinking or EKeyboardSwitchElement.Disruptive)
+                if (this.ESwitchElementLed != ESwitchElement.None)
                 {
                     Enumerable.Range(this.MinLedNum2, this.MaxLedNum2 - this.MinLedNum2 + 1).ForEach(item =>
                                                                                                       {
