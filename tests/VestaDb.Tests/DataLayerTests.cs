@@ -4,6 +4,7 @@ using Microsoft.Extensions.Logging.Abstractions;
 using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Enums.Extension;
+using TallaRen.Vesta.Configurator.BuilderXML.Builder;
 using TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration;
 using TallaRen.Vesta.Configurator.BuilderXML.Model.Builder;
 using TallaRen.Vesta.Configurator.Data;
@@ -161,8 +162,9 @@ public sealed class DataLayerTests : IDisposable
     }
 
     /// <summary>
-    /// The Configurator's XML builder writes the panel's zones and tactic, and its import builds
-    /// them again in another file, with the same numbers, kinds, blocked states and devices, the
+    /// The Configurator's XML builders write the panel's zones, tactic and access key, and a
+    /// display unit's led with the fire zone picked for it; its import builds them again in
+    /// another file, with the same numbers, kinds, blocked states, devices and elements, the
     /// devices named and addressed as the add dialog makes them.
     /// </summary>
     [Fact]
@@ -173,12 +175,28 @@ public sealed class DataLayerTests : IDisposable
         built.Panel.SerialNumber = "10300123";
         built.Ray.Blocked = EStateBlocked.Off;
         (built.Siren.SerialNumber, built.Siren.State) = ("30000001", true);
-        var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, new List<Device> { built.Panel }, manager.GlobalTactics, manager);
+        var unit = new Device { Type = EDeviceType.D64, Name = "Unit 1", Address = 2, SerialNumber = "10203001", Active = true, State = true };
+        unit.Keyboard = KeyboardHelper.AddKeyboard(unit);
+        manager.AddNewDevices(new List<Device> { unit });
+        // Picked as the keyboard element dialog hands it on.
+        var led = unit.Keyboard.Leds.First();
+        led.Mode = ELedMode.FireZone;
+        led.RaysLogicalElementsList = new List<object> { built.RayRoot };
+        var roots = new List<Device> { built.Panel, unit };
+        var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, roots, manager.GlobalTactics, manager);
+        var keyboardConfig = BuilderKeyboardConfig.BuildKeyboardConfig(unit.Keyboard, 0, roots, manager);
 
         var copy = await NewSeededConfiguration(Path.Combine(folder, "import.db"));
         var import = new PanelBuilderConfiguration(copy);
         var panel = (Panel)import.GetCompareDevices(config).First();
         import.Save();
+        // The unit's own file replaces what the panel's file made of it, once compared with it.
+        var placeholder = copy.AllDevices.Single(item => item.SerialNumber == unit.SerialNumber);
+        Assert.NotNull(placeholder.Keyboard);
+        var keyboardImport = new KeyboardBuilderConfiguration(copy);
+        var keyboard = keyboardImport.GetCompareKeyboard(keyboardConfig).Keyboard!;
+        copy.RemoveDevices(new List<Device> { placeholder });
+        keyboardImport.Save();
 
         var ray = Assert.Single(panel.Rays);
         Assert.Equal((ERayType.Zone, EStateBlocked.Off), (ray.ERayType, ray.Blocked));
@@ -196,6 +214,11 @@ public sealed class DataLayerTests : IDisposable
         Assert.Equal(ETacticType.Firefighter, tactic.Type);
         Assert.Contains(tactic.TacticElements, item => item.LogicalElement == ray.LogicalElement && item.Type == ETypeTacticElement.Input);
         Assert.Contains(tactic.TacticElements, item => item.LogicalElement == group.LogicalElement && item.Type == ETypeTacticElement.Output);
+        var accessKey = Assert.Single(copy.AllAccessKeys);
+        Assert.Equal((EAccessKeyAction.ResetZone, ESwitchElement.Zone), (accessKey.Action, accessKey.ESwitchElement));
+        Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
+        Assert.Equal(ELedMode.FireZone, keyboard.Leds.First().Mode);
+        Assert.Same(ray.LogicalElement, Assert.Single(keyboard.Leds.First().ZoneLogicalElements));
     }
 
     [Fact]
