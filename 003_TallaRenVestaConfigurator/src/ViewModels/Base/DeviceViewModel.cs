@@ -119,7 +119,7 @@ public abstract class DeviceViewModel : ElementNavBarViewModel, ICanLightElement
 
     private void OnEditValueChanging([NotNull] TreeListCellValueChangedEventArgs e)
     {
-        RecordEdit(e.Row, EditingField, e.OldValue, e.Value);
+        RecordEdit(e.Row, e.Column.FieldName, e.OldValue, e.Value);
         // An edit with no previous value is ignored, so setting a first value never triggers the
         // update helpers.
         if (e.Row is not Device device || e.OldValue == null)

@@ -704,14 +704,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Base
             // Blocks the in-cell editor while the inline edit form is open, so the two editors
             // cannot be active on the same row at the same time.
             e.Cancel = e.Source.IsEditFormVisible;
-            EditingField = e.Column.FieldName;
         }
-
-        /// <summary>
-        /// Field of the cell whose editor was shown last; the grids report the changed value with
-        /// its row only, so the undo history takes the field from here.
-        /// </summary>
-        protected string EditingField { get; private set; }
 
         private ICommand showSettingsCommand;
 

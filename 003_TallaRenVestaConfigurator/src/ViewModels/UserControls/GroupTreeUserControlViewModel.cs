@@ -255,7 +255,7 @@ public sealed class GroupTreeUserControlViewModel : ZonesViewModel, ICopyPasteSe
 
     private void OnEditValueChanging([NotNull] TreeListCellValueChangedEventArgs e)
     {
-        RecordEdit(e.Row, EditingField, e.OldValue, e.Value);
+        RecordEdit(e.Row, e.Column.FieldName, e.OldValue, e.Value);
         // Edits with no previous value are ignored, so a first-time assignment causes no signal
         // update.
         if (e.Row is not Device row || e.OldValue is null) return;
