@@ -49,7 +49,7 @@ public static class GridSelectionChanged
         // lazily on each Contains call.
         var parents = EnumerableEx.Return( logicalElement.Group ).Expand( item => item.ParentAdditionalGroups );
 
-        var observableCollection = grid.SelectedItems as ObservableCollection<object>;
+        var observableCollection = grid.SelectedItems?.Cast<object>().ToList();
 
         if ( observableCollection != null )
             observableCollection.ForEach( item =>
@@ -81,7 +81,7 @@ public static class GridSelectionChanged
         // relation.
         var parents = EnumerableEx.Return( logicalElement.Group ).Expand( item => item.ParentReservGroups );
 
-        var observableCollection = grid.SelectedItems as ObservableCollection<object>;
+        var observableCollection = grid.SelectedItems?.Cast<object>().ToList();
 
         if ( observableCollection != null )
             observableCollection.ForEach( item =>
