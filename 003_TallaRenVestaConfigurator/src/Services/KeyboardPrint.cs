@@ -62,9 +62,9 @@ internal static class KeyboardPrint
 
     internal static Brush LedColor(Led led) => led.Mode switch
     {
-        ELedMode.Red or ELedMode.Alarm or ELedMode.Destructive => Brushes.Red,
-        ELedMode.Green => Brushes.Green,
-        ELedMode.Yellow or ELedMode.Orange or ELedMode.Warning or ELedMode.Fault => Brushes.DarkOrange,
+        ELedMode.ActiveDeviceRed or ELedMode.FireAny or ELedMode.FireZone or ELedMode.AlarmDevice => Brushes.Red,
+        ELedMode.NotActiveDeviceGreen => Brushes.Green,
+        ELedMode.BadAny or ELedMode.BadNetDevice => Brushes.DarkOrange,
         _ => Brushes.Black
     };
 

@@ -46,15 +46,5 @@ public enum ELedMode
     [Display(Name = nameof(ResManager.BadNetDeviceMode), Description = nameof(ResManager.BadNetDeviceModeDescription), ResourceType = typeof(ResManager))]
     BadNetDevice = 13,
     [Display(Name = nameof(ResManager.PowerDeviceMode), Description = nameof(ResManager.AlarmDeviceModeDescription), ResourceType = typeof(ResManager))]
-    PowerDevice = 14,
-
-    // Used by the Configurator.
-    Alarm = 16,
-    Destructive = 20,
-    Fault = 23,
-    Green = 24,
-    Orange = 30,
-    Red = 31,
-    Warning = 32,
-    Yellow = 33
+    PowerDevice = 14
 }
