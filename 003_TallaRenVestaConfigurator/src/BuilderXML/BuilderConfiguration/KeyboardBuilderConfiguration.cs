@@ -43,6 +43,7 @@ internal sealed class KeyboardBuilderConfiguration : DefaultBuilderElement
         var device = DeviceTypeHelper.CreateDevice(keyboardConfig.DeviceType);
         // Throws if PanelId is missing or not an integer.
         device.Address = int.Parse(keyboardConfig.PanelId);
+        device.ChangeAddressString();
         device.SerialNumber = keyboardConfig.Serial;
         device.Type = keyboardConfig.DeviceType;
         device.Active = true;
