@@ -5,16 +5,18 @@ namespace TallaRen.Vesta.Vesta.DB.Entities.Base;
 /// <summary>
 /// The stored links of one kind (an element's entries, exits, fire zones, protection zones or
 /// access keys) as the edit dialogs and the keyboards section pick them: read from the links when
-/// asked for; what a grid adds or removes through <see cref="IList"/> is added to or removed from
-/// the links as well.
+/// asked for; what a grid adds, removes or clears through <see cref="IList"/> is added to or removed
+/// from the links as well.
 /// </summary>
 public sealed class LinkSelection<T> : List<object>, IList where T : class
 {
     private readonly List<T> links;
+    private readonly Func<T, bool> isOfKind;
 
     public LinkSelection(List<T> links, Func<T, bool> isOfKind) : base(links.Where(isOfKind))
     {
         this.links = links;
+        this.isOfKind = isOfKind;
     }
 
     /// <summary>The links of the kind become the picks; links of other kinds stay.</summary>
@@ -38,6 +40,12 @@ public sealed class LinkSelection<T> : List<object>, IList where T : class
         if (value is T link)
             links.Remove(link);
         Remove(value!);
+    }
+
+    void IList.Clear()
+    {
+        links.RemoveAll(item => isOfKind(item));
+        Clear();
     }
 }
 
