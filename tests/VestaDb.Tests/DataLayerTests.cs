@@ -1,7 +1,6 @@
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
-using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Enums.Extension;
 using TallaRen.Vesta.Configurator.BuilderXML.Builder;
