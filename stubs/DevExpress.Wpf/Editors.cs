@@ -87,10 +87,15 @@ namespace DevExpress.Xpf.Editors
 
         public object Content { get; set; }
 
+        // A tick passes to the bound source before the edit value changes, so EditValueChanged finds the source holding it
+        // (a two-way binding would pass it on only after this callback).
         public static readonly DependencyProperty IsCheckedProperty = DependencyProperty.Register(
             nameof(IsChecked), typeof(bool?), typeof(CheckEdit),
-            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-                (d, e) => ((CheckEdit)d).EditValue = e.NewValue));
+            new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) =>
+            {
+                BindingOperations.GetBindingExpression(d, IsCheckedProperty)?.UpdateSource();
+                ((CheckEdit)d).EditValue = e.NewValue;
+            }));
 
         public bool? IsChecked
         {

@@ -15,12 +15,11 @@ namespace TallaRen.Vesta.Configurator.Views.Window
         }
 
         /// <summary>
-        /// Refreshes the tree list so its rows show the new check box value; the refresh waits
-        /// until the box's binding has passed the value on to the view model's filter.
+        /// Refreshes the tree list so its rows show the new check box value at once.
         /// </summary>
         private void CheckEdit_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            Dispatcher.BeginInvoke(TreeListControl.RefreshData);
+            TreeListControl.RefreshData();
         }
     }
 }
