@@ -370,8 +370,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
         private void OnEditValueChanging(TreeListCellValueChangedEventArgs e)
         {
             RecordEdit(e.Row, e.Column.FieldName, e.OldValue, e.Value);
-            // Past the undo record, rows that are not devices, and edits with no previous value,
-            // are ignored.
+            // Rows that are not devices, and edits with no previous value, are ignored.
             if (e.Row is not Device device || e.OldValue == null)
                 return;
 
