@@ -77,6 +77,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 // stale device or element stays active alongside the task.
                 SelectedDevice = null;
                 SelectedLogicalElement = null;
+                SelectedElementTactic = null;
                 SelectedTacticContainer = null;
                 SelectedLogicalElements.Clear();
                 TacticName = SelectedTactic?.Name ?? string.Empty;
