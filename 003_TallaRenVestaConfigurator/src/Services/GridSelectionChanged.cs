@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using TallaRen.Vesta.Configurator.Annotations;
@@ -48,7 +49,7 @@ public static class GridSelectionChanged
         // lazily on each Contains call.
         var parents = EnumerableEx.Return( logicalElement.Group ).Expand( item => item.ParentAdditionalGroups );
 
-        var observableCollection = grid.SelectedItems?.Cast<object>().ToList();
+        var observableCollection = grid.SelectedItems as ObservableCollection<object>;
 
         if ( observableCollection != null )
             observableCollection.ForEach( item =>
@@ -80,7 +81,7 @@ public static class GridSelectionChanged
         // relation.
         var parents = EnumerableEx.Return( logicalElement.Group ).Expand( item => item.ParentReservGroups );
 
-        var observableCollection = grid.SelectedItems?.Cast<object>().ToList();
+        var observableCollection = grid.SelectedItems as ObservableCollection<object>;
 
         if ( observableCollection != null )
             observableCollection.ForEach( item =>

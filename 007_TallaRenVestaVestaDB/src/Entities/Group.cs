@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.ComponentModel.DataAnnotations.Schema;
 using Newtonsoft.Json;
 
@@ -57,6 +58,13 @@ public class Group : ICopySettings<Group>
 
     [JsonIgnore]
     public List<Group> ParentReservGroups { get; set; } = new();
+
+    // The picks of the tactics section's extra and reserve zone grids, as the stored links.
+    [NotMapped, JsonIgnore]
+    public ObservableCollection<object> AdditionalGroupsList => LinkSelection<Group>.Observe(AdditionalGroups, _ => true);
+
+    [NotMapped, JsonIgnore]
+    public ObservableCollection<object> ReservGroupsList => LinkSelection<Group>.Observe(ReservGroups, _ => true);
 
     [NotMapped, JsonIgnore]
     public int MaxAddress => MaxGroupAddress;

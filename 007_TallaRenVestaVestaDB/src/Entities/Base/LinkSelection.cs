@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.ObjectModel;
 
 namespace TallaRen.Vesta.Vesta.DB.Entities.Base;
 
@@ -25,6 +26,14 @@ public sealed class LinkSelection<T> : List<object>, IList where T : class
         var kept = picks.OfType<T>().Distinct().ToList();
         links.RemoveAll(item => isOfKind(item));
         links.AddRange(kept);
+    }
+
+    /// <summary>The links of the kind as picks that a grid sees change: each change makes them the links.</summary>
+    public static ObservableCollection<object> Observe(List<T> links, Func<T, bool> isOfKind)
+    {
+        var picks = new ObservableCollection<object>(links.Where(isOfKind));
+        picks.CollectionChanged += (_, _) => Replace(links, isOfKind, picks);
+        return picks;
     }
 
     int IList.Add(object? value)
