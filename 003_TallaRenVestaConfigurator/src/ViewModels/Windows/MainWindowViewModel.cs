@@ -935,7 +935,14 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
     private void OnUndo()
     {
         CurrentViewModel.Undo();
+        ShowReplayedValue();
     }
+
+    /// <summary>
+    /// The section's rows show the value an undo or redo set, as they are refreshed after the section's own changes.
+    /// </summary>
+    private void ShowReplayedValue() =>
+        ((CurrentUserControl as IElementNavBarUserControl)?.EditControl as DevExpress.Xpf.Grid.DataControlBase)?.RefreshData();
 
     private bool CanUndo()
     {
@@ -956,6 +963,7 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
     private void OnRedo()
     {
         CurrentViewModel.Redo();
+        ShowReplayedValue();
     }
 
     private bool CanRedo()
