@@ -160,6 +160,27 @@ public sealed class DataLayerTests : IDisposable
         Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
     }
 
+    /// <summary>The tactics section's extra and reserve zone grids pick through the zone's lists: what they add or take back is its stored links.</summary>
+    [Fact]
+    public async Task ExtraAndReserveZonePicksAreTheStoredLinks()
+    {
+        var manager = await NewSeededConfiguration();
+        var panel = Build(manager).Panel;
+        var zone = panel.Groups.Single();
+        var other = new Group { Name = "Zone 2", Address = 3, ParentPanel = panel };
+        manager.AddGroups(new List<Group> { other }, new List<LogicalElement> { new() { Group = other, Name = other.Name } });
+        zone.AdditionalGroupsList.Add(other);
+        var reserve = zone.ReservGroupsList;
+        reserve.Add(other);
+        // A refused pick is taken back on the next turn.
+        reserve.Remove(other);
+        manager.Save();
+
+        var read = new RepositoryManager(Open()).Panels.OfType<Panel>().Single().Groups.Single(item => item.Name == zone.Name);
+        Assert.Equal(other.Name, Assert.Single(read.AdditionalGroups).Name);
+        Assert.Empty(read.ReservGroups);
+    }
+
     /// <summary>
     /// The Configurator's XML builders write the panel's zones, tactic and access key, and a
     /// display unit's led with the fire zone picked for it; its import builds them again in
