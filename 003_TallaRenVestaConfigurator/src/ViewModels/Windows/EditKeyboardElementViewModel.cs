@@ -25,7 +25,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         private int maxKeyNum = 1;
         private int minKeyNum2 = 1;
         private int maxKeyNum2 = 1;
-        private EKeyAccess keyAccess;
+        private EKeyAccess keyAccess = EKeyAccess.Nothing;
         private EKeyAction? keyAction;
 
         public EditKeyboardElementViewModel(Keyboard keyboard, IRepositoryManager manager)
