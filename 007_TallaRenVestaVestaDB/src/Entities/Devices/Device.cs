@@ -102,11 +102,16 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
     public static EDeviceGroup GetGroup(EDeviceType type) =>
         typeof(EDeviceType).GetField(type.ToString())?.GetCustomAttribute<DeviceGroupAttribute>()?.Group ?? default;
 
-    /// <summary>A device needs a name; a device whose serial number is entered by hand needs one.</summary>
+    /// <summary>
+    /// A device needs a name; a device whose serial number is entered by hand needs one; its address must be one that no
+    /// active sibling under its parent holds, as <see cref="GetFreeAddress"/> reckons it.
+    /// </summary>
     public void Validate()
     {
         SetError("Name", string.IsNullOrWhiteSpace(Name) ? "Не задано название устройства" : null, ErrorType.Warning);
         SetError("SerialNumber", DeviceType?.IsSerialNumberEditable == true && string.IsNullOrWhiteSpace(SerialNumber) ? TallaRen.Vesta.Common.ResManager.InvalidSerialNumber : null);
+        var busy = Address != null && (Parent ?? (Device?)ParentPanel)?.Children.Any(item => item != this && item.Active && item.Address == Address) == true;
+        SetError("AddressString", busy ? $"Адрес {AddressString} уже занят" : null);
     }
 
     /// <summary>Rebuilds the dotted address of this device and of the devices below it.</summary>
