@@ -84,22 +84,23 @@ public class LogicalElement : Entity, IAddress, ISortPriority, ILightEntity, ISv
     [NotMapped, JsonIgnore]
     public string SvgSourse => Ray != null ? "RaySvg" : Group != null ? "GroupSvg" : Device?.SvgSourse ?? "FolderSvg";
 
+    /// <summary>
+    /// Numbers the other zones of the zone's panel hold, fire and protection zones alike: the panel's XML names a zone by
+    /// its number alone, as <see cref="EntitiesHelper.LogicalElementHelper"/> numbers new zones.
+    /// </summary>
+    private HashSet<int?> OtherZoneAddresses()
+    {
+        var panel = Ray?.ParentPanel ?? Group?.ParentPanel;
+        return (panel?.Rays.Where(item => item != Ray).Select(item => item.Address) ?? [])
+            .Concat(panel?.Groups.Where(item => item != Group).Select(item => (int?)item.Address) ?? []).ToHashSet();
+    }
+
     /// <summary>Zone addresses still free on the zone's panel (the zone's own one included).</summary>
     public List<string> BuildFreeAddressList()
     {
-        if (Ray != null)
-        {
-            var panel = Ray.ParentPanel;
-            var busy = panel?.Rays.Where(item => item != Ray && item.ERayType == Ray.ERayType).Select(item => item.Address ?? 0).ToHashSet() ?? new HashSet<int>();
-            return Enumerable.Range(1, Ray.MaxAddress).Where(a => !busy.Contains(a)).Select(a => a.ToString()).ToList();
-        }
-        if (Group != null)
-        {
-            var panel = Group.ParentPanel;
-            var busy = panel?.Groups.Where(item => item != Group).Select(item => item.Address).ToHashSet() ?? new HashSet<int>();
-            return Enumerable.Range(1, Group.MaxAddress).Where(a => !busy.Contains(a)).Select(a => a.ToString()).ToList();
-        }
-        return new List<string>();
+        if (Ray == null && Group == null) return new List<string>();
+        var busy = OtherZoneAddresses();
+        return Enumerable.Range(1, Ray?.MaxAddress ?? Group!.MaxAddress).Where(a => !busy.Contains(a)).Select(a => a.ToString()).ToList();
     }
 
     /// <summary>Checks the name and the device; a zone node also its address and, for a fire zone, the number of devices in it.</summary>
@@ -107,17 +108,13 @@ public class LogicalElement : Entity, IAddress, ISortPriority, ILightEntity, ISv
     {
         ValidateName();
         Device?.Validate();
+        if (Ray == null && Group == null) return;
+        var address = Ray != null ? Ray.Address : Group!.Address;
+        SetError("AddressString", OtherZoneAddresses().Contains(address) ? $"Адрес {address} уже занят" : null);
         if (Ray is { } ray)
         {
-            var siblings = ray.ParentPanel?.Rays.Where(item => item != ray && item.ERayType == ray.ERayType && item.Address == ray.Address);
-            SetError("AddressString", siblings?.Any() == true ? $"Адрес {ray.Address} уже занят" : null);
             var count = ray.GetDevicesInZone();
             SetError("Ray.CountDetector", count > ray.ReadLogicalMax() ? $"{TallaRen.Vesta.Common.ResManager.CountDetectorInRay}: {count} > {ray.ReadLogicalMax()}" : null, ErrorType.Warning);
-        }
-        else if (Group is { } group)
-        {
-            var siblings = group.ParentPanel?.Groups.Where(item => item != group && item.Address == group.Address);
-            SetError("AddressString", siblings?.Any() == true ? $"Адрес {group.Address} уже занят" : null);
         }
     }
 
