@@ -67,6 +67,10 @@ public class AccessKey : Entity, ISvgImageSourse
         set => LinkSelection<LogicalElement>.Replace(DeviceLogicalElements, LinkKind.Exit, value);
     }
 
+    // The access-keys section's picks of keyboards and keys, as the stored links; a keyboard's section takes none.
+    [NotMapped, JsonIgnore]
+    public List<object> KeyboardElementsList => new LinkSelection<Keyboard>(Keyboards, _ => true, new LinkSelection<Key>(Keys, _ => true));
+
     [NotMapped, JsonIgnore]
     public string SvgSourse => "KeyboardSvg";
 

@@ -6,17 +6,21 @@ namespace TallaRen.Vesta.Vesta.DB.Entities.Base;
 /// The stored links of one kind (an element's entries, exits, fire zones, protection zones or
 /// access keys) as the edit dialogs and the keyboards section pick them: read from the links when
 /// asked for; what a grid adds, removes or clears through <see cref="IList"/> is added to or removed
-/// from the links as well.
+/// from the links as well. Picks of another type go on to <c>others</c>, the selection of another
+/// list of links, where there is one.
 /// </summary>
 public sealed class LinkSelection<T> : List<object>, IList where T : class
 {
     private readonly List<T> links;
     private readonly Func<T, bool> isOfKind;
+    private readonly IList? others;
 
-    public LinkSelection(List<T> links, Func<T, bool> isOfKind) : base(links.Where(isOfKind))
+    public LinkSelection(List<T> links, Func<T, bool> isOfKind, IList? others = null)
+        : base(links.Where(isOfKind).Concat(others?.Cast<object>() ?? []))
     {
         this.links = links;
         this.isOfKind = isOfKind;
+        this.others = others;
     }
 
     /// <summary>The links of the kind become the picks; links of other kinds stay.</summary>
@@ -29,7 +33,9 @@ public sealed class LinkSelection<T> : List<object>, IList where T : class
 
     int IList.Add(object? value)
     {
-        if (value is T link && !links.Contains(link))
+        if (value is not T link)
+            others?.Add(value);
+        else if (!links.Contains(link))
             links.Add(link);
         Add(value!);
         return Count - 1;
@@ -39,12 +45,15 @@ public sealed class LinkSelection<T> : List<object>, IList where T : class
     {
         if (value is T link)
             links.Remove(link);
+        else
+            others?.Remove(value);
         Remove(value!);
     }
 
     void IList.Clear()
     {
         links.RemoveAll(item => isOfKind(item));
+        others?.Clear();
         Clear();
     }
 }
