@@ -1,3 +1,5 @@
+using System.Collections;
+using DevExpress.XtraEditors.DXErrorProvider;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
@@ -112,10 +114,11 @@ public sealed class DataLayerTests : IDisposable
         manager.AddTacticElement(new TacticElement { Tactic = tactic, LogicalElement = groupRoot, Type = ETypeTacticElement.Output });
 
         var accessKey = new AccessKey { Name = "Duty", Code = "1234", Action = EAccessKeyAction.ResetZone };
-        accessKey.Panels.Add(panel);
-        accessKey.Keys.Add(key);
         accessKey.ZoneLogicalElements.Add(groupRoot);
         manager.AddAccessKey(accessKey);
+        // Bound as the access-keys section's grids pick a panel and a keyboard key.
+        ((IList)accessKey.Panels).Add(panel);
+        ((IList)accessKey.KeyboardElementsList).Add(key);
         return (panel, detector, siren, ray, rayRoot);
     }
 
@@ -182,6 +185,8 @@ public sealed class DataLayerTests : IDisposable
         led.Mode = ELedMode.FireZone;
         led.RaysLogicalElementsList = new List<object> { built.RayRoot };
         var roots = new List<Device> { built.Panel, unit };
+        // Saved first, as the export does.
+        manager.Save();
         var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, roots, manager.GlobalTactics, manager);
         var keyboardConfig = BuilderKeyboardConfig.BuildKeyboardConfig(unit.Keyboard, 0, roots, manager);
 
@@ -216,8 +221,52 @@ public sealed class DataLayerTests : IDisposable
         var accessKey = Assert.Single(copy.AllAccessKeys);
         Assert.Equal((EAccessKeyAction.ResetZone, ESwitchElement.Zone), (accessKey.Action, accessKey.ESwitchElement));
         Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
+        Assert.Same(panel, Assert.Single(accessKey.Panels));
         Assert.Equal(ELedMode.FireZone, keyboard.Leds.First().Mode);
         Assert.Same(ray.LogicalElement, Assert.Single(keyboard.Leds.First().ZoneLogicalElements));
+    }
+
+    /// <summary>
+    /// An address that an active sibling under the same parent holds is flagged on both devices, as
+    /// the device grid's free addresses leave it out; moving one to a free address clears both.
+    /// </summary>
+    [Fact]
+    public async Task DeviceAtAnAddressItsActiveSiblingHoldsIsFlaggedUntilMoved()
+    {
+        var manager = await NewSeededConfiguration();
+        var detector = Build(manager).Detector;
+        var second = new IPDDevice { Type = EDeviceType.Vesta_S, Name = "Smoke 2", Address = detector.Address, Active = true, Parent = detector.Parent, ParentPanel = detector.ParentPanel };
+        manager.AddNewDevices(new List<Device> { second });
+        var devices = new[] { detector, second };
+
+        devices.ForEach(item => item.Validate());
+        Assert.All(devices, item => Assert.Equal(ErrorType.Critical, item.Errors["AddressString"].ErrorType));
+        Assert.DoesNotContain(detector.Address.ToString(), second.GetFreeAddress());
+
+        second.Address = int.Parse(second.GetFreeAddress().First());
+        devices.ForEach(item => item.Validate());
+        Assert.All(devices, item => Assert.Equal(ErrorType.None, item.Errors["AddressString"].ErrorType));
+    }
+
+    /// <summary>
+    /// A panel's XML names a zone by its number alone, so fire and protection zones share one
+    /// number space: neither zone's number list offers the other's number, and a clash typed by
+    /// hand is flagged on both.
+    /// </summary>
+    [Fact]
+    public async Task FireAndProtectionZonesOfAPanelShareOneNumberSpace()
+    {
+        var manager = await NewSeededConfiguration();
+        var built = Build(manager);
+        var groupRoot = manager.AllLogicalElements.Single(item => item.Group is { IsGeneralGroup: false });
+        Assert.Equal((1, 2), (built.Ray.Address, groupRoot.Group!.Address));
+        Assert.DoesNotContain("1", groupRoot.BuildFreeAddressList());
+        Assert.DoesNotContain("2", built.RayRoot.BuildFreeAddressList());
+
+        groupRoot.Group.Address = 1;
+        var zones = new[] { groupRoot, built.RayRoot };
+        zones.ForEach(item => item.Validate());
+        Assert.All(zones, item => Assert.Equal(ErrorType.Critical, item.Errors["AddressString"].ErrorType));
     }
 
     [Fact]
