@@ -110,8 +110,7 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
     {
         SetError("Name", string.IsNullOrWhiteSpace(Name) ? "Не задано название устройства" : null, ErrorType.Warning);
         SetError("SerialNumber", DeviceType?.IsSerialNumberEditable == true && string.IsNullOrWhiteSpace(SerialNumber) ? TallaRen.Vesta.Common.ResManager.InvalidSerialNumber : null);
-        var busy = Address != null && (Parent ?? (Device?)ParentPanel)?.Children.Any(item => item != this && item.Active && item.Address == Address) == true;
-        SetError("AddressString", busy ? $"Адрес {AddressString} уже занят" : null);
+        SetError("AddressString", Address is { } address && BusyAddresses().Contains(address) ? $"Адрес {AddressString} уже занят" : null);
     }
 
     /// <summary>Rebuilds the dotted address of this device and of the devices below it.</summary>
@@ -128,12 +127,16 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
     {
         var owner = Parent ?? (Device?)ParentPanel;
         var max = owner?.DeviceType?.MaxAddress ?? owner?.DeviceType?.MaxChildrenDevice ?? 0;
-        var busy = (owner?.Children ?? new List<Device>())
+        var busy = BusyAddresses();
+        return Enumerable.Range(1, Math.Max(max, 0)).Where(item => !busy.Contains(item)).Select(item => item.ToString()).ToList();
+    }
+
+    /// <summary>The addresses the active siblings under this device's parent hold.</summary>
+    private HashSet<int> BusyAddresses() =>
+        ((Parent ?? (Device?)ParentPanel)?.Children ?? new List<Device>())
             .Where(item => item != this && item.Active && item.Address != null)
             .Select(item => item.Address!.Value)
             .ToHashSet();
-        return Enumerable.Range(1, Math.Max(max, 0)).Where(item => !busy.Contains(item)).Select(item => item.ToString()).ToList();
-    }
 
     /// <summary>The nearest aspiration device above this one.</summary>
     public Device? GetParentAspiration()
