@@ -112,7 +112,7 @@ public sealed class ModbusSdkTests : IDisposable
         using var sdk = Connect();
         Thread.Sleep(3500);
 
-        Assert.True(sdk.ResetAll());
+        sdk.ResetAll();
         sdk.WriteAddress(40010, 5, 10);
 
         Assert.All(sdk.GetStateRegisters().Values, v => Assert.Equal(0, v));

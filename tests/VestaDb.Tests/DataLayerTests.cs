@@ -117,7 +117,7 @@ public sealed class DataLayerTests : IDisposable
         accessKey.ZoneLogicalElements.Add(groupRoot);
         manager.AddAccessKey(accessKey);
         // Bound as the access-keys section's grids pick a panel and a keyboard key.
-        ((IList)accessKey.Panels).Add(panel);
+        accessKey.Panels.Add(panel);
         ((IList)accessKey.KeyboardElementsList).Add(key);
         return (panel, detector, siren, ray, rayRoot);
     }
@@ -163,27 +163,6 @@ public sealed class DataLayerTests : IDisposable
         Assert.Same(group.LogicalElement, Assert.Single(accessKey.ZoneLogicalElements));
     }
 
-    /// <summary>The tactics section's extra and reserve zone grids pick through the zone's lists: what they add or take back is its stored links.</summary>
-    [Fact]
-    public async Task ExtraAndReserveZonePicksAreTheStoredLinks()
-    {
-        var manager = await NewSeededConfiguration();
-        var panel = Build(manager).Panel;
-        var zone = panel.Groups.Single();
-        var other = new Group { Name = "Zone 2", Address = 3, ParentPanel = panel };
-        manager.AddGroups(new List<Group> { other }, new List<LogicalElement> { new() { Group = other, Name = other.Name } });
-        zone.AdditionalGroupsList.Add(other);
-        var reserve = zone.ReservGroupsList;
-        reserve.Add(other);
-        // A refused pick is taken back on the next turn.
-        reserve.Remove(other);
-        manager.Save();
-
-        var read = new RepositoryManager(Open()).Panels.OfType<Panel>().Single().Groups.Single(item => item.Name == zone.Name);
-        Assert.Equal(other.Name, Assert.Single(read.AdditionalGroups).Name);
-        Assert.Empty(read.ReservGroups);
-    }
-
     /// <summary>
     /// The Configurator's XML builders write the panel's zones, tactic and access key, and a
     /// display unit's led with the fire zone picked for it; its import builds them again in
@@ -205,6 +184,20 @@ public sealed class DataLayerTests : IDisposable
         var led = unit.Keyboard.Leds.First();
         led.Mode = ELedMode.FireZone;
         led.RaysLogicalElementsList = new List<object> { built.RayRoot };
+        // A key given an action and no access, as the dialog leaves it.
+        var key = unit.Keyboard.Keys.First();
+        (key.Access, key.Action) = (EKeyAccess.Nothing, EKeyAction.BlockDeviceOn);
+        key.DeviceLogicalElements.Add(LogicalElementHelper.OwnElement(built.Siren)!);
+        // The protection zone's extra and reserve zones.
+        var zones = new[] { new Group { Name = "Zone 3", Address = 3 }, new Group { Name = "Zone 4", Address = 4 } };
+        foreach (var zone in zones)
+        {
+            zone.ParentPanel = built.Panel;
+            manager.AddGroups(new List<Group> { zone }, new List<LogicalElement> { new() { Group = zone, Name = zone.Name } });
+        }
+        var protectionZone = built.Panel.Groups.Single(item => item.Name == "Zone 1");
+        protectionZone.AdditionalGroups.Add(zones[0]);
+        protectionZone.ReservGroups.Add(zones[1]);
         var roots = new List<Device> { built.Panel, unit };
         // Saved first, as the export does.
         manager.Save();
@@ -225,14 +218,15 @@ public sealed class DataLayerTests : IDisposable
 
         var ray = Assert.Single(panel.Rays);
         Assert.Equal((ERayType.Zone, EStateBlocked.Off), (ray.ERayType, ray.Blocked));
-        var group = Assert.Single(panel.Groups);
+        var group = panel.Groups.Single(item => item.Address == 2);
         Assert.Equal((EZoneExitType.APT, EStateBlocked.On), (group.Type, group.Blocked));
+        Assert.Equal((3, 4), (Assert.Single(group.AdditionalGroups).Address, Assert.Single(group.ReservGroups).Address));
         // Zone numbers name one zone of either kind, so the sounder comes back in both of its
-        // zones, and a new zone takes a number that neither holds.
+        // zones, and a new zone takes a number that no zone holds.
         Assert.Equal((1, 2), (ray.Address, group.Address));
         var siren = Assert.IsType<SirenDevice>(Assert.Single(ray.ExitsDevices));
         Assert.Same(siren, group.LogicalElement!.Children.Single(item => item.GroupDevice == EGroupDevice.Exit).Children.Single().Device);
-        Assert.Equal(3, LogicalElementHelper.GetAddress(LogicalElementHelper.OwnElement(panel)!, new List<Ray>()));
+        Assert.Equal(5, LogicalElementHelper.GetAddress(LogicalElementHelper.OwnElement(panel)!, new List<Ray>()));
         Assert.Equal(("1", "1.3"), (panel.AddressString, siren.AddressString));
         Assert.All(new Device[] { panel, siren }, device => Assert.Equal(EnumHelper.GetDisplayValue(device.Type), LogicalElementHelper.OwnElement(device)!.Name));
         var tactic = Assert.Single(panel.Tactics);
@@ -245,28 +239,39 @@ public sealed class DataLayerTests : IDisposable
         Assert.Same(panel, Assert.Single(accessKey.Panels));
         Assert.Equal(ELedMode.FireZone, keyboard.Leds.First().Mode);
         Assert.Same(ray.LogicalElement, Assert.Single(keyboard.Leds.First().ZoneLogicalElements));
+        var importedKey = keyboard.Keys.First();
+        Assert.Equal((EKeyAccess.Nothing, EKeyAction.BlockDeviceOn), (importedKey.Access, importedKey.Action));
+        Assert.Same(siren, Assert.Single(importedKey.DeviceLogicalElements).Device);
     }
 
     /// <summary>
-    /// An address that an active sibling under the same parent holds is flagged on both devices, as
-    /// the device grid's free addresses leave it out; moving one to a free address clears both.
+    /// An address that another active device of the same dotted space holds, a sibling or the input
+    /// of a module that takes no address, is flagged on both devices, as the device grid's free
+    /// addresses leave it out; moving one to a free address clears both.
     /// </summary>
     [Fact]
-    public async Task DeviceAtAnAddressItsActiveSiblingHoldsIsFlaggedUntilMoved()
+    public async Task DeviceAtAnAddressAnotherDeviceOfItsSpaceHoldsIsFlaggedUntilMoved()
     {
         var manager = await NewSeededConfiguration();
         var detector = Build(manager).Detector;
-        var second = new IPDDevice { Type = EDeviceType.Vesta_S, Name = "Smoke 2", Address = detector.Address, Active = true, Parent = detector.Parent, ParentPanel = detector.ParentPanel };
-        manager.AddNewDevices(new List<Device> { second });
-        var devices = new[] { detector, second };
+        var second = new IPDDevice { Type = EDeviceType.Vesta_S, Name = "Smoke 2", Active = true, Parent = detector.Parent, ParentPanel = detector.ParentPanel };
+        var module = new Device { Type = EDeviceType.MultiInputModule8, Name = "Module 1", Active = true, Parent = detector.Parent, ParentPanel = detector.ParentPanel };
+        var input = new EntryDevice { Type = EDeviceType.ArmSecurity, Name = "Input 1", Active = true, Parent = module, ParentPanel = detector.ParentPanel };
+        manager.AddNewDevices(new List<Device> { second, module, input });
 
-        devices.ForEach(item => item.Validate());
-        Assert.All(devices, item => Assert.Equal(ErrorType.Critical, item.Errors["AddressString"].ErrorType));
-        Assert.DoesNotContain(detector.Address.ToString(), second.GetFreeAddress());
+        foreach (var other in new Device[] { second, input })
+        {
+            var devices = new[] { detector, other };
+            other.Address = detector.Address;
+            devices.ForEach(item => item.Validate());
+            Assert.All(devices, item => Assert.Equal(ErrorType.Critical, item.Errors["AddressString"].ErrorType));
+            Assert.DoesNotContain(detector.Address.ToString(), other.GetFreeAddress());
 
-        second.Address = int.Parse(second.GetFreeAddress().First());
-        devices.ForEach(item => item.Validate());
-        Assert.All(devices, item => Assert.Equal(ErrorType.None, item.Errors["AddressString"].ErrorType));
+            other.Address = int.Parse(other.GetFreeAddress().First());
+            devices.ForEach(item => item.Validate());
+            Assert.All(devices, item => Assert.Equal(ErrorType.None, item.Errors["AddressString"].ErrorType));
+            Assert.DoesNotContain(other.Address.ToString(), detector.GetFreeAddress());
+        }
     }
 
     /// <summary>

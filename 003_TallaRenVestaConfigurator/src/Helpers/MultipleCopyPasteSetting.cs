@@ -37,7 +37,8 @@ internal static class MultipleCopyPasteSetting
 
 	/// <summary>
 	/// Pastes each copied field value into every selected node. The fields Name, TextForLoading,
-	/// SerialNumber and AddressString are skipped, since they identify a single device.
+	/// SerialNumber and AddressString are skipped, since they identify a single device, and so are
+	/// Ray.Address and Group.Address, the numbers of a fire zone and a protection zone.
 	/// </summary>
 	public static void OnPastingFromClipboard([NotNull] PastingFromClipboardEventArgs e)
 	{
@@ -51,7 +52,7 @@ internal static class MultipleCopyPasteSetting
 
 		var selectedCells = treeList.GetSelectedNodes();
 		data.ToList()
-			.Where(item => item.FieldName is not "Name" and not "TextForLoading" and not "SerialNumber" and not "AddressString")
+			.Where(item => item.FieldName is not "Name" and not "TextForLoading" and not "SerialNumber" and not "AddressString" and not "Ray.Address" and not "Group.Address")
 			.ForEach(cell =>
 			{
 				selectedCells.ForEach(item => treeList.View.SetNodeValue(item, cell.FieldName, cell.Value));

@@ -3,8 +3,8 @@ using System;
 namespace TallaRen.Vesta.Common.Enums.Converter
 {
     /// <summary>
-    /// Codes "0", "1" and "2" map to access levels; anything else throws on read but gives null on
-    /// write.
+    /// Codes "0", "1" and "2" map to access levels. A missing code reads as Nothing, which is written
+    /// as null (no code); anything else throws on read.
     /// </summary>
     public static class EKeyAccessConverter
     {
@@ -15,6 +15,7 @@ namespace TallaRen.Vesta.Common.Enums.Converter
                 "0" => EKeyAccess.Available,
                 "1" => EKeyAccess.NeedKey,
                 "2" => EKeyAccess.Block,
+                null => EKeyAccess.Nothing,
                 _ => throw new ArgumentOutOfRangeException(nameof(access), access, null)
             };
         }

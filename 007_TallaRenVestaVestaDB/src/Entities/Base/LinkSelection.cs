@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 
 namespace TallaRen.Vesta.Vesta.DB.Entities.Base;
 
@@ -32,11 +33,20 @@ public sealed class LinkSelection<T> : List<object>, IList where T : class
         links.AddRange(kept);
     }
 
-    /// <summary>The links of the kind as picks that a grid sees change: each change makes them the links.</summary>
+    /// <summary>
+    /// The links of the kind as picks that a grid sees change: what it adds, removes or clears is added to or removed
+    /// from the links, so links made elsewhere since the picks were read stay.
+    /// </summary>
     public static ObservableCollection<object> Observe(List<T> links, Func<T, bool> isOfKind)
     {
         var picks = new ObservableCollection<object>(links.Where(isOfKind));
-        picks.CollectionChanged += (_, _) => Replace(links, isOfKind, picks);
+        picks.CollectionChanged += (_, change) =>
+        {
+            if (change.Action == NotifyCollectionChangedAction.Reset)
+                links.RemoveAll(item => isOfKind(item));
+            change.OldItems?.OfType<T>().ToList().ForEach(item => links.Remove(item));
+            links.AddRange(change.NewItems?.OfType<T>().Where(item => !links.Contains(item)).ToList() ?? []);
+        };
         return picks;
     }
 

@@ -104,7 +104,7 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
 
     /// <summary>
     /// A device needs a name; a device whose serial number is entered by hand needs one; its address must be one that no
-    /// active sibling under its parent holds, as <see cref="GetFreeAddress"/> reckons it.
+    /// other active device of its dotted space holds, as <see cref="GetFreeAddress"/> reckons it.
     /// </summary>
     public void Validate()
     {
@@ -122,7 +122,7 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
         Children.ForEach(item => item.ChangeAddressString());
     }
 
-    /// <summary>Addresses this device may take under its parent: those no active sibling holds, its own included.</summary>
+    /// <summary>Addresses this device may take under its parent: those no other active device of its dotted space holds, its own included.</summary>
     public List<string> GetFreeAddress()
     {
         var owner = Parent ?? (Device?)ParentPanel;
@@ -131,12 +131,22 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
         return Enumerable.Range(1, Math.Max(max, 0)).Where(item => !busy.Contains(item)).Select(item => item.ToString()).ToList();
     }
 
-    /// <summary>The addresses the active siblings under this device's parent hold.</summary>
-    private HashSet<int> BusyAddresses() =>
-        ((Parent ?? (Device?)ParentPanel)?.Children ?? new List<Device>())
+    /// <summary>
+    /// The addresses the other active devices of this device's dotted space hold: those below its nearest addressed
+    /// ancestor, reached through devices that take no address (a module's inputs stand beside the detectors of its line).
+    /// </summary>
+    private HashSet<int> BusyAddresses()
+    {
+        var owner = Parent ?? (Device?)ParentPanel;
+        while (owner is { Address: null } && (owner.Parent ?? (Device?)owner.ParentPanel) is { } above && above != owner) owner = above;
+        return InAddressSpace(owner?.Children ?? new List<Device>())
             .Where(item => item != this && item.Active && item.Address != null)
             .Select(item => item.Address!.Value)
             .ToHashSet();
+    }
+
+    private static IEnumerable<Device> InAddressSpace(IEnumerable<Device> devices) =>
+        devices.SelectMany(item => item.Address == null ? InAddressSpace(item.Children) : new[] { item });
 
     /// <summary>The nearest aspiration device above this one.</summary>
     public Device? GetParentAspiration()
