@@ -638,8 +638,8 @@ internal sealed class MainViewModel : ViewModelBase
     private void OnConnect()
     {
         // Reconnecting stops any earlier loop and SDK before creating new ones, so two pollers
-        // never share the port. The token source is created before Task.Run, because Loop
-        // dereferences it straight away.
+        // never share the port. The loop is handed its own token and SDK, so a later reconnect
+        // cannot switch it over to the new ones.
         cancelTokenSource?.Cancel();
         modbusSdk?.Dispose();
         // SlaveAddress is converted with Convert.ToInt32, so a non-numeric value throws here,
@@ -647,17 +647,19 @@ internal sealed class MainViewModel : ViewModelBase
         modbusSdk = new (ConnectionSetting.ComPort!, ConnectionSetting.BaudRateInt, ConnectionSetting.Parity,
             Convert.ToInt32(ConnectionSetting.SlaveAddress));
         cancelTokenSource = new ();
-        Task.Run(Loop);
+        CancellationToken token = cancelTokenSource.Token;
+        ModbusSDK sdk = modbusSdk;
+        Task.Run(() => Loop(token, sdk));
         IsConnect = true;
     }
 
-    private void Loop()
+    private void Loop(CancellationToken token, ModbusSDK sdk)
     {
         // Outer loop: waits one second, clears every register, then runs the inner poll loop. An
         // exception from the inner loop is swallowed, so the next outer pass restarts polling
         // after a one-second pause with all register values wiped. Cancellation ends both loops,
         // because WaitOne returns true once the token's handle is signalled.
-        while (!cancelTokenSource!.Token.WaitHandle.WaitOne(1000))
+        while (!token.WaitHandle.WaitOne(1000))
         {
             try
             { 
@@ -670,13 +672,13 @@ internal sealed class MainViewModel : ViewModelBase
                 // registers, then a status refresh. The status needs both sets, so keeping this
                 // order means MonitoringStatus sees the newest WriteValue before the ReadValue
                 // checks run.
-                while (!cancelTokenSource!.Token.WaitHandle.WaitOne(2000))
+                while (!token.WaitHandle.WaitOne(2000))
                 {
                     {
                         // Modbus reads happen on this background thread; only the writes into
                         // Register objects are marshalled to the UI thread with Dispatcher.Invoke,
                         // because the bound Register properties belong to the UI.
-                        Dictionary<int, ushort> addressRegisters = modbusSdk!.GetAddressRegisters();
+                        Dictionary<int, ushort> addressRegisters = sdk.GetAddressRegisters();
 
                         Application.Current.Dispatcher.Invoke(() =>
                         {
@@ -695,7 +697,7 @@ internal sealed class MainViewModel : ViewModelBase
                     }
 
                     {
-                        Dictionary<int, ushort> stateRegisters = modbusSdk!.GetStateRegisters();
+                        Dictionary<int, ushort> stateRegisters = sdk.GetStateRegisters();
 
                         Application.Current.Dispatcher.Invoke(() =>
                         {
