@@ -52,9 +52,9 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                     throw new ArgumentOutOfRangeException();
             }
 
-            // A trailing skip line would have nothing left to skip to, so it is dropped. Last()
-            // throws when no condition was built, for example when every condition is empty.
-            if (conditions.Last() != null && conditions.Last() is XmlSkipScriptElement)
+            // A trailing skip line would have nothing left to skip to, so it is dropped. Nothing
+            // is dropped when no condition was built, for example when every condition is empty.
+            if (conditions.Count > 0 && conditions.Last() is XmlSkipScriptElement)
                 conditions.Remove(conditions.Last());
 
             script += string.Join(Environment.NewLine, conditions.Select(i => i.GetCondition()));
@@ -128,7 +128,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                                     operators.Add(scriptElement);
                                 }
                             });
-                            operatorsList.Add(operators);
+                            if (operators.Count > 0) operatorsList.Add(operators);
                             break;
                         }
                     case LogicOperatorScriptElement and:
@@ -157,9 +157,9 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                 {
                     case ConditionScriptElement conditionScript:
                     {
-                        // A condition with no bound element is left out, and no skip line is added
+                        // An empty condition is left out, and no skip line is added
                         // for it.
-                        if (conditionScript.Element == null) break;
+                        if (conditionScript.IsEmpty()) break;
                         var scriptElement = GetConditionDeviceScriptElement(conditionScript, panel, tactics);
                         // Under OR, a true condition runs the skip line that follows it into the
                         // actions. Only the last condition, when false, jumps over every action;
@@ -176,7 +176,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                     case LogicOperatorScriptElement { OperatorScript: EOperatorScript.Or } and:
                         and.ScriptElements.ForEach(it =>
                         {
-                            if(!(it is ConditionScriptElement condition)) return;
+                            if(!(it is ConditionScriptElement condition) || condition.IsEmpty()) return;
                             var scriptElement = GetConditionDeviceScriptElement(condition, panel, tactics);
                             scriptElement.ElseSkip = 1;
                             var skip = new XmlSkipScriptElement();
@@ -184,7 +184,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                             conditions.Add(scriptElement);
                             conditions.Add(skip);
                         });
-                        if (isLast)
+                        if (isLast && conditions.Count > 0)
                         {
                             if (conditions.Last() != null && conditions.Last() is XmlSkipScriptElement)
                                 conditions.Remove(conditions.Last());
@@ -199,7 +199,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                         var operators = new List<XmlScriptElement>();
                         logicOperator.ScriptElements.ForEach(it =>
                         {
-                            if (!(it is ConditionScriptElement condition)) return;
+                            if (!(it is ConditionScriptElement condition) || condition.IsEmpty()) return;
                             var scriptElement = GetConditionDeviceScriptElement(condition, panel, tactics);
                             // Starts at actions.Count - 1 when this group is last, or 0 when it is
                             // not. The increments that follow add the length of the group, so
@@ -209,8 +209,8 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.Builder
                             operators.Add(scriptElement);
                             operators.ForEach(e => e.ElseSkip++);
                         });
-                        // Earlier skip lines have to cross this whole group as well.
-                        conditions.Where(i => i is XmlSkipScriptElement).ForEach(it => it.ElseSkip += (byte)operators.Count);
+                        // Earlier skip lines have to cross this whole group and its closing skip line as well.
+                        conditions.Where(i => i is XmlSkipScriptElement).ForEach(it => it.ElseSkip += (byte)(operators.Count + 1));
                         conditions.AddRange(operators);
                         // A closing skip line follows the group; if it ends up as the final line,
                         // GetCurrentScript removes it.
