@@ -117,7 +117,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 				{
 					case 1:
 						if (GlobalTactics.Count < num + 1)
-							GlobalTactics.Add(new Tactic {Name = $"Tactic {num + 1}"});
+							CheckGlobalTacticCount(num);
 
 						break;
 					case 2:
@@ -613,7 +613,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 			// fire-fighting tactic, with each zone as an input.
 			panelConfig.Zones
 				.Where(item => item is ZKPS zkps && !string.IsNullOrEmpty(zkps.ZoneIfAlarm) &&
-				               !string.IsNullOrEmpty(zkps.NextZoneInRoom) && zkps.NextZoneInRoom == "0")
+				               (string.IsNullOrEmpty(zkps.NextZoneInRoom) || zkps.NextZoneInRoom == "0"))
 				.GroupBy(item => ((ZKPS) item).ZoneIfAlarm)
 				.ForEach(item =>
 				{
