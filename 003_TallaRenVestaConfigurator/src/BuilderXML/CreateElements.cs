@@ -200,7 +200,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
 
             exit.NoAnswerDelay = int.Parse(deviceExit.NoAnswerDelay ?? "0");
             exit.FailureDelay = int.Parse(deviceExit.FailureDelay ?? "0");
-            exit.FailureOffDelay = int.Parse(deviceExit.FailureDelay ?? "0");
+            exit.FailureOffDelay = int.Parse(deviceExit.FailureOffDelay ?? "0");
 
             // Three states: "1" gives true; otherwise false only when no NetCheckMode bit is set;
             // otherwise null.
