@@ -176,8 +176,7 @@ internal static class ImportXML
                 {
                     // Within the serial range of this type, the last decimal digit of the serial
                     // chooses the variant, so serial ...2 maps to UoRasoEvakEntry. Any other last
-                    // digit leaves the default pair, and the Mode check below then throws on its
-                    // null Value.
+                    // digit gives the plain UoAso entry.
                     switch (serial % 10)
                     {
                         case 1:
@@ -191,6 +190,10 @@ internal static class ImportXML
                         case 3:
                             variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoDor);
+                            break;
+                        default:
+                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                                item.Key == EDeviceType.UoAso);
                             break;
                     }
 
