@@ -68,9 +68,8 @@ public abstract class XmlFormatElement : IXmlFormatElement
             }
             else if (pi.PropertyType == typeof(long))
             {
-                // Convert.ToUInt32 throws OverflowException for a long below zero or above the
-                // UInt32 range.
-                UInt32 value = Convert.ToUInt32(pi.GetValue(this));
+                // Any value other than zero means the setting is used.
+                long value = Convert.ToInt64(pi.GetValue(this));
                 if (formattedProp.Format > format && value != 0)
                 {
                     errors.Add(GetDisplayValue(pi));
