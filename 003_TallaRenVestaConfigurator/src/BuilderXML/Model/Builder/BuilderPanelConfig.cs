@@ -540,12 +540,11 @@ internal static class BuilderPanelConfig
 
                                     tactic.TacticElements.Where(item => item.Type == ETypeTacticElement.LineIf).ForEach(it =>
                                     {
-                                        // This checks whether the output is a partition, not the
-                                        // input. In that case links are made from the output
-                                        // partition's child rays rather than from the input.
-                                        if(element.LogicalElement.Ray?.ERayType == ERayType.Partition)
+                                        // A partition input is linked through each of its child
+                                        // rays.
+                                        if(it.LogicalElement.Ray?.ERayType == ERayType.Partition)
                                         {
-                                            element.LogicalElement.Children.Where(i => i.Ray != null).ToList()
+                                            it.LogicalElement.Children.Where(i => i.Ray != null).ToList()
                                                 .ForEach(i => AddLink(i, localZone, panelConfig));
                                         }
                                         else
