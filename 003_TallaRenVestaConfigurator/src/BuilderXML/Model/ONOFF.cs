@@ -88,17 +88,17 @@ public sealed class ONOFF : XmlZone
                 errors.Add($"{ResManager.BlockedGroup} {ResManager.Value} {Blocked}");
             }
 
-            // A null delay is rejected, and so is any parsed value above 255, which is the upper
-            // end of the documented [0…255] range. For example, "256" is reported and "255" is
-            // accepted.
-            if (StartDelay == null || (int.TryParse(StartDelay, out int result) && result > 255))
+            // A null, non-numeric or negative delay is rejected, and so is any value above 255,
+            // the upper end of the documented [0…255] range. For example, "256" is reported and
+            // "255" is accepted.
+            if (StartDelay == null || !int.TryParse(StartDelay, out int result) || result < 0 || result > 255)
             {
                 errors.Add($"{ResManager.StartDelayGroup} {ResManager.Value} {StartDelay}");
             }
 
             // Uses the same rule as StartDelay, with a separate out variable so both checks can
             // sit in one method scope.
-            if (StopDelay == null || (int.TryParse(StopDelay, out int result1) && result1 > 255))
+            if (StopDelay == null || !int.TryParse(StopDelay, out int result1) || result1 < 0 || result1 > 255)
             {
                 errors.Add($"{ResManager.StopDelayGroup} {ResManager.Value} {StopDelay}");
             }
