@@ -77,7 +77,7 @@ internal class ErrorElement : ViewModelBase, ISvgImageSourse, IDXDataErrorInfo, 
                 if (panel.ConsumptionCount > 250m)
                 {
                     panel.Errors["Name"].ErrorType = ErrorType.Warning;
-                    errorText.ErrorType = ErrorType.Warning;
+                    errorText.ErrorType = errorText.ErrorType is ErrorType.Critical or ErrorType.User1 ? errorText.ErrorType : ErrorType.Warning;
                     errorText.ErrorList = errorText.ErrorList
                         .Select(m => m.Replace(ResManager.ConsumptionWarning, string.Format(ResManager.ConsumptionCheckWarning, errorConsumption))).ToList();
                     ErrorsList.Add(new ErrorInfo(string.Format(ResManager.ConsumptionCheckWarning, errorConsumption), ErrorType.Warning));
@@ -89,7 +89,7 @@ internal class ErrorElement : ViewModelBase, ISvgImageSourse, IDXDataErrorInfo, 
             // consumption shows up here as a Warning.
             if (erType is ErrorType.Critical or ErrorType.Warning or ErrorType.User1)
             {
-                errorText.ErrorType = element.Errors["Name"].ErrorType;
+                errorText.ErrorType = errorText.ErrorType is ErrorType.Critical or ErrorType.User1 ? errorText.ErrorType : element.Errors["Name"].ErrorType;
                 errorText.ErrorList.Add(ResManager.ErrorPanel);
                 ErrorsList.Add(new ErrorInfo(ResManager.ErrorPanel, element.Errors["Name"].ErrorType));
                 // The warning may be skipped only if it comes from the element and not from the
