@@ -91,6 +91,9 @@ namespace TallaRen.Vesta.Configurator.Services.Behaviors
                 case CollectionChangeAction.Add:
                     row.IsChecked = true;
                     break;
+                case CollectionChangeAction.Remove:
+                    row.IsChecked = false;
+                    break;
             }
         }
 
