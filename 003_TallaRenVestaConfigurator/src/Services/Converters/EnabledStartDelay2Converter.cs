@@ -27,9 +27,9 @@ sealed class EnabledStartDelay2Converter : MarkupExtension, IValueConverter
                 .Expand(item => item.Children)
                 .Where(item => item.Device is EntryDevice)
                 .Any(item => (item.Device as EntryDevice)?.TypeSignal == EEntryTypeSignal.K);
-        if (enabled)
+        if (!enabled)
         {
-            // Converting has a side effect: showing an editable field sets the group's second
+            // Converting has a side effect: showing a locked field sets the group's second
             // start delay to zero.
             item.Group.StartDelay2 = 0;
         }
