@@ -134,9 +134,9 @@ namespace TallaRen.Vesta.Configurator.Services
                     return;
                 }
 
-                // In the general group a child is skipped unless it already has at least two
-                // logical elements, so 0 or 1 existing links means no new element.
-                if (element.Group?.IsGeneralGroup == true && item.LogicalElements.Count <= 1)
+                // In the general group a child is skipped unless the general group accepts it,
+                // as in the drop check.
+                if (element.Group?.IsGeneralGroup == true && !ZoneHelper.IsDeviceDropGeneralGroup(item, element.Group!))
                 {
                     return;
                 }
@@ -169,9 +169,12 @@ namespace TallaRen.Vesta.Configurator.Services
                 // branches.
                 var entity = (logicalElement.Device is EntryDevice || logicalElement.Device.DeviceType.Mode == EDeviceMode.Bistable) ? entryElement : exitElement;
                 // The element is added to the new branch before it is removed from the old parent.
-                // If the new branch is null, the element is only detached and its Parent becomes
-                // null.
-                entity?.Children.Add(logicalElement);
+                // If the new branch is null, the element stays where it is.
+                if (entity == null)
+                {
+                    return;
+                }
+                entity.Children.Add(logicalElement);
                 logicalElement.Parent!.Children.Remove(logicalElement);
                 logicalElement.Parent = entity;
             }
@@ -213,9 +216,8 @@ namespace TallaRen.Vesta.Configurator.Services
                         }
 
                         // Capacity counts existing logical elements plus devices reached through
-                        // exit rays. With a maximum of 2, one link and one ray device still pass,
-                        // but a third one fails.
-                        if (device.LogicalElements.Count + device.ExitsRays.Sum(item => item.GetDevicesInZone()) > device.MaxLogicalElement)
+                        // exit rays; a device that has reached its maximum is refused.
+                        if (device.LogicalElements.Count + device.ExitsRays.Sum(item => item.GetDevicesInZone()) >= device.MaxLogicalElement)
                         {
                             return false;
                         }
@@ -273,7 +275,7 @@ namespace TallaRen.Vesta.Configurator.Services
         {
             // The same capacity test as for single devices is used, and only non-fire entries and
             // non-fire-zone outputs qualify. Other device kinds are always excluded.
-            return device.Children.Where(item => item.Active && !(item.LogicalElements.Count + item.ExitsRays.Sum(m => m.GetDevicesInZone()) > item.MaxLogicalElement) && (item is EntryDevice entryDevice && entryDevice.TypeEntry != ETypeEntry.Firefighter || item is ExitDevice exitDevice && exitDevice.Signal.GetCategory() != "FireZone")).ToList();
+            return device.Children.Where(item => item.Active && item.LogicalElements.Count + item.ExitsRays.Sum(m => m.GetDevicesInZone()) < item.MaxLogicalElement && (item is EntryDevice entryDevice && entryDevice.TypeEntry != ETypeEntry.Firefighter || item is ExitDevice exitDevice && exitDevice.Signal.GetCategory() != "FireZone")).ToList();
         }
         
         /// <summary>
