@@ -43,15 +43,15 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                         // itself. Its active entries are added in its place.
                         if (DeviceTypeHelper.IsFakeDevice(device.Type) && !DeviceTypeHelper.IsDragDeviceAndChildren(device.Type))
                         {
-                            // Entries must match the signal type of the ray's first child. An
-                            // empty ray falls back to 0.
-                            var typeSignal = (element.Children.FirstOrDefault()?.Device as DeviceEntry)?.TypeSignal ?? 0;
+                            // Entries must match the signal type of the ray's first entry child. A
+                            // ray without entries falls back to 0.
+                            var typeSignal = (element.Children.FirstOrDefault(child => child.Device is DeviceEntry)?.Device as DeviceEntry)?.TypeSignal ?? 0;
                             // Entries already in the ray are skipped, as are entries whose logical
-                            // element count is above their maximum.
+                            // element count has reached their maximum.
                             device.Children.Where(item => item.Active &&
                                         (item is DeviceEntry { TypeSignal: var val } && val == typeSignal) &&
                                         element.Children.All(it => it.Device?.ElementGuid != item.ElementGuid) &&
-                                        item.LogicalElements.Count <= item.MaxLogicalElement)
+                                        item.LogicalElements.Count < item.MaxLogicalElement)
                                   .ForEach(item =>
                                   {
                                       elements.Add(new LogicalElement { Parent = element, Device = item, Name = item.Name, AddressString = item.AddressString });
@@ -144,15 +144,14 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                         return logicalElement.Ray.ERayType == ERayType.Zone
                                 ? entry != null
                                       ? devices.Any(item => logicalElement.Children.All(it => it.Device?.ElementGuid != item.ElementGuid) &&
-                                                            item.LogicalElements.Count <= item.MaxLogicalElement &&
+                                                            item.LogicalElements.Count < item.MaxLogicalElement &&
                                                             IsNeedTypeSignal(entry as DeviceEntry, item as DeviceEntry))
                                       : logicalElement.Children.All(item => item.Device?.ElementGuid != dragDevice.ElementGuid)
                                 : false;
                     }
 
-                    // The check uses greater-than, so a device exactly at its maximum still
-                    // passes.
-                    if (dragDevice.LogicalElements.Count > dragDevice.MaxLogicalElement)
+                    // A device whose logical element count has reached its maximum is refused.
+                    if (dragDevice.LogicalElements.Count >= dragDevice.MaxLogicalElement)
                     {
                         return false;
                     }
