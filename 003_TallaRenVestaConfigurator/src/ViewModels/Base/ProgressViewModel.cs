@@ -63,7 +63,7 @@ public abstract class ProgressViewModel : ViewModelBase
     private void OnClosing(CancelEventArgs e)
     {
         taskController.Cancel();
-        Cmd.Kill();
+        Cmd?.Kill();
     }
 
     protected virtual void WorkConfigurations([NotNull] RoutedEventArgs e, CancellationTokenSource token)
