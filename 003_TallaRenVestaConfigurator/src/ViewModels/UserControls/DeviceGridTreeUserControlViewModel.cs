@@ -415,6 +415,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                         {
                             SelectedDevice.Children.Remove(item);
                             Manager.RemoveDevices(new List<Device>() { item });
+                            return;
                         }
 
                         if (item.ElementGuid == Guid.Empty)
@@ -424,8 +425,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                         }
                     });
 
-                    // First throws if the driver has no children left after this pass.
-                    SelectedDevice.Children.First().ChangeAddressString();
+                    // Nothing is updated if the driver has no children left after this pass.
+                    SelectedDevice.Children.FirstOrDefault()?.ChangeAddressString();
                 }
 
                 try
