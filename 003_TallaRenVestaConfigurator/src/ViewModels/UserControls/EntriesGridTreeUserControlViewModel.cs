@@ -89,15 +89,12 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
         public void OnPasteSettingsElementCommandExecuted()
         {
             // Each selected device is checked on its own, so a mixed selection pastes only into
-            // entry devices and skips the rest.
+            // entry devices of the copied type and skips the rest.
             SelectedDevices
-                .Where(CanPasteSettingsElementCommandExecute)
+                .Where(item => CanPasteSettingsElementCommandExecute(item) && CopyElement.DeviceType == item.DeviceType)
                 .ForEach(item => (item as EntryDevice)?.CopySetting(CopyElement));
         }
 
-        /// <summary>
-        /// The device type is compared only for the focused device, not for every selected device.
-        /// </summary>
         public bool CanPasteSettingsElementCommandExecute() =>
             CanPasteSettingsElementCommandExecute(SelectedDevice) 
             && CopyElement.DeviceType == SelectedDevice.DeviceType;
