@@ -77,6 +77,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 MaxDeviceCount = ((Device)parent.ParentPanel).ChildrenBusyAddressCount;
             }
 
+            parentMaxDeviceCount = MaxDeviceCount;
             FullDeviceTypes = new ObservableCollection<DeviceTypeNode>(ListConverterToKey.GetAddDeviceList(parent));
             // Only nodes with a ParentId can be selected. Nodes without one act as grouping
             // headers in FullDeviceTypes.
@@ -238,6 +239,10 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 {
                     MaxDeviceCount = 63 - rootDevices.Count;
                 }
+                else
+                {
+                    MaxDeviceCount = parentMaxDeviceCount;
+                }
 
                 MinSerialNumber = DeviceInfo.MinSerialNumber;
                 MaxSerialNumber = DeviceInfo.MaxSerialNumber;
@@ -305,7 +310,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         private string ValidateSerialNumber()
         {
             // Serial numbers are not validated for RDT control units.
-            if (SelectedDeviceType.Type is EDeviceType.ControlUnitRdt or EDeviceType.AddressableControlUnitRdt)
+            if (SelectedDeviceType?.Type is EDeviceType.ControlUnitRdt or EDeviceType.AddressableControlUnitRdt)
             {
                 return string.Empty;
             }
@@ -496,6 +501,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         private int deviceCount = 1;
         private IDeviceInfo deviceInfo;
         private int maxDeviceCount;
+        private int parentMaxDeviceCount;
         private int? maxSerialNumber;
         private int? minSerialNumber;
         private bool needsDeviceType;
