@@ -145,8 +145,8 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
  
     /// <summary>
     /// Every run replaces Groups and LogicalElements, so the caller sees only the latest group. The
-    /// three searches are concatenated without removing duplicates, so a device matched by two
-    /// searches gets two elements.
+    /// three searches are concatenated and duplicates removed, so a device matched by two
+    /// searches gets one element.
     /// </summary>
     private void OnAddElementCommandExecuted()
     {
@@ -159,6 +159,7 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
         if (!CheckEmptySearch(this.Search1)) devicesList.AddRange(this.SearchDevicesByCriteria(this.Search1));
         if (!CheckEmptySearch(this.Search2)) devicesList.AddRange(this.SearchDevicesByCriteria(this.Search2));
         if (!CheckEmptySearch(this.Search3)) devicesList.AddRange(this.SearchDevicesByCriteria(this.Search3));
+        devicesList = devicesList.Distinct().ToList();
  
         // Address is computed while Groups is still empty, before this group is added to it.
         var group = new Group
