@@ -125,7 +125,7 @@ public sealed class AddRayWindowViewModel : ViewModelBase
             .Expand(item => item.Children)
             .Where(item => item.Active
                            && item.State
-                           && item.LogicalElements.Count <= item.MaxLogicalElement
+                           && item.LogicalElements.Count < item.MaxLogicalElement
                            && (item.DeviceType.Mode == EDeviceMode.Entry
                                || item.DeviceType.Mode == EDeviceMode.Detector && item.Type != EDeviceType.DetektorGooid)
                            && item is EntryDevice entryDevice
@@ -143,8 +143,8 @@ public sealed class AddRayWindowViewModel : ViewModelBase
         LogicalElements = [];
         List<Device> searchDevices = [];
 
-        // Matches from the three searches are appended in turn without removing duplicates. A
-        // device that fits two searches is added under two rays.
+        // Matches from the three searches are appended in turn and duplicates removed, so a
+        // device that fits two searches is added once.
         if (CheckEmptySearch(Search1) == false)
             searchDevices.AddRange(SearchDevicesByCriteria(Search1));
 
@@ -154,9 +154,11 @@ public sealed class AddRayWindowViewModel : ViewModelBase
         if (CheckEmptySearch(Search3) == false)
             searchDevices.AddRange(SearchDevicesByCriteria(Search3));
 
+        searchDevices = searchDevices.Distinct().ToList();
+
         // If no criteria are filled in but grouping by room is on, every device of the panel is
         // used instead.
-        if (searchDevices.Any() == false)
+        if (CheckEmptySearch(Search1) && CheckEmptySearch(Search2) && CheckEmptySearch(Search3))
         {
             if (IsFormZoneByName || IsFormZoneByNumberRoom)
                 searchDevices.AddRange(devices);
