@@ -71,11 +71,16 @@ internal sealed class EditGroupSettingsViewModel : ViewModelBase
     /// </summary>
     private void OnSelectedLogicalElementChanged(LogicalElement value)
     {
+        FreeAddress.Clear();
+        if (value is null)
+        {
+            return;
+        }
+
         Name = value.Name;
         AddressString = value.AddressString;
         Type = value.Group.Type;
-        // Entries are appended and never cleared, so each new selection adds to the addresses
-        // already listed.
+        // Entries are cleared first, so each selection lists only its own free addresses.
         FreeAddress.AddRange(SelectedLogicalElement?.BuildFreeAddressList() ?? []);
     }
 
