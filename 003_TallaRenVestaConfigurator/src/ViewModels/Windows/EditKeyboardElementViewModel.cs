@@ -87,7 +87,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 }
 
                 // Raising the minimum above the maximum pulls the maximum up with it, so the range
-                // is never empty from that side. Lowering the maximum is not clamped here.
+                // is never empty from that side. Lowering the maximum is clamped in its own setter.
                 if (this.MinLedNum > this.MaxLedNum)
                 {
                     this.MaxLedNum = this.MinLedNum;
@@ -98,7 +98,18 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         public int MaxLedNum
         {
             get => this.maxLedNum;
-            set => this.SetProperty(ref this.maxLedNum, value, () => this.MaxLedNum);
+            set
+            {
+                if (!this.SetProperty(ref this.maxLedNum, value, () => this.MaxLedNum))
+                {
+                    return;
+                }
+
+                if (this.MaxLedNum < this.MinLedNum)
+                {
+                    this.MinLedNum = this.MaxLedNum;
+                }
+            }
         }
 
         public int MinLedNum2
@@ -122,7 +133,18 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         public int MaxLedNum2
         {
             get => this.maxLedNum2;
-            set => this.SetProperty(ref this.maxLedNum2, value, () => this.MaxLedNum2);
+            set
+            {
+                if (!this.SetProperty(ref this.maxLedNum2, value, () => this.MaxLedNum2))
+                {
+                    return;
+                }
+
+                if (this.MaxLedNum2 < this.MinLedNum2)
+                {
+                    this.MinLedNum2 = this.MaxLedNum2;
+                }
+            }
         }
 
         public ELedMode? LedMode
@@ -192,7 +214,18 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         public int MaxKeyNum
         {
             get => this.maxKeyNum;
-            set => this.SetProperty(ref this.maxKeyNum, value, () => this.MaxKeyNum);
+            set
+            {
+                if (!this.SetProperty(ref this.maxKeyNum, value, () => this.MaxKeyNum))
+                {
+                    return;
+                }
+
+                if (this.MaxKeyNum < this.MinKeyNum)
+                {
+                    this.MinKeyNum = this.MaxKeyNum;
+                }
+            }
         }
 
         public int MinKeyNum2
@@ -216,7 +249,18 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         public int MaxKeyNum2
         {
             get => this.maxKeyNum2;
-            set => this.SetProperty(ref this.maxKeyNum2, value, () => this.MaxKeyNum2);
+            set
+            {
+                if (!this.SetProperty(ref this.maxKeyNum2, value, () => this.MaxKeyNum2))
+                {
+                    return;
+                }
+
+                if (this.MaxKeyNum2 < this.MinKeyNum2)
+                {
+                    this.MinKeyNum2 = this.MaxKeyNum2;
+                }
+            }
         }
 
         public EKeyAccess KeyAccess
