@@ -55,10 +55,15 @@ internal sealed class EditRaySettingsViewModel : ViewModelBase
 
     private void OnSelectedLogicalElementChanged(LogicalElement value)
     {
+        FreeAddress.Clear();
+        if (value is null)
+        {
+            return;
+        }
+
         Name = value.Name;
         AddressString = value.AddressString;
-        // The list is not cleared first, so switching elements accumulates free addresses from
-        // each one.
+        // The list is cleared first, so it only holds free addresses of the current element.
         FreeAddress.AddRange(SelectedLogicalElement?.BuildFreeAddressList() ?? []);
     }
 
