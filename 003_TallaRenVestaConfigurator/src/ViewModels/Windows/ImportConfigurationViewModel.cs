@@ -84,6 +84,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
             Paths.ToList().ForEach(item =>
             {
                 var config = GetConfig(item);
+                if (config.config == null)
+                    return;
 
                 // This return leaves only the lambda for the current file. A refused or cancelled
                 // password skips that file, and the loop goes on with the next path.
