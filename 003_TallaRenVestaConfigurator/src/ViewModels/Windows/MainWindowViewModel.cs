@@ -420,12 +420,7 @@ public sealed class MainWindowViewModel : ViewModelBase, ISupportLogicalLayout
 
     private void OnShowDevicesCommandExecuted()
     {
-        var isCreate = userModels[DeviceViewModel].IsValueCreated;
         ChangeCurrentViewModel(DeviceViewModel);
-        if (!isCreate)
-        {
-            DeviceViewModel.OnWindowLoaded();
-        }
     }
 
     #endregion
