@@ -165,9 +165,15 @@ public sealed class WriteProgressViewModel : ProgressViewModel
                     }
 
                 // Exit code 11 drops the " /V2" argument and retries at the slower speed; a second
-                // code 11 then has no " /V2" left to remove.
+                // code 11, with no " /V2" left to remove, fails like any other code.
                 case 11:
                     {
+                        if (!writeElement.Arguments.Contains(" /V2"))
+                        {
+                            Application.Current.Dispatcher.Invoke(() =>
+                                writeElement.IsFail = Ask.FailedOkCancel(ResManager.WriteFail) is MessageBoxResult.OK or MessageBoxResult.Cancel);
+                            break;
+                        }
                         Application.Current.Dispatcher.Invoke(() => writeElement.Arguments = writeElement.Arguments.Replace(" /V2", string.Empty));
                         Output += $"{ResManager.SwitchSlowSpeed}\n";
                         WriteConfig(writeElement);
