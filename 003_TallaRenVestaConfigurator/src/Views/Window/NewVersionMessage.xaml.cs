@@ -9,14 +9,13 @@ namespace TallaRen.Vesta.Configurator.Views.Window;
 internal sealed partial class NewVersionMessage : ThemedWindow
 {
     /// <summary>
-    /// Expects the versions as (D64, IC, controller, FP) while the text uses them as {0} software,
-    /// {1} display units, {2} IC module, {3} central units, so the first element appears as the
-    /// software version.
+    /// Expects the versions as (D64, IC, controller, FP); the text uses them as {0} software (controller),
+    /// {1} display units (D64), {2} IC module (IC), {3} central units (FP).
     /// </summary>
     public NewVersionMessage((string D64Version, string IcVersion, string ControllerVersion, string FpVersion) firmwaresVersion)
     {
         InitializeComponent();
-        Label.Text = string.Format(NewVersionText, firmwaresVersion.D64Version, firmwaresVersion.IcVersion, firmwaresVersion.ControllerVersion, firmwaresVersion.FpVersion);
+        Label.Text = string.Format(NewVersionText, firmwaresVersion.ControllerVersion, firmwaresVersion.D64Version, firmwaresVersion.IcVersion, firmwaresVersion.FpVersion);
     }
 
     /// <summary>
