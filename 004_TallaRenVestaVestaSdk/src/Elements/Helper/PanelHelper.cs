@@ -246,10 +246,16 @@ internal static class PanelHelper
         var commands = messages.GetRange(3, messages.Count - 3).Split(16).ToList();
         var paneMessages = new List<(EMessageType, Message)>();
         var isOk = true;
+        var reachedLastRead = false;
         
         commands.ForEach(item =>
         {
             
+            if (reachedLastRead)
+            {
+                return;
+            }
+
             var list = item.ToList();
             var dateTime = VestaSdk.Helper.GetDateTime(list);
             // Only the low 6 bits select the event type; the top two bits are masked off.
@@ -276,8 +282,8 @@ internal static class PanelHelper
                 lastRequestEvent = lastRequestEvent - 1 < 0 ? maxEventCount : lastRequestEvent - 1;
                 if (lastReadEvent == lastRequestEvent)
                 {
-                    // Returning from the ForEach lambda skips only this record, like a continue.
-                    // Records already read stay in the list, and later records are still examined.
+                    // Records from here on were already read, so the remaining records are skipped.
+                    reachedLastRead = true;
                     return;
                 }
                 
