@@ -36,6 +36,7 @@ namespace TallaRen.Vesta.VestaSdk
         /// </summary>
         public bool Initialize(string portName, byte address, ILogger logger, bool isNeedGetStates = true)
         {
+            this.Dispose();
             this.commander = new SerialCommander(portName, logger);
             this.panelMonitoring = new PanelMonitoring(this.commander, address, logger, isNeedGetStates);
             // The connection check runs before the loop starts, so the result reports the first
@@ -47,11 +48,12 @@ namespace TallaRen.Vesta.VestaSdk
         }
 
         /// <summary>
-        /// TCP counterpart of Initialize; calling either one again replaces the fields without
-        /// disposing the previous commander or monitoring.
+        /// TCP counterpart of Initialize; calling either one again disposes the previous
+        /// commander and monitoring before replacing the fields.
         /// </summary>
         public bool InitializeTCP(string ip, int port, byte address, ILogger logger)
         {
+            this.Dispose();
             this.commander = new TCPCommander(ip, port, logger);
             this.panelMonitoring = new PanelMonitoring(this.commander, address, logger);
             var result = this.panelMonitoring.CheckConnect();
