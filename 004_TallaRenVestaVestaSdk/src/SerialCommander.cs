@@ -55,8 +55,8 @@ namespace TallaRen.Vesta.VestaSdk
 
         /// <summary>
         /// With answerCount set, up to 10 attempts are made until exactly that many bytes arrive,
-        /// otherwise WrongAnswer is thrown. Without it, the first reply whose XOR of all bytes is 0
-        /// is returned, and an empty reply is returned too.
+        /// otherwise WrongAnswer is thrown. Without it, the first non-empty reply whose XOR of all
+        /// bytes is 0 is returned, with the same 10 attempts.
         /// </summary>
         public List<byte> SendAndReceive(List<byte> send, byte? answerCount = null)
         {
@@ -78,7 +78,7 @@ namespace TallaRen.Vesta.VestaSdk
 
                     if (!answerCount.HasValue)
                     {
-                        if (r == null || r.ToList().GetXor() == 0)
+                        if (answer.Any() && answer.GetXor() == 0)
                         {
                             return answer;
                         }
@@ -159,7 +159,7 @@ namespace TallaRen.Vesta.VestaSdk
                         continue;
                     }
 
-                    if (answerCount == null && buffer.GetXor() != 0)
+                    if (answerCount == null && (!buffer.Any() || buffer.GetXor() != 0))
                     {
                         continue;
                     }
