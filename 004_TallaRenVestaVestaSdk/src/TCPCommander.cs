@@ -61,7 +61,7 @@ namespace TallaRen.Vesta.VestaSdk
 
                     if (!answerCount.HasValue)
                     {
-                        if (r == null || r.ToList().GetXor() == 0)
+                        if (answer.Any() && answer.GetXor() == 0)
                         {
                             return answer;
                         }
@@ -146,7 +146,7 @@ namespace TallaRen.Vesta.VestaSdk
                         continue;
                     }
 
-                    if (answerCount == null && buffer.GetXor() != 0)
+                    if (answerCount == null && (!buffer.Any() || buffer.GetXor() != 0))
                     {
                         continue;
                     }
