@@ -474,7 +474,7 @@ namespace TallaRen.Vesta.Monitoring.Model
         public static string GetTurnOnText(EPollerDeviceType? type = null) =>
             type switch
             {
-                EPollerDeviceType.TEST_SPR or EPollerDeviceType.HEAT_NZSM or EPollerDeviceType.RBS_NZSM
+                EPollerDeviceType.HEAT_NZSM or EPollerDeviceType.RBS_NZSM
                     or EPollerDeviceType.SPR_NZSM or EPollerDeviceType.DF_NZSM
                     or EPollerDeviceType.REI_NZSM =>
                     ResManager.StartTestEntry,
