@@ -181,8 +181,8 @@ namespace TallaRen.Vesta.Common.BuilderXML
 				case "aso":
 					long serial = GetAttributeIntValue(element, "serial");
 					// Within the display serial range, the last decimal digit picks the variant: 1
-					// section, 2 sound, 3 light. Any other last digit leaves the pair unset and
-					// still leaves the switch.
+					// section, 2 sound, 3 light. Any other last digit gives the plain display
+					// entry and still leaves the switch.
 					if (DeviceInfoHelper.DeviceInfos[EDeviceType.Display].MinSerialNumber <= serial && serial <= DeviceInfoHelper.DeviceInfos[EDeviceType.Display].MaxSerialNumber)
 					{
 						switch (serial % 10)
@@ -195,6 +195,9 @@ namespace TallaRen.Vesta.Common.BuilderXML
 								break;
 							case 1:
 								pair = DeviceInfoHelper.DeviceInfos.Single(item => item.Key is EDeviceType.DisplaySection); //Section
+								break;
+							default:
+								pair = DeviceInfoHelper.DeviceInfos.Single(item => item.Key is EDeviceType.Display);
 								break;
 						}
 						break;
