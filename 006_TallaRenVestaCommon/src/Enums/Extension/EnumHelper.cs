@@ -128,7 +128,7 @@ namespace TallaRen.Vesta.Common.Enums.Extension
             {
                 if (attrs is DisplayAttribute display)
                 {
-                    if (display.ResourceType == null)
+                    if (display.ResourceType == null || display.Description == null)
                     {
                         return display.Description;
                     }
