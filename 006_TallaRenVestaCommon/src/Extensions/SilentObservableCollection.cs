@@ -58,13 +58,13 @@ namespace TallaRen.Vesta.Common.Extensions
             // Index where the first new item lands, reported as the starting index of the Add
             // event.
             int startIndex = Count;
-            foreach (T item in enumerable)
+            var added = new List<T>(enumerable);
+            foreach (T item in added)
             {
                 Items.Add(item);
             }
-            // The input is enumerated a second time here, so it must yield the same items on each
-            // pass.
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, new List<T>(enumerable), startIndex));
+            // The input is enumerated once, so the event reports the same items that were stored.
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, added, startIndex));
             OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
         }
