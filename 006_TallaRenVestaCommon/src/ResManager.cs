@@ -2652,9 +2652,9 @@ namespace TallaRen.Vesta.Common
 		public static string ReportPanelName { get; } = "Описание: {0}";
 
 		/// <summary>
-		/// The single format item appears twice, so one argument fills both places.
+		/// Two arguments: {0} is the central unit's label and {1} is its address.
 		/// </summary>
-		public static string ReportPanelNameAddress { get; } = "Центральный блок {0} с адресом {0}";
+		public static string ReportPanelNameAddress { get; } = "Центральный блок {0} с адресом {1}";
 
 		public static string ReportFireZoneName { get; } = "Название зоны ПС: {0}";
 
