@@ -278,13 +278,13 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                 return;
 
             // Detectors, Section devices other than VestaControl, and those dragged with
-            // their children may be dragged while their logical element count is within the
+            // their children may be dragged while their logical element count is below the
             // maximum.
             if (device.DeviceType.Mode == EDeviceMode.Detector
                 || (device.DeviceType.Mode == EDeviceMode.Section && device.Type != EDeviceType.VestaControl)
                 || device.Type.IsDragDeviceAndChildren())
             {
-                if (device.LogicalElements.Count <= device.MaxLogicalElement)
+                if (device.LogicalElements.Count < device.MaxLogicalElement)
                     DragElements.Add(device);
             }
 
@@ -292,7 +292,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
             // element.
             if (device.Type.IsFakeDevice() && !device.Type.IsDragDeviceAndChildren())
             {
-                if (device.Children.Any(it => it.LogicalElements.Count <= it.MaxLogicalElement))
+                if (device.Children.Any(it => it.LogicalElements.Count < it.MaxLogicalElement))
                     DragElements.Add(device);
             }
         }
