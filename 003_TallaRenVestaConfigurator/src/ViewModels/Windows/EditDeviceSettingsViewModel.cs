@@ -181,6 +181,11 @@ internal sealed class EditDeviceSettingsViewModel : ViewModelBase
 
     private void OnSelectedDeviceChanged(Device value)
     {
+        FreeAddress.Clear();
+        Floors.Clear();
+        Descriptions.Clear();
+        if(value is null) return;
+
         // Each assignment below rebuilds the label from partly loaded fields; the device's own
         // TextForLoading is assigned after IsUniqTextForLoading, so the stored label wins over
         // those intermediate builds.
@@ -197,8 +202,7 @@ internal sealed class EditDeviceSettingsViewModel : ViewModelBase
         TextForLoading = value.TextForLoading;
         State = value.State;
 
-        // The lists are appended to and never cleared, so this view model is meant to serve one
-        // device.
+        // The lists were cleared above, so they hold only the current device's entries.
         FreeAddress.AddRange(SelectedDevice.GetFreeAddress());
         Floors.AddRange(DeviceHelper.GetFloors(SelectedDevice.Setting));
         // Only child descriptions are offered; root entries with no Parent are left out.
