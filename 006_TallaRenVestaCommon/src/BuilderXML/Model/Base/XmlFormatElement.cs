@@ -72,9 +72,8 @@ namespace TallaRen.Vesta.Common.BuilderXML.Model.Base
                     }
                     else if (prop.PropertyType == typeof(long))
                     {
-                        // A long value is converted to a 32-bit unsigned number before the zero
-                        // test; a negative or too-large value makes this conversion throw.
-                        var argVal = Convert.ToUInt32(prop.GetValue(this));
+                        // Any value other than zero means the setting is used.
+                        var argVal = Convert.ToInt64(prop.GetValue(this));
                         if (attrFormat.Format > format && argVal != 0) errors.Add(GetDisplayValue(prop));
                     }
                 }
