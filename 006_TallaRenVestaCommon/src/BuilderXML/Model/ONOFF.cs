@@ -53,12 +53,11 @@ public sealed class ONOFF : XmlZone
         if (!(blocked == "0" || blocked == "1"))
             errors.Add($"{ResManager.BlockedGroup} {ResManager.Value} {Blocked}");
 
-        // StartDelay and StopDelay must be non-null, and a parsed value must be at most 255;
-        // unparsable text passes.
-        if (StartDelay == null || int.TryParse(StartDelay, out var n_StartDelay) && n_StartDelay > 255)
+        // StartDelay and StopDelay must be numbers from 0 to 255.
+        if (StartDelay == null || !int.TryParse(StartDelay, out var n_StartDelay) || n_StartDelay < 0 || n_StartDelay > 255)
             errors.Add($"{ResManager.StartDelayGroup} {ResManager.Value} {StartDelay}");
 
-        if (StopDelay == null || int.TryParse(StopDelay, out var n_StopDelay) && n_StopDelay > 255)
+        if (StopDelay == null || !int.TryParse(StopDelay, out var n_StopDelay) || n_StopDelay < 0 || n_StopDelay > 255)
             errors.Add($"{ResManager.StopDelayGroup} {ResManager.Value} {StopDelay}");
 
         // The blocked local is reused so each flag must be exactly "0" or "1"; null is an error.
