@@ -54,6 +54,19 @@ public class ImportXmlTests
     }
 
     [Fact]
+    public void ImportsAPlainDisplayWhoseSerialEndsInNoVariantDigit()
+    {
+        XElement root = XElement.Parse($"""
+            <config type="FP" format="3" serial="100" panelId="1">
+              <device id="1" serial="14900000" type="aso">Display</device>
+              <auxData>{AuxData(1024)}</auxData>
+            </config>
+            """);
+
+        Assert.Equal(EDeviceType.Display, Assert.Single(ImportXML.GetPanelConfig(root).config!.Devices).DeviceType);
+    }
+
+    [Fact]
     public void ImportsKeyboardConfigurationWithKeysLedsSectionsAndPassword()
     {
         XElement root = XElement.Parse($"""

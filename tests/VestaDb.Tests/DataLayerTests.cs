@@ -3,6 +3,7 @@ using DevExpress.XtraEditors.DXErrorProvider;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging.Abstractions;
+using TallaRen.Vesta.Common.BuilderXML.Model;
 using TallaRen.Vesta.Common.Enums;
 using TallaRen.Vesta.Common.Enums.Extension;
 using TallaRen.Vesta.Configurator.BuilderXML.Builder;
@@ -177,6 +178,7 @@ public sealed class DataLayerTests : IDisposable
         built.Panel.SerialNumber = "10300123";
         built.Ray.Blocked = EStateBlocked.Off;
         (built.Siren.SerialNumber, built.Siren.State) = ("30000001", true);
+        built.Siren.FailureOffDelay = 7;
         var unit = new Device { Type = EDeviceType.D64, Name = "Unit 1", Address = 2, SerialNumber = "10203001", Active = true, State = true };
         unit.Keyboard = KeyboardHelper.AddKeyboard(unit);
         manager.AddNewDevices(new List<Device> { unit });
@@ -202,6 +204,8 @@ public sealed class DataLayerTests : IDisposable
         // Saved first, as the export does.
         manager.Save();
         var config = BuilderPanelConfig.BuildPanelConfig(built.Panel, built.Panel.Format, roots, manager.GlobalTactics, manager);
+        // A file may leave out the next zone of a zone in no room.
+        config.Zones.OfType<ZKPS>().Single().NextZoneInRoom = null;
         var keyboardConfig = BuilderKeyboardConfig.BuildKeyboardConfig(unit.Keyboard, 0, roots, manager);
 
         var copy = await NewSeededConfiguration(Path.Combine(folder, "import.db"));
@@ -225,6 +229,7 @@ public sealed class DataLayerTests : IDisposable
         // zones, and a new zone takes a number that no zone holds.
         Assert.Equal((1, 2), (ray.Address, group.Address));
         var siren = Assert.IsType<SirenDevice>(Assert.Single(ray.ExitsDevices));
+        Assert.Equal((0, 7), (siren.FailureDelay, siren.FailureOffDelay));
         Assert.Same(siren, group.LogicalElement!.Children.Single(item => item.GroupDevice == EGroupDevice.Exit).Children.Single().Device);
         Assert.Equal(5, LogicalElementHelper.GetAddress(LogicalElementHelper.OwnElement(panel)!, new List<Ray>()));
         Assert.Equal(("1", "1.3"), (panel.AddressString, siren.AddressString));
