@@ -2309,9 +2309,9 @@ namespace TallaRen.Vesta.Common
 
 		public static string NoneResumeStartRestart { get; } = "Пауза до решения оператора";
 
-		public static string ContinueСounting { get; } = "Продолжение отсчета";
+		public static string ContinueCounting { get; } = "Продолжение отсчета";
 
-		public static string ResetСounting { get; } = "Начать отсчет заново";
+		public static string ResetCounting { get; } = "Начать отсчет заново";
 
 		public static string Elements { get; } = "Элементы";
 

@@ -279,8 +279,8 @@ namespace TallaRen.Vesta.Configurator.BuilderXML
                 ResumeStartRestart = apt.ResumeStartOnDoor == "0"
                     ? EResumeStartRestart.None
                     : apt.ResumeStartRestart == "1"
-                        ? EResumeStartRestart.ResetСounting
-                        : EResumeStartRestart.ContinueСounting,
+                        ? EResumeStartRestart.ResetCounting
+                        : EResumeStartRestart.ContinueCounting,
             };
 
             return zone;

@@ -9,8 +9,8 @@ public enum EResumeStartRestart
 {
     [Display(Name = nameof(ResManager.NoneResumeStartRestart), ResourceType = typeof(ResManager))]
     None = 0,
-    [Display(Name = nameof(ResManager.ContinueСounting), ResourceType = typeof(ResManager))]
-    ContinueСounting = 1,
-    [Display(Name = nameof(ResManager.ResetСounting), ResourceType = typeof(ResManager))]
-    ResetСounting = 2
+    [Display(Name = nameof(ResManager.ContinueCounting), ResourceType = typeof(ResManager))]
+    ContinueCounting = 1,
+    [Display(Name = nameof(ResManager.ResetCounting), ResourceType = typeof(ResManager))]
+    ResetCounting = 2
 }

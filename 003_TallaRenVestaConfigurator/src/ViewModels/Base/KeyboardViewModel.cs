@@ -165,7 +165,7 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
         PowerDeviceLogicalElement = new ObservableCollection<LogicalElement>();
         ExitDeviceWithoutPSLogicalElements = new ObservableCollection<LogicalElement>();
         ExitDeviceWithoutAMPCGeneralLogicalElements = new ObservableCollection<LogicalElement>();
-        ExitСonnectionDeviceLogicalElements = new ObservableCollection<LogicalElement>();
+        ExitConnectionDeviceLogicalElements = new ObservableCollection<LogicalElement>();
         ExitDeviceAMKLogicalElements = new ObservableCollection<LogicalElement>();
         ExitDeviceWithoutAMKLogicalElements = new ObservableCollection<LogicalElement>();
         Groups = new ObservableCollection<Group>();
@@ -290,7 +290,7 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
 
     public ObservableCollection<LogicalElement> ExitDeviceWithoutAMKLogicalElements { get; set; }
 
-    public ObservableCollection<LogicalElement> ExitСonnectionDeviceLogicalElements { get; set; }
+    public ObservableCollection<LogicalElement> ExitConnectionDeviceLogicalElements { get; set; }
 
     public ObservableCollection<LogicalElement> PowerSupplyElements { get; set; }
 
@@ -375,7 +375,7 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
         ExitDeviceLogicalElements.Clear();
         ExitDeviceWithoutPSLogicalElements.Clear();
         ExitDeviceWithoutAMPCGeneralLogicalElements.Clear();
-        ExitСonnectionDeviceLogicalElements.Clear();
+        ExitConnectionDeviceLogicalElements.Clear();
         ExitDeviceAMKLogicalElements.Clear();
         ExitDeviceWithoutAMKLogicalElements.Clear();
         PowerDeviceLogicalElement.Clear();
@@ -430,7 +430,7 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
 
         // These subsets are filtered from ExitDeviceLogicalElements, so they must run after that
         // list is filled.
-        ExitСonnectionDeviceLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.Ampc));
+        ExitConnectionDeviceLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.Ampc));
         ExitDeviceWithoutAMPCGeneralLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.AmpcGeneral && item.Device.Type != EDeviceType.IpcGeneral));
         ExitDeviceWithoutPSLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.AmpcGeneral && item.Device.Type != EDeviceType.PowerSupply && item.Device.Type != EDeviceType.Output && item.Device.Type != EDeviceType.Ups));
         ExitDeviceWithoutAMKLogicalElements.AddRange(ExitDeviceLogicalElements.Where(item => item.Device.Type != EDeviceType.Ampk && item.Device.Type != EDeviceType.AmpkGeneral));

@@ -225,7 +225,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
 
         private static bool ShowCompare(CompareTreeViewModel vm)
         {
-            var window = new СompareTree
+            var window = new CompareTree
             {
                 DataContext = vm,
                 WindowStartupLocation = WindowStartupLocation.CenterOwner,

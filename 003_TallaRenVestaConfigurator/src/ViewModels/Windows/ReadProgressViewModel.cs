@@ -380,7 +380,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
 
             lock (this.lockDialogObject)
             {
-                result = new СompareTree
+                result = new CompareTree
                 {
                     DataContext = vm,
                     WindowStartupLocation = WindowStartupLocation.CenterScreen,

@@ -349,7 +349,7 @@ internal static class BuilderPanelConfig
             ZoneIfStart = string.Join(" ", group.AdditionalGroups.Select(item => item.Address).Take(4)),
             ReserveZone = string.Join(" ", group.ReservGroups.Select(item => item.Address).Take(4)),
             ResumeStartOnDoor = group.ResumeStartRestart == EResumeStartRestart.None ? "0" : "1",
-            ResumeStartRestart = group.ResumeStartRestart == EResumeStartRestart.ResetСounting ? "1" : "0"
+            ResumeStartRestart = group.ResumeStartRestart == EResumeStartRestart.ResetCounting ? "1" : "0"
         };
 
     private static ONOFF BuildONOFF(Group group)

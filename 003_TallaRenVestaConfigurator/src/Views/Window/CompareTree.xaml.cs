@@ -5,9 +5,9 @@ using DevExpress.Xpf.LayoutControl;
 
 namespace TallaRen.Vesta.Configurator.Views.Window
 {
-    internal sealed partial class СompareTree
+    internal sealed partial class CompareTree
     {
-        public СompareTree()
+        public CompareTree()
         {
             InitializeComponent();
         }
