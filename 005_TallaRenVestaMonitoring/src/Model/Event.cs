@@ -232,9 +232,9 @@ namespace TallaRen.Vesta.Monitoring.Model
     /// CSV layout for the event log: column order is fixed by Index and headers come from localized
     /// resources.
     /// </summary>
-    internal sealed class FooEvent : ClassMap<Event>
+    internal sealed class EventMap : ClassMap<Event>
     {
-        public FooEvent()
+        public EventMap()
         {
             Map(m => m.Date).Index(0).Name(ResManager.Date);
             Map(m => m.Time).Index(1).Name(ResManager.Time);

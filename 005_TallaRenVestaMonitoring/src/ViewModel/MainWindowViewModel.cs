@@ -815,7 +815,7 @@ internal sealed class MainWindowViewModel : ViewModelBase
 
         using var writer = new StreamWriter(dialog.FileName);
         using var csv = new CsvWriter(writer, CultureInfo.CurrentCulture);
-        csv.Context.RegisterClassMap<FooEvent>();
+        csv.Context.RegisterClassMap<EventMap>();
         csv.WriteRecords(Events);
     }
 
