@@ -163,7 +163,7 @@ internal static class ImportXML
         var type = GetAttributeValue(element, "type");
         var leoType = GetAttributeValue(element, "leoType");
         var id = GetAttributeIntValue(element, "id");
-        KeyValuePair<EDeviceType, IDeviceInfo> variableToPlay = new();
+        KeyValuePair<EDeviceType, IDeviceInfo> pair = new();
         // The subtype is read from the even aux byte for this id: id 1 reads byte 0 and id 5 reads
         // byte 8. This relies on ReadAuxData having run first; id 0 gives index -2 and throws.
         var subType = rootConfig.AuxDate[(int)(2 * (id - 1))];
@@ -180,19 +180,19 @@ internal static class ImportXML
                     switch (serial % 10)
                     {
                         case 1:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoExit);
                             break;
                         case 2:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakEntry);
                             break;
                         case 3:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoDor);
                             break;
                         default:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoAso);
                             break;
                     }
@@ -210,43 +210,43 @@ internal static class ImportXML
                     switch (serial % 10)
                     {
                         case 0:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoVihod);
                             break;
                         case 1:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_1);
                             break;
                         case 2:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_2);
                             break;
                         case 3:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_3);
                             break;
                         case 4:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_4);
                             break;
                         case 5:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_5);
                             break;
                         case 6:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_6);
                             break;
                         case 7:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_7);
                             break;
                         case 8:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_8);
                             break;
                         case 9:
-                            variableToPlay = DeviceTypeHelper.DeviceInfos.Single(item =>
+                            pair = DeviceTypeHelper.DeviceInfos.Single(item =>
                                 item.Key == EDeviceType.UoRasoEvakExit_9);
                             break;
                     }
@@ -256,18 +256,18 @@ internal static class ImportXML
 
                 // A serial outside both ranges falls back to the usual lookup: first match on type
                 // and subtype, then on type alone.
-                variableToPlay = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type &&
+                pair = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type &&
                     item.Value.SubType == subType);
-                if (variableToPlay.Value == null)
+                if (pair.Value == null)
                 {
-                    variableToPlay = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type);
+                    pair = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type);
                 }
 
                 break;
             case "mc2_leo":
                 // Leo devices are told apart by their leoType sensor attribute, not by the aux
                 // subtype.
-                variableToPlay = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item =>
+                pair = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item =>
                     item.Value.TypeString == type && item.Value.SensorType == leoType);
                 break;
             case "bpr_akb":
@@ -275,16 +275,16 @@ internal static class ImportXML
             case "bpr_all":
             case "bpr_power":
             case "bpr_vzlom":
-                variableToPlay = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type);
+                pair = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type);
                 break;
             default:
-                variableToPlay = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item =>
+                pair = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item =>
                     item.Value.TypeString == type && item.Value.SubType == subType);
                 // If no entry matches the subtype, the first entry with this type string is taken.
                 // If the type is unknown, Value stays null and the Mode switch below throws.
-                if (variableToPlay.Value == null)
+                if (pair.Value == null)
                 {
-                    variableToPlay = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type);
+                    pair = DeviceTypeHelper.DeviceInfos.FirstOrDefault(item => item.Value.TypeString == type);
                 }
 
                 break;
@@ -292,15 +292,15 @@ internal static class ImportXML
 
         // The chosen mode decides the model class: these four modes become input devices and every
         // other mode becomes an output device.
-        switch (variableToPlay.Value.Mode)
+        switch (pair.Value.Mode)
         {
             case EDeviceMode.OptRecoder:
             case EDeviceMode.VoiceRecoder:
             case EDeviceMode.Relay:
             case EDeviceMode.LineControl:
-                return CreaDeviceEntry(element, variableToPlay.Key);
+                return CreaDeviceEntry(element, pair.Key);
             default:
-                return CreateDeviceExit(element, variableToPlay.Key);
+                return CreateDeviceExit(element, pair.Key);
         }
     }
 
