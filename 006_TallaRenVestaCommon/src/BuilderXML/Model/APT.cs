@@ -105,10 +105,10 @@ public sealed class APT : XmlZone
 
         // StartDelay2 and StartDelay3 may be null, unlike StartDelay; only a parsed value above
         // 255 is reported.
-        if (StartDelay2 != null && int.TryParse(StartDelay2, out var n_GroupStartDelay1) && n_GroupStartDelay1 > 255)
+        if (StartDelay2 != null && int.TryParse(StartDelay2, out var n_StartDelay2) && n_StartDelay2 > 255)
             errors.Add($"{ResManager.StartDelay2Group} {ResManager.Value} {StartDelay2}");
 
-        if (StartDelay3 != null && int.TryParse(StartDelay3, out var n_GroupStartDelay2) && n_GroupStartDelay2 > 255)
+        if (StartDelay3 != null && int.TryParse(StartDelay3, out var n_StartDelay3) && n_StartDelay3 > 255)
             errors.Add($"{ResManager.StartDelay3Group} {ResManager.Value} {StartDelay3}");
 
         // The three step and timing fields allow at most 15, so "16" is reported while "15"
