@@ -120,10 +120,10 @@ public sealed partial class App : Application
         var host = Host;
         // The scope is disposed before the host starts, so scoped services used for initialization
         // do not live on.
-        using (var score = Services.CreateScope())
+        using (var scope = Services.CreateScope())
         {
             // The database is initialized before base startup runs and before the host starts.
-            await score.ServiceProvider.GetRequiredService<DbInitializer>().InitializeAsync();
+            await scope.ServiceProvider.GetRequiredService<DbInitializer>().InitializeAsync();
         }
         base.OnStartup(e);
         await host.StartAsync();
