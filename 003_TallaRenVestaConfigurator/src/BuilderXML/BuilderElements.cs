@@ -29,17 +29,17 @@ public static class BuilderElements
         var numberModuleType = rootConfig.AuxDate[DeviceHelper.CalcAuxDataIndex(int.Parse(xmlDevice.Id))];
         // An out-of-range variant number falls back to the first parent type. With three variants,
         // a value of 5 uses index 0.
-        var typeModuleHal = numberModuleType > typesMainDevice.Count - 1 ? typesMainDevice.First() : typesMainDevice[numberModuleType] ;
+        var mainModuleType = numberModuleType > typesMainDevice.Count - 1 ? typesMainDevice.First() : typesMainDevice[numberModuleType] ;
         
-        var mainModule = DeviceTypeHelper.CreateDevice(typeModuleHal);
+        var mainModule = DeviceTypeHelper.CreateDevice(mainModuleType);
         mainModule.Parent = rootDevice;
-        mainModule.Type = typeModuleHal;
+        mainModule.Type = mainModuleType;
         mainModule.State = true;
         mainModule.Active = true;
         mainModule.ParentPanel = rootDevice as Panel;
         devices.Add(mainModule);
 
-        DeviceHelper.GetMultiModulesList(typeModuleHal, false).ForEach(i =>
+        DeviceHelper.GetMultiModulesList(mainModuleType, false).ForEach(i =>
         {
             var info = DeviceInfoHelper.DeviceInfos[i];
             var item = DeviceTypeHelper.CreateDevice(i);
