@@ -29,8 +29,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 {
                     var expertFontSize = keyboard.Leds.First().FontSize;
                     FontSize = keyboard.Leds.All(item => Equals(item.FontSize, expertFontSize)) ? expertFontSize : null;
-                    var expertedOrientation = keyboard.Leds.First().Orientation;
-                    Orientation = keyboard.Leds.All(item => Equals(item.Orientation, expertedOrientation)) ? expertedOrientation : null;
+                    var expectedOrientation = keyboard.Leds.First().Orientation;
+                    Orientation = keyboard.Leds.All(item => Equals(item.Orientation, expectedOrientation)) ? expectedOrientation : null;
                 }
                 break;
                 // Only radio-type keys share the setting here, so other key types never make the
@@ -43,10 +43,10 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                                keyboard.Keys.Where(item => item.Type == EKeyType.Radio).All(item => Equals(item.FontSize, expertFontSize))
                         ? expertFontSize
                         : null;
-                    var expertedOrientation = keyboard.Leds.First().Orientation;
-                    Orientation = keyboard.Leds.All(item => Equals(item.Orientation, expertedOrientation)) &&
-                                  keyboard.Keys.Where(item => item.Type == EKeyType.Radio).All(item => Equals(item.Orientation, expertedOrientation))
-                        ? expertedOrientation
+                    var expectedOrientation = keyboard.Leds.First().Orientation;
+                    Orientation = keyboard.Leds.All(item => Equals(item.Orientation, expectedOrientation)) &&
+                                  keyboard.Keys.Where(item => item.Type == EKeyType.Radio).All(item => Equals(item.Orientation, expectedOrientation))
+                        ? expectedOrientation
                         : null;
                 }
                 break;
@@ -55,8 +55,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 {
                     var expertFontSize = keyboard.Sections.First().FontSize;
                     FontSize = keyboard.Sections.All(item => Equals(item.FontSize, expertFontSize)) ? expertFontSize : null;
-                    var expertedOrientation = keyboard.Sections.First().Orientation;
-                    Orientation = keyboard.Sections.All(item => Equals(item.Orientation, expertedOrientation)) ? expertedOrientation : null;
+                    var expectedOrientation = keyboard.Sections.First().Orientation;
+                    Orientation = keyboard.Sections.All(item => Equals(item.Orientation, expectedOrientation)) ? expectedOrientation : null;
                 }
                 break;
             }
