@@ -227,28 +227,28 @@ public sealed class AddGroupWindowViewModel : ViewModelBase
     /// </summary>
     private IEnumerable<Device> SearchDevicesByCriteria(SearchDevices searchDevices)
     {
-        var searchDevices1 = this.devices;
+        var foundDevices = this.devices;
         if (searchDevices.EDeviceType != null)
         {
-            searchDevices1 = (from item in searchDevices1 where item.Type == searchDevices.EDeviceType select item).ToList();
+            foundDevices = (from item in foundDevices where item.Type == searchDevices.EDeviceType select item).ToList();
         }
         if (!string.IsNullOrEmpty(searchDevices.Floor))
         {
-            searchDevices1 = (from item in searchDevices1 where string.Equals(item.Floor, searchDevices.Floor, StringComparison.OrdinalIgnoreCase) select item).ToList();
+            foundDevices = (from item in foundDevices where string.Equals(item.Floor, searchDevices.Floor, StringComparison.OrdinalIgnoreCase) select item).ToList();
         }
         if (!string.IsNullOrEmpty(searchDevices.NumberRoom))
         {
-            searchDevices1 = (from item in searchDevices1 where string.Equals(item.NumberRoom, searchDevices.NumberRoom, StringComparison.OrdinalIgnoreCase) select item).ToList();
+            foundDevices = (from item in foundDevices where string.Equals(item.NumberRoom, searchDevices.NumberRoom, StringComparison.OrdinalIgnoreCase) select item).ToList();
         }
         if (!string.IsNullOrEmpty(searchDevices.NameRoom))
         {
-            searchDevices1 = (from item in searchDevices1 where string.Equals(item.NameRoom, searchDevices.NameRoom, StringComparison.OrdinalIgnoreCase) select item).ToList();
+            foundDevices = (from item in foundDevices where string.Equals(item.NameRoom, searchDevices.NameRoom, StringComparison.OrdinalIgnoreCase) select item).ToList();
         }
         if (searchDevices.Description != null)
         {
-            searchDevices1 = (from item in searchDevices1 where Equals(item.Description, searchDevices.Description) select item).ToList();
+            foundDevices = (from item in foundDevices where Equals(item.Description, searchDevices.Description) select item).ToList();
         }
-        return searchDevices1;
+        return foundDevices;
     }
  
     private int GetAddress()
