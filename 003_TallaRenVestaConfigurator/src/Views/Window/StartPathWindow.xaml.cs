@@ -1,5 +1,5 @@
 using System.Windows;
-using system = TallaRen.Vesta.Configurator.Properties.Settings;
+using Settings = TallaRen.Vesta.Configurator.Properties.Settings;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 
@@ -12,7 +12,7 @@ namespace TallaRen.Vesta.Configurator.Views.Window
             InitializeComponent();
             // Applies the theme stored in user settings and saves it as the application theme
             // name.
-            ApplicationThemeHelper.ApplicationThemeName = system.Default.Theme;
+            ApplicationThemeHelper.ApplicationThemeName = Settings.Default.Theme;
             ApplicationThemeHelper.SaveApplicationThemeName();
         }
 
