@@ -200,9 +200,8 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
 
                     // This point is reached when the target is null or lies under a different main
                     // element. Only a zone dropped onto a global partition is accepted here.
-                    var parentUnknown = dragElement;
                     if (logicalElement?.Ray?.ERayType == ERayType.GlobalPartition &&
-                    parentUnknown.Ray?.ERayType == ERayType.Zone)
+                    dragElement.Ray?.ERayType == ERayType.Zone)
                     {
                         return true;
                     }
