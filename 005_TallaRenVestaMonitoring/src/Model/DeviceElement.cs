@@ -158,9 +158,9 @@ namespace TallaRen.Vesta.Monitoring.Model
             {
                 EDeviceState.Ok => deviceFlag switch
                 {
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Alarm) => ResManager.AlarmState,
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Atten) => ResManager.AttenState,
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Defect) => ResManager.DefectState,
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Alarm) => ResManager.AlarmState,
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Atten) => ResManager.AttenState,
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Defect) => ResManager.DefectState,
                     _ => ResManager.OkState
                 },
                 EDeviceState.NotConnect => ResManager.NotConnectState,
@@ -244,9 +244,9 @@ namespace TallaRen.Vesta.Monitoring.Model
             {
                 EDeviceState.Ok => deviceFlag switch
                 {
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Alarm) => [7],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Atten) => [6],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Defect) => [5],
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Alarm) => [7],
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Atten) => [6],
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Defect) => [5],
 
                     _ => [2]
                 }, //Если ОК, то проверяется флаг
@@ -258,9 +258,9 @@ namespace TallaRen.Vesta.Monitoring.Model
 
                 EDeviceState.ExitActive => deviceFlag switch
                 {
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Alarm) => [8, 7],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Atten) => [8, 6],
-                    var temp when deviceFlag.HasFlag(EDeviceFlag.Defect) => [8, 5],
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Alarm) => [8, 7],
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Atten) => [8, 6],
+                    _ when deviceFlag.HasFlag(EDeviceFlag.Defect) => [8, 5],
                     _ => [8]
                 },
 
