@@ -150,10 +150,6 @@ namespace TallaRen.Vesta.Monitoring.Model
             }
 
 
-            // This is the same list as flags rather than a copy, so the state text is appended
-            // after any flag texts.
-            List<string> statuses = flags;
-
             string status = state switch
             {
                 EDeviceState.Ok => deviceFlag switch
@@ -191,10 +187,10 @@ namespace TallaRen.Vesta.Monitoring.Model
                 _ => throw new ArgumentOutOfRangeException(nameof(state), state, null)
             };
 
-            statuses.Add(status);
+            flags.Add(status);
 
 
-            return string.Join(", ", statuses);
+            return string.Join(", ", flags);
         }
 
         public string GetAnalogInfo()
