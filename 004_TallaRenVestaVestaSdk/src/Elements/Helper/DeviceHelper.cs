@@ -261,15 +261,12 @@ internal static class DeviceHelper
 
     public static IEnumerable<uint> GetSerials(Panel panel)
     {
-        var tempSerial = new List<uint>();
-
         // Data is read as 4-byte slots holding a 24-bit little-endian serial in the first three
         // bytes. Zero serials count as empty slots and are dropped. Duplicates are kept, and the
         // result is sorted ascending.
         var readSerial = panel.Data.Chunk(4).Where(bytes => bytes.Length >= 3).Select(bytes => (uint)bytes[0] | (uint)(bytes[1] << 8) | (uint)(bytes[2] << 16)).Where(serial => serial != 0).ToList();
-        tempSerial.AddRange(readSerial);
-        tempSerial.Sort();
+        readSerial.Sort();
 
-        return tempSerial;
+        return readSerial;
     }
 }
