@@ -264,7 +264,7 @@ internal static class DeviceHelper
         // Data is read as 4-byte slots holding a 24-bit little-endian serial in the first three
         // bytes. Zero serials count as empty slots and are dropped. Duplicates are kept, and the
         // result is sorted ascending.
-        var readSerial = panel.Data.Chunk(4).Where(bytes => bytes.Length >= 3).Select(bytes => (uint)bytes[0] | (uint)(bytes[1] << 8) | (uint)(bytes[2] << 16)).Where(serial => serial != 0).ToList();
+        var readSerial = panel.Data.Chunk(4).Where(bytes => bytes.Length >= 3).Select(bytes => bytes[0] | (uint)(bytes[1] << 8) | (uint)(bytes[2] << 16)).Where(serial => serial != 0).ToList();
         readSerial.Sort();
 
         return readSerial;
