@@ -236,7 +236,6 @@ public sealed class AddRayWindowViewModel : ViewModelBase
     {
         if (IsAutoCreateZoneMore32)
         {
-            var list = searchDevices;
             // Entry devices do not count toward the 32 limit. All of them stay on the first ray,
             // and only detectors are spread over the extra rays.
             searchDevices.Where(item => item.DeviceType.Mode == EDeviceMode.Entry).ForEach(item =>
@@ -253,7 +252,7 @@ public sealed class AddRayWindowViewModel : ViewModelBase
             });
 
             List<Device> detectorList = [];
-            list.Where(item => item.DeviceType.Mode is EDeviceMode.Detector).ToList()
+            searchDevices.Where(item => item.DeviceType.Mode is EDeviceMode.Detector).ToList()
                 .ForEach(item => detectorList.Add(item));
             detectorList = this.BuildLogicalElements(detectorList, firstLogicalElement);
             // Each pass opens another ray under the panel for the next 32 detectors. With 70
@@ -352,7 +351,6 @@ public sealed class AddRayWindowViewModel : ViewModelBase
     /// </summary>
     private List<Device> BuildLogicalElements(List<Device> searchDeviceList, LogicalElement logicalElement)
     {
-        List<Device> deviceList = searchDeviceList;
         searchDeviceList
             .Take(32).ToList()
             .ForEach(item =>
@@ -366,9 +364,9 @@ public sealed class AddRayWindowViewModel : ViewModelBase
                 };
                 childElement.Parent.Children.Add(childElement);
                 LogicalElements?.Add(childElement);
-                deviceList.Remove(item);
+                searchDeviceList.Remove(item);
             });
-        return deviceList;
+        return searchDeviceList;
     }
 
     private int? GetAddress()
