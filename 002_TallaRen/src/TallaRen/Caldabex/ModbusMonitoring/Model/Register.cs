@@ -198,20 +198,14 @@ internal sealed class Register : INotifyPropertyChanged
             Type = EType.Device;
             // Example: 515 gives panel 2 and address 515 - 512 = 3.
             PanelAddress = value / 256;
-            var temp = value;
-            var currentPanelAddress = PanelAddress;
-            var sum = currentPanelAddress is { } value1 ? value1 * 256 : (int?)null;
-            Address = sum is { } value2 ? temp - value2 : (int?)null;
+            Address = value - PanelAddress * 256;
             return;
         }
 
         Type = EType.Zone;
         // Example: 33290 minus 32768 is 522, giving panel 2 and address 10.
         PanelAddress = (value - 32768) / 256;
-        var calec32 = value - 32768;
-        var panelAddress = PanelAddress;
-        var calec = panelAddress is { } address ? address * 256 : (int?)null;
-        Address = calec is { } addressValue ? calec32 - addressValue : (int?)null;
+        Address = value - 32768 - PanelAddress * 256;
     }
 
     /// <summary>
