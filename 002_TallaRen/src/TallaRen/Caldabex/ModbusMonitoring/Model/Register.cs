@@ -217,7 +217,7 @@ internal sealed class Register : INotifyPropertyChanged
     {
         WriteValue = Type switch
         {
-            EType.None => (ushort)0,
+            EType.None => 0,
             EType.Device => (ushort)(PanelAddress.GetValueOrDefault() * 256 + Address.GetValueOrDefault()),
             EType.Zone => (ushort)(PanelAddress.GetValueOrDefault() * 256 + Address.GetValueOrDefault() + 32768),
             EType.Panel => (ushort)PanelAddress.GetValueOrDefault(),
