@@ -173,7 +173,7 @@ namespace TallaRen.Vesta.Configurator.Services
 
 			using (sdk)
 			{
-				sdk.Initialize(ComPort, 0x3F, new NLogLogger(App.Logger), false);
+				sdk.Initialize(ComPort, PanelSdk.DefaultAddress, new NLogLogger(App.Logger), false);
 
 				selectedPanels.ForEach(item =>
 				{
@@ -241,7 +241,7 @@ namespace TallaRen.Vesta.Configurator.Services
 
 			using (sdk)
 			{
-				sdk.Initialize(ComPort, 0x3F, new NLogLogger(App.Logger), false);
+				sdk.Initialize(ComPort, PanelSdk.DefaultAddress, new NLogLogger(App.Logger), false);
 
 				splashScreenService.ShowSplashScreen();
 				// The serial must parse as an Int32 before it is cast to uint.
@@ -267,7 +267,7 @@ namespace TallaRen.Vesta.Configurator.Services
 		{
 			using var sdk = new PanelSdk();
 
-			sdk.Initialize(ComPort, 0x3F, new NLogLogger(App.Logger), false);
+			sdk.Initialize(ComPort, PanelSdk.DefaultAddress, new NLogLogger(App.Logger), false);
 
 			SearchVisibility = true;
 			OnPropertyChanged(nameof(SearchVisibility));

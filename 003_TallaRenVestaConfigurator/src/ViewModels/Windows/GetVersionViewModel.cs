@@ -62,7 +62,7 @@ public sealed class GetVersionViewModel : ViewModelBase
 
         // If the port cannot be opened, the splash screen is hidden before the message, so the
         // error is not left behind it.
-        if (!sdk.Initialize(ComPort, 63, new NLogLogger(App.Logger), false))
+        if (!sdk.Initialize(ComPort, PanelSdk.DefaultAddress, new NLogLogger(App.Logger), false))
         {
             SplashScreenService.HideSplashScreen();
 

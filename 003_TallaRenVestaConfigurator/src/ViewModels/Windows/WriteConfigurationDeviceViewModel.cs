@@ -277,7 +277,7 @@ public sealed class WriteConfigurationDeviceViewModel : ViewModelBase
         using var sdk = new PanelSdk();
 
         // Порт не открыт, нет соединения с панелью - отмена записи
-        if (!sdk.Initialize(ComPort, 0x3f, new NLogLogger(App.Logger), false))
+        if (!sdk.Initialize(ComPort, PanelSdk.DefaultAddress, new NLogLogger(App.Logger), false))
         {
             SplashScreenService.HideSplashScreen();
             Ask.Failed(ResManager.ComPortNoConnect);
