@@ -828,19 +828,19 @@ namespace TallaRen.Vesta.VestaSdk
 
         public void UpdateNameDevice(int addressPanel, int addressDevice)
         {
-            this.SendCommand(addressPanel, (Elements.ECommand)8,
+            this.SendCommand(addressPanel, ECommand.GetDeviceText,
 				new List<byte> { (byte)addressDevice, (byte)addressPanel });
         }
 
         public void GetDeviceType(int addressPanel, int addressDevice)
         {
-            this.SendCommand(addressPanel, (Elements.ECommand)33,
+            this.SendCommand(addressPanel, ECommand.GetDeviceType,
                 new List<byte> { (byte)addressDevice, (byte)addressPanel });
         }
 
         public void UpdateNameZone(int addressPanel, int addressZone)
         {
-            this.SendCommand(addressPanel, (Elements.ECommand)10,
+            this.SendCommand(addressPanel, ECommand.GetZoneText,
                 new List<byte> { (byte)addressZone, (byte)addressPanel });
         }
 
