@@ -244,7 +244,7 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
                 {
                     // The detector limit message appears once the ray holds more than 32
                     // detectors.
-                    if (element.Children.Count(item => item.Device.DeviceType.Mode == EDeviceMode.Detector) > 32)
+                    if (element.Children.Count(item => item.Device.DeviceType.Mode == EDeviceMode.Detector) > Ray.MaxDevicesInZone)
                     {
                         tooltipInfo.Message = ResManager.DetectorInRayMessage;
                     }

@@ -352,7 +352,7 @@ public sealed class AddRayWindowViewModel : ViewModelBase
     private List<Device> BuildLogicalElements(List<Device> searchDeviceList, LogicalElement logicalElement)
     {
         searchDeviceList
-            .Take(32).ToList()
+            .Take(Ray.MaxDevicesInZone).ToList()
             .ForEach(item =>
             {
                 var childElement = new LogicalElement
