@@ -125,7 +125,7 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
     /// <summary>Addresses this device may take under its parent: those no other active device of its dotted space holds, its own included.</summary>
     public List<string> GetFreeAddress()
     {
-        var owner = Parent ?? (Device?)ParentPanel;
+        var owner = Parent ?? ParentPanel;
         var max = owner?.DeviceType?.MaxAddress ?? owner?.DeviceType?.MaxChildrenDevice ?? 0;
         var busy = BusyAddresses();
         return Enumerable.Range(1, Math.Max(max, 0)).Where(item => !busy.Contains(item)).Select(item => item.ToString()).ToList();
@@ -137,8 +137,8 @@ public class Device : Entity, IAddress, ISortPriority, ISvgImageSourse, ILightEn
     /// </summary>
     private HashSet<int> BusyAddresses()
     {
-        var owner = Parent ?? (Device?)ParentPanel;
-        while (owner is { Address: null } && (owner.Parent ?? (Device?)owner.ParentPanel) is { } above && above != owner) owner = above;
+        var owner = Parent ?? ParentPanel;
+        while (owner is { Address: null } && (owner.Parent ?? owner.ParentPanel) is { } above && above != owner) owner = above;
         return InAddressSpace(owner?.Children ?? new List<Device>())
             .Where(item => item != this && item.Active && item.Address != null)
             .Select(item => item.Address!.Value)
