@@ -204,8 +204,8 @@ namespace TallaRen.Vesta.Monitoring.Model
             // at all when defective, leaving only the defect text.
             var result = state switch
             {
-                EZoneState.AutoOff => isDefect ? ResManager.AutoOffPanelState : (string)ResManager.AutoOffState,
-                EZoneState.AutoOn => isDefect ? ResManager.AutoOnPanelState : (string)ResManager.AutoOnState,
+                EZoneState.AutoOff => isDefect ? ResManager.AutoOffPanelState : ResManager.AutoOffState,
+                EZoneState.AutoOn => isDefect ? ResManager.AutoOnPanelState : ResManager.AutoOnState,
                 EZoneState.Attention => ResManager.AttenState,
                 EZoneState.Alarm => ResManager.FireState,
                 EZoneState.AlarmAutoOff => ResManager.AlarmAutoOffState,
