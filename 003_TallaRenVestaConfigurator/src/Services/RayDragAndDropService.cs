@@ -300,7 +300,7 @@ public sealed class RayDragAndDropService : IZoneDragAndDropService
         // ray's panel.
         if (element.Ray != null && element.Ray?.ERayType != ERayType.GlobalPartition)
         {
-            return ((Device)element.Ray.ParentPanel).LogicalElements.FirstOrDefault();
+            return element.Ray.ParentPanel.LogicalElements.FirstOrDefault();
         }
 
         if (element.Device != null)

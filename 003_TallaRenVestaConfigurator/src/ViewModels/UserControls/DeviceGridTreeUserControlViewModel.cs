@@ -488,7 +488,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
             return
                 SelectedDevice.Children.Count(item => item.Active && item.Address.HasValue) <= SelectedDevice.DeviceType.MaxChildrenDevice &&
                 SelectedDevice.ParentPanel.ChildrenDevices.Count(item => item.Active && item.Address.HasValue) <=
-                ((Device)SelectedDevice.ParentPanel).DeviceType.MaxChildrenDevice;
+                SelectedDevice.ParentPanel.DeviceType.MaxChildrenDevice;
         }
 
         public override string AddElementToolTip => CanAddElementViewCommandExecute()

@@ -60,7 +60,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
             }
             else if (parent.Type == EDeviceType.IndFloorTemperatureMonitorWireless)
             {
-                int free = ((Device)parent.ParentPanel).DeviceType.MaxChildrenDevice - ((Device)parent.ParentPanel).ChildrenCount;
+                int free = parent.ParentPanel.DeviceType.MaxChildrenDevice - parent.ParentPanel.ChildrenCount;
                 // Takes the panel's free slots, clamped against the busy address count of the
                 // parent's own detectors. If free exceeds the parent's own limit, or is below the
                 // busy count, the busy count is used instead.
@@ -70,11 +70,11 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
             {
                 // Counts addressed devices in the whole tree under the parent panel, walked
                 // recursively with Expand, and leaves out the parent itself.
-                MaxDeviceCount = ((Device)parent.ParentPanel).DeviceType.MaxChildrenDevice - new List<Device> { (Device)parent.ParentPanel }.Expand(item => item.Children).Where(item => item.ElementGuid != parent.ElementGuid && item.Address.HasValue).ToList().Count;
+                MaxDeviceCount = parent.ParentPanel.DeviceType.MaxChildrenDevice - new List<Device> { parent.ParentPanel }.Expand(item => item.Children).Where(item => item.ElementGuid != parent.ElementGuid && item.Address.HasValue).ToList().Count;
             }
             else
             {
-                MaxDeviceCount = ((Device)parent.ParentPanel).ChildrenBusyAddressCount;
+                MaxDeviceCount = parent.ParentPanel.ChildrenBusyAddressCount;
             }
 
             parentMaxDeviceCount = MaxDeviceCount;
