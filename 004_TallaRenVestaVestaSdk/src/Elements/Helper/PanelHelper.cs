@@ -365,10 +365,10 @@ internal static class PanelHelper
             {
                 message.AddRange(new List<byte>
                 {
-                    (byte)4,
-                    (byte)20,
+                    4,
+                    20,
                     panels[i].Address, 
-                    (byte)0
+                    0
                 });
                 panels[i].WaitResponse = true;
             }
@@ -377,10 +377,10 @@ internal static class PanelHelper
             {
                 message.AddRange(new List<byte>
                 {
-                    (byte)4,
-                    (byte)20,
+                    4,
+                    20,
                     panels[i].Address,
-                    (byte)1
+                    1
                 });
                 panels[i].WaitResponse = true;
             }
@@ -414,7 +414,7 @@ internal static class PanelHelper
         // Each entry adds two bytes, the device address and then its panel address.
         devices.ForEach(item => message.AddRange(new List<byte> { item.Address, item.PanelAddress }));
         var command = CommandHelper.SendMessageCommand(ECommand.GetDeviceState, message, address, ref eventByte);
-        if (!serialCommander.SendAndReceive(command, (byte) 3)
+        if (!serialCommander.SendAndReceive(command, 3)
                 .SequenceEqual(CommandHelper.PackageResponse(address)))
         {
             throw new SdkException(SdkException.ErrorTypes.WrongAnswer);
@@ -432,7 +432,7 @@ internal static class PanelHelper
         // Each entry adds two bytes, the zone address and then its panel address.
         zones.ForEach(item => message.AddRange(new List<byte> { item.Address, item.PanelAddress }));
         var command = CommandHelper.SendMessageCommand(ECommand.GetZoneState, message, address, ref eventByte);
-        if (!serialCommander.SendAndReceive(command, (byte) 3)
+        if (!serialCommander.SendAndReceive(command, 3)
                 .SequenceEqual(CommandHelper.PackageResponse(address)))
         {
             throw new SdkException(SdkException.ErrorTypes.WrongAnswer);
@@ -447,7 +447,7 @@ internal static class PanelHelper
         var message = new List<byte>();
         devices.ForEach(item => message.AddRange(new List<byte> { item.Address, item.PanelAddress }));
         var command = CommandHelper.SendMessageCommand(ECommand.GetDeviceText, message, address, ref eventByte);
-        if (!serialCommander.SendAndReceive(command, (byte) 3)
+        if (!serialCommander.SendAndReceive(command, 3)
                 .SequenceEqual(CommandHelper.PackageResponse(address)))
         {
             throw new SdkException(SdkException.ErrorTypes.WrongAnswer);
@@ -463,7 +463,7 @@ internal static class PanelHelper
         var message = new List<byte>();
         zones.ForEach(item => message.AddRange(new List<byte> { item.Address, item.PanelAddress }));
         var command = CommandHelper.SendMessageCommand(ECommand.GetZoneText, message, address, ref eventByte);
-        if (!serialCommander.SendAndReceive(command, (byte) 3)
+        if (!serialCommander.SendAndReceive(command, 3)
                 .SequenceEqual(CommandHelper.PackageResponse(address)))
         {
             throw new SdkException(SdkException.ErrorTypes.WrongAnswer);
@@ -478,7 +478,7 @@ internal static class PanelHelper
         var message = new List<byte>();
         devices.ForEach(item => message.AddRange(new List<byte> { item.Address, item.PanelAddress }));
         var command = CommandHelper.SendMessageCommand(ECommand.GetDeviceType, message, address, ref eventByte);
-        if (!serialCommander.SendAndReceive(command, (byte) 3)
+        if (!serialCommander.SendAndReceive(command, 3)
                 .SequenceEqual(CommandHelper.PackageResponse(address)))
         {
             throw new SdkException(SdkException.ErrorTypes.WrongAnswer);
