@@ -396,7 +396,7 @@ namespace TallaRen.Vesta.VestaSdk
                                     --lastEvent;
                                     // The read cursor is seeded only on the first header of an
                                     // archive read, which StartLoadEvent resets to zero.
-                                    if (this.lastResponceEventRead == 0) this.lastResponceEventRead = this.lastReadEventRead = (int)this.lastEvent;
+                                    if (this.lastResponceEventRead == 0) this.lastResponceEventRead = this.lastReadEventRead = this.lastEvent;
                                     logger.Debug($"LastEvent {this.lastEvent}, MaxEventCount {this.maxEventCount}");
                                     mainPanel.WaitResponse = false;
                                     EndWaitResponse();
@@ -457,7 +457,7 @@ namespace TallaRen.Vesta.VestaSdk
                                     // Real-time reading seeds both cursors from the first header
                                     // only; later headers just raise lastEvent so GetPanelEvents
                                     // fetches the gap.
-                                    if (this.lastReadEvent == 0) this.lastResponceEvent = this.lastReadEvent = (int)this.lastEvent;
+                                    if (this.lastReadEvent == 0) this.lastResponceEvent = this.lastReadEvent = this.lastEvent;
                                     logger.Info($"LastEvent {this.lastEvent}, MaxEventCount {maxEventCount} panel {panel.Address}");
                                 }
                                 else
@@ -847,7 +847,7 @@ namespace TallaRen.Vesta.VestaSdk
         public void UpdateNamePanel(int addressPanel)
         {
             this.SendCommand(addressPanel, (Elements.ECommand)28,
-                new List<byte> { (byte)addressPanel, (byte)this.panels.First(i => IsHasEvent(i.Serial)).Address });
+                new List<byte> { (byte)addressPanel, this.panels.First(i => IsHasEvent(i.Serial)).Address });
         }
 
         private void SendCommand(int panelAddress, Elements.ECommand commandType, List<byte> message)
@@ -1139,7 +1139,7 @@ namespace TallaRen.Vesta.VestaSdk
 			// straight away.
 			if (this.lastResponceEvent < this.lastEvent)
 			{
-				this.lastResponceEvent = Helper.CalcEvent(this.lastResponceEvent, (int)this.lastEvent);
+				this.lastResponceEvent = Helper.CalcEvent(this.lastResponceEvent, this.lastEvent);
 				List<byte> varData = new List<byte>
 				{
 					mainPanel.IsPanel
