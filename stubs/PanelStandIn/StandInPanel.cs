@@ -335,10 +335,10 @@ public sealed class StandInPanel : IDisposable
                 this.pending.Add(this.PanelStateBlock());
                 break;
             case 1: // device states
-                this.pending.Add(Block(2, pairs.SelectMany(d => new[] { d, this.Address, this.Devices.FirstOrDefault(x => x.Address == d)?.Status ?? (byte)0x1F })));
+                this.pending.Add(Block(2, pairs.SelectMany(d => new[] { d, this.Address, this.Devices.FirstOrDefault(x => x.Address == d)?.Status ?? 0x1F })));
                 break;
             case 3: // zone states
-                this.pending.Add(Block(4, pairs.SelectMany(z => new[] { z, this.Address, this.Zones.FirstOrDefault(x => x.Address == z)?.Status ?? (byte)0x1F })));
+                this.pending.Add(Block(4, pairs.SelectMany(z => new[] { z, this.Address, this.Zones.FirstOrDefault(x => x.Address == z)?.Status ?? 0x1F })));
                 break;
             case 8: // device names
                 this.pending.Add(Block(9, pairs.SelectMany(d => TextRecord(d, this.Devices.FirstOrDefault(x => x.Address == d)?.Name))));
