@@ -1,6 +1,6 @@
-// Stand-in for the Modbus master library that 001_ModbusProtocol was written against (not served by
+// Stand-in for the Modbus master library that ModbusProtocol was written against (not served by
 // any registry here). A small Modbus RTU master on a SerialPort: function codes 3, 6 and 16, CRC-16,
-// exception replies, timeouts from the port. Only the members 001 calls. Addresses go on the wire as
+// exception replies, timeouts from the port. Only the members ModbusProtocol calls. Addresses go on the wire as
 // passed (no 0/1-based translation). Dispose closes the port.
 using System.IO.Ports;
 

@@ -1,5 +1,5 @@
 // Stand-in for a fire-alarm panel, which can't be had here. It speaks the panel's link protocol
-// (as the SDK in 004_TallaRenVestaVestaSdk uses it) over TCP on 127.0.0.1, and over a serial line
+// (as the SDK in TallaRen.Vesta.VestaSdk uses it) over TCP on 127.0.0.1, and over a serial line
 // when bridged to a pty with socat. It holds a small panel of its own (zones, devices with states,
 // cp1251 names, serials, versions, access key, clock, an event archive ring), acknowledges requests
 // and applies the commands it receives to that state; every answer is computed from that state.

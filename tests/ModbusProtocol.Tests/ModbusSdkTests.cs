@@ -81,7 +81,7 @@ public sealed class ModbusSdkTests : IDisposable
         using var sdk = Connect();
         WaitForTables(sdk);
 
-        // Every command the Modbus monitor (002) sends: value = panel * 256 + element, 0 for global ones.
+        // Every command the Modbus monitor sends: value = panel * 256 + element, 0 for global ones.
         var commands = new (Func<bool> Send, ushort Value, ushort Code)[]
         {
             (() => sdk.ResetAll(), 0, 1),
