@@ -217,7 +217,7 @@ namespace TallaRen.Vesta.Configurator.Services
 
                         // Capacity counts existing logical elements plus devices reached through
                         // exit rays; a device that has reached its maximum is refused.
-                        if (device.LogicalElements.Count + device.ExitsRays.Sum(item => item.GetDevicesInZone()) >= device.MaxLogicalElement)
+                        if (device.LinkZoneCount >= device.MaxLogicalElement)
                         {
                             return false;
                         }
@@ -275,7 +275,7 @@ namespace TallaRen.Vesta.Configurator.Services
         {
             // The same capacity test as for single devices is used, and only non-fire entries and
             // non-fire-zone outputs qualify. Other device kinds are always excluded.
-            return device.Children.Where(item => item.Active && item.LogicalElements.Count + item.ExitsRays.Sum(m => m.GetDevicesInZone()) < item.MaxLogicalElement && (item is EntryDevice entryDevice && entryDevice.TypeEntry != ETypeEntry.Firefighter || item is ExitDevice exitDevice && exitDevice.Signal.GetCategory() != "FireZone")).ToList();
+            return device.Children.Where(item => item.Active && item.LinkZoneCount < item.MaxLogicalElement && (item is EntryDevice entryDevice && entryDevice.TypeEntry != ETypeEntry.Firefighter || item is ExitDevice exitDevice && exitDevice.Signal.GetCategory() != "FireZone")).ToList();
         }
         
         /// <summary>

@@ -167,8 +167,7 @@ public sealed class GroupTreeUserControlViewModel : ZonesViewModel, ICopyPasteSe
             { 
                 TypeEntry: ETypeEntry.Starting or ETypeEntry.Technological or ETypeEntry.Defect
             } || DeviceTypeHelper.IsDragDeviceAndChildren(device.Type))
-            if (device.LogicalElements.Count +
-                device.ExitsRays.Sum(m => m.GetDevicesInZone()) < device.MaxLogicalElement)
+            if (device.LinkZoneCount < device.MaxLogicalElement)
                 DragElements.Add(device);
         // A fake device that is not dragged with its children is draggable while at least one
         // child still has free zone links.
