@@ -27,8 +27,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 // editor shows no common value.
                 case EDeviceType.KeysLeds:
                 {
-                    var expertFontSize = keyboard.Leds.First().FontSize;
-                    FontSize = keyboard.Leds.All(item => Equals(item.FontSize, expertFontSize)) ? expertFontSize : null;
+                    var expectedFontSize = keyboard.Leds.First().FontSize;
+                    FontSize = keyboard.Leds.All(item => Equals(item.FontSize, expectedFontSize)) ? expectedFontSize : null;
                     var expectedOrientation = keyboard.Leds.First().Orientation;
                     Orientation = keyboard.Leds.All(item => Equals(item.Orientation, expectedOrientation)) ? expectedOrientation : null;
                 }
@@ -38,10 +38,10 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 case EDeviceType.Sensors:
                 case EDeviceType.Keys:
                 {
-                    var expertFontSize = keyboard.Leds.First().FontSize;
-                    FontSize = keyboard.Leds.All(item => Equals(item.FontSize, expertFontSize)) &&
-                               keyboard.Keys.Where(item => item.Type == EKeyType.Radio).All(item => Equals(item.FontSize, expertFontSize))
-                        ? expertFontSize
+                    var expectedFontSize = keyboard.Leds.First().FontSize;
+                    FontSize = keyboard.Leds.All(item => Equals(item.FontSize, expectedFontSize)) &&
+                               keyboard.Keys.Where(item => item.Type == EKeyType.Radio).All(item => Equals(item.FontSize, expectedFontSize))
+                        ? expectedFontSize
                         : null;
                     var expectedOrientation = keyboard.Leds.First().Orientation;
                     Orientation = keyboard.Leds.All(item => Equals(item.Orientation, expectedOrientation)) &&
@@ -53,8 +53,8 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 // Indicators take their values from sections instead of LEDs.
                 case EDeviceType.Indicator:
                 {
-                    var expertFontSize = keyboard.Sections.First().FontSize;
-                    FontSize = keyboard.Sections.All(item => Equals(item.FontSize, expertFontSize)) ? expertFontSize : null;
+                    var expectedFontSize = keyboard.Sections.First().FontSize;
+                    FontSize = keyboard.Sections.All(item => Equals(item.FontSize, expectedFontSize)) ? expectedFontSize : null;
                     var expectedOrientation = keyboard.Sections.First().Orientation;
                     Orientation = keyboard.Sections.All(item => Equals(item.Orientation, expectedOrientation)) ? expectedOrientation : null;
                 }
