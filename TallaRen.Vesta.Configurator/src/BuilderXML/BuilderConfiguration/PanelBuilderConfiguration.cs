@@ -116,8 +116,7 @@ namespace TallaRen.Vesta.Configurator.BuilderXML.BuilderConfiguration
 				switch (item)
 				{
 					case 1:
-						if (GlobalTactics.Count < num + 1)
-							CheckGlobalTacticCount(num);
+						CheckGlobalTacticCount(num);
 
 						break;
 					case 2:
