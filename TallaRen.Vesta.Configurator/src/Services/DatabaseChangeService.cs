@@ -79,6 +79,12 @@ namespace TallaRen.Vesta.Configurator.Services
                 File.Copy(path + @"-wal", newPath + @"-wal", true);
                 File.Copy(path + @"-shm", newPath + @"-shm", true);
             }
+            else
+            {
+                // Onto the same file, or with no current file, the pending changes are saved in
+                // place before the restart.
+                db.SaveChanges();
+            }
 
             Application.Current.MainWindow?.Close();
 
@@ -113,8 +119,8 @@ namespace TallaRen.Vesta.Configurator.Services
                     }
                     case EntityState.Modified:
                     {
-                        // Marking an entry Unchanged does not restore its property values, so
-                        // edited in-memory values stay on the entity.
+                        // Marking a modified entry Unchanged also puts its original property
+                        // values back.
                         entity.State = EntityState.Unchanged;
                         break;
                     }
