@@ -349,7 +349,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.UserControls
                         ERayType: not (ERayType.Partition or ERayType.GlobalPartition)
                     }
                 }
-                && logicalElement.Parent.Ray?.ERayType is not ERayType.Partition)
+                && logicalElement.Parent?.Ray?.ERayType is not ERayType.Partition)
             {
                 return true;
             }
