@@ -94,7 +94,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
         }
 
         /// <summary>
-        /// Once cancellation is requested, later elements are skipped and stay unmarked.
+        /// Once cancellation is requested, later elements are skipped and marked failed.
         /// </summary>
         private void Write(WriteElement element, CancellationTokenSource token)
         {
@@ -167,7 +167,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                         {
                             var path = Path.Combine(FailPath, "FailDoc" + config!.Serial + ".xml");
                             Directory.CreateDirectory(Path.GetDirectoryName(path) ?? string.Empty);
-                            File.Copy(PathReadFile, path);
+                            File.Copy(PathReadFile, path, true);
 
                             File.Delete(PathReadFile);
 
@@ -180,7 +180,7 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                     isOk = true;
                 }
 
-                if (isOk)
+                if (isOk && config != null)
                 {
                     Device rootDeviceInConfig;
 
@@ -246,7 +246,12 @@ namespace TallaRen.Vesta.Configurator.ViewModels.Windows
                 }
                 else
                 {
-                    Application.Current.Dispatcher.Invoke(() => element.IsOk = true);
+                    // A refused password ends the element; a read file of no known type fails it.
+                    Application.Current.Dispatcher.Invoke(() =>
+                    {
+                        element.IsOk = true;
+                        element.IsFail = config == null;
+                    });
                 }
             }
             else
