@@ -177,7 +177,7 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
         DoneOkDevices = new ObservableCollection<Device>();
         PowerSupplyElements = new ObservableCollection<LogicalElement>();
         FailureElements = new ObservableCollection<LogicalElement>();
-        // Initial header text. Assigning a non-null Keyboard replaces it with an empty string.
+        // Initial header text. Assigning another Keyboard, or null, replaces it with an empty string.
         Settings = ResManager.Settings;
     }
 
@@ -192,22 +192,22 @@ public sealed class KeyboardViewModel : ElementNavBarViewModel
 
         set
         {
-            // SetValue returns false when the value is unchanged. In that case, or when the
-            // keyboard is cleared to null, no slot notifications are raised.
-            if (!SetValue(ref keyboard, value, nameof(Keyboard)) || Keyboard == null)
+            // SetValue returns false when the value is unchanged; then no slot notifications are
+            // raised.
+            if (!SetValue(ref keyboard, value, nameof(Keyboard)))
                 return;
 
             Settings = string.Empty;
 
-            // Raises "Led1".."LedN" for N leds. These names must match the slot properties, and
-            // slots above the keyboard's own count get no notification.
-            Enumerable.Range(1, Keyboard.Leds.Count).ForEach(item => RaisePropertiesChanged($"Led{item}"));
-            Enumerable.Range(1, Keyboard.Keys.Count).ForEach(item => RaisePropertiesChanged($"Key{item}"));
+            // Raises "Led1".."Led64" and "Key1".."Key32", every slot property, so slots beyond
+            // the new keyboard's own count (or all of them, once it is cleared) drop the old one's.
+            Enumerable.Range(1, 64).ForEach(item => RaisePropertiesChanged($"Led{item}"));
+            Enumerable.Range(1, 32).ForEach(item => RaisePropertiesChanged($"Key{item}"));
             // The integers 1..N, where N is the number of ELedType members, are cast to ELedType.
             // The raised names match LedFire, LedFail and so on only for members whose underlying
             // value falls in that range.
             Enumerable.Range(1, Enum.GetNames(typeof(ELedType)).Length).ForEach(item => RaisePropertiesChanged($"Led{(ELedType)item}"));
-            Enumerable.Range(1, keyboard.Sections.Count).ForEach(item => RaisePropertyChanged($"Section{item}"));
+            Enumerable.Range(1, 4).ForEach(item => RaisePropertyChanged($"Section{item}"));
             // Reset and test keys are found by type rather than address, so they need their own
             // notifications.
             RaisePropertiesChanged(nameof(KeyReset), nameof(KeyTest));
