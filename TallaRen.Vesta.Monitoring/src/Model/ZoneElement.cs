@@ -285,7 +285,8 @@ namespace TallaRen.Vesta.Monitoring.Model
         /// <returns>Да/Нет</returns>
         public bool CanSuspendLaunch()
         {
-            // Suspend is offered only while a countdown is already paused; IsDelayed reuses this
+            // Suspend is offered only while the countdown before launch runs: PauseCountdown is
+            // that countdown, DelayCountdown the launch already stopped. IsDelayed reuses this
             // same check.
             return State is EZoneState.PauseCountdown or
                             EZoneState.PauseCountdown2;
