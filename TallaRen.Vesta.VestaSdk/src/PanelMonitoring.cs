@@ -19,7 +19,12 @@ namespace TallaRen.Vesta.VestaSdk
 		private const int MaxCountElementInMessage = 60;
 		private const int MaxCountElementOnePanel = 20;
 		private readonly CancellationTokenSource cancelTokenSource;
-		private readonly List<Elements.Panel> panels;
+		/// <summary>
+		/// Replaced under panelsLock, never changed in place, so the loop, the event parser and the
+		/// connection check each enumerate a list that no other thread alters.
+		/// </summary>
+		private List<Elements.Panel> panels;
+		private readonly object panelsLock = new object();
 		private readonly ConcurrentBag<Elements.Panel> systems = new ConcurrentBag<Elements.Panel>();
 		private readonly ICommander serialCommander;
 		private readonly ILogger logger;
@@ -41,7 +46,7 @@ namespace TallaRen.Vesta.VestaSdk
 		private readonly List<(EMessageType, Message)> Messages = new List<(EMessageType, Message)>();
 		private readonly List<(EMessageType, Message)> ArchiveMessages = new List<(EMessageType, Message)>();
 		private readonly byte connectAddress;
-		private readonly ConcurrentStack<List<byte>> NewLineEvents = new ConcurrentStack<List<byte>>();
+		private readonly ConcurrentQueue<List<byte>> NewLineEvents = new ConcurrentQueue<List<byte>>();
 		private int waitResponseCount;
 		private int needRequestCount;
 		private int readPanelId;
@@ -145,7 +150,8 @@ namespace TallaRen.Vesta.VestaSdk
 				}
 				catch
 				{
-					this.panels.Clear();
+					lock (this.panelsLock)
+						this.panels = new List<Elements.Panel>();
 					this.systems.Clear();
 					this.evenByteEvents = 0;
 					this.waitResponse = false;
@@ -247,7 +253,8 @@ namespace TallaRen.Vesta.VestaSdk
 			{
 				if (!this.panels.Contains(mainPanel))
 				{
-					this.panels.Add(mainPanel);
+					lock (this.panelsLock)
+						this.panels = new List<Elements.Panel>(this.panels) { mainPanel };
 				}
 				mainPanel.LastUpdate = DateTime.Now;
 			}
@@ -284,9 +291,9 @@ namespace TallaRen.Vesta.VestaSdk
             // A six-byte reply is treated as carrying no event blocks and is not queued.
             if (messageBytes.Count == 6)
 				return;
-            // Frames are handed to LoopNewEvent through a stack, so when several are queued the
-            // newest is parsed first.
-            this.NewLineEvents.Push(messageBytes);
+            // Frames are handed to LoopNewEvent through a queue, so they are parsed in the order
+            // they arrived.
+            this.NewLineEvents.Enqueue(messageBytes);
         }
 
         private void ParseIvent(List<byte> answer)
@@ -306,7 +313,8 @@ namespace TallaRen.Vesta.VestaSdk
                 else
                 {
                     panel = new Elements.Panel { Address = answer[2] };
-                    this.panels.Add(panel);
+                    lock (this.panelsLock)
+                        this.panels = new List<Elements.Panel>(this.panels) { panel };
                 }
             }
             if (panel == null)
@@ -492,7 +500,8 @@ namespace TallaRen.Vesta.VestaSdk
                                         // A panel first seen here takes its address from the frame
                                         // header.
                                         info = new Elements.Panel { Serial = serial, Address = answer[2] };
-                                        this.panels.Add(info);
+                                        lock (this.panelsLock)
+                                            this.panels = new List<Elements.Panel>(this.panels) { info };
                                     }
                                     info.Serial = serial;
                                     info.Format = data[7];
@@ -521,7 +530,8 @@ namespace TallaRen.Vesta.VestaSdk
                                     if (info == null)
                                     {
                                         info = new Elements.Panel { Serial = serial, Address = answer[2] };
-                                        this.panels.Add(info);
+                                        lock (this.panelsLock)
+                                            this.panels = new List<Elements.Panel>(this.panels) { info };
                                     }
                                     DeviceHelper.UpdateUnknownDeviceInfo(info, data);
                                     // Unknown-device info keeps arriving in chunks; the wait ends
@@ -541,7 +551,8 @@ namespace TallaRen.Vesta.VestaSdk
                                     if (info == null)
                                     {
                                         info = new Elements.Panel { Serial = serial, Address = answer[2] };
-                                        this.panels.Add(info);
+                                        lock (this.panelsLock)
+                                            this.panels = new List<Elements.Panel>(this.panels) { info };
                                     }
                                     // The access key is eight bytes sent least significant first,
                                     // reversed here so the hex string reads most significant
@@ -1308,8 +1319,8 @@ namespace TallaRen.Vesta.VestaSdk
 				{
                     if (this.NewLineEvents.Any())
                     {
-                        // TryPop can still fail if the stack emptied after the Any check.
-                        if(this.NewLineEvents.TryPop(out var data))
+                        // TryDequeue can still fail if the queue emptied after the Any check.
+                        if(this.NewLineEvents.TryDequeue(out var data))
                             this.ParseIvent(data);
                     }
                     else

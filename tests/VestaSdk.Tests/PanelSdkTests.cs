@@ -181,6 +181,20 @@ public sealed class PanelSdkTests : IClassFixture<ConnectedPanel>
         Assert.Equal(0, link.Panel.CorruptEventFrames);
         Assert.All(events.Select(e => e.Event).OfType<PanelEvent>(), p => Assert.Equal(link.Panel.Serial, p.Serial));
     }
+
+    [Fact]
+    public void AppliesChangesSpanningSeveralFramesInTheirOrder()
+    {
+        // Seven changes of device 6 fill more than one events frame; the last one leaves it Ok.
+        foreach (var status in new[] { StandInPanel.DeviceAlarm, StandInPanel.DeviceFireIp, StandInPanel.DeviceAlarm, StandInPanel.DeviceFireIp, StandInPanel.DeviceAlarm, StandInPanel.DeviceFireIp, StandInPanel.DeviceOk })
+            link.Panel.SetDeviceStatus(6, status);
+
+        link.EventsUntil(all =>
+        {
+            var changes = all.Select(e => e.Event).OfType<DeviceEvent>().Where(d => d.DeviceAddress == 6 && d.NewState != null).ToList();
+            return changes.Count >= 7 && changes.Last().NewState == EDeviceState.Ok;
+        }, 10);
+    }
 }
 
 public sealed class ArchiveTests
