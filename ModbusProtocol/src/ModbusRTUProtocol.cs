@@ -81,13 +81,17 @@ internal sealed class ModbusRTUProtocol : IRTUProtocol
         }
     }
 
+    /// <summary>
+    /// Throws when the port cannot open or the request fails, so a command can report that it was
+    /// not written.
+    /// </summary>
     public void WriteRegisters(ushort address, ushort[] data)
     {
         try
         {
             if (!Open())
             {
-                return;
+                throw new IOException($"{serialPort.PortName} cannot be opened");
             }
 
             lock (lockObject)
@@ -98,6 +102,7 @@ internal sealed class ModbusRTUProtocol : IRTUProtocol
         catch
         {
             master?.Dispose();
+            throw;
         }
     }
 

@@ -100,8 +100,8 @@ public sealed class ModbusSDK : IDisposable
     /// </summary>
     private void SetCommand(ushort command, ushort value) => monitoring.WriteRegisters(60001, [value, command]);
     /// <summary>
-    /// Returns false only if the action throws; the protocol layer already swallows bus errors, so
-    /// a failed write still reports true.
+    /// Returns false when the action throws, as the command write does when the port cannot open
+    /// or the gateway does not answer.
     /// </summary>
     private static bool RunCommand(Action command)
     {

@@ -112,7 +112,7 @@ public sealed class ModbusSdkTests : IDisposable
         using var sdk = Connect();
         Thread.Sleep(3500);
 
-        sdk.ResetAll();
+        Assert.False(sdk.ResetAll());
         sdk.WriteAddress(40010, 5, 10);
 
         Assert.All(sdk.GetStateRegisters().Values, v => Assert.Equal(0, v));
@@ -125,7 +125,7 @@ public sealed class ModbusSdkTests : IDisposable
         using var sdk = new ModbusSDK(Path.Combine(Path.GetTempPath(), "no-such-port-" + Guid.NewGuid()), 9600, Parity.None, 1);
         Thread.Sleep(1500);
 
-        Assert.True(sdk.DisableNotification());
+        Assert.False(sdk.DisableNotification());
         Assert.All(sdk.GetStateRegisters().Values, v => Assert.Equal(0, v));
     }
 
