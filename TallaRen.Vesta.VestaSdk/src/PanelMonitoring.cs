@@ -253,8 +253,7 @@ namespace TallaRen.Vesta.VestaSdk
 			{
 				if (!this.panels.Contains(mainPanel))
 				{
-					lock (this.panelsLock)
-						this.panels = new List<Elements.Panel>(this.panels) { mainPanel };
+					this.AddPanel(mainPanel);
 				}
 				mainPanel.LastUpdate = DateTime.Now;
 			}
@@ -313,8 +312,7 @@ namespace TallaRen.Vesta.VestaSdk
                 else
                 {
                     panel = new Elements.Panel { Address = answer[2] };
-                    lock (this.panelsLock)
-                        this.panels = new List<Elements.Panel>(this.panels) { panel };
+                    this.AddPanel(panel);
                 }
             }
             if (panel == null)
@@ -500,8 +498,7 @@ namespace TallaRen.Vesta.VestaSdk
                                         // A panel first seen here takes its address from the frame
                                         // header.
                                         info = new Elements.Panel { Serial = serial, Address = answer[2] };
-                                        lock (this.panelsLock)
-                                            this.panels = new List<Elements.Panel>(this.panels) { info };
+                                        this.AddPanel(info);
                                     }
                                     info.Serial = serial;
                                     info.Format = data[7];
@@ -530,8 +527,7 @@ namespace TallaRen.Vesta.VestaSdk
                                     if (info == null)
                                     {
                                         info = new Elements.Panel { Serial = serial, Address = answer[2] };
-                                        lock (this.panelsLock)
-                                            this.panels = new List<Elements.Panel>(this.panels) { info };
+                                        this.AddPanel(info);
                                     }
                                     DeviceHelper.UpdateUnknownDeviceInfo(info, data);
                                     // Unknown-device info keeps arriving in chunks; the wait ends
@@ -551,8 +547,7 @@ namespace TallaRen.Vesta.VestaSdk
                                     if (info == null)
                                     {
                                         info = new Elements.Panel { Serial = serial, Address = answer[2] };
-                                        lock (this.panelsLock)
-                                            this.panels = new List<Elements.Panel>(this.panels) { info };
+                                        this.AddPanel(info);
                                     }
                                     // The access key is eight bytes sent least significant first,
                                     // reversed here so the hex string reads most significant
@@ -1240,6 +1235,12 @@ namespace TallaRen.Vesta.VestaSdk
         {
             // Serials of 10,300,000 and above are treated as able to report events.
             return serial >= 10_300_000;
+		}
+
+		private void AddPanel(Elements.Panel panel)
+		{
+			lock (this.panelsLock)
+				this.panels = new List<Elements.Panel>(this.panels) { panel };
 		}
 
 		private void EndWaitResponse()
